@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.IO;
-using ZenleRex.TaxEngine;
 
 namespace App.Fields
 {

@@ -1,7 +1,7 @@
 namespace ZenleRex.Forms
 {
     using ZenleRex.Graphics;
-    using ZenleRex.TaxEngine;
+    using ZenleRex.TaxEngine2014;
     using System;
     using System.Collections.Specialized;
 
@@ -202,7 +202,7 @@ namespace ZenleRex.Forms
                 // Outside the standard edition the full registry is returned as is;
                 // QC_MAX_PUB_FORMID is still set to one past the first form whose name matches
                 // A.Q.M(48990), so a later call in any edition sees the same value.
-                if (TaxApplication.ProductVersion != ProductVersionType.StandardEdition)
+                if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
                 {
                     // QC_MAX_PUB_FORMID is static and starts at -1, so the search runs only until
                     // the first instance finds the matching form; afterwards every instance reuses
