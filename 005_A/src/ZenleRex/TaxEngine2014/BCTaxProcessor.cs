@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.Data;
-using ZenleRex.TaxEngineCommon;
 
 namespace ZenleRex.TaxEngine2014
 {
@@ -660,7 +659,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 if (row.L5838 > 0)
                 {
-                    engMgr.ReportError1(TaxEngineCommon.TaxEngineSeverity.INFO, TaxEngineCommon.MSGID.FitnessArtMaxClaimed, "L5838");
+                    engMgr.ReportError1(TaxEngineSeverity.INFO, MSGID.FitnessArtMaxClaimed, "L5838");
                     ProcessingColName = string.Empty;
                 }
             }

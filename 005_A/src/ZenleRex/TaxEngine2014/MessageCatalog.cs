@@ -690,6 +690,38 @@ namespace ZenleRex.TaxEngine2014
         SwappingSINs, // This is a prompt about swapping SIN
 
         /// <summary>
+        /// Messages of the front end (return wizard, file and NETFILE dialogs).
+        /// </summary>
+        MSG_1100290,
+        MSG_1100291,
+        MSG_1100292,
+        MSG_1100295,
+        MSG_1100296,
+        MSG_1100297,
+        MSG_1100298,
+        MSG_1100299,
+        MSG_1100300,
+        MSG_1100301,
+        MSG_1100302,
+        MSG_1100303,
+        MSG_1101421,
+        MSG_35729,
+        MSG_520,
+        MSG_ATTEMPTS,
+        MSG_CHECK_ATTEMPTS,
+        MSG_CONFIRM_CLEAR,
+        MSG_CONFIRM_LINKING,
+        MSG_ERRORS,
+        MSG_INVALID_SPOUSE_INCOME,
+        MSG_NONETFILE,
+        MSG_NO_DEPENDANT_OAS,
+        MSG_WARNINGS,
+        MSG_WIZARD,
+        SPOUSE_ABT_MSG,
+        TOO_MANY_CC_DEPENDANTS,
+        S2_SPOUSE_AMOUNTS,
+
+        /// <summary>
         /// Sentinel that must stay last; its value is the number of real identifiers, so never
         /// raise it as a message.
         /// </summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Specialized;
-using TaxDataRep;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 
 namespace ZenleRex.TaxEngine2014
 {

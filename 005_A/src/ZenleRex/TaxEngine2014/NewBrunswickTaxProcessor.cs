@@ -5,9 +5,7 @@ using System.Collections.Specialized;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-using A.DB;
-using TaxMessage;
-using TaxDataRep;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 
 namespace ZenleRex.TaxEngine2014
 {

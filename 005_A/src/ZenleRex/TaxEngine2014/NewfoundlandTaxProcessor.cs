@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Specialized;
 using System.Data;
-using EvneBex;
-using EvneBex.Util;
 
 namespace ZenleRex.TaxEngine2014
 {

@@ -19,7 +19,7 @@ namespace ZenleRex.TaxEngine2014
             // Federal-style base amount is prorated first; Line359 later subtracts Line358 from
             // it, so this must be set before the credit section.
             YP.Line350 = DolMultiply(GR, ProrateFactor);
-            MG();
+            LinkSpouseReturn();
             // When OP is set, the spouse's figures come from FP; otherwise, for a filer not
             // treated as married, the spouse lines are cleared to zero.
             if (OP)
@@ -50,7 +50,7 @@ namespace ZenleRex.TaxEngine2014
             }
 
             if (ProcessingTableName.Equals(global::A.FI.M(1068)) && ProcessingColName.Equals(global::A.FI.M(5166)))
-                YG();
+                SetLine95();
 
             YP.Line97 = GetMultiValue(engMgr.DataCache.RL1, global::A.FI.M(15256));
             // Limit is the FS10 "Q" amount times PP, capped at KR. Only the part of Line97 above
@@ -141,7 +141,7 @@ namespace ZenleRex.TaxEngine2014
 
             // Recomputed after the loop above has written LineG1 on the RL1 rows.
             YP.Line100 = GetMultiValue(engMgr.DataCache.RL1, "AJ");
-            YP.Line101_1 = OG + GetMultiValue(engMgr.DataCache.RL1, "H") + GetMultiValue(engMgr.DataCache.RL1, "AQ") + GetMultiValue(VP.RL25, "AR");
+            YP.Line101_1 = NonQuebecEmploymentIncome + GetMultiValue(engMgr.DataCache.RL1, "H") + GetMultiValue(engMgr.DataCache.RL1, "AQ") + GetMultiValue(VP.RL25, "AR");
 
             double tl = GetValue(engMgr.DataCache.UserT1Line104, "G");
             if (Nzero(tl))
@@ -150,9 +150,9 @@ namespace ZenleRex.TaxEngine2014
             YP.Line101 = YP.Line101_1 + YP.Line101_2 + tl + GetValue(VP.QC_NETFILE, "L8");
             YP.Line102_1 = Line102_1Amount;
             YP.Line102 = YP.Line102_1 + YP.Line102_2;
-            YP.Line105 = PG;
+            YP.Line105 = Line105;
             double line105 = YP.Line105;
-            YP.Line107 = DG;
+            YP.Line107 = Line107Amount;
             YP.Line110 = GetMultiValue(VP.RL6, "H");
             YP.Line111 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, "S"), GetMultiValue(engMgr.DataCache.UserT4E, "L"));
             YP.Line114 = GetMultiValue(engMgr.DataCache.UserT4AOAS, "U");
@@ -163,7 +163,7 @@ namespace ZenleRex.TaxEngine2014
             YP.Line128 = DolMultiply(GetMultiValue(VP.RL3, "E"), MP) + DolMultiply(GetMultiValue(VP.RL3, "P"), WP) + GetMultiValue(VP.RL16, "J") + GetMultiValue(global::A.FI.M(29), "BH") + GetMultiValue(global::A.FI.M(29), "BK") + DolMultiply(GetMultiValue(VP.RL25, "E"), MP) + DolMultiply(GetMultiValue(VP.RL25, "P"), WP) + DolMultiply(YP.Line128_1, MP) + DolMultiply(YP.Line128_2, WP);
             YP.Line130_1 = GetMultiValue(VP.RL3, "H") + GetMultiValue(VP.RL3, "V") + GetMultiValue(VP.RL3, "E") + GetMultiValue(VP.RL3, "P") + GetMultiValue(VP.RL16, "E") + GetMultiValue(VP.RL16, "W") + GetMultiValue(VP.RL1O, "W");
             YP.Line130 = YP.Line130_1 + YP.Line130_2;
-            EL();
+            ComputeScheduleG();
             ProcessLine142Worksheet();
             // Only a positive worksheet result is carried to Line142; a loss gives zero.
             if (XP.L142_5 > 0d)
@@ -172,7 +172,7 @@ namespace ZenleRex.TaxEngine2014
                 YP.Line142 = 0d;
             YP.Line147 = GetMultiValue(VP.RL5, "H") + GetMultiValue(VP.RL5, "M");
             YP.Line289T = YP.Line289 + YP.Line289_1;
-            YP.Line148 = JG;
+            YP.Line148 = Line148Amount;
 
             // Line6_2 is reset before net income is worked out so that the first pass starts from
             // zero.
@@ -181,7 +181,7 @@ namespace ZenleRex.TaxEngine2014
             // Net income is run twice around LU so that values LU changes are picked up by the
             // totals on the second pass.
             ProcessNetIncome(line105);
-            LU();
+            ProcessTP75_2();
             ProcessNetIncome(line105);
 
             double uccb = userIncome.Line117_1;
@@ -205,7 +205,7 @@ namespace ZenleRex.TaxEngine2014
             line286 = SelectLineCode(line286, YP.Line287_2, 3, 80);
             line286 = SelectLineCode(line286, YP.Line287_3, 4, 80);
             YP.Line286 = line286;
-            NZ();
+            CalculateTP726_7();
             YP.Line295_2 = GetValue(VP.TP_D154, global::A.FI.M(4709));
             YP.Line295_4 = GetValue(engMgr.DataCache.T1206, global::A.FI.M(12114));
             YP.Line295 = YP.Line295_1 + YP.Line295_2 + YP.Line295_3 + YP.Line295_4 + YP.Line295_5;
@@ -234,7 +234,7 @@ namespace ZenleRex.TaxEngine2014
             YP.Line388 = YP.Line359 + YP.Line361 + YP.Line367 + YP.Line373 + YP.Line376 + YP.Line378 + YP.Line381 + YP.Line385;
             // The credit total is converted at 20%; for example 10,000 gives 2,000.
             YP.Line389 = DolMultiply(YP.Line388, 0.2);
-            BU();
+            ProcessTPScheduleV();
             // Line390 is capped at HP after BU sets it.
             if (YP.Line390 > HP)
                 YP.Line390 = HP;
@@ -289,7 +289,7 @@ namespace ZenleRex.TaxEngine2014
             LMM();
             YP.Line456 = AP.Line90;
             VMM();
-            DZ();
+            CalculateVD358();
             YP.Line462 = OCM;
             YP.Line465 = YP.Line451_2 + YP.Line451_3 + YP.Line452 + YP.Line453 + YP.Line454 + YP.Line455 + YP.Line456 + YP.Line457 + YP.Line458 + YP.Line459 + YP.Line462;
             XCM();
@@ -346,7 +346,7 @@ namespace ZenleRex.TaxEngine2014
         {
             TaxQCDataRep.QC_NETFILERow netfileRow = VP.QC_NETFILE.Rows[0] as TaxQCDataRep.QC_NETFILERow;
 
-            YP.Line154 = SG;
+            YP.Line154 = Line154Amount;
             KMM();
             YP.Line164 = GetValue(global::A.FI.M(13925), global::A.FI.M(3610));
 
@@ -354,11 +354,11 @@ namespace ZenleRex.TaxEngine2014
             // YP.Line105.
             YP.Line199 = YP.Line101 + line105 + YP.Line107 + YP.Line110 + YP.Line111 + YP.Line114 + YP.Line119 + YP.Line122 + YP.Line123 + YP.Line128 + YP.Line130 + YP.Line136 + YP.Line139 + YP.Line142 + YP.Line147 + YP.Line148 + YP.Line154 + YP.Line164;
 
-            YP.Line201 = NG;
+            YP.Line201 = Line201Amount;
 
             YP.Line205_1 = GetMultiValue(engMgr.DataCache.RL1, "S");
             YP.Line205 = YP.Line205_1 + YP.Line205_2;
-            YP.Line207 = VG;
+            YP.Line207 = Line207Amount;
             YP.Line214 = GetValue(engMgr.DataCache.UserSchedule7, "F"); // User Table Schedule7
             YP.Line212 = GetValue(engMgr.DataCache.UserSchedule7, "D") + GetValue(engMgr.DataCache.UserSchedule7, "E"); // User Table Schedule7
             WCM();

@@ -651,9 +651,9 @@ namespace ZenleRex.TaxEngine2014
                 UMM();
                 dr462.L21 = LP.Line35;
                 OCM_Value += dr462.L21;
-                dr462.L26 = FU();
+                dr462.L26 = ProcessTP1029_ER();
                 OCM_Value += dr462.L26;
-                dr462.L27 = JU();
+                dr462.L27 = CalculateCreditOnLR();
                 OCM_Value += dr462.L27;
                 YCM(dr462);
                 // The senior amount applies only from age 70 with Line275 at most 40000. It is 20%

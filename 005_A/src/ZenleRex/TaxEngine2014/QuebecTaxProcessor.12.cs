@@ -1,4 +1,3 @@
-using ZenleRex.TaxDataRepository2014;
 using System;
 using System.Collections;
 using System.Collections.Specialized;
@@ -192,7 +191,7 @@ namespace ZenleRex.TaxEngine2014 {
                 return true;
             }
             if (tableName.StartsWith("TP_23_")) {
-                TU();
+                ComputeQuebecMovingExpenses();
                 ProcessP428();
                 return true;
             }

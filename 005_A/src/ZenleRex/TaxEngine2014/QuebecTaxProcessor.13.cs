@@ -291,7 +291,7 @@ namespace ZenleRex.TaxEngine2014
             UP.Line11 = YP.Line431;
             UP.Line12 = Sub(UP.Line10, UP.Line11);
             UP.Line14 = Sub(UP.Line12, UP.Line13);
-            UU();
+            ProcessTP776_42();
             // L16 keeps the larger of L14 and L15; when L14 wins, L15 is zeroed so only one of
             // them shows.
             if (UP.Line14 > UP.Line15)

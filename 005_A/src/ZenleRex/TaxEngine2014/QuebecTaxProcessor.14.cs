@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Xml;
 
-using ZenleRex.TaxDataRep;
 
 namespace ZenleRex.TaxEngine2014 {
     /// <summary>

@@ -591,7 +591,7 @@ namespace ZenleRex.TaxEngine2014 {
                 b = Nzero(GetValue(VP.TP1029_ER, "L105", 10));
             
             if (b)
-                RequireTP1029_ER1();
+                SplitEcoRenovNames();
 
             // Both ER rows are marked checked on every call, whatever id or result.
             engMgr.SetData(VP.TP1029_ER, "IsChecked", (Object)"1");

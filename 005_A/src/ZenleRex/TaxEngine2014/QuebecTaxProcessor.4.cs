@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using System.IO;
 using System.Reflection;
 
-using NativeDatabase;
 
 
 namespace ZenleRex.TaxEngine2014

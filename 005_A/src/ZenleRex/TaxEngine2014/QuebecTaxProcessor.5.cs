@@ -4,16 +4,7 @@ using System.IO;
 using System.Data;
 using System.Xml;
 using System.Xml.Serialization;
-using TaxEngine2014.TaxForms;
-using ZenleRex.TaxAuthorities;
-using ZenleRex.TaxAuthorities.Common;
-using TaxEngine2014.TaxWithDB;
 using System.Xml.Schema;
-using ZenleRex.TaxCalcEngine.ZenleRexIO;
-using Effect.Crypto.Utils;
-using TaxEngine2014.Common;
-using TaxEngine2014.ERF;
-using TaxEngine2014.ERF.UI;
 using A;
 using ZenleRex.TaxEngine2014.MRQXML;
 
@@ -30,20 +21,20 @@ namespace ZenleRex.TaxEngine2014
             {
                 XmlDocument doc;
                 QCNetfileDS ds = DS;
-                string QCPrepNo_Bal = TaxApplication.ProductVersion == SaleType.consumer ? "49" : "83";
+                string QCPrepNo_Bal = TaxApplication.ProductVersion == ProductVersionType.NETFILE ? "49" : "83";
                 string spouseSIN = string.Empty;
                 spouseSIN = userInfo.SIN.ToString();
                 if (spouseSIN.Length == 8)
                     spouseSIN = "0" + spouseSIN;
                 string DateCreatDecl = DateTime.Now.ToString("yyyy-MM-dd");
                 string TransmTime = DateTime.Now.ToString("HH:mm:ss");
-                string ConvenorID = TaxApplication.ProductVersion == SaleType.consumer ? "Example Tax Systems Inc." : "Systèmes fiscaux Exemple inc.";
+                string ConvenorID = TaxApplication.ProductVersion == ProductVersionType.NETFILE ? "Example Tax Systems Inc." : "Systèmes fiscaux Exemple inc.";
                 string NoLog = Next_QC_ISA;
                 ushort NoSeqDecl = 1;
                 string online = A.FI.M(19261);
 
                 string DCN = "";
-                if (TaxApplication.ProductVersion != SaleType.consumer)
+                if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
                     DCN = TaxApplication.QCPreparerNumber + TaxApplication.DCN_Number2;
                 else
                     DCN = "2" + (this.DCN_Number++).ToString();
@@ -60,7 +51,7 @@ namespace ZenleRex.TaxEngine2014
                 TP1DTransmission Transmission = new TP1DTransmission();
                 Transmission.IndProd = TP1DTransmissionIndProd.P;
 
-                if (TaxApplication.ProductVersion == SaleType.consumer)
+                if (TaxApplication.ProductVersion == ProductVersionType.NETFILE)
                 {
                     Transmission.AdrEmet = "GRBELECTRO@FISCALITE.GOUV.QC.CA";
                     Transmission.NoEmet = "GRBELECTRO@FISCALITE.GOUV.QC.CA";
@@ -71,7 +62,7 @@ namespace ZenleRex.TaxEngine2014
                 }
 
                 Transmission.AdrRQ = "jane.doe@revenuquebec.ca";
-                if (TaxApplication.ProductVersion != SaleType.consumer)
+                if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
                 {
                     Transmission.AdrRQ = "revenuquebec@revenuquebec.ca;TE@revenuquebec.ca";
                 }
@@ -90,7 +81,7 @@ namespace ZenleRex.TaxEngine2014
                 DeclarationNode.InfoDeclaration = new TP1DDeclarationInfoDeclaration();
                 DeclarationNode.InfoDeclaration.DateCreatDecl = DateCreatDecl;
                 DeclarationNode.InfoDeclaration.NoControleDecl = new TP1DDeclarationInfoDeclarationNoControleDecl();
-                if (TaxApplication.ProductVersion != SaleType.consumer)
+                if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
                 {
                     DeclarationNode.InfoDeclaration.NoControleDecl.NoPrep = TaxApplication.QCPreparerNumber;
                 }
@@ -100,14 +91,14 @@ namespace ZenleRex.TaxEngine2014
                 }
                 DeclarationNode.InfoDeclaration.NoControleDecl.NoReper = TaxApplication.DCN_Number2.PadLeft(8, '0');
                 DeclarationNode.InfoDeclaration.NoLogcl = ConvenorID + online;
-                DeclarationNode.InfoDeclaration.NoSerieLogcl = WG;
+                DeclarationNode.InfoDeclaration.NoSerieLogcl = StatementId;
                 DeclarationNode.InfoDeclaration.NoAutorLogcl = Convert.ToByte(QCPrepNo_Bal);
                 #endregion
                 DeclarationNode.Formulaire_TP1D = new TP1DDeclarationFormulaire_TP1D();
                 DeclarationNode.Formulaire_TP1D.TP1D_Particulier = new TP1DDeclarationFormulaire_TP1DTP1D_Particulier();
 
                 #region Add Required Fields
-                if (TaxApplication.ProductVersion == SaleType.consumer)
+                if (TaxApplication.ProductVersion == ProductVersionType.NETFILE)
                 {
                     if (!YP.IsemailNull() && YP.email.Length > 6 && YP.email.Length < 70)
                         DeclarationNode.InfoDeclaration.AdrCourriel = YP.email;
@@ -120,7 +111,7 @@ namespace ZenleRex.TaxEngine2014
                         DeclarationNode.Formulaire_TP1D.TP1D_Particulier.TP551 = A.FI.M(366);
                     }
                 }
-                if (TaxApplication.ProductVersion != SaleType.consumer)
+                if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
                 {
                     TaxDataRep.EfileInfoRow efileInfo = engMgr.DataCache.EfileInfo.Rows[0] as TaxDataRep.EfileInfoRow;
                     if ((!(YP.IsL1815Null())) && (YP.L1815.Equals("1")))
@@ -453,14 +444,14 @@ namespace ZenleRex.TaxEngine2014
                 if (RequireTP59(0))
                 {
                     OL(ds.TP59, NetFileTable, doc);
-                    VZ(0);
+                    CalculateTP64_3(0);
                     OL(ds.TP64_3, NetFileTable, doc);
                 }
 
                 if (RequireTP59(1))
                 {
                     OL(ds.TP59_2, NetFileTable, doc);
-                    VZ(1);
+                    CalculateTP64_3(1);
                     OL(ds.TP64_3_2, NetFileTable, doc);
                 }
 
@@ -476,25 +467,25 @@ namespace ZenleRex.TaxEngine2014
                 if (RequireTP1029_ER(0))
                 {
                     OL(ds.TP1029_ER, NetFileTable, doc);
-                    AU(DeclarationNode.Formulaire_TP1D);
+                    FillEcoRenovForm1(DeclarationNode.Formulaire_TP1D);
                 }
 
                 if (RequireTP1029_ER(1))
                 {
                     OL(ds.TP1029_ER2, NetFileTable, doc);
-                    EU(DeclarationNode.Formulaire_TP1D);
+                    FillEcoRenovForm2(DeclarationNode.Formulaire_TP1D);
                 }
 
                 if (RequireTP1029_LR(0))
                 {
                     OL(ds.TP1029_EL, NetFileTable, doc);
-                    SU(DeclarationNode.Formulaire_TP1D);
+                    CreateLogiRenov(DeclarationNode.Formulaire_TP1D);
                 }
 
                 if (RequireTP1029_LR(1))
                 {
                     OL(ds.TP1029_EL2, NetFileTable, doc);
-                    VU(DeclarationNode.Formulaire_TP1D);
+                    QB690(DeclarationNode.Formulaire_TP1D);
                 }
 
                 if (RequireTP776_42)

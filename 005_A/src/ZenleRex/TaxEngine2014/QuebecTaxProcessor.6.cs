@@ -465,7 +465,7 @@ namespace ZenleRex.TaxEngine2014
         engMgr.DisableNotification = true;
         this.ProcessNetfileOnlyLines();
         this.ProcessForNetfile();
-        GenQCNetFile_Part1(fileName, progress, forPrint);
+        WriteTP1DNetfile(fileName, progress, forPrint);
       }
       finally
       {

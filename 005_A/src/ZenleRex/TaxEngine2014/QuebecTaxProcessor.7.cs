@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections;
 using System.Collections.Specialized;
-using ZenleRex.QC0;
 
 namespace ZenleRex.TaxEngine2014
 {
@@ -379,7 +378,7 @@ namespace ZenleRex.TaxEngine2014
                 dependantName = engMgr.GetString(global::A.FI.M(19959), global::A.FI.M(19976), dependantRow);
                 if (dependantName.Length > 0)
                 {
-                    if (ZL(GetString(global::A.FI.M(19959), global::A.FI.M(19991))).Length == 0)
+                    if (MapQCProvisonalCode(GetString(global::A.FI.M(19959), global::A.FI.M(19991))).Length == 0)
                     {
                         transMessages.Add(TaxEngineNLS.ErrorMessage(MSGID.QCT778List));
                         break;
@@ -515,9 +514,9 @@ namespace ZenleRex.TaxEngine2014
             PWM(transMessages);
             AMM(transMessages);
             CMM(transMessages);
-            KU(transMessages);
-            OU(transMessages);
-            GU(transMessages);
+            ValidateEcoRenov(transMessages);
+            ValidateTP1029_LR(transMessages);
+            ValidateTP75_2Dates(transMessages);
         }
 
         /// <summary>
@@ -924,7 +923,7 @@ namespace ZenleRex.TaxEngine2014
                 YP.SP = global::A.FI.M(366);
             }
             YP.SN = StatementId;
-            if (TaxApplication.ProductVersion == TaxApplication.Product.GSTC_EFILE)
+            if (TaxApplication.ProductVersion == ProductVersionType.EFILE_PLUS)
             {
                 YP.AuthNum = global::A.FI.M(21780);
             }
@@ -978,7 +977,7 @@ namespace ZenleRex.TaxEngine2014
             HandleT5007Change();
             HandleT5008Change();
             HandleT5013Change();
-            YG();
+            SetLine95();
         }
         public override void ClearInputFields()
         {

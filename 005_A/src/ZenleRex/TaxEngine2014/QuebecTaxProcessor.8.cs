@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Collections.Specialized;
-using ZenleRex.A;
 
 namespace ZenleRex.TaxEngine2014
 {
@@ -97,7 +96,7 @@ namespace ZenleRex.TaxEngine2014
 				// message, so building the list always returns instead of throwing.
 				try
 				{
-					PopulateDC5005NetfileValues(qcNetfileErrors);
+					CheckQcErrors(qcNetfileErrors);
 				}
 				catch (Exception e)
 				{

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using System.Data;
-using ZenleRex.TaxEngine2014.TaxQCDataRepTableAdapters;
-using ZenleRex.TaxEngine2014.TaxDataRepTableAdapters;
 
 namespace ZenleRex.TaxEngine2014
 {
@@ -219,11 +217,11 @@ namespace ZenleRex.TaxEngine2014
                 {
                     tP_D207Row.Line5 = 0.0;
                     tP_D207Row.Line7 = 0.0;
-                    SZ(0);
-                    SZ(1);
+                    CalculateTP59(0);
+                    CalculateTP59(1);
                 }
-                CZ();
-                ZU();
+                ProcessTP78();
+                ProcessTP78_4();
                 if (!Zero(tP_D207Row.Line1))
                 {
                     num = 1;

@@ -4,9 +4,6 @@ using System.Xml.Serialization;
 using System.Data;
 using System.Xml.Schema;
 using System.Collections.Specialized;
-using System.Management;
-using OE.Transmit;
-using ZenleRex2;
 
 namespace ZenleRex.TaxEngine2014
 {

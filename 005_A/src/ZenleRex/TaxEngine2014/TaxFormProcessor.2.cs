@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Xml;
-using TaxDataRep;  
 using ZenleRex.TaxEngine2014.T1135XML;
 using System.Xml.Serialization;
 using System.Xml.Schema;

@@ -267,13 +267,13 @@ namespace ZenleRex.TaxEngine2014
             {
                 // FX() is evaluated separately in each branch below, so a bankrupt and deceased
                 // return can receive several direct-deposit messages.
-                if (FX())
+                if (HasT2201Data())
                     coll.Add(TaxEngineNLS.ErrorMessage(MSGID.BankrupNoDD));
             }
 
             if (engMgr.IsDeceased)
             {
-                if (FX())
+                if (HasT2201Data())
                     coll.Add(TaxEngineNLS.ErrorMessage(MSGID.DeceasedNoDD));
                 if (!Zero(userTaxResult.Line453))
                 {
@@ -481,7 +481,7 @@ namespace ZenleRex.TaxEngine2014
             }
 
             // The alternative-return and discounter checks are skipped in the TaxPrep product.
-            if (TaxApplication.ProductVersion != TaxProductVersion.TaxPrep)
+            if (TaxApplication.ProductVersion != ProductVersionType.EFILE)
             {
                 bool isNil = Nzero(GetValue("T1", "Line485"));
 
@@ -564,7 +564,7 @@ namespace ZenleRex.TaxEngine2014
             }
             if (TaxApplication.IsProductVersionNetfile)
             {
-                if (FX())
+                if (HasT2201Data())
                     coll.Add(TaxEngineNLS.ErrorMessage(MSGID.haveDirectDeposit));
             }
 
@@ -1516,7 +1516,7 @@ namespace ZenleRex.TaxEngine2014
             if (engMgr.IsBankrupt)
                 return coll;
 
-            Int32 num16 = NX;
+            Int32 num16 = SFDRecordCount;
             bool IsSplit = false;
             bool hasT4Sfd = false;
 

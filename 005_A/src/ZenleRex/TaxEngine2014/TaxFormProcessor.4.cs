@@ -5,10 +5,6 @@ using System.Reflection;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
-using ZenleRex.TaxEngine2014.Properties;
-using ZenleRex.TaxEngine2014.TaxDataRepTableAdapters;
-using ZenleRex.TaxUISVC;
-using ZenleRex.TaxValidator;
 using System.Linq;
 
 namespace ZenleRex.TaxEngine2014

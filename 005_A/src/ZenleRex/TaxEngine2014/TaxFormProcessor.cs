@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
-using System.Windows.Forms;
-using ZenleRex.TaxEngine;
-using ZenleRex.Util;
-using ZenleRex.TaxEngine2014.Processors;
 using ZenleRex.TaxEngine2014;
 
 namespace ZenleRex.TaxEngine2014
@@ -169,7 +165,7 @@ namespace ZenleRex.TaxEngine2014
         {
             get
             {
-                int ct = this.NX;
+                int ct = this.SFDRecordCount;
                 if (ct == 0)
                     return 0;
 

@@ -144,7 +144,7 @@ namespace ZenleRex.TaxEngine2014
                     list.Add(new NetfilePrompt(TaxEngineNLS.ErrorMessage(MSGID.WARNING_1), global::A.FI.M(5333), global::A.FI.M(5342), 0, string.Empty));
                 }
             }
-            if (OX)
+            if (HasNetfileL33)
             {
                 list.Add(new NetfilePrompt(TaxEngineNLS.ErrorMessage(MSGID.WARNING_2), global::A.FI.M(5333), global::A.FI.M(5342), 0, string.Empty));
             }

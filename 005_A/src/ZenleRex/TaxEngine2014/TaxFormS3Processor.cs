@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using NativeDatabase;
 using ZenleRex;
 
 namespace ZenleRex.TaxEngine2014

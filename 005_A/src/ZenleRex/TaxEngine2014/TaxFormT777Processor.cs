@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using A;
-using ZenleRex.TaxDataRep;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 using ZenleRex.TaxEngine2014.CRAXML;
 
 namespace ZenleRex.TaxEngine2014

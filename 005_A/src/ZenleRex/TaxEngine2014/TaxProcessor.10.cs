@@ -160,21 +160,21 @@ namespace ZenleRex.TaxEngine2014
                             break;
 
                         case 1:
-                            ProcessUserTable();
-                            ProcessFederalTax(false);
+                            processTaxCredits();
+                            recalc(false);
                             break;
 
                         case 2:
-                            ProcessFederalTax(false);
+                            recalc(false);
                             break;
 
                         case 3:
-                            ProcessTakeHomePay();
-                            ProcessFederalTax(false);
+                            processUserDefines();
+                            recalc(false);
                             break;
 
                         case 4:
-                            ProcessNexus();
+                            processDeductionAndCredits();
                             break;
 
                         case 5:
@@ -186,33 +186,33 @@ namespace ZenleRex.TaxEngine2014
                             break;
 
                         case 7:
-                            ProcessAboriginalMB();
+                            processT3j();
                             ProcessFederalTax();
                             break;
 
                         case 8:
-                            ProcessVehicles();
-                            ProcessCapitalCostAllowance();
-                            ProcessQC1029With3BMain();
+                            processInvestmentIncomeCapGainLoss();
+                            updateT1231();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 9:
-                            ProcessForms();
-                            ProcessQC1029With3BMain();
+                            processT3wp();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 10:
-                            ProcessTC();
-                            ProcessQC1029With3BMain();
+                            ProcessBusLoss();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 11:
                             ProcessSchedule8();
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 12:
-                            ProcessFederalTax(false);
+                            recalc(false);
                             break;
 
                         case 13:
@@ -220,60 +220,60 @@ namespace ZenleRex.TaxEngine2014
                             break;
 
                         case 14:
-                            ProcessT2201();
+                            processPensionAdjustment();
                             ProcessFederalTax();
                             break;
 
                         case 15:
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 16:
-                            ProcessDependents();
+                            SelfEmployRes();
                             ProcessFederalTax();
                             break;
 
                         case 17:
-                            ProcessCharityDonation();
-                            ProcessQC1029With3BMain();
+                            processT1212();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 18:
                             ProcessT1206();
-                            ProcessFederalTax(false);
+                            recalc(false);
                             break;
 
                         case 19:
-                            ProcessRDSP();
-                            ProcessQC1029With3BMain();
+                            processT2222();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 20:
-                            ProcessCapitalCostAllowance();
-                            ProcessQC1029With3BMain();
+                            updateT1231();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 21:
-                            ProcessT4Changes();
-                            ProcessQC1029With3BMain();
+                            updateIncomeHistory();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 22:
-                            ProcessCaregiver();
+                            updateT1223();
                             ProcessFederalTax();
                             break;
 
                         case 23:
-                            ProcessRepublicOfIreland();
-                            ProcessFederalTax(false);
+                            updateScC();
+                            recalc(false);
                             break;
 
                         case 24:
-                            ProcessT1204ForOntario();
+                            processSchF();
                             break;
 
                         case 25:
-                            ProcessT1TFSA();
+                            ComputeEneryAndMinimunTaxFederal();
                             break;
 
                         case 26:
@@ -302,24 +302,24 @@ namespace ZenleRex.TaxEngine2014
                             // MR is true only for this ProcessQC1029With3BMain call and goes back
                             // to false straight after it.
                             MR = true;
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
 
                             MR = false;
 
                             break;
 
                         case 27:
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 28:
-                            ProcessDescriptionChange();
+                            withdrawProvincialTax();
                             // Only a change to the spouse name also reruns the partner step.
                             if (colName.Equals("_SPOUSE_NAME"))
                             {
-                                ProcessPartner12();
+                                processT1Changes();
                             }
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 29:
@@ -338,54 +338,54 @@ namespace ZenleRex.TaxEngine2014
                                 }
                             }
 
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 30:
                             HandleT5008Change();
-                            ProcessUserInfo();
-                            ProcessQC1029With3BMain();
+                            processScC();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 31:
                             HandleRL2Update();
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 32:
                             HandleT4EChange();
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 33:
                             HandleT4PSChange();
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 34:
-                            ProcessPartner12();
-                            ProcessQC1029With3BMain();
+                            processT1Changes();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 35:
-                            ProcessNorthAndMBGST(colName);
+                            cProc020a(colName);
                             HandleT4AChange();
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 36:
                             HandleT3Change();
-                            ProcessUserInfo();
+                            processScC();
                             ProcessIncome(false);
-                            ProcessCapitalCostAllowance();
-                            ProcessQC1029With3BMain();
+                            updateT1231();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 37:
                             HandleT5Change();
                             ProcessIncome(false);
-                            ProcessCapitalCostAllowance();
-                            ProcessQC1029With3BMain();
+                            updateT1231();
+                            fireStatusUpdateEvent();
                             break;
 
                         case 38:
@@ -398,20 +398,20 @@ namespace ZenleRex.TaxEngine2014
                             break;
 
                         case 40:
-                            ProcessSk372();
+                            ProcessRC71();
                             break;
 
                         case 41:
-                            ProcessFederalTax(false);
+                            recalc(false);
                             break;
 
                         case 42:
-                            ProcessPensionCredits();
+                            cProc026();
                             break;
 
                         case 43:
                             ProcessT1223();
-                            ProcessQC1029With3BMain();
+                            fireStatusUpdateEvent();
                             break;
                     }
                 }
@@ -431,7 +431,7 @@ namespace ZenleRex.TaxEngine2014
                 // for it.
                 if (IR)
                 {
-                    ProcessT1TFSA();
+                    ComputeEneryAndMinimunTaxFederal();
                 }
 
                 if (WR)
@@ -471,7 +471,7 @@ namespace ZenleRex.TaxEngine2014
             TaxEngineManager manager = sender as TaxEngineManager;
 
             // Runs only when LW is set and the sender has the same SIN as this return's manager.
-            if (LW == false || manager == null || manager.SIN != engMgr.SIN)
+            if (isActive == false || manager == null || manager.SIN != engMgr.SIN)
             {
                 return;
             }
@@ -482,7 +482,7 @@ namespace ZenleRex.TaxEngine2014
             try
             {
                 OnEndLoading();
-                ProcessQC1029With3BMain();
+                fireStatusUpdateEvent();
             }
             finally
             {
@@ -493,14 +493,14 @@ namespace ZenleRex.TaxEngine2014
         private void handlerCharacterSaid(object sender, string str)
         {
             // Messages arriving while LW is false are dropped and never reach the diagnostics.
-            if (!LW)
+            if (!isActive)
             {
                 return;
             }
 
             // Every message is recorded under the GeneralMessages group with 0 as its last
             // argument.
-            SetDiags(str, "GeneralMessages", 0);
+            process(str, "GeneralMessages", 0);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace ZenleRex.TaxEngine2014
 
             // Line 180 and the rest of line 120 (line 120 minus line 180) are weighted separately
             // by TW and UW.
-            curRow.Line425 = DolMultiply(userIncome.Line180, TW) + DolMultiply((Sub(userIncome.Line120, userIncome.Line180)), UW);
+            curRow.Line425 = DolMultiply(userIncome.Line180, BC_INTEREST_MULTIPLIER1) + DolMultiply((Sub(userIncome.Line120, userIncome.Line180)), BC_INTEREST_MULTIPLIER2);
 
             val = GetValue(engMgr.DataCache.T691, T691.Line6205_Federal);
             // Notifications are forced on while Line427 is written and restored in the finally
@@ -122,7 +122,7 @@ namespace ZenleRex.TaxEngine2014
             }
 
             // S20 and S1A run after Line427 is set and before Line428 sums it.
-            ProcessS20();
+            ProcessT626();
             ProcessS1A();
 
             // Line 428 
@@ -139,7 +139,7 @@ namespace ZenleRex.TaxEngine2014
             // Line429 never goes below zero.
             curRow.Line429 = val < 0 ? 0 : val;
 
-            ProcessT464();
+            updateT1223();
 
             // Line 405
             curRow.Line405 = (curRow.Line431 < curRow.Line433_2) ? curRow.Line431 : curRow.Line433_2;
@@ -154,16 +154,16 @@ namespace ZenleRex.TaxEngine2014
             curRow.Line414 = val > 750 ? 750 : val;
 
             if (Nzero(userNetFederalTax.Line409) || Nzero(userNetFederalTax.Line410))
-                ProcessSurtax();
+                CalculateLine410Worksheet();
 
             // Process Line 6415
-            ProcessT1206_6415();
+            XB();
 
             // Line 416
             curRow.Line416 = curRow.Line410 + curRow.Line412 + curRow.Line414;
 
             // Outside Ontario, the Line406_2 and Line406_3 pair is cleared unless CI is set.
-            if (!CI)
+            if (!provinceFlag)
             {
                 if (!ProvSymbol.Equals(FZ.Code.ONTARIO))
                 {
@@ -207,7 +207,7 @@ namespace ZenleRex.TaxEngine2014
             if (Zero(GetValue(engMgr.DataCache.T691, T691.Line6590_Federal)))
                 curRow.Line417 = val < 0 ? 0 : val;
 
-            if (CI)
+            if (provinceFlag)
             {
                 curRow.Line418_3 = GetMultiValue(engMgr.DataCache.UserT5006, T1170.Line6422);
             }
@@ -238,10 +238,10 @@ namespace ZenleRex.TaxEngine2014
                 // Bankrupt filers get the full amount here. Their proration is applied separately
                 // in CalculateSpouseAmount.
                 if (engMgr.IsBankrupt)
-                    return VM;
+                    return LI_BC;
 
                 double factor = ProrateFactor;
-                return DolMultiply(VM, IsNewImmigrant ? factor : 1);
+                return DolMultiply(LI_BC, IsNewImmigrant ? factor : 1);
             }
         }
 
@@ -262,7 +262,7 @@ namespace ZenleRex.TaxEngine2014
             else
                 prorateFactor = ProrateFactor;
 
-            curRow.L303L1 = VM;
+            curRow.L303L1 = LI_BC;
             if (IsMaried && !CanClainEligibleDependant)
             {
                 if (!IsChecked(curRow, FS5.L5109Check))
@@ -270,13 +270,13 @@ namespace ZenleRex.TaxEngine2014
                     // L5109 gets YM when the linked spouse's return has the Schedule 12 check, or
                     // when months out are entered. Otherwise it is 0.
                     if (engMgr.IsLinkedReturns && IsChecked(spouseEngMgr.DataCache.UserFedWorkSheet, UserFedWorkSheet.Sch12EffortCheck))
-                        curRow.L5109 = YM;
+                        curRow.L5109 = GST_BC_ONE_TB;
                     else if (!Zero(engMgr.GetValue(engMgr.DataCache.UserSchedule2, UserSchedule2.L376_MonthsOut)))
-                        curRow.L5109 = YM;
+                        curRow.L5109 = GST_BC_ONE_TB;
                     else
                         curRow.L5109 = 0;
                 }
-                else if (!DblEqual(curRow.L5109, YM))
+                else if (!DblEqual(curRow.L5109, GST_BC_ONE_TB))
                 {
                     if (!DblEqual(curRow.L5109, 0))
                         curRow.L5109 = 0;
@@ -728,10 +728,10 @@ namespace ZenleRex.TaxEngine2014
                     {
                         // Each dependant's transfer is capped at TM before summing. The amounts in
                         // the other block are capped at Line5860Max.
-                        if (dependantrow.TuiTr <= TM)
+                        if (dependantrow.TuiTr <= GST_BC_ONE_MIN_IN)
                             line314RetVal += dependantrow.TuiTr;
                         else
-                            line314RetVal += TM;
+                            line314RetVal += GST_BC_ONE_MIN_IN;
                     }
                 }
 

@@ -16,7 +16,7 @@ namespace ZenleRex.TaxEngine2014 {
             TaxDataRep.UserFederalTaxRow drUserFederalTax = engMgr.DataCache.UserFederalTax.Rows[rowId] as TaxDataRep.UserFederalTaxRow;
             if (drUserFederalTax == null) return;
             
-            this.ST();
+            ProcessMaritalStatus();
             
             // Clears the bracket grid Line3_x_y for rows 2 through 8 in every bracket column 1 to
             // 4, skipping row 5. Row 5 is never cleared here, so any value it holds survives a
@@ -58,12 +58,12 @@ namespace ZenleRex.TaxEngine2014 {
                 tempFactor = ProrateFactor;
             }
             
-            this.DK();
+            processT3wp();
             
             // Each prorated credit picks its factor through IsNewImmigrant: tempFactor when it is
             // true, temp2Factor otherwise. For a bankrupt return flagged as a new immigrant,
             // tempFactor is still 1, so no proration applies.
-            drUserFederalTax.Line300 = (float)DolMultiply(SM, IsNewImmigrant ? tempFactor : temp2Factor);
+            drUserFederalTax.Line300 = (float)DolMultiply(LI_NON_BC, IsNewImmigrant ? tempFactor : temp2Factor);
             drUserFederalTax.Line301 = GetValue(engMgr.DataCache.UserFedWorkSheet, "Line310");
             drUserFederalTax.Line305 = this.GetValue(engMgr.DataCache.FS5, "L5039");
             drUserFederalTax.Line306 = GetValue(engMgr.DataCache.FS5, "L5052");
@@ -73,7 +73,7 @@ namespace ZenleRex.TaxEngine2014 {
             double q3u = GetMultiValue(engMgr.DataCache.T4, "Box359");
             q3u += GetMultiValue(engMgr.DataCache.T4, "Box359");
             
-            if (this.CI)
+            if (provinceFlag)
             {
                 this.ProcessSchedule10();
                 this.OB(true);
@@ -177,7 +177,7 @@ namespace ZenleRex.TaxEngine2014 {
             // 40000 gives 1200, used whenever OM is larger. Sub then yields the allowable medical
             // amount.
             q3u = userNetIncome.Line236 * 0.03;
-            drUserFederalTax.Line330_1 = q3u < OM ? q3u : OM;
+            drUserFederalTax.Line330_1 = q3u < GST_BC_TN ? q3u : GST_BC_TN;
             drUserFederalTax.Line330_2 = Sub(drUserFederalTax.Line330, drUserFederalTax.Line330_1);
             
             drUserFederalTax.Line331 = GetValue(engMgr.DataCache.FS5, "Line5110");
@@ -233,16 +233,16 @@ namespace ZenleRex.TaxEngine2014 {
                 drUserFederalTax.Line363 = totalIncome;
             }
             
-            if (drUserFederalTax.Line363 > FM)
+            if (drUserFederalTax.Line363 > GST_BC_ONE_TN)
             {
-                drUserFederalTax.Line363 = FM;
+                drUserFederalTax.Line363 = GST_BC_ONE_TN;
             }
 
             // Only one of L308 and L5031 is reported, depending on CI; the other is left at 0. A
             // 0.01 in L5034 forces L308 to 0.01 so that an empty line still carries a marker
             // value.
             this.Netfile.L308 = (this.Netfile.L5031 = 0.0);
-            if (this.CI)
+            if (provinceFlag)
             {
                 this.Netfile.L5031 = drUserFederalTax.Line308;
             }
@@ -294,20 +294,20 @@ namespace ZenleRex.TaxEngine2014 {
                 drUserFederalTax.Line352 = 22;
             }
 
-            this.XA();
-            this.AA();
+            ComputeFitness();
+            ComputeArt();
 
             // The per-unit amounts XM and AM are set by XA and AA, so those calls must come before
             // these products.
-            drUserFederalTax.Line366_2 = drUserFederalTax.Line366 * XM;
+            drUserFederalTax.Line366_2 = drUserFederalTax.Line366 * GST_BC_THREE_PLUS_TB;
 
-            drUserFederalTax.Line352_2 = drUserFederalTax.Line352 * AM;
+            drUserFederalTax.Line352_2 = drUserFederalTax.Line352 * GST_BC_THREE_PLUS_TN;
 
             drUserFederalTax.Line367 = DolMultiply(drUserFederalTax.Line366_2 + drUserFederalTax.Line352_2, IsNewImmigrant ? tempFactor : temp2Factor);
             
-            if (drUserFederalTax.Line369 > EM)
+            if (drUserFederalTax.Line369 > GST_BC_MIN_IN)
             {
-                drUserFederalTax.Line369 = EM;
+                drUserFederalTax.Line369 = GST_BC_MIN_IN;
             }
                     
             this.CB();
@@ -349,7 +349,7 @@ namespace ZenleRex.TaxEngine2014 {
             
             // Lines 375, 376 and 378 count only when CI is set. Otherwise they are zeroed so that
             // stale values do not reach the worksheet.
-            if (this.CI)
+            if (provinceFlag)
             {
                 q3u += drUserFederalTax.Line375;
                 q3u += drUserFederalTax.Line376;
@@ -360,7 +360,7 @@ namespace ZenleRex.TaxEngine2014 {
                 drUserFederalTax.Line375 = (drUserFederalTax.Line376 = (drUserFederalTax.Line378 = 0.0));
             }
             
-            this.EA(IsNewImmigrant ? tempFactor : temp2Factor);
+            ProcessTuitionTransferAmount(IsNewImmigrant ? tempFactor : temp2Factor);
 
             // This amount is prorated only by the bankruptcy factor, regardless of immigrant
             // status.
@@ -408,7 +408,7 @@ namespace ZenleRex.TaxEngine2014 {
             // gives 3000.
             drUserFederalTax.Line338 = DolMultiply(q3u, 0.15);
             drUserFederalTax.Line350 = drUserFederalTax.Line338 + drUserFederalTax.Line349;
-            this.OA();
+            ComputeEneryAndMinimunTaxFederal();
         }
 
         /// <summary>

@@ -230,7 +230,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     // The credit is computed only when someone 18 or older has a positive Line215
                     // and a base above BW. In every other case, all result lines are zeroed.
-                    if (line149P6 > BW)
+                    if (line149P6 > BC_INTEREST_ALTERATION)
                     {
                         Worksheet.Line452_1 = Sub(userNetIncome.Line236, S3Line124Offset + P479.RC310);
                         if (IsChecked(Netfile, "FXX20"))
@@ -267,9 +267,9 @@ namespace ZenleRex.TaxEngine2014
                         Worksheet.Line452_14 = DolMultiply((userNetIncome.Line215 + userFederalTax.Line332), 0.25);
                         // Line14 is 25% of Line215 plus Line332, capped at KW. It is then reduced
                         // by 5% of Line13; for example, 1000 less 5% of 4000 gives 800.
-                        if (Worksheet.Line452_14 > KW)
+                        if (Worksheet.Line452_14 > TUITION_BC_INTEREST)
                         {
-                            Worksheet.Line452_14 = KW;
+                            Worksheet.Line452_14 = TUITION_BC_INTEREST;
                         }
 
                         Worksheet.Line452_15 = DolMultiply(Worksheet.Line452_13, .05);
@@ -315,10 +315,10 @@ namespace ZenleRex.TaxEngine2014
                 {
                     // Part 1 runs only when the T4E country is 30, L90500 is nonzero, and adjusted
                     // net income exceeds BM. Otherwise all four Part 1 lines are zeroed.
-                    if ((userNetIncome.Line234 - userIncome.Line117 - userIncome.Line125 + userNetIncome.Line213 + userNetIncome.Line232_9) > BM)
+                    if ((userNetIncome.Line234 - userIncome.Line117 - userIncome.Line125 + userNetIncome.Line213 + userNetIncome.Line232_9) > GST_BC_HIN_SHAREAMT)
                     {
                         Worksheet.Line235_1_1 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, "L90500"), GetMultiValue(engMgr.DataCache.UserT4E, "L104500"));
-                        Worksheet.Line235_1_2 = Sub(userNetIncome.Line234, BM);
+                        Worksheet.Line235_1_2 = Sub(userNetIncome.Line234, GST_BC_HIN_SHAREAMT);
                         Worksheet.Line235_1_2 = Sub(Worksheet.Line235_1_2, userIncome.Line117);
                         Worksheet.Line235_1_2 = Sub(Worksheet.Line235_1_2, userIncome.Line125);
                         Worksheet.Line235_1_3 = Worksheet.Line235_1_1;
@@ -460,7 +460,7 @@ namespace ZenleRex.TaxEngine2014
                             + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, "L5006");
 
                     // B7650, B7700 and B7725 are added to Line7 only when CI is set.
-                    if (CI)
+                    if (provinceFlag)
                     {
                         schedule2.Line7 = schedule2.Line7
                            + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, "B7650")
@@ -540,9 +540,9 @@ namespace ZenleRex.TaxEngine2014
                 // exactly HW from raising the error.
                 if ((SpouseAge() >= 65) || GetString(userInfo, "L99999").Length == 0)
                 {
-                    if (schedule2.Line1 > (TaxProcessor.HW + 0.0001))
+                    if (schedule2.Line1 > (SAGE_CLAWBACK_MIN_2006 + 0.0001))
                     {
-                        engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)TaxProcessor.HW));
+                        engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)SAGE_CLAWBACK_MIN_2006));
                         bool notificationEnabled = engMgr.EnableInMemDbNotification;
                         engMgr.EnableInMemDbNotification = true;
                         schedule2.Line1 = 0;
@@ -558,10 +558,10 @@ namespace ZenleRex.TaxEngine2014
 
                 // Each cap below clears the line entirely rather than limiting it to the maximum,
                 // then reports the cap truncated to an integer.
-                if (schedule2.Line2 > TaxProcessor.NM)
+                if (schedule2.Line2 > GST_BC_TB)
                 {
                     schedule2.Line2 = 0;
-                    engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)TaxProcessor.NM));
+                    engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)GST_BC_TB));
                 }
 
                 // The Line3 cap depends on spouse age: line316Max1 at 18 or older, line316Max2
@@ -577,10 +577,10 @@ namespace ZenleRex.TaxEngine2014
                     engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)line316Max2));
                 }
 
-                if (schedule2.Line4 > TaxProcessor.TM)
+                if (schedule2.Line4 > GST_BC_ONE_MIN_IN)
                 {
                     schedule2.Line4 = 0;
-                    engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)TaxProcessor.TM));
+                    engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, "Fxx313", Convert.ToString((int)GST_BC_ONE_MIN_IN));
                 }
 
                 // Line9 is the transferred total (Line5) less the spouse's remaining amount
@@ -663,7 +663,7 @@ namespace ZenleRex.TaxEngine2014
                     + GetMultiValue(engMgr.DataCache.T5013, "L54220")
                     + GetT5008Amount();
             // T5 L62500 counts toward Line121_1 only when IsXX32() is false.
-            if (!IsXX32())
+            if (!IsCreditChecked())
                 schedule4.Line121_1 += GetT5Value("L62500");
 
             schedule4.Line121 = schedule4.Line121_1 + schedule4.Line121_2 + schedule4.Line121_3 + schedule4.Line121_4 + schedule4.Line121_5;

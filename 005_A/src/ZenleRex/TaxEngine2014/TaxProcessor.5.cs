@@ -50,8 +50,8 @@ namespace ZenleRex.TaxEngine2014
                 userNetIncome.Line210 = 0;
                 userIncome.Line116 = 0;
                 userFederalTax.Line314 = userFedWorkSheet.Line314_8;
-                if (userFederalTax.Line314 > NM)
-                    userFederalTax.Line314 = NM;
+                if (userFederalTax.Line314 > GST_BC_TB)
+                    userFederalTax.Line314 = GST_BC_TB;
 
                 engMgr.SetData("Form 1", "143", LINEAGE.UNTAXED_ELIGIBLE_PENSION);
 
@@ -88,7 +88,7 @@ namespace ZenleRex.TaxEngine2014
 
             if (flagPrimary)
             {
-                BE();
+                CalculateLine314Worksheet();
                 dr.L6802 = GetValue(engMgr.DataCache.UserFedWorkSheet, "Line320");
                 if (UserAge() >= 65)
                     dr.L6806 = engMgr.GetMultiValue(engMgr.DataCache.T4ARCA, "L021");
@@ -146,13 +146,13 @@ namespace ZenleRex.TaxEngine2014
                         // When L6806 is capped, the primary's L6804_1 scales AI by the same ratio,
                         // e.g. 6950 of 10000 keeps 69.5% of AI.
                         double rt = dr.L_BB / dr.L6806;
-                        dr.L6804_1 = XI + AI * rt;
+                        dr.L6804_1 = workValue1 + workValue2 * rt;
                     }
                 }
             }
             else if (flagPrimary)
             {
-                dr.L6804_1 = XI + AI;
+                dr.L6804_1 = workValue1 + workValue2;
             }
 
             dr.L_CC = dr.L6802 + dr.L_BB;
@@ -206,8 +206,8 @@ namespace ZenleRex.TaxEngine2014
             {
                 dr.L_H = Sub(dr.L_CC, dr.L_JJ);
                 userFederalTax.Line314 = dr.L_H;
-                if (userFederalTax.Line314 > NM)
-                    userFederalTax.Line314 = NM;
+                if (userFederalTax.Line314 > GST_BC_TB)
+                    userFederalTax.Line314 = GST_BC_TB;
 
                 dr.L_L = 0;
                 dr.L_J = 0;
@@ -266,8 +266,8 @@ namespace ZenleRex.TaxEngine2014
                 dr.L_L = dr.L_J + dr.L_K;
 
                 userFederalTax.Line314 = dr.L_L;
-                if (userFederalTax.Line314 > NM)
-                    userFederalTax.Line314 = NM;
+                if (userFederalTax.Line314 > GST_BC_TB)
+                    userFederalTax.Line314 = GST_BC_TB;
             }
 
             // dRate stays zero when L_CC is zero, so the next line never divides by zero.
@@ -334,9 +334,9 @@ namespace ZenleRex.TaxEngine2014
             dr.Line6 = dr.Line1;
             dr.Line7 = dr.Line25 = dr.L6834;
 
-            dr.Line9 = DolMultiply(dr.Line7, TW);
+            dr.Line9 = DolMultiply(dr.Line7, BC_INTEREST_MULTIPLIER1);
             dr.Line8 = Sub(dr.Line6, dr.Line7);
-            dr.Line10 = DolMultiply(dr.Line8, UW);
+            dr.Line10 = DolMultiply(dr.Line8, BC_INTEREST_MULTIPLIER2);
 
             dr.Line11 = dr.Line9 + dr.Line10;
             dr.Line12 = Sub(dr.Line5, dr.Line11);
@@ -435,14 +435,14 @@ namespace ZenleRex.TaxEngine2014
             if (processor != null)
                 processor.ProcessForm();
 
-            ME(false);
+            recalc(false);
         }
 
         private double PensionBaseAmount
         {
             get
             {
-                double rt = ZM;
+                double rt = GST_BC_THREE_PLUS_AMT;
 
                 return rt;
             }
@@ -476,13 +476,13 @@ namespace ZenleRex.TaxEngine2014
                     DED = false;
             }
 
-            benefit = ZM;
+            benefit = GST_BC_THREE_PLUS_AMT;
             string strProvince = engMgr.DataCache.UserInfo.Rows[0]["L1014"].ToString();
 
             try
             {
                 TaxDataRep.FS8Row dr = engMgr.DataCache.FS8.Rows[rowId] as TaxDataRep.FS8Row;
-                if (userAge < 65 || userAge > 70 || CI)
+                if (userAge < 65 || userAge > 70 || provinceFlag)
                 {
                     dr.L372 = 0;
                     dr.L374 = 0;
@@ -630,32 +630,32 @@ namespace ZenleRex.TaxEngine2014
                     double PR = (RN - age) / 12.00;
                     double T4A = GetMultiValue(engMgr.DataCache.T4, "L021");       //T4A Amount
                     double otherBenefit = EK;
-                    if ((T4A + otherBenefit) <= UM * PR)
+                    if ((T4A + otherBenefit) <= GST_BC_ONE_HIN_SHAREAMT * PR)
                     {
-                        benefit = ZM * PR;
+                        benefit = GST_BC_THREE_PLUS_AMT * PR;
                     }
                     else
                     {
                         double janY01 = 0.0;
                         if (nD01 > -1)
                             janY01 = 12 - nD01;
-                        double z1 = T4A + otherBenefit - (UM * PR);
+                        double z1 = T4A + otherBenefit - (GST_BC_ONE_HIN_SHAREAMT * PR);
                         double bit = janY01;
                         if (janY01 < jan1st)
                             bit = jan1st;
-                        double PRX = ZM * ((age2 - bit) / 12.00);
+                        double PRX = GST_BC_THREE_PLUS_AMT * ((age2 - bit) / 12.00);
                         double z2 = z1;
                         if (z1 > PRX)
                             z2 = PRX;
-                        benefit = ZM * PR + z2;
+                        benefit = GST_BC_THREE_PLUS_AMT * PR + z2;
                     }
 
                     // The benefit is kept to at most ZM, and a negative result is reset to the
                     // full ZM rather than zero.
-                    if (benefit > ZM)
-                        benefit = ZM;
+                    if (benefit > GST_BC_THREE_PLUS_AMT)
+                        benefit = GST_BC_THREE_PLUS_AMT;
                     if (benefit < 0)
-                        benefit = ZM;
+                        benefit = GST_BC_THREE_PLUS_AMT;
                 }
 
                 // These hold the largest L012 and L029 values across all T4AP rows; unreadable
@@ -796,9 +796,9 @@ namespace ZenleRex.TaxEngine2014
 
                 if (noDB && noInsurance)
                     return true;
-                if (CI && noDB)
+                if (provinceFlag && noDB)
                     return true;
-                if (!CI && noInsurance)
+                if (!provinceFlag && noInsurance)
                     return true;
                 else
                     return false;

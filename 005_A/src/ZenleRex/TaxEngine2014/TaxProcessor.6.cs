@@ -63,7 +63,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                 }
             }
-            insurable = insurable > GM ? GM : insurable;
+            insurable = insurable > GST_HIN_CREDITAMT ? GST_HIN_CREDITAMT : insurable;
             userTaxResult.Line450_1 = insurable;
             // isExempt holds only the last row's flag; 1.0 marks an exempt filer with no insurable
             // earnings rather than a zero.
@@ -78,13 +78,13 @@ namespace ZenleRex.TaxEngine2014
             userTaxResult.Line450_2 = GetMultiValue(engMgr.DataCache.UserT4F, A.FI.M(3658)) + GetMultiValue(engMgr.DataCache.T4, A.FI.M(14351)) + extraInsurable;
             // Line450_2 is limited to whatever room is left under the maximum GM, e.g. GM 48600
             // with 45000 insurable leaves 3600.
-            if (insurable >= GM)
+            if (insurable >= GST_HIN_CREDITAMT)
             {
                 userTaxResult.Line450_2 = 0.0;
             }
-            else if (GM - insurable < userTaxResult.Line450_2)
+            else if (GST_HIN_CREDITAMT - insurable < userTaxResult.Line450_2)
             {
-                userTaxResult.Line450_2 = Sub(GM, insurable);
+                userTaxResult.Line450_2 = Sub(GST_HIN_CREDITAMT, insurable);
             }
             rows = GetRows(A.FI.M(5702));
             foreach (DataRow row in rows)
@@ -104,9 +104,9 @@ namespace ZenleRex.TaxEngine2014
             t2204.Ei2_1 = fs13.Line1;
             t2204.Ei2 = t2204.Ei2_1 + t2204.Ei2_2;
             t2204.Ei3 = t2204.Ei1 + t2204.Ei2;
-            t2204.Ei3 = t2204.Ei3 > GM ? GM : t2204.Ei3;
+            t2204.Ei3 = t2204.Ei3 > GST_HIN_CREDITAMT ? GST_HIN_CREDITAMT : t2204.Ei3;
             // Earnings below the threshold CW are treated as zero, so no premium is required.
-            t2204.Ei3 = t2204.Ei3 < CW ? 0.0 : t2204.Ei3;
+            t2204.Ei3 = t2204.Ei3 < GST_CR250_NON_BC ? 0.0 : t2204.Ei3;
             t2204.Ei4 = GetMultiValue(engMgr.DataCache.T4, A.FI.M(4500)) + GetMultiValue(engMgr.DataCache.UserT4F, A.FI.M(4500));
             t2204.Ei9 = t2204.Ei4;
             Netfile.L5028 = t2204.Ei4;
@@ -119,7 +119,7 @@ namespace ZenleRex.TaxEngine2014
             }
             t2204.Ei5 = fs13.Line10;
             t2204.Ei6 = t2204.Ei4 + t2204.Ei5;
-            t2204.Ei7 = Sub(t2204.Ei3, CW);
+            t2204.Ei7 = Sub(t2204.Ei3, GST_CR250_NON_BC);
             t2204.Ei8 = Sub(t2204.Ei6, t2204.Ei7);
             insurable = t2204.Ei1;
             // Insurable earnings under 2000 owe no premium, so the premium computed from them
@@ -132,18 +132,18 @@ namespace ZenleRex.TaxEngine2014
             {
                 // The rate and cap differ by residence: MW with cap WW outside Quebec, IW with cap
                 // RW in Quebec.
-                t2204.Ei10 = DolMultiply(insurable, MW);
-                if (t2204.Ei10 > WW)
+                t2204.Ei10 = DolMultiply(insurable, CR_MAX_T778_CLAIM_RATE);
+                if (t2204.Ei10 > CR_MAX_T778_CLAIM_AMOUNT)
                 {
-                    t2204.Ei10 = WW;
+                    t2204.Ei10 = CR_MAX_T778_CLAIM_AMOUNT;
                 }
             }
             else
             {
-                t2204.Ei10 = DolMultiply(insurable, IW);
-                if (t2204.Ei10 > RW)
+                t2204.Ei10 = DolMultiply(insurable, CR_MAX_T2201_CLAIM_RATE);
+                if (t2204.Ei10 > CR_MAX_T2201_CLAIM_AMOUNT)
                 {
-                    t2204.Ei10 = RW;
+                    t2204.Ei10 = CR_MAX_T2201_CLAIM_AMOUNT;
                 }
             }
             t2204.Ei11 = Sub(t2204.Ei9, t2204.Ei10);
@@ -279,13 +279,13 @@ namespace ZenleRex.TaxEngine2014
                     earnings = 0.0;
                     pensionable = 0.0;
                 }
-                if (pensionable > UM)
+                if (pensionable > GST_BC_ONE_HIN_SHAREAMT)
                 {
-                    pensionable = UM;
+                    pensionable = GST_BC_ONE_HIN_SHAREAMT;
                 }
-                if (earnings > UM)
+                if (earnings > GST_BC_ONE_HIN_SHAREAMT)
                 {
-                    earnings = UM;
+                    earnings = GST_BC_ONE_HIN_SHAREAMT;
                 }
                 if (isQuebecRow)
                 {
@@ -316,7 +316,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 if (cppMonths < 12.0)
                 {
-                    Netfile.L5549 = DolMultiply(UM, cppMonths / 12d);
+                    Netfile.L5549 = DolMultiply(GST_BC_ONE_HIN_SHAREAMT, cppMonths / 12d);
                 }
                 else
                 {
@@ -324,7 +324,7 @@ namespace ZenleRex.TaxEngine2014
                 }
                 if (qppMonths < 12.0)
                 {
-                    Netfile.L5548 = DolMultiply(UM, qppMonths / 12d);
+                    Netfile.L5548 = DolMultiply(GST_BC_ONE_HIN_SHAREAMT, qppMonths / 12d);
                 }
                 else
                 {
@@ -359,9 +359,9 @@ namespace ZenleRex.TaxEngine2014
                 Netfile.L5033 = engMgr.GetMultiValue(engMgr.DataCache.T4, A.FI.M(4474));
                 Netfile.L5034 = engMgr.GetMultiValue(engMgr.DataCache.T4, A.FI.M(3658));
             }
-            if (Netfile.L5554 > UM)
+            if (Netfile.L5554 > GST_BC_ONE_HIN_SHAREAMT)
             {
-                Netfile.L5554 = UM;
+                Netfile.L5554 = GST_BC_ONE_HIN_SHAREAMT;
             }
             if (Zero(Netfile.L5034))
             {
@@ -395,7 +395,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // The CI and non-CI branches are exclusive; the early return only skips the second
             // branch, which could not run anyway when CI is true.
-            if (CI)
+            if (provinceFlag)
             {
                 if (Zero(Netfile.L5548))
                 {
@@ -409,7 +409,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                 }
             }
-            if (!CI)
+            if (!provinceFlag)
             {
                 if (Zero(Netfile.L5549))
                 {
@@ -461,10 +461,10 @@ namespace ZenleRex.TaxEngine2014
             double earnings;
 
             bool monthsAdjusted = false;
-            double exemption = ZM;
+            double exemption = GST_BC_THREE_PLUS_AMT;
             int qppMonths = 12;
             bool otherFlag = false;
-            int cppMonths = DB(false, isQuebec, out monthsAdjusted, out exemption, out qppMonths, out otherFlag);
+            int cppMonths = GetOASF(false, isQuebec, out monthsAdjusted, out exemption, out qppMonths, out otherFlag);
             rc381.LineA = 12;
             rc381.LineB = 12;
             // Months default to a full year; only a non-zero CPP month count or an adjustment from
@@ -474,8 +474,8 @@ namespace ZenleRex.TaxEngine2014
                 rc381.LineA = cppMonths;
                 rc381.LineB = qppMonths;
             }
-            rc381.Line1_1 = DolMultiply(UM, rc381.LineA / 12d);
-            rc381.Line1_2 = DolMultiply(UM, rc381.LineB / 12d);
+            rc381.Line1_1 = DolMultiply(GST_BC_ONE_HIN_SHAREAMT, rc381.LineA / 12d);
+            rc381.Line1_2 = DolMultiply(GST_BC_ONE_HIN_SHAREAMT, rc381.LineB / 12d);
             double cppEarnings = 0.0;
             double qppEarnings = 0.0;
             DataRowCollection rows = GetRows(A.FI.M(1068));
@@ -493,9 +493,9 @@ namespace ZenleRex.TaxEngine2014
                             {
                                 earnings = Convert.ToDouble(row[A.FI.M(4422)]);
                                 earnings += Convert.ToDouble(row[A.FI.M(1073)]);
-                                if (earnings > UM)
+                                if (earnings > GST_BC_ONE_HIN_SHAREAMT)
                                 {
-                                    earnings = UM;
+                                    earnings = GST_BC_ONE_HIN_SHAREAMT;
                                 }
                             }
                         }
@@ -519,13 +519,13 @@ namespace ZenleRex.TaxEngine2014
             YB(age, rc381.LineA, rc381.LineB, out cppAmount, out qppAmount);
             rc381.Line1_3 = cppAmount;
             rc381.Line1_4 = qppAmount;
-            if (qppEarnings > UM)
+            if (qppEarnings > GST_BC_ONE_HIN_SHAREAMT)
             {
-                qppEarnings = UM;
+                qppEarnings = GST_BC_ONE_HIN_SHAREAMT;
             }
-            if (cppEarnings > UM)
+            if (cppEarnings > GST_BC_ONE_HIN_SHAREAMT)
             {
-                cppEarnings = UM;
+                cppEarnings = GST_BC_ONE_HIN_SHAREAMT;
             }
             rc381.Line1_5 = rc381.Line1_3 + rc381.Line1_4;
             rc381.Line1_6 = rc381.Line1_3;
@@ -554,7 +554,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 rc381.Line1_12 = rc381.Line1_11;
             }
-            rc381.Line1_14 = DolMultiply(ZM, rc381.LineA / 12d);
+            rc381.Line1_14 = DolMultiply(GST_BC_THREE_PLUS_AMT, rc381.LineA / 12d);
             rc381.Line1_15 = DolMultiply(rc381.Line1_14, rc381.Line1_8);
             rc381.Line1_16 = Sub(rc381.Line1_12, rc381.Line1_15);
             // 0.0495 is applied to earnings above the prorated exemption, giving the CPP
@@ -571,7 +571,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 rc381.Line1_22 = rc381.Line1_21;
             }
-            rc381.Line1_23 = DolMultiply(ZM, rc381.LineB / 12d);
+            rc381.Line1_23 = DolMultiply(GST_BC_THREE_PLUS_AMT, rc381.LineB / 12d);
             rc381.Line1_24 = rc381.Line1_15;
             rc381.Line1_25 = Sub(rc381.Line1_23, rc381.Line1_24);
             rc381.Line1_26 = Sub(rc381.Line1_22, rc381.Line1_25);
@@ -630,12 +630,12 @@ namespace ZenleRex.TaxEngine2014
                 if (Netfile.L5030 == 5)
                 {
                     double pensionable = Netfile.L5549 + Netfile.L5548;
-                    if (pensionable > UM)
+                    if (pensionable > GST_BC_ONE_HIN_SHAREAMT)
                     {
-                        pensionable = UM;
+                        pensionable = GST_BC_ONE_HIN_SHAREAMT;
                     }
                     pensionable = DolMultiply(pensionable, rc381.LineA / 12d);
-                    pensionable = Sub(pensionable, DolMultiply(ZM, rc381.LineA / 12d));
+                    pensionable = Sub(pensionable, DolMultiply(GST_BC_THREE_PLUS_AMT, rc381.LineA / 12d));
                     // The 20.2020… and 19.3236… factors are the inverses of 0.0495 and 0.05175,
                     // turning contributions back into the earnings they covered; 1000 of CPP
                     // contribution maps to about 20202.

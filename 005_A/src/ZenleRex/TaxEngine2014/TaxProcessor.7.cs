@@ -15,7 +15,7 @@ namespace ZenleRex.TaxEngine2014
 		/// Only the row at rowId is processed. If that row is missing, nothing is written, so
 		/// values from an earlier run stay in place.
 		/// </summary>
-		private void ProcessT778()
+		private void ProcessT626()
 		{
 			TaxDataRep.T626Row t626Row = this.engMgr.DataCache.T626.Rows[this.rowId] as TaxDataRep.T626Row;
 			if (t626Row == null)
@@ -232,7 +232,7 @@ namespace ZenleRex.TaxEngine2014
 				return;
 			}
 			// The year field is stamped on every run.
-			tl2Row.year = this.GW;
+			tl2Row.year = taxYearText;
 			double num = 0.0;
 			// Each loop adds seven numbered fields, for example L851..L857 and L85x1..L85x7.
 			for (int i = 1; i <= 7; i++)
@@ -478,7 +478,7 @@ namespace ZenleRex.TaxEngine2014
 				this.userNetFederalTax.Line418_1 = t1172Row.Line13;
 			}
 			// With CI set, 60 % of whichever amount was used overrides Line418_1.
-			if (this.CI)
+			if (provinceFlag)
 			{
 				if (!this.Zero(t1172Row.Line10))
 				{

@@ -38,12 +38,12 @@ namespace ZenleRex.TaxEngine2014
 
             rowT778.LineD21_1 = userNetIncomeLine + userNetIncome.Line235;
 
-            Boolean infirm = TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_01Column.ColumnName) ||
-                             TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_11Column.ColumnName) ||
-                             TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_21Column.ColumnName) ||
-                             TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_31Column.ColumnName) ||
-                             TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_41Column.ColumnName) ||
-                             TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_51Column.ColumnName);
+            Boolean infirm = IsChecked(rowT778, TaxDataRep.UserT778.LineA1_01Column.ColumnName) ||
+                             IsChecked(rowT778, TaxDataRep.UserT778.LineA1_11Column.ColumnName) ||
+                             IsChecked(rowT778, TaxDataRep.UserT778.LineA1_21Column.ColumnName) ||
+                             IsChecked(rowT778, TaxDataRep.UserT778.LineA1_31Column.ColumnName) ||
+                             IsChecked(rowT778, TaxDataRep.UserT778.LineA1_41Column.ColumnName) ||
+                             IsChecked(rowT778, TaxDataRep.UserT778.LineA1_51Column.ColumnName);
 
             ClaimingT778Credit = !theSpouceLower;
 
@@ -76,9 +76,9 @@ namespace ZenleRex.TaxEngine2014
                     // name, except LineB10 and LineB22. With B9 as an example, B91 and B9_1 are
                     // both cleared.
                     if ((dc.ColumnName.Length >= 4 &&
-                        (dc.ColumnName.Substring(0, 4).Equals(TaxDataRep.UserT778Row.LineB9Column.ColumnName) &&
-                        !(dc.ColumnName.Equals(TaxDataRep.UserT778Row.LineB10Column.ColumnName) ||
-                        dc.ColumnName.Equals(TaxDataRep.UserT778Row.LineB22Column.ColumnName)))))
+                        (dc.ColumnName.Substring(0, 4).Equals(TaxDataRep.UserT778.LineB9Column.ColumnName) &&
+                        !(dc.ColumnName.Equals(TaxDataRep.UserT778.LineB10Column.ColumnName) ||
+                        dc.ColumnName.Equals(TaxDataRep.UserT778.LineB22Column.ColumnName)))))
                     {
                         // Column types differ, so string columns are emptied and numeric columns
                         // are zeroed. Writing 0 to a string column, or "" to a numeric one, would
@@ -129,7 +129,7 @@ namespace ZenleRex.TaxEngine2014
                             {
                                 if (!aDownRow.IsinfirmNull() && aDownRow.infirm.Equals("Y"))
                                 {
-                                    if (aDownRow.IsrelatNull() || IsT778Dependant(aDownRow.relat))
+                                    if (aDownRow.IsrelatNull() || IsNS(aDownRow.relat))
                                     {
                                         rowT778.LineB2_2++;
                                         Netfile.L9972 += downValue;
@@ -147,7 +147,7 @@ namespace ZenleRex.TaxEngine2014
                             else if ((age <= 16 && age > 6) ||
                                      (age <= 17 && !aDownRow.IsinfirmNull() && aDownRow.infirm.Equals("N")))  
                             {
-                                if (aDownRow.IsrelatNull() || IsT778Dependant(aDownRow.relat))
+                                if (aDownRow.IsrelatNull() || IsNS(aDownRow.relat))
                                 {
                                     rowT778.LineB3_1++;
                                     Netfile.L9971 += downValue;
@@ -190,7 +190,7 @@ namespace ZenleRex.TaxEngine2014
                 TaxDataRep.UserT1Line130Row t1Line130 = engMgr.DataCache.UserT1Line130.Rows[rowId] as TaxDataRep.UserT1Line130Row;
 
                 rowT778.LineB6_2 = userIncome.Line101 + userIncome.Line104 
-                    + GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4ARow.box18Column.ColumnName) + t1Line130.L105_T + userIncome.Line152;
+                    + GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4A.box18Column.ColumnName) + t1Line130.L105_T + userIncome.Line152;
 
                 // Self-employment lines are added only when they are positive, so a business loss
                 // never lowers earned income.
@@ -231,12 +231,12 @@ namespace ZenleRex.TaxEngine2014
                 {
                     TaxDataRep.UserT778Row spouceRowT778 = engMgr.SpouseEngineMgr.DataCache.UserT778.Rows[rowId] as TaxDataRep.UserT778Row;
 
-                    Boolean thisInfirm = TaxProcessor.IsChecked(spouceRowT778, TaxDataRep.UserT778Row.LineA1_01Column.ColumnName) ||
-                             TaxProcessor.IsChecked(spouceRowT778, TaxDataRep.UserT778Row.LineA1_11Column.ColumnName) ||
-                             TaxProcessor.IsChecked(spouceRowT778, TaxDataRep.UserT778Row.LineA1_21Column.ColumnName) ||
-                             TaxProcessor.IsChecked(spouceRowT778, TaxDataRep.UserT778Row.LineA1_31Column.ColumnName) ||
-                             TaxProcessor.IsChecked(spouceRowT778, TaxDataRep.UserT778Row.LineA1_41Column.ColumnName) ||
-                             TaxProcessor.IsChecked(spouceRowT778, TaxDataRep.UserT778Row.LineA1_51Column.ColumnName);
+                    Boolean thisInfirm = IsChecked(spouceRowT778, TaxDataRep.UserT778.LineA1_01Column.ColumnName) ||
+                             IsChecked(spouceRowT778, TaxDataRep.UserT778.LineA1_11Column.ColumnName) ||
+                             IsChecked(spouceRowT778, TaxDataRep.UserT778.LineA1_21Column.ColumnName) ||
+                             IsChecked(spouceRowT778, TaxDataRep.UserT778.LineA1_31Column.ColumnName) ||
+                             IsChecked(spouceRowT778, TaxDataRep.UserT778.LineA1_41Column.ColumnName) ||
+                             IsChecked(spouceRowT778, TaxDataRep.UserT778.LineA1_51Column.ColumnName);
 
                     if (thisInfirm)
                         rowT778.LineB8 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserNetIncome, TaxDataRep.UserNetIncome.Line236_2Column.ColumnName);
@@ -261,16 +261,16 @@ namespace ZenleRex.TaxEngine2014
 
                     rowT778.LineC10 = DolMultiply(rowT778.LineC4, 0.025);
 
-                    if (TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_01Column.ColumnName))
+                    if (IsChecked(rowT778, TaxDataRep.UserT778.LineA1_01Column.ColumnName))
                         rowT778.LineC11 = rowT778.LineC11_1 * rowT778.LineC10;
                     else
                         rowT778.LineC11 = 0;
 
-                    if (TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_11Column.ColumnName) ||
-                        TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_21Column.ColumnName) ||
-                        TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_31Column.ColumnName) ||
-                        TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_41Column.ColumnName) ||
-                        TaxProcessor.IsChecked(rowT778, TaxDataRep.UserT778Row.LineA1_51Column.ColumnName))
+                    if (IsChecked(rowT778, TaxDataRep.UserT778.LineA1_11Column.ColumnName) ||
+                        IsChecked(rowT778, TaxDataRep.UserT778.LineA1_21Column.ColumnName) ||
+                        IsChecked(rowT778, TaxDataRep.UserT778.LineA1_31Column.ColumnName) ||
+                        IsChecked(rowT778, TaxDataRep.UserT778.LineA1_41Column.ColumnName) ||
+                        IsChecked(rowT778, TaxDataRep.UserT778.LineA1_51Column.ColumnName))
                         rowT778.LineC12 = rowT778.LineC12_1 * rowT778.LineC10;
                     else
                         rowT778.LineC12 = 0;
@@ -286,14 +286,14 @@ namespace ZenleRex.TaxEngine2014
                     rowT778.LineC4 = rowT778.LineC10 = 0;
             }
 
-            ProcessDependExpHeader();
+            processT3wp();
 
             // Part D runs only when earned income was the binding limit (B6 equals B7) and
             // provbox1 on Schedule 11 is non-zero. It then overwrites the UserInfo value with
             // LineD25.
             if (DblEqual(rowT778.LineB6, rowT778.LineB7))
             {
-                if (Nzero(GetValue(engMgr.DataCache.UserSchedule11, TaxDataRep.UserSchedule11Row.provbox1Column.ColumnName)))
+                if (Nzero(GetValue(engMgr.DataCache.UserSchedule11, TaxDataRep.UserSchedule11.provbox1Column.ColumnName)))
                 {
                     rowT778.LineD15 = DolMultiply(rowT778.LineB4, 0.025);
                     rowT778.LineD16 = rowT778.LineD16_1 * rowT778.LineD15;
@@ -408,14 +408,14 @@ namespace ZenleRex.TaxEngine2014
                 engMgr.ReportError(TaxEngineSeverity.ERROR, MSGID.L9913);
             }
 
-            if (GetString(Netfile, TaxDataRep.NETFILERow.Line02006Column.ColumnName).Equals("F"))  // Gender
+            if (GetString(Netfile, TaxDataRep.NETFILE.Line02006Column.ColumnName).Equals("F"))  // Gender
                 Netfile.L5030 = 5;
             else
                 Netfile.L5030 = 0;
 
             if (IsMaried)
             {
-                if (GetString(Netfile, TaxDataRep.NETFILERow.L5033Column.ColumnName).Equals("Y"))
+                if (GetString(Netfile, TaxDataRep.NETFILE.L5033Column.ColumnName).Equals("Y"))
                 {
                     Netfile.L5529 = 1;
                 }
@@ -427,7 +427,7 @@ namespace ZenleRex.TaxEngine2014
 
             if (IsMaried)
             {
-                if (GetString(Netfile, TaxDataRep.NETFILERow.L7210Column.ColumnName).Equals("Y"))
+                if (GetString(Netfile, TaxDataRep.NETFILE.L7210Column.ColumnName).Equals("Y"))
                 {
                     Netfile.L5527 = 1;
                 }
@@ -439,10 +439,10 @@ namespace ZenleRex.TaxEngine2014
 
             // ProcessDependExpHeader runs only when FARMER_EXEMPTION switches state, and switching
             // it off also clears age-65 amounts and Line303. L5522 holds the last state.
-            if (GetString(Netfile, TaxDataRep.NETFILERow.FARMER_EXEMPTIONColumn.ColumnName).Equals("Y"))
+            if (GetString(Netfile, TaxDataRep.NETFILE.FARMER_EXEMPTIONColumn.ColumnName).Equals("Y"))
             {
                 if (Netfile.L5522 == 0)
-                    ProcessDependExpHeader();
+                    processT3wp();
 
                 Netfile.L5522 = 1;
             }
@@ -450,9 +450,9 @@ namespace ZenleRex.TaxEngine2014
             {
                 if (Netfile.L5522 == 1)
                 {
-                    ClearAge65();
+                    processT3j();
                     userFederalTax.Line303 = 0;
-                    ProcessDependExpHeader();
+                    processT3wp();
                 }
                 Netfile.L5522 = 0;
             }
@@ -463,8 +463,8 @@ namespace ZenleRex.TaxEngine2014
         #region Handle Age 65
         private void HandleAge65PenFor()
         {
-            ClearAge65();
-            ProcessAge65();
+            processT3j();
+            processPensionAdjustment();
         }
         #endregion
 
@@ -479,7 +479,7 @@ namespace ZenleRex.TaxEngine2014
                 userNetIncome.Line219 += T1M_Row(i);
             }
 
-            Line219_1_Change(false);
+            recalc(false);
         }
 
         private double T1M_Row(int rowIndex)
@@ -506,7 +506,7 @@ namespace ZenleRex.TaxEngine2014
 
             // The row total is the sum of the columns named Inc1 through Inc15.
             for (int i = 1; i <= 15; i++)
-                lineVal += GetValue(engMgr.DataCache.T1M, TaxDataRep.T1MRow.IncColumn.ColumnName + i, rowIndex);
+                lineVal += GetValue(engMgr.DataCache.T1M, TaxDataRep.T1M.IncColumn.ColumnName + i, rowIndex);
 
             theRow.Line16 = lineVal;
             theRow.Line18 = Sub(theRow.Line16, theRow.Line17);
@@ -529,7 +529,7 @@ namespace ZenleRex.TaxEngine2014
             if (row5004 == null)
                 return;
 
-            row5004.Year = GW;
+            row5004.Year = taxYearText;
             row5004.L6765 = row5004.Amt1 + row5004.Amt2 + row5004.Amt3 + row5004.Amt4 + row5004.Amt5 + row5004.Amt6 +
                          row5004.Amt7 + row5004.Amt8 + row5004.Amt9;
         }
@@ -630,7 +630,7 @@ namespace ZenleRex.TaxEngine2014
         #region Handle QC2013
         private void HandleQc2013(string colName)
         {
-            if (colName.Equals(TaxDataRep.UserT4ARow.L23CColumn.ColumnName))
+            if (colName.Equals(TaxDataRep.UserT4A.L23CColumn.ColumnName))
             {
                 TaxFormProcessor t4aROE = engMgr.GetProcessor("exp0", (int)TaxForm.QC2013_1);
                 if (t4aROE != null)
@@ -640,7 +640,7 @@ namespace ZenleRex.TaxEngine2014
                         return;
                 }
             }
-            else if (colName.Equals(TaxDataRep.UserT4ARow.L23DColumn.ColumnName))
+            else if (colName.Equals(TaxDataRep.UserT4A.L23DColumn.ColumnName))
             {
                 TaxFormProcessor t4aPP = engMgr.GetProcessor("exp0", (int)TaxForm.QC2013_2);
                 if (t4aPP != null)
@@ -650,7 +650,7 @@ namespace ZenleRex.TaxEngine2014
                         return;
                 }
             }
-            else if (colName.Equals(TaxDataRep.UserT4ARow.L23EColumn.ColumnName))
+            else if (colName.Equals(TaxDataRep.UserT4A.L23EColumn.ColumnName))
             {
                 TaxFormProcessor t4aIIPR = engMgr.GetProcessor("exp0", (int)TaxForm.QC2013_3);
                 if (t4aIIPR != null)
@@ -662,7 +662,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else if (colName.Equals(TaxDataRep.UserInfo.TableName))
             {
-                if (GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4ARow.L23CColumn.ColumnName) > 0)
+                if (GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4A.L23CColumn.ColumnName) > 0)
                 {
                     TaxFormProcessor t4aROE = engMgr.GetProcessor("exp0", (int)TaxForm.QC2013_1);
                     if (t4aROE != null)
@@ -670,7 +670,7 @@ namespace ZenleRex.TaxEngine2014
                         String output = t4aROE.ProcessForm();
                     }
                 }
-                if (GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4ARow.L23DColumn.ColumnName) > 0)
+                if (GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4A.L23DColumn.ColumnName) > 0)
                 {
                     TaxFormProcessor t4aPP = engMgr.GetProcessor("exp0", (int)TaxForm.QC2013_2);
                     if (t4aPP != null)
@@ -678,7 +678,7 @@ namespace ZenleRex.TaxEngine2014
                         String output = t4aPP.ProcessForm();
                     }
                 }
-                if (GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4ARow.L23EColumn.ColumnName) > 0)
+                if (GetMultiValue(engMgr.DataCache.UserT4A, TaxDataRep.UserT4A.L23EColumn.ColumnName) > 0)
                 {
                     TaxFormProcessor t4aIIPR = engMgr.GetProcessor("exp0", (int)TaxForm.QC2013_3);
                     if (t4aIIPR != null)
@@ -725,7 +725,7 @@ namespace ZenleRex.TaxEngine2014
             rowRC71.B2 = Sub(refund, 300) * 0.95;
             rowRC71.B3 = rowRC71.B1 + rowRC71.B2;
 
-            if (TaxProcessor.IsChecked(rowRC71, TaxDataRep.RC71Row.ApplyColumn.ColumnName))
+            if (IsChecked(rowRC71, TaxDataRep.RC71.ApplyColumn.ColumnName))
             {
                 // When RC71 is applied, L6507 is raised to at least B3 but is never lowered. While
                 // loading, it is kept as stored.
@@ -779,9 +779,9 @@ namespace ZenleRex.TaxEngine2014
         #region Handle T90015
         private void ProcessT90015Change(object sender, TaxEngineManager.ProcessColumnChangedEventArgs columnChangeEvent)
         {
-            if (LW)
+            if (isActive)
             {
-                ProcessRow(columnChangeEvent.tableName, columnChangeEvent.columnName, columnChangeEvent.row);
+                process(columnChangeEvent.tableName, columnChangeEvent.columnName, columnChangeEvent.row);
             }
         }
         #endregion
@@ -973,7 +973,7 @@ namespace ZenleRex.TaxEngine2014
                 colName.Equals(TaxDataRep.UserInfo.LineP_ChildCareColumn.ColumnName) ||
                 colName.Equals(TaxDataRep.UserInfo.DisabilityAmtTransferColumn.ColumnName))
             {
-                HandleTuitionSchedule11();
+                fireStatusUpdateEvent();
             }
 
             if (!userInfo.IsCitizenNull())
@@ -982,7 +982,7 @@ namespace ZenleRex.TaxEngine2014
                     userInfo.ElectionsCanada = string.Empty;
             }
 
-            if (TaxApplication.ProductVersion != TaxApp.TaxBasic)
+            if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
                 ProcessRC71();
 
             if (!IsMaried)
@@ -1014,7 +1014,7 @@ namespace ZenleRex.TaxEngine2014
             }
 
             if (colName.Equals(TaxDataRep.UserInfo.GSTCreditColumn.ColumnName))
-                HandleTuitionSchedule11();
+                fireStatusUpdateEvent();
         }
         #endregion
     }

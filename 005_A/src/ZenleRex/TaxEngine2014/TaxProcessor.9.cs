@@ -634,7 +634,7 @@ namespace ZenleRex.TaxEngine2014
                                 }
                             case 11:
                                 {
-                                    processDeductionsAndCredits();
+                                    ProcessBusLoss();
                                     if (!QR)
                                     {
                                         fireStatusUpdateEvent();
@@ -682,7 +682,7 @@ namespace ZenleRex.TaxEngine2014
                                 }
                             case 17:
                                 {
-                                    processNormalTax();
+                                    SelfEmployRes();
                                     if (!QR)
                                     {
                                         ProcessFederalTax();
@@ -761,7 +761,7 @@ namespace ZenleRex.TaxEngine2014
                                 {
                                     if (!QR)
                                     {
-                                        formulaCentral();
+                                        ComputeEneryAndMinimunTaxFederal();
                                     }
                                     break;
                                 }
@@ -949,7 +949,7 @@ namespace ZenleRex.TaxEngine2014
                                 }
                             case 41:
                                 {
-                                    updateTxYearInfo();
+                                    ProcessRC71();
                                     break;
                                 }
                             case 42:
@@ -1029,7 +1029,7 @@ namespace ZenleRex.TaxEngine2014
                 // restored.
                 if (IR)
                 {
-                    formulaCentral();
+                    ComputeEneryAndMinimunTaxFederal();
                 }
 
                 if (WR)

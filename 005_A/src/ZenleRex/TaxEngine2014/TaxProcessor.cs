@@ -189,8 +189,8 @@ namespace ZenleRex.TaxEngine2014
                 this.columnChangedHandler = new TaxEngineManager.ProcessColumnChangedEventHandler(this.Tax_ColumnChanged);
                 this.endLoadingHandler = new TaxApplication.ProcessEndLoadingEventHandler(this.EndLoadingCallBack);
                 this.tableRefreshHandler = new TaxEngineManager.ProcessTableRefreshEventHandler(this.ProcessTableRefreshCallBack);
-                this.startRefreshHandler = new TaxEngineManager.StartRefreshReturnEventHandler(this.StartRefreshCallBack);
-                this.endRefreshHandler = new TaxEngineManager.EndRefreshReturnEventHandler(this.EndRefreshCallBack);
+                this.startRefreshHandler = new TaxEngineManager.StartRefreshReturnEventHandler(this.startSuspendFederalCalc);
+                this.endRefreshHandler = new TaxEngineManager.EndRefreshReturnEventHandler(this.stopSuspendFederalCalc);
                 base.engMgr.StartRefreshReturn += this.startRefreshHandler;
                 base.engMgr.EndRefreshReturn += this.endRefreshHandler;
                 base.engMgr.ProcessColumnChanged += this.columnChangedHandler;

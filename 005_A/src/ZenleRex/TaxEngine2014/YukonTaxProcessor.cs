@@ -1,8 +1,7 @@
 using System;
-using ZenleRex.TaxDataRep;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 using System.Data;
 using System.Collections.Specialized;
-using ZenleRex.CommonUtil;
 
 
 namespace ZenleRex.TaxEngine2014

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Collections.Specialized;
 using ZenleRex.TaxEngine2014.CRAXML;
-using ZenleRex.TaxEngine2014.TaxDataRep;
 
 namespace ZenleRex.TaxEngine2014.BusinessRules
 {

@@ -1,0 +1,36 @@
+namespace ZenleRex.TaxEngine2014
+{
+    /// <summary>
+    /// Members the front ends (002 forms, 004 Mac) read on processors under names no engine file
+    /// declares.
+    /// </summary>
+    public abstract partial class TaxFormProcessor
+    {
+        /// <summary>Province symbol of a Quebec return (what QuebecTaxProcessor.ProvSymbol gives).</summary>
+        public static readonly string FormQC = global::A.FI.M(1097);
+
+        /// <summary>Province symbol of the other Quebec form set; no engine file names it: value = name.</summary>
+        public static readonly string FormHQ = "HQ";
+
+        /// <summary>Engine version shown with error reports (the engineVersion string of TaxFormProcessor.cs).</summary>
+        public static string CurrentVersion
+        {
+            get { return engineVersion; }
+        }
+
+        /// <summary>True when the form holds data to file, so it is worth printing (same test as HasSFDRecords).</summary>
+        public bool ShouldPrint
+        {
+            get { return HasSFDRecords; }
+        }
+    }
+
+    public abstract partial class TaxProcessor
+    {
+        /// <summary>Data of the return's 2D barcode (the province processors override GetBarCode).</summary>
+        public string GenBarCodeData()
+        {
+            return GetBarCode();
+        }
+    }
+}
