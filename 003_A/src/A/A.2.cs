@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using ZenleRex.TaxEngine;
-using PrintEngine;
-using FormsManager;
 
 namespace A
 {
@@ -262,7 +260,7 @@ namespace A
 			this.D.Tag = new b( DO.M( 22298 ), DO.M( 22327 ) );
 			toolStripMenuItem20b.Tag = new b( DO.M( 21252 ), DO.M( 22362 ) );
 			
-			if( !HA.A ) {
+			if( !global::A.HA.A ) {
 				if( SO.ZE ) {
 					toolStripMenuItemb.DropDownItems.AddRange( new ToolStripItem[]{ 
 						toolStripMenuItem2b, 

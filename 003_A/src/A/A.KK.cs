@@ -1,3 +1,5 @@
+using TaxDataRep = ZenleRex.TaxEngine.TaxDataRep;
+using STUDIO32;
 using ZenleRex.TaxEngine;
 using System;
 using System.Collections;

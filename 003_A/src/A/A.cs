@@ -1,3 +1,4 @@
+using BLM;
 using System;
 using System.ComponentModel;
 using System.Collections.Specialized;
@@ -48,7 +49,7 @@ namespace A {
       private UsageBomb JE;
       private bool CE;
       private float IE;
-      private PL NE;
+      private ZenleRex.NavigationPane NE;
       private bool WE;
       private int QE;
       private SG RE;
@@ -173,8 +174,8 @@ namespace A {
          JRM.O += new JRM.ERM(AK);
          JRM.B += new JRM.YRM(JM);
          JRM.EE += new JRM.PRM(KJ);
-         MK.U += new MK.EK(BA);
-         MK.M += new MK.YK(FA);
+         global::A.MK.U += new global::A.MK.EK(BA);
+         global::A.MK.M += new global::A.MK.YK(FA);
          Graphics graphics = CreateGraphics();
          // Letter page size in device pixels: 8.5 by 11 inches times the screen DPI, so at 96 DPI
          // O is 816 and Z is 1056.
@@ -413,10 +414,10 @@ namespace A {
             if (NE == null) {
                return;
             }
-            NE.RE(returnId);
-            // NE.YE of 0 means no returns remain open, so the window reverts to the start layout
+            NE.DeleteForm(returnId);
+            // NE.VerifiedFormCount of 0 means no returns remain open, so the window reverts to the start layout
             // and the dialogs are released; otherwise the first remaining return is selected.
-            if (NE.YE == 0) {
+            if (NE.VerifiedFormCount == 0) {
                Crownwood.Magic.Controls.TabControl.
                   ThemeColor = Color.LightSkyBlue;
                XS();
@@ -430,7 +431,7 @@ namespace A {
                if (DE != null) { DE.DA(); }
                GE = null;  DE = null;
             } else {
-               NE.ME(0);
+               NE.SelectLastVerifiedForm(0);
             }
          } catch (Exception) {
          } finally {
@@ -473,8 +474,8 @@ namespace A {
                GA.FM(previousYear);
                YE = previousIndex;
                if (GA.BM() != 0 && NE != null) {
-                  if (NE.YE > 0) {
-                     NE.ME(0);
+                  if (NE.VerifiedFormCount > 0) {
+                     NE.SelectLastVerifiedForm(0);
                   }
                }
             }
@@ -511,7 +512,7 @@ namespace A {
                int previousFileYear = Convert.ToInt32(GA.HA(previousRecord, DO.M(26), DO.M(19147)));
                GA.FM(previousFileYear);
                GA.ZE = manager; 
-               NE.UE(previousName, previousFileYear, LX(true, previousRecord, false));
+               NE.AddVerfiedForm(previousName, previousFileYear, LX(true, previousRecord, false));
                jobTime = GA.WA(DO.M(19154), DO.M(19181));
                L.NG(true);
                L.BYE = true;
@@ -536,9 +537,9 @@ namespace A {
             GA.EY();
             if (GA.TY) {
                GA.FY.EY();
-               NE.EE(GA.YY, returnName, fileYear, L);
+               NE.AddVerifiedForm(GA.YY, returnName, fileYear, L);
             } else {
-               NE.UE(returnName, fileYear, L);
+               NE.AddVerfiedForm(returnName, fileYear, L);
             }       
             if (!L.IF) {
                L.IG(true);
@@ -590,7 +591,7 @@ namespace A {
             if (NE != null) {
                // A return already open in NE is refused with an error, and the cursor is reset
                // before leaving.
-               if (NE.B(entry.C)) {
+               if (NE.DoesTaxReturnExists(entry.C)) {
                   Cursor = Cursors.Default;
                   GA.VS(RBY.Error, DBY.SecDef081);
                   return;
@@ -646,7 +647,7 @@ namespace A {
                          (object) fileYear);
                    }
                    QX(false, false);
-                   NE.UE(previousName, previousFileYear, L);
+                   NE.AddVerfiedForm(previousName, previousFileYear, L);
                    L.BYE = false;
                } else { 
                   GA.TY = false;
@@ -656,12 +657,12 @@ namespace A {
             QX(false, false);
             if (GA.TY) {
                fileYear = GA.GE;
-               NE.EE(GA.YY, returnName, fileYear, L);
+               NE.AddVerifiedForm(GA.YY, returnName, fileYear, L);
                int linkedYear = Convert.ToInt32(GA.HA(DO.M(26), 
                   DO.M(19328)));
                int yearDistance = JRM.OY(linkedYear) - JRM.OY(fileYear);
             } else {
-               NE.UE(returnName, fileYear, L);
+               NE.AddVerfiedForm(returnName, fileYear, L);
             }
             L.BYE = false;
             LY.Enabled = true;
@@ -732,7 +733,7 @@ namespace A {
             if (ex.Message.Contains(DO.M(19416))) {
                DialogResult result = MessageBox.Show(this,
                   (isBasic) ? DO.M(19506) :
-                     DO.M(19445) + UK.L(ex), 
+                     DO.M(19445) + global::A.UK.L(ex), 
                   DO.M(15070) + HRM.A,
                   MessageBoxButtons.OK, MessageBoxIcon.Stop);
             }

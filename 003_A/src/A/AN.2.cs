@@ -1,7 +1,6 @@
 #region Using Directives
 
 using ZenleRex;
-using ZenleRex.Properties;
 using ZenleRex.TaxEngine;
 using ZenleRex.WCFH_ServicesPrep;
 using System;

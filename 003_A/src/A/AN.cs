@@ -291,7 +291,7 @@ namespace A {
         /// the same process.
         /// </summary>
         private static string savedSecondCode = "";
-        internal static PL sharedContext = null;
+        internal static ZenleRex.NavigationPane sharedContext = null;
         private static string firstStaticText = DO.M(548494);
         private static string secondStaticText = DO.M(550790);
         public static string WE = DO.M(10036);

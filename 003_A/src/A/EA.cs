@@ -8,6 +8,7 @@ namespace A {
 	using ZenleRex.TaxEngine;
 	using PdfSharp.Pdf;
 	using PdfSharp.Drawing;
+	using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 	using System.Drawing.Printing;
 	using System.Drawing.Imaging;
 
@@ -137,7 +138,7 @@ namespace A {
 
 
 		private static void DrawFooter(XGraphics graphics, string text, float size, System.Drawing.PointF location) {
-			XSolidBrush brush = new XSolidBrush(Color.Black);
+			XSolidBrush brush = new XSolidBrush(XColors.Black);
 
 			XFont font = new XFont(DO.M(2207), size, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 
@@ -407,7 +408,7 @@ namespace A {
 
 			XFont font = new XFont(DO.M(2207), 35, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 
-			XSolidBrush brush = new XSolidBrush(Color.LightGray);
+			XSolidBrush brush = new XSolidBrush(XColors.LightGray);
 
 			if (JRM.C == BLM.English) {
 				if (watermarkKind == DO.M(5824)) {

@@ -576,19 +576,19 @@ namespace A
         private void MemberFilersButton_Click(object sender, System.EventArgs e)
         {
             JL formList = new JL();
-            formList.D = memberFilersText.Text;
+            formList.EmailAddress = memberFilersText.Text;
             // Flags are stored as DO.M(6381) or DO.M(19347). Any value other than DO.M(6381) reads
             // back as false.
-            formList.O = (this.returnData.GA(DO.M(17), DO.M(388082)).Equals(DO.M(6381)));
-            formList.Z = (this.returnData.GA(DO.M(17), DO.M(388091)).Equals(DO.M(6381)));
+            formList.FirstOption = (this.returnData.GA(DO.M(17), DO.M(388082)).Equals(DO.M(6381)));
+            formList.SecondOption = (this.returnData.GA(DO.M(17), DO.M(388091)).Equals(DO.M(6381)));
             // The return is changed only when the dialog returns OK. Cancelling leaves the text
             // and both flags as they were.
             if (formList.ShowDialog(this) == DialogResult.OK)
             {
-                memberFilersText.Text = formList.D;
+                memberFilersText.Text = formList.EmailAddress;
                 this.returnData.HP(DO.M(17), DO.M(388071), memberFilersText.Text);
-                this.returnData.HP(DO.M(17), DO.M(388082), (formList.O) ? DO.M(6381) : DO.M(19347));
-                this.returnData.HP(DO.M(17), DO.M(388091), (formList.Z) ? DO.M(6381) : DO.M(19347));
+                this.returnData.HP(DO.M(17), DO.M(388082), (formList.FirstOption) ? DO.M(6381) : DO.M(19347));
+                this.returnData.HP(DO.M(17), DO.M(388091), (formList.SecondOption) ? DO.M(6381) : DO.M(19347));
             }
             // ShowDialog does not dispose the form, so it is released here on both paths.
             formList.Dispose();

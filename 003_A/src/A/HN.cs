@@ -15,6 +15,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using PdfSharp.Drawing;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 using PdfSharp.Pdf;
 using ZenleRex;
 using ZenleRex.TaxEngine;
@@ -331,7 +332,7 @@ namespace A
 				graphics.TranslateTransform(50.0, 600.0);
 				graphics.RotateTransform(-45.0);
 				XFont font = new XFont(DO.M(2207), 50.0, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-				XSolidBrush brush = new XSolidBrush(Color.LightGray);
+				XSolidBrush brush = new XSolidBrush(XColors.LightGray);
 				if (JRM.C == BLM.DK)
 				{
 					graphics.DrawString(DO.M(560068), font, brush, p);

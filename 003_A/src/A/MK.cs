@@ -10,7 +10,7 @@ namespace A
 	/// every later use of MK. Handlers receive the stored array itself, not a copy, so any cell a
 	/// handler writes stays changed for every later raise of that table.
 	/// </summary>
-	public class MK
+	public partial class MK
 	{
 		/// <summary>
 		/// The handler receives one whole table. Row 0 is the header row and the remaining rows are

@@ -1,3 +1,4 @@
+using STUDIO32;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

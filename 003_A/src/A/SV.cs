@@ -1,3 +1,4 @@
+using STUDIO32;
 using System;
 using System.ComponentModel;
 using System.Drawing;

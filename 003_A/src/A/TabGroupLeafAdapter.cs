@@ -4,19 +4,19 @@ using A;
 using Crownwood.Magic.Controls;
 
 namespace A {
-  internal class TabGroupLeafAdapter : ZE {
+  public class VL : ZE {
     private TabGroupLeaf tabGroupLeaf;
 
-    public TabGroupLeafAdapter(TabGroupLeaf tabGroupLeaf) {
+    public VL(TabGroupLeaf tabGroupLeaf) {
       this.tabGroupLeaf = tabGroupLeaf;
     }
 
     public HE M(string title, ORS[] controls) {
-      return new TabPageItem(title, controls);
+      return new KL(title, controls);
     }
 
     public HE M(string title, ORS control) {
-      return new TabPageItem(title, control);
+      return new KL(title, control);
     }
 
     /// <summary>

@@ -6,13 +6,13 @@ namespace A {
   /// Wraps one TabPage. The page's Tag points back to this item so the adapter can find the item
   /// from the page.
   /// </summary>
-  internal class TabPageItem : HE {
+  public class KL : HE {
     private TabPage tabPage;
     private O owner;
     private object data;
     private float scrollRatio;
 
-    public TabPageItem(string title, ORS control) {
+    public KL(string title, ORS control) {
       this.tabPage = new TabPage(title);
       this.tabPage.Enter += new System.EventHandler(this.OnPageEnter);
       this.tabPage.GotFocus += new System.EventHandler(this.OnPageGotFocus);
@@ -26,7 +26,7 @@ namespace A {
     /// Controls are added in array order. A null array throws, and an empty one gives an empty
     /// page.
     /// </summary>
-    public TabPageItem(string title, ORS[] controls) {
+    public KL(string title, ORS[] controls) {
       this.tabPage = new TabPage(title);
       this.tabPage.Enter += new System.EventHandler(this.OnPageEnter);
       this.tabPage.GotFocus += new System.EventHandler(this.OnPageGotFocus);

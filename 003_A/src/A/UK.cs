@@ -284,7 +284,7 @@ namespace A
 			if (pages.Count == 0) throw new Exception((JRM.C == BLM.French) ? DO.M(234604) : DO.M(234444));
 
                        // check if the form of the main return is locked
-                       if (this.host.SM != null && this.host.SM.B(pages[0].C)) {
+                       if (this.host.SM != null && this.host.SM.DoesTaxReturnExists(pages[0].C)) {
                             this.host.VM(false);
 	                    this.ActiveReturn.VS(RBY.Error, DBY.FormLocked);
                             // A locked main form closes the file before returning.
@@ -347,7 +347,7 @@ namespace A
                     if (this.host.SM != null) {
                         // The lock check covers the amended return and its original; both are then
                         // released before returning.
-                        if (this.host.SM.B(returnCode) || (originalReturnCode != -1 && this.host.SM.B(originalReturnCode))) {
+                        if (this.host.SM.DoesTaxReturnExists(returnCode) || (originalReturnCode != -1 && this.host.SM.DoesTaxReturnExists(originalReturnCode))) {
                             
                             this.host.VM(false);                            
 		            this.ActiveReturn.VS(RBY.Error, DBY.FormLocked);
@@ -416,7 +416,7 @@ namespace A
                     LoadTaxForm(false, false);
 
                     if (host.SM != null) {
-                        host.SM.UE(originalTitle, originalNumber, A);
+                        host.SM.AddVerfiedForm(originalTitle, originalNumber, A);
                     }
                 }
 
@@ -431,7 +431,7 @@ namespace A
                     returnNumber = this.ActiveReturn.GE;
 
                     if (host.SM != null) {
-                        host.SM.EE(ActiveReturn.YY, returnTitle, returnNumber, A);
+                        host.SM.AddVerifiedForm(ActiveReturn.YY, returnTitle, returnNumber, A);
                     }
 
                     int originalCode = Convert.ToInt32(this.ActiveReturn.HA(DO.M(26), DO.M(19328)));
@@ -441,7 +441,7 @@ namespace A
                 }
 
                 else if (host.SM != null) {
-                    host.SM.UE(returnTitle, returnNumber, A);
+                    host.SM.AddVerfiedForm(returnTitle, returnNumber, A);
                 }
 
                 host.QM(false);
@@ -511,7 +511,7 @@ namespace A
 
                     this.A = W(true, originalIndex, false);
 
-                    host.SM.UE(originalTitle, originalNumber, A);
+                    host.SM.AddVerfiedForm(originalTitle, originalNumber, A);
 
 		    originalAmount = this.ActiveReturn.WA(DO.M(19154), DO.M(19181));
 
@@ -542,8 +542,8 @@ namespace A
 
             if (this.ActiveReturn.TY) {
                 this.ActiveReturn.FY.EY();
-		host.SM.EE(this.ActiveReturn.YY, returnTitle, returnNumber, A);
-            } else host.SM.UE(returnTitle, returnNumber, A);
+		host.SM.AddVerifiedForm(this.ActiveReturn.YY, returnTitle, returnNumber, A);
+            } else host.SM.AddVerfiedForm(returnTitle, returnNumber, A);
 
 	        // IG is called only when IF is not already set.
 	        if (!A.IF) A.IG(true);

@@ -9,6 +9,7 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using PdfSharp.Drawing;
+using XFontStyle = PdfSharp.Drawing.XFontStyleEx;
 using PdfSharp.Pdf;
 using Status = Crownwood.Magic.Controls.WizardControl.Status;
 
@@ -523,7 +524,7 @@ namespace A
 				}
 				graphics.RotateTransform(-50d);
 				XFont font = new XFont("Courier New", 35d, XFontStyle.Bold, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
-				XSolidBrush brush = new XSolidBrush(Color.LightGray);
+				XSolidBrush brush = new XSolidBrush(XColors.LightGray);
 				if (JRM.C == BLM.English)
 				{
 					position = new PointF(0f, 90f);
@@ -2172,7 +2173,7 @@ namespace A
 
 		private void DrawText(MD page, string text, float size, PointF position, bool bold)
 		{
-			XSolidBrush brush = new XSolidBrush(Color.Black);
+			XSolidBrush brush = new XSolidBrush(XColors.Black);
 			XFont font = new XFont("Courier New", size, bold ? XFontStyle.Bold : XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
 			page.M.DrawString(text, font, brush, position);
 		}
@@ -2560,7 +2561,7 @@ namespace A
 									graphics.Clear(Color.White);
 									global::A.XP.K((short)this.electronicPageIndex, graphics, this.electronicDocument, (short)dpi, (short)dpi);
 									Rectangle area = new Rectangle(0, 0, (int)(double)pdfArgs.A.Width, (int)(double)pdfArgs.A.Height);
-									pdfArgs.M.DrawImage(XImage.FromGdiPlusImage(bitmap), area);
+									pdfArgs.M.DrawImage(XGraphicsGdi.FromGdiPlusImage(bitmap), area);
 								}
 							}
 							catch (Exception ex)

@@ -394,7 +394,7 @@ namespace A
 		private void TD( string firstPart, string secondPart )
 		{
 			string caption = DO.M( 15070 );
-			if( SO.HE )
+			if( global::A.SO.HE )
 				caption = DO.M( 18904 );
 
 			if( JRM.C == BLM.English )

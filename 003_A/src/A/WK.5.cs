@@ -155,7 +155,7 @@ namespace A
 		/// <summary>
 		/// MR limits this to once per visit. GO clears it.
 		/// </summary>
-		private void DO(object sender, EventArgs e)
+		private void DZ(object sender, EventArgs e)
 		{
 			if (MR)
 			{
@@ -574,7 +574,7 @@ namespace A
 				}
 				else
 				{
-					UD.HP(global::A.DO.M(120861), global::A.DO.M(370678), 0, SG.W(KS.Text));
+					UD.HP(global::A.DO.M(120861), global::A.DO.M(370678), 0, global::A.SG.W(KS.Text));
 				}
 				if (JS.Text.Length == 0)
 				{
@@ -582,7 +582,7 @@ namespace A
 				}
 				else
 				{
-					UD.HP(global::A.DO.M(307005), global::A.DO.M(370693), 0, SG.W(JS.Text));
+					UD.HP(global::A.DO.M(307005), global::A.DO.M(370693), 0, global::A.SG.W(JS.Text));
 				}
 			}
 			catch (Exception)
@@ -675,7 +675,7 @@ namespace A
 				}
 				else
 				{
-					UD.HP(global::A.DO.M(121064), global::A.DO.M(121093), 0, SG.W(GK.Text));
+					UD.HP(global::A.DO.M(121064), global::A.DO.M(121093), 0, global::A.SG.W(GK.Text));
 				}
 				if (HK.Text.Length == 0)
 				{
@@ -683,7 +683,7 @@ namespace A
 				}
 				else
 				{
-					UD.HP(global::A.DO.M(121104), global::A.DO.M(121093), 0, SG.W(HK.Text));
+					UD.HP(global::A.DO.M(121104), global::A.DO.M(121093), 0, global::A.SG.W(HK.Text));
 				}
 			}
 			catch (Exception)

@@ -1,3 +1,4 @@
+using ZenleRex;
 namespace A {
   using System;
   using System.Drawing;

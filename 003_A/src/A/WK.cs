@@ -1,12 +1,8 @@
 using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
-using JXL;
-using JXL.Seg1_5;
 using System.Windows.Forms;
 using Crownwood.Magic.Controls;
-using MyLib;
-using MyLib.Values;
 
 namespace A {
     /// <summary>

@@ -1,13 +1,11 @@
+using TaxDataRep = ZenleRex.TaxEngine.TaxDataRep;
 using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Data;
-using ZenleRex.FormsManager;
-using ZenleRex.PrintEngine;
 using System.Diagnostics.CodeAnalysis;
 using System.Security.Cryptography;
 using ZenleRex.TaxEngine;
-using ZenleRex.MagicLocalLibrary;
 
 
 namespace A {

@@ -59,9 +59,9 @@ namespace A
 
             // NE is created and its S and K events are hooked before it is docked, so no event
             // raised during docking is missed.
-            NE = new PL(GA);
-            NE.S += new PL.YL(MJ);
-            NE.K += new PL.ML(IJ);
+            NE = new ZenleRex.NavigationPane(GA);
+            NE.OnFormSelect += new ZenleRex.NavigationPane.FormSelectHandler(MJ);
+            NE.OnFormSearch += new ZenleRex.NavigationPane.FormSearchHandler(IJ);
             // InnerControl and OuterControl are set before any content is added, because the
             // docking manager uses them to find the area it may dock into.
             VE = new Crownwood.Magic.Docking.DockingManager(this, Crownwood.Magic.Common.VisualStyle.IDE);

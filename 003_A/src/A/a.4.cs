@@ -1,3 +1,4 @@
+using STUDIO32;
 namespace A
 {
     using System;
@@ -393,9 +394,9 @@ namespace A
                 {
                     int loaded = GA.FM(previousCompany);
                     YE = previousReturn;
-                    if ((GA.BM() != 0) && ((NE != null) && (NE.YE > 0)))
+                    if ((GA.BM() != 0) && ((NE != null) && (NE.VerifiedFormCount > 0)))
                     {
-                        NE.ME(0);
+                        NE.SelectLastVerifiedForm(0);
                     }
                 }
                 wizard.Dispose();
@@ -433,7 +434,7 @@ namespace A
                         {
                             GA.HP(26, 1904, companyId);
                         }
-                        NE.UE(siblingName, siblingCompany, LX(true, sibling, false));
+                        NE.AddVerfiedForm(siblingName, siblingCompany, LX(true, sibling, false));
                         savedTotal = GA.WA(1428, 1429);
                         L.NG(true);
                         if (formsToRecalc != null)
@@ -464,11 +465,11 @@ namespace A
                 if (GA.TY)
                 {
                     GA.FY.EY();
-                    NE.EE(GA.YY, title, companyId, L);
+                    NE.AddVerifiedForm(GA.YY, title, companyId, L);
                 }
                 else
                 {
-                    NE.UE(title, companyId, L);
+                    NE.AddVerfiedForm(title, companyId, L);
                 }
                 if (!L.IF)
                 {
@@ -724,14 +725,14 @@ namespace A
                 if (GA.TY)
                 {
                     int parentId = GA.NA(26, 1904);
-                    TO parentPage = NE.NE(parentId);
+                    TO parentPage = NE.GetNodeData(parentId);
                     if (parentPage != null)
                     {
                         parentPage.HYE();
                     }
                 }
                 GA.ZM();
-                NE.RE();
+                NE.DeleteForm();
                 L.HYE();
                 if ((AM != null) && AM.Contains(KE))
                 {
@@ -740,7 +741,7 @@ namespace A
                 // With no returns left the window goes back to its empty state: theme, title, an
                 // empty KE, and both form views disposed through DA and set to null. Otherwise the
                 // first entry in NE is shown.
-                if ((GA.BM() == 0) || (NE.YE == 0))
+                if ((GA.BM() == 0) || (NE.VerifiedFormCount == 0))
                 {
                     Crownwood.Magic.Controls.TabControl.ThemeColor = System.Drawing.Color.LightSkyBlue;
                     XS();
@@ -758,7 +759,7 @@ namespace A
                     DE = null;
                     return true;
                 }
-                NE.ME(0);
+                NE.SelectLastVerifiedForm(0);
                 return true;
             }
 			finally
@@ -953,7 +954,7 @@ namespace A
             }
             if (changed)
             {
-                NE.DE(GE, DE);
+                NE.SetTreeNodes(GE, DE);
             }
         }
 

@@ -1,3 +1,4 @@
+using ZenleRex;
 using ZenleRex.TaxEngine;
 using System;
 using System.Collections.Specialized;
@@ -23,7 +24,7 @@ namespace A
 			}
 			else
 			{
-				MR dialog = new MR(U, M, A, S);
+				ZenleRex.OptionsSelectPopup dialog = new ZenleRex.OptionsSelectPopup(U, M, A, S);
 				dialog.ShowDialog(this);
 				dialog.Dispose();
 			}
@@ -275,7 +276,7 @@ namespace A
 			formsDialog.Dispose();
 			if (changed)
 			{
-				NE.DE(GE, DE);
+				NE.SetTreeNodes(GE, DE);
 			}
 		}
 
@@ -331,7 +332,7 @@ namespace A
 					{
 						if (GA.TY)
 						{
-							spouseTab = NE.NE(GA.FY.GE);
+							spouseTab = NE.GetNodeData(GA.FY.GE);
 						}
 						if ((spouseTab == null || !spouseTab.ZYE) && JK(GA.GE))
 						{
@@ -390,7 +391,7 @@ namespace A
 						{
 							spouseReturn.ZE = SO.TE;
 						}
-						TO spouseReturnTab = NE.NE(spouseReturn.GE);
+						TO spouseReturnTab = NE.GetNodeData(spouseReturn.GE);
 						// The spouse's return counts as a separate use and is checked against the
 						// core on its own. Its flags are reset afterwards so the next save does
 						// not count it again.
@@ -485,7 +486,7 @@ namespace A
 				spouseTab = null;
 				if (GA.TY)
 				{
-					spouseTab = NE.NE(GA.FY.GE);
+					spouseTab = NE.GetNodeData(GA.FY.GE);
 				}
 				if (L.ZYE && (spouseTab == null || !spouseTab.ZYE) && (!CE || JE != null))
 				{
@@ -652,7 +653,7 @@ namespace A
 
 		protected void WK(object sender, EventArgs e)
 		{
-			NE.WE();
+			NE.ResetSummaryNodeIcon();
 			GA.EM();
 			GA.DP(".luc");
 			// Clearing KE makes the next Save go through the file dialog.
@@ -692,7 +693,7 @@ namespace A
 			}
 			GA.UM(packagedId);
 			packagedReturn.UM(GA.GE);
-			NE.EE(packagedReturn.YY, packagedId);
+			NE.RemoveVerificationForm(packagedReturn.YY, packagedId);
 			packagedReturn.DP(".luc");
 			GA.DP(".luc");
 			// Clearing KE makes the next Save go through the file dialog.
@@ -1024,7 +1025,7 @@ namespace A
 			}
 			// Keeps calling UK while NE still reports open items. A false result from UK cancels
 			// the close.
-			while (NE != null && NE.YE != 0)
+			while (NE != null && NE.VerifiedFormCount != 0)
 			{
 				if (!UK())
 				{

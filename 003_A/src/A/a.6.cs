@@ -1,23 +1,7 @@
-using A.G;
-using A.J;
-using A.L;
-using A.M;
-using A.T;
-using A.Y;
-using B;
 using Crownwood.Magic.Common;
 using Crownwood.Magic.Controls;
 using Crownwood.Magic.Docking;
-using Crownwood.Magic.Menus;
-using FormsManager;
-using FormsManager.Q;
-using FormsManager.S;
-using FormsManager.Y;
-using MagicLocalLibrary.J;
-using PrintEngine;
-using PrintEngine.D;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.MagicFramework;
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -42,7 +26,7 @@ namespace A
 {
 	public partial class a : Form, CA, IA
 	{
-		private void OnHelpTopicClick(object sender, EventArgs e)
+		private void MV(object sender, EventArgs e)
 		{
 			string text = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
 			if (JRM.C == BLM.A)
@@ -58,7 +42,7 @@ namespace A
 			Help.ShowHelp(this, DO.M(28994) + text, HelpNavigator.TopicId, DO.M(32326));
 		}
 
-		private void OnSecondHelpTopicClick(object sender, EventArgs e)
+		private void PV(object sender, EventArgs e)
 		{
 			string text = ZenleRex.TaxEngine.ApplicationStorage.InstallDir;
 			if (JRM.C == BLM.A)
@@ -73,7 +57,7 @@ namespace A
 			Help.ShowHelp(this, DO.M(28994) + text, HelpNavigator.TopicId, DO.M(32335));
 		}
 
-		protected void OnZoomMenuItemClick(object sender, EventArgs e)
+		protected void AV(object sender, EventArgs e)
 		{
 			ToolStripMenuItem toolStripMenuItem = sender as ToolStripMenuItem;
 			if (toolStripMenuItem != null)
@@ -134,7 +118,7 @@ namespace A
 			base.Dispose(disposing);
 		}
 
-		private void InitializeComponent()
+		private void SV()
 		{
 			this.EM = new Container();
 			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(a));
@@ -439,6 +423,7 @@ namespace A
 		[STAThread]
 		private static void Main(string[] args)
 		{
+			PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
 			a form = null;
 			try
 			{
@@ -481,16 +466,16 @@ namespace A
 		{
 			// SC runs off the UI thread, so it cannot touch controls directly. The thread is not
 			// marked background, so it keeps the process alive until SC returns.
-			Thread thread = new Thread(new ThreadStart(this.SC));
+			Thread thread = new Thread(new ThreadStart(SC));
 			thread.Start();
 		}
 
-		private void OnReturnSelectionClick(object sender, EventArgs e)
+		private void CV(object sender, EventArgs e)
 		{
 			this.ShowReturnSelectionDialog(true);
 		}
 
-		private void OnReturnSelectionAltClick(object sender, EventArgs e)
+		private void IV(object sender, EventArgs e)
 		{
 			this.ShowReturnSelectionDialog(false);
 		}
@@ -518,7 +503,7 @@ namespace A
 					DialogResult dialogResult = MessageBox.Show(this, DO.M(33608), DO.M(34070), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					return;
 				}
-				DialogResult dialogResult = MessageBox.Show(this, DO.M(34153), DO.M(34977), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, DO.M(34153), DO.M(34977), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 			else
@@ -539,17 +524,17 @@ namespace A
 			}
 		}
 
-		private void ShowUnavailableMessage()
+		private void WV()
 		{
 			if (JRM.C == BLM.A)
 			{
 				DialogResult dialogResult = MessageBox.Show(this, DO.M(35086), DO.M(36062), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
-			DialogResult dialogResult = MessageBox.Show(this, DO.M(36109), DO.M(36903), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			MessageBox.Show(this, DO.M(36109), DO.M(36903), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
-		private void OnLoadPendingReturnsClick(object sender, EventArgs e)
+		private void QV(object sender, EventArgs e)
 		{
 			StringCollection stringCollection = new StringCollection();
 			OO tE = this.GA.TE;
@@ -598,7 +583,7 @@ namespace A
 			}
 		}
 
-		private void OnServiceDialogClick(object sender, EventArgs e)
+		private void RV(object sender, EventArgs e)
 		{
 			bool bM = JRM.C == BLM.A;
 			try
@@ -618,7 +603,7 @@ namespace A
 			}
 			if (a.K)
 			{
-				this.ShowUnavailableMessage();
+				this.WV();
 				return;
 			}
 			if (!JRM.CE)
@@ -667,7 +652,7 @@ namespace A
 		/// and the second is its partner. Entries 0 to 5 pair with 6 to 11 and back again, so the
 		/// pairing is symmetric. A first name outside the table only matches itself.
 		/// </summary>
-		private bool AreMatchingNames(string first, string second)
+		private bool DV(string first, string second)
 		{
 			if (first.Equals(second))
 			{

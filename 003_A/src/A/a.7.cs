@@ -1,3 +1,4 @@
+using STUDIO32;
 using System;
 using System.IO;
 using System.Collections.Specialized;
@@ -5,12 +6,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using TaxEngine;
-using LSFormsManager;
-using TFGraphics;
-using DBInterface;
 using System.Diagnostics;
-using TaxEngine.tax2014;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.IO;
 
@@ -41,14 +37,14 @@ namespace A
             {
                 if (currentReturnId == linkedReturnId)
                 {
-                    TO linkedReturn = NE.NE(linkedReturnId);
+                    TO linkedReturn = NE.GetNodeData(linkedReturnId);
                     linkedReturn.ZYE = true;
                     linkedReturn.TYE = linkedReturnId;
-                    NE.IE(linkedReturnId, previousReturnId);
+                    NE.UpdateNodeSIN(linkedReturnId, previousReturnId);
                 }
                 L.ZYE = true;
                 L.TYE = previousReturnId;
-                NE.QE(currentReturnId);
+                NE.UpdateNodeSIN(currentReturnId);
             }
             if (wasEnabled)
             {
@@ -95,7 +91,7 @@ namespace A
                                     if (false == returnType.Equals(DO.M(37470)))
                                         GE.IA(DO.M(37475));
                         GA.IP = false;
-                        NE.CE(coupledReturnId, L);
+                        NE.UpdateNodeData1(coupledReturnId, L);
                         MJ(this, coupledReturnId, L);
                         // This amount is read while the coupled return is selected by the FM call
                         // above. It is written after FM(currentReturnId), into the same field that
@@ -142,7 +138,7 @@ namespace A
             GA.NM();
             GA.IP = false;
             int returnId = Convert.ToInt32(GA.HA(DO.M(26), DO.M(19147)));
-            NE.JE(returnId, L);
+            NE.UpdateNodeData(returnId, L);
             MJ(this, returnId, L);
         }
 
@@ -271,7 +267,7 @@ namespace A
         {
             if (null != NE)
                 if ((null != GE) && (null != DE))
-                    NE.DE(GE, DE);
+                    NE.SetTreeNodes(GE, DE);
             // BLM.Z selects the M labels stored in menu Tags; any other language selects the U
             // labels. Both branches must set the same controls.
             if (BLM.Z == JRM.C)
@@ -624,7 +620,7 @@ namespace A
                 this.Text = DO.M(15070) + HRM.A + DO.M(19227) + firstPart + DO.M(62) + secondPart + DO.M(19227) + this.KE;
             }
             this.Cursor = Cursors.Default;
-            NE.DE(GE, DE);
+            NE.SetTreeNodes(GE, DE);
             this.VS(true);
             int themeColor = GA.OA(DO.M(26), DO.M(39266));
             // A stored value of 0 means no colour was saved, so LightSkyBlue is used. Any other
@@ -687,7 +683,7 @@ namespace A
             int otherId = GA.OA(DO.M(26), DO.M(19328));
             // The other return is selected first and the current one last, so the current return
             // ends up selected. If current is null, L stays on the other return.
-            TO other = NE.NE(otherId);
+            TO other = NE.GetNodeData(otherId);
             if (null != other)
             {
                 L = other;

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Net.Http;
 using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine2014;
 
 namespace A
 {

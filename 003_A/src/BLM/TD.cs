@@ -1,3 +1,5 @@
+using STUDIO32;
+using A;
 using System;
 using System.Drawing;
 using System.ComponentModel;
@@ -7,12 +9,14 @@ using Crownwood.Magic.Controls;
 
 namespace BLM
 {
+using BLM = A.BLM;
+using BLMLangid = A.BLM;
     /// <summary>
     /// Summary description for TD.
     /// </summary>
     public class TD : System.Windows.Forms.Form
     {
-        FormsManager.FR fr;
+        FR fr;
         /// <summary>
         /// Row 0 holds only the window title, in column 0. The columns used are: 0 English caption
         /// (empty skips the row), 1 French caption, 2 and 3 keys for the HRM calls, 4 field type, 5
@@ -254,7 +258,7 @@ namespace BLM
         private void Initialize()
         {
             this.m_panel = new System.Windows.Forms.Panel();
-            this.fr = new FormsManager.FR();
+            this.fr = new FR();
             this.SuspendLayout();
             // 
             // m_panel

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using STUDIO32;
+using A;
 namespace STUDIO32 {
+using BLM = A.BLM;
 /// <summary>
 /// Dialog for two amounts entered for spouses filing separately. D and O move values into the text
 /// boxes, and typing moves them back into the fields.
@@ -41,7 +43,7 @@ public class DQ : System.Windows.Forms.Form {
         this.secondLabel = new System.Windows.Forms.Label();
         this.firstAmountBox = new System.Windows.Forms.TextBox();
         this.firstLabel = new System.Windows.Forms.Label();
-        this.header = new STUDIO32.FR();
+        this.header = new FR();
         this.amountsGroup.SuspendLayout();
         this.SuspendLayout();
         // 

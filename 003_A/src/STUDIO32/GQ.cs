@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using STUDIO32;
+using A;
 namespace STUDIO32 {
+using BLM = A.BLM;
 /// <summary>
 /// Hosts a PK panel that is created in code after InitializeComponent instead of by the designer.
 /// </summary>
@@ -45,7 +47,7 @@ public class GQ : System.Windows.Forms.Form {
 ///  the contents of this method with the code editor.
 /// </summary>
     private void InitializeComponent() {
-        this.header = new STUDIO32.FR();
+        this.header = new FR();
         this.SuspendLayout();
         // 
         // Header3

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using STUDIO32;
+using A;
 namespace STUDIO32 {
+using BLM = A.BLM;
 /// <summary>
 /// Four-column variant of the entry list over taxData.DE. O reports whether any change was
 /// confirmed.
@@ -177,7 +179,7 @@ public HQ(BP taxData) {
         this.amountColumn = new System.Windows.Forms.ColumnHeader();
         this.sourceColumn = new System.Windows.Forms.ColumnHeader();
         this.dateColumn = new System.Windows.Forms.ColumnHeader();
-        this.header = new STUDIO32.FR();
+        this.header = new FR();
         this.taxableColumn = new System.Windows.Forms.ColumnHeader();
         this.entriesGroup.SuspendLayout();
         this.SuspendLayout();

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using STUDIO32;
+using A;
 namespace STUDIO32 {
+using BLM = A.BLM;
 /// <summary>
 /// Lists taxData.DE entries and lets the user add, modify and delete them. D reports whether any
 /// change was confirmed.
@@ -174,7 +176,7 @@ public OQ(BP taxData) {
         this.amountColumn = new System.Windows.Forms.ColumnHeader();
         this.sourceColumn = new System.Windows.Forms.ColumnHeader();
         this.dateColumn = new System.Windows.Forms.ColumnHeader();
-        this.header = new STUDIO32.FR();
+        this.header = new FR();
         this.entriesGroup.SuspendLayout();
         this.SuspendLayout();
         // 

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using STUDIO32;
+using A;
 namespace STUDIO32 {
 /// <summary>
 /// Hosts an FQ estimate panel. OK calls YE before hiding, while cancel only hides.
@@ -82,8 +83,8 @@ public TQ(string name, string firstValue, string secondValue) {
 	}
 #region Windows Form Designer generated code
     private void InitializeComponent() {
-        this.header = new STUDIO32.FR();
-        this.estimatePanel = new STUDIO32.FQ();
+        this.header = new FR();
+        this.estimatePanel = new FQ();
         this.SuspendLayout();
         // 
         // Header3

@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using STUDIO32;
+using A;
 namespace STUDIO32 {
+using BLM = A.BLM;
 /// <summary>
 /// Dialog for two deduction amounts. D and O move values into the text boxes, and typing moves them
 /// back into the fields.
@@ -38,7 +40,7 @@ public class ZQ : System.Windows.Forms.Form {
     private void InitializeComponent() {
         this.amountsGroup = new System.Windows.Forms.GroupBox();
         this.firstLabel = new System.Windows.Forms.Label();
-        this.header = new STUDIO32.FR();
+        this.header = new FR();
         this.firstAmountBox = new System.Windows.Forms.TextBox();
         this.secondLabel = new System.Windows.Forms.Label();
         this.secondAmountBox = new System.Windows.Forms.TextBox();

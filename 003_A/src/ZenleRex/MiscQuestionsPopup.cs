@@ -1,3 +1,4 @@
+using A;
 using System;
 
 using System.Data;
@@ -9,12 +10,13 @@ using ZenleRex.TaxEngine;
 
 namespace ZenleRex
 {
+using BLM = A.BLM;
 
     // -------------------------------
     // Class: MiscQuestionsPopup
     // -------------------------------
 
-    public class MiscQuestionsPopup : System.Windows.Forms.Form
+    public class AR : System.Windows.Forms.Form
     {
 
         // -----------------------
@@ -48,7 +50,7 @@ namespace ZenleRex
         // Constructor
         // -----------------------
 
-        public MiscQuestionsPopup()
+        public AR()
         {
             InitializeComponent();
             ShowInTaskbar = false;
@@ -303,7 +305,7 @@ namespace ZenleRex
         // Property: QuestionType
         // ---------------------------------------------------
 
-        public char QuestionType
+        public char EE
         {
             get
             {

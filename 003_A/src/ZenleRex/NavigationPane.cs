@@ -1,3 +1,4 @@
+using A;
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -10,6 +11,7 @@ using System.Collections.Generic;
 
 namespace ZenleRex
 {
+using BLM = A.BLM;
 	/// <summary>
 	/// The side panel holds the verification tree of the open return's forms, the tree of available
 	/// forms, and a thumbnail of the main form.

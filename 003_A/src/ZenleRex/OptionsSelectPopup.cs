@@ -1,3 +1,4 @@
+using A;
 using System;
 
 using System.Data;
@@ -8,6 +9,7 @@ using System.Windows.Forms;
 
 namespace ZenleRex
 {
+using BLM = A.BLM;
     /// <summary>
     /// Lists codes for one property of the open return. The bottom bar event writes the chosen code
     /// through JRM.IY.HP and hides the form.

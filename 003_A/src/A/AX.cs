@@ -1,0 +1,11 @@
+// Stand-in for AX, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class AX : System.Windows.Forms.Label {
+      public void V(bool aLong) {
+      }
+      public AX(string p0, string p1, System.Drawing.ContentAlignment middleLeft, bool p3) {
+      }
+   }
+}

@@ -1,0 +1,12 @@
+// Stand-in for C, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class C {
+      public C(A.HRM taxReturn) {
+      }
+      public void SY() {
+      }
+      public System.Collections.ArrayList JY { get; set; } = new System.Collections.ArrayList();
+   }
+}

@@ -1,0 +1,13 @@
+// Stand-in for DLM, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class DLM {
+      public void DE(int sin) {
+      }
+      public string UE { get; set; } = "";
+      public System.Collections.Generic.List<A.HLM> SE(string p0) {
+         return new System.Collections.Generic.List<A.HLM>();
+      }
+   }
+}

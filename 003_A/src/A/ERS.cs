@@ -1,0 +1,10 @@
+// Stand-in for ERS, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class ERS {
+      public delegate void URS(A.MDS args);
+      public static bool M { get; set; }
+      public static A.ERS.URS U { get; set; }
+   }
+}

@@ -1,0 +1,8 @@
+// Stand-in for HA, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class HA : System.Windows.Forms.UserControl {
+      public static bool A { get; set; }
+   }
+}

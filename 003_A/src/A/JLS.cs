@@ -1,0 +1,11 @@
+// Stand-in for JLS, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class JLS {
+      public string HK { get; set; } = "";
+      public int UJ { get; set; }
+      public string GK { get; set; } = "";
+      public int FV { get; set; }
+   }
+}

@@ -1,0 +1,12 @@
+// Stand-in for MV, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class MV : System.Windows.Forms.Form {
+      public double AE { get; set; }
+      public object XE { get; set; }
+      public double ME { get; set; }
+      public double YE { get; set; }
+      public object SE { get; set; }
+   }
+}

@@ -1,0 +1,14 @@
+// Stand-in for ND, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class ND : System.Windows.Forms.UserControl {
+      public bool SY() {
+         return default(bool);
+      }
+      public void XY() {
+      }
+      public void YY() {
+      }
+   }
+}

@@ -1,0 +1,10 @@
+// Stand-in for QO, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public static partial class QO {
+      public static System.Collections.Generic.Dictionary<string, int> RE { get; set; }
+      public static System.Collections.Generic.Dictionary<string, int> W { get; set; }
+      public static System.Collections.Generic.Dictionary<string, int> D { get; set; }
+   }
+}

@@ -1,0 +1,11 @@
+// Stand-in for WL, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class WL : System.Windows.Forms.Form {
+      public string Q { get; set; } = "";
+      public string W { get; set; } = "";
+      public string L { get; set; } = "";
+      public object N { get; set; }
+   }
+}

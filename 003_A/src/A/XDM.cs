@@ -1,0 +1,12 @@
+// Stand-in for XDM, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public static partial class XDM {
+      public static void BRE(A.HRM manager, object fV) {
+      }
+      public static bool TRE(A.HRM manager, int rowIndex) {
+         return default(bool);
+      }
+   }
+}

@@ -1,0 +1,10 @@
+// Stand-in for YG, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class YG : System.Windows.Forms.Form {
+      public YG(A.HRM gA) {
+      }
+      public string NY { get; set; } = "";
+   }
+}

@@ -1,0 +1,10 @@
+// Stand-in for YRS, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public partial class YRS : System.Windows.Forms.Form {
+      public bool W { get; set; }
+      public System.DateTime Q { get; set; }
+      public System.DateTime L { get; set; }
+   }
+}

@@ -1,0 +1,13 @@
+// Stand-in for ZJM, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace A {
+   public static partial class ZJM {
+      public static bool BRE(A.HRM manager, object fV) {
+         return default(bool);
+      }
+      public static bool TRE(A.HRM manager, int rowIndex) {
+         return default(bool);
+      }
+   }
+}

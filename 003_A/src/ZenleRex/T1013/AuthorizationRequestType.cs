@@ -1,0 +1,9 @@
+// Stand-in for AuthorizationRequestType, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace ZenleRex.T1013 {
+   public partial class AuthorizationRequestType {
+      public ZenleRex.T1013.FormDateType AuthorizationExpiryDate { get; set; }
+      public ZenleRex.T1013.RegisteredAuthorizationType RegisteredRepresentativeAuthorization { get; set; }
+   }
+}

@@ -1,0 +1,11 @@
+// Stand-in for BatchDetailType, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace ZenleRex.T1013 {
+   public partial class BatchDetailType {
+      public string BatchFormCount { get; set; } = "";
+      public ZenleRex.T1013.SoftwareVendorCodeReleaseDateType SoftwareVendorCodeReleaseDate { get; set; }
+      public string FormVersion { get; set; } = "";
+      public string FormNumber { get; set; } = "";
+   }
+}

@@ -1,0 +1,9 @@
+// Stand-in for BatchRequestType, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace ZenleRex.T1013 {
+   public partial class BatchRequestType {
+      public ZenleRex.T1013.T1013FormType[] BatchForms { get; set; }
+      public ZenleRex.T1013.BatchDetailType BatchDetail { get; set; }
+   }
+}

@@ -1,0 +1,10 @@
+// Stand-in for HJ, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace ZenleRex.TDD.Schema.TDDDataRep {
+   public partial class HJ : System.Data.DataRow {
+      public HJ(System.Data.DataRowBuilder builder) : base(builder) {
+      }
+      public double C { get; set; }
+   }
+}

@@ -1,0 +1,11 @@
+// Stand-in for TVE, which the program uses but the first commit does not hold (part of the
+// missing tax engine and its screens): only the members the callers use; properties keep
+// what is set, methods do nothing and give empty results (see 003_A in the README).
+namespace ZenleRex.TaxEngine.TaxDataRep {
+   public partial class TVE : System.Data.DataRow {
+      public TVE(System.Data.DataRowBuilder builder) : base(builder) {
+      }
+      public double ZE { get; set; }
+      public double TE { get; set; }
+   }
+}
