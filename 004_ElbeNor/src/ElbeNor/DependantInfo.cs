@@ -7,7 +7,7 @@ using MonoMac.CoreGraphics;
 using MonoMac.Foundation;
 
 using ZenleRex;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 using ElbeNor;
 
 
@@ -316,7 +316,7 @@ namespace ElbeNor
 						if(fe != 0)
 						{
 							string org = ((string)_tm.GetData(TaxCst.TaxFormXMLList.DEPENDANT_INFO_EXP,TaxCst.TaxFormXMLElements.CHILD_ELE_ORG,m1)).ToString();
-							int board = _tm.GetNumber(TaxCst.TaxFormXMLList.DEPENDANT_INFO_EXP,TaxCst.TaxFormXMLElements.CHILD_ELE_BOARD_ROOM,m1);
+							int board = _tm.GetInt(TaxCst.TaxFormXMLList.DEPENDANT_INFO_EXP,TaxCst.TaxFormXMLElements.CHILD_ELE_BOARD_ROOM,m1);
 							
 							_dependents[k].Expenses.Add(new ChildCareExp(org,board,fe,qe,0));
 						}
@@ -537,7 +537,7 @@ namespace ElbeNor
 							{
 								if(!feedbackError)
 								{
-									_tm.ReportError (TaxEngineSeverity.FEEDBACK,MSGID.TOO_MANY_CC_DEPENDANTS );
+									_tm.ReportError (TaxEngineSeverity.INFO,MSGID.TOO_MANY_CC_DEPENDANTS );
 									feedbackError = true;
 								}
 								j ++;

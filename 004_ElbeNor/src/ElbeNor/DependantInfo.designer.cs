@@ -9,7 +9,7 @@ using MonoMac.AppKit;
 using MonoMac.Foundation;
 
 using ZenleRex;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 
 namespace ElbeNor
 {

@@ -5,9 +5,9 @@ using MonoMac.Foundation;
 using MonoMac.AppKit;
 using MonoMac.ObjCRuntime;
 using System.Data;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 using FormsManager;
-using ZenleRex.TaxEngine.TaxDataRep;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 
 namespace ElbeNor
 {
@@ -28,9 +28,9 @@ namespace ElbeNor
 		}
 		#endregion
 		#region Properties
-		private ZenleRex.TaxEngine.TaxEngineManager eMan {
+		private ZenleRex.TaxEngine2014.TaxEngineManager eMan {
 			get {
-				return (ZenleRex.TaxEngine.TaxEngineManager)ZenleRex.TaxEngine.TaxApplication.CurrentEngineManager;
+				return (ZenleRex.TaxEngine2014.TaxEngineManager)ZenleRex.TaxEngine2014.TaxApplication.CurrentEngineManager;
 			}
 		}
 		#endregion

@@ -13,7 +13,7 @@ using System.Diagnostics;
 using System.Threading.Tasks;
 using System.Net.Http;
 using ZenleRex;
-using TaxEngine = ZenleRex.TaxEngine;
+using TaxEngine = ZenleRex.TaxEngine2014;
 
 namespace ElbeNor
 {
@@ -176,7 +176,8 @@ namespace ElbeNor
                 SizeF size = ((NSValue)value).SizeFValue;
                 value = description.ObjectForKey((NSString)"NSScreenNumber");
                 uint displayId = (uint)((NSValue)value).PointerValue.ToInt32();
-                SizeF screenSize = CGDisplayScreenSize(displayId);
+                SizeF screenSize = SizeF.Empty;	// off a Mac the framework is absent: the default resolution applies
+                try { screenSize = CGDisplayScreenSize(displayId); } catch (DllNotFoundException) { }
                 _ppi = size.Width / screenSize.Width * 25.4f;
                 // Values below 72 or above 140 fall back to 96. A zero physical width gives
                 // infinity, which also falls back.
@@ -380,7 +381,7 @@ namespace ElbeNor
                 // A first or last name of "-" skips the prompt and returns Yes without saving.
                 if (fName.Equals("-") || lName.Equals("-"))
                     return res;
-				res = Utilities.ShowMessage(CurrentWindow, TaxEngine.TaxEngineNLS.ErrorMessage(TaxEngine.MSGID.MSG_SAVE), "ZenleRex " + TaxEngine.TaxEngineManager.TAX_YEARST, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
+				res = Utilities.ShowMessage(CurrentWindow, TaxEngine.TaxEngineNLS.ErrorMessage(TaxEngine.MSGID.ERROR_RETURN_NOT_SAVED), "ZenleRex " + TaxEngine.TaxEngineManager.TAX_YEARST, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (res == DialogResult.Cancel)
                     return DialogResult.Cancel;
                 else if (res == DialogResult.Yes)
@@ -488,7 +489,7 @@ namespace ElbeNor
                             string str1 = TaxEngine.TaxEngineNLS.ErrorMessage1(TaxEngine.MSGID.MSG_CHECK_ATTEMPTS,
                                                                                           Convert.ToString(kMaxAttempts));
                             string str2 = string.Empty;
-                            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French)
+                            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH)
                             {
                                 str2 = str1;
                                 str1 = string.Empty;
@@ -562,12 +563,12 @@ namespace ElbeNor
                             string s1 = TaxEngine.TaxEngineNLS.ErrorMessage1(TaxEngine.MSGID.MSG_ATTEMPTS,
                                                                                       Convert.ToString(attempt));
                             string s2 = string.Empty;
-							if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French)
+							if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH)
                             {
                                 s2 = s1;
                                 s1 = string.Empty;
                             }
-                            DisplayError(this, s1, s2, TaxEngine.TaxEngineSeverity.INFORMATION);
+                            DisplayError(this, s1, s2, TaxEngine.TaxEngineSeverity.INFO);
                         }
 					}
                     panel.Dispose();
@@ -977,7 +978,7 @@ namespace ElbeNor
             string caption2 = "Error";
             switch (sev)
             {
-                case TaxEngine.TaxEngineSeverity.INFORMATION:
+                case TaxEngine.TaxEngineSeverity.INFO:
                     icone = MessageBoxIcon.Information;
                     caption = "Information";
                     caption2 = "Information";
@@ -988,7 +989,7 @@ namespace ElbeNor
                     caption2 = "Warning";
                     break;
             }
-            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
             {
                     Utilities.ShowMessage(CurrentWindow, msgE, "ZenleRex " + TaxEngine.TaxEngineManager.TAX_YEARST + caption,
                     MessageBoxButtons.Close, icone);
@@ -1010,11 +1011,11 @@ namespace ElbeNor
         {
             MessageBoxIcon icone = MessageBoxIcon.Error;
             string caption = "Erreur";
-            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French)
+            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH)
                 caption = "Error";
             switch (sev)
             {
-                case TaxEngine.TaxEngineSeverity.INFORMATION:
+                case TaxEngine.TaxEngineSeverity.INFO:
                     icone = MessageBoxIcon.Information;
                     caption = "Information";
                     break;
@@ -1123,7 +1124,7 @@ namespace ElbeNor
         /// <param name="sev">Severity</param>
         public void ReportError(string msgE, string msgF, TaxEngine.TaxEngineSeverity sev)
         {
-            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+            if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
             {
                 DialogResult result = Utilities.ShowMessage(CurrentWindow, msgE, ZenleRex.Graphics.TaxFormMacAppStrings.ErrorTitle, MessageBoxButtons.Close, MessageBoxIcon.Error);
             }
@@ -2382,7 +2383,7 @@ namespace ElbeNor
             EditAmountList list = new EditAmountList(table, true);
             NSWindow winParent = list.Window;
             string title;
-			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
             {
                 title = msgE;
             }
@@ -2653,6 +2654,7 @@ namespace ElbeNor
                     {
 						ShowError(TaxEngine.TaxEngineNLS.ErrorMessage(TaxEngine.MSGID.MSG_INVALID_SPOUSE_INCOME));
                         T1AdditionalInputManager.Show_SpouceInc();
+						d = _taxMgrProcessor.GetValue(ZenleRex.Graphics.TaxFormCommon.HeaderTable, ZenleRex.Graphics.TaxFormCommon.HeaderSpouseIncome);
                     }
                 }
             }
@@ -2920,7 +2922,7 @@ namespace ElbeNor
                 string path = item.Substring(item.IndexOf(ZenleRex.Graphics.TaxFormMacAppStrings.StarPsn, StringComparison.Ordinal) + 1);
                 // The stored separator inside the name is swapped for the display separator of the
                 // form language.
-                if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+                if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
                 {
                     name = name.Replace(ZenleRex.Graphics.TaxFormMacAppStrings.xmlSeparator, ZenleRex.Graphics.TaxFormMacAppStrings.SepatatorEN);
                 }
@@ -3210,7 +3212,7 @@ namespace ElbeNor
 				if (isNotQuebec || spouseSin.Length > 4) {
 					string str1 = string.Empty;
 					string str2 = string.Empty;
-					if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French) {
+					if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) {
 						str2 = ZenleRex.Graphics.TaxFormMacAppStrings.MessageYourPerInfo;
 						if (isNotQuebec) {
 							str1 = str1 + ZenleRex.Graphics.TaxFormMacAppStrings.PreMiddleTwice
@@ -3405,7 +3407,7 @@ namespace ElbeNor
 							string str1 = TaxEngine.TaxEngineNLS.ErrorMessage1 (TaxEngine.MSGID.MSG_CHECK_ATTEMPTS,
 								                     Convert.ToString (kMaxAttempts));
 							string str2 = string.Empty;
-							if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French) {
+							if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) {
 								str2 = str1;
 								str1 = string.Empty;
 							}
@@ -3452,11 +3454,11 @@ namespace ElbeNor
 						string s1 = TaxEngine.TaxEngineNLS.ErrorMessage1 (TaxEngine.MSGID.MSG_ATTEMPTS,
 							            Convert.ToString (_attempts));
 						string s2 = string.Empty;
-						if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French) {
+						if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) {
 							s2 = s1;
 							s1 = string.Empty;
 						}
-						DisplayError (this, s1, s2, TaxEngine.TaxEngineSeverity.INFORMATION);
+						DisplayError (this, s1, s2, TaxEngine.TaxEngineSeverity.INFO);
 					}
 				} else {
 					SaveReturnAs ();
@@ -3760,7 +3762,7 @@ namespace ElbeNor
 							int tsin = Convert.ToInt32(_taxMgrProcessor.GetData(spouseid, ZenleRex.Graphics.TaxFormCommon.HeaderTable, ZenleRex.Graphics.TaxFormCommon.HeaderSIN));
                             int spouseId = _taxMgrProcessor.Activate(tsin);
                             ZenleRex.TaxReturnsMgr mgr = new ZenleRex.TaxReturnsMgr(this);
-                            _taxProcessor = mgr.CreateProcessor(true, spouseid, true);
+                            _taxProcessor = mgr.CreateTaxProcessor(true, spouseid, true);
                             _taxMgrProcessor.DisableNotification = true;
                             string symbol = _taxProcessor.ProvSymbol;
                             // Schedule21Form is removed unless the province symbol is one of the
@@ -3809,7 +3811,7 @@ namespace ElbeNor
             // header. T183Form is removed for provinces other than the four listed.
             // ReInitIODbFromMemory runs while notifications are still off.
             ZenleRex.TaxReturnsMgr mgr = new ZenleRex.TaxReturnsMgr(this);
-            _taxProcessor = mgr.CreateProcessor(true, _currentReturnId, true);
+            _taxProcessor = mgr.CreateTaxProcessor(true, _currentReturnId, true);
 			_taxMgrProcessor.PrintMappingTable = _taxProcessor.GetProvNetFileTable();
 			_taxMgrProcessor.DisableNotification = true;
             string symbol = _taxProcessor.ProvSymbol;
@@ -4185,7 +4187,7 @@ namespace ElbeNor
             {
                 if (_passText2.StringValue.Length == 0)
                 {
-					if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+					if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
                     {
                         bool b = ShowMessage(ZenleRex.Graphics.TaxFormMacAppStrings.MessagePass, ZenleRex.Graphics.TaxFormMacAppStrings.ConfirmPass);
                     }
@@ -4201,7 +4203,7 @@ namespace ElbeNor
             // The two fields must match, including when both are empty.
             if (!_passText1.StringValue.Equals(_passText2.StringValue))
             {
-				if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+				if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
                 {
                     bool b = ShowMessage(ZenleRex.Graphics.TaxFormMacAppStrings.MessagePass, ZenleRex.Graphics.TaxFormMacAppStrings.MessagePassMatch);
                 }
@@ -4553,9 +4555,9 @@ namespace ElbeNor
 						if (val.Length < 4)
 						{
 							if (val.StartsWith("0"))
-								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage != TaxEngine.TaxFormLanguage.French) ? ZenleRex.Graphics.TaxFormMacAppStrings.No : ZenleRex.Graphics.TaxFormMacAppStrings.Non;
+								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage != TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.No : ZenleRex.Graphics.TaxFormMacAppStrings.Non;
 							else if (val.StartsWith("1"))
-								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French) ? ZenleRex.Graphics.TaxFormMacAppStrings.Oui : ZenleRex.Graphics.TaxFormMacAppStrings.Yes;
+								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.Oui : ZenleRex.Graphics.TaxFormMacAppStrings.Yes;
 						}
 						break;
 					case ZenleRex.Graphics.TaxFormMacAppStrings.UICStatechangetest:
@@ -4643,7 +4645,7 @@ namespace ElbeNor
 				// Names follow the form language. The chosen title is stored as it is, so the
 				// stored value is in the language used at entry time; TslipType converts it for
 				// display.
-				if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+				if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
 				{
 					string[] arr = { ZenleRex.Graphics.TaxFormMacAppStrings.NL, ZenleRex.Graphics.TaxFormMacAppStrings.PEI, ZenleRex.Graphics.TaxFormMacAppStrings.NS, ZenleRex.Graphics.TaxFormMacAppStrings.NB, ZenleRex.Graphics.TaxFormMacAppStrings.QC,
 						ZenleRex.Graphics.TaxFormMacAppStrings.ON, ZenleRex.Graphics.TaxFormMacAppStrings.MB, ZenleRex.Graphics.TaxFormMacAppStrings.SK, ZenleRex.Graphics.TaxFormMacAppStrings.AB, ZenleRex.Graphics.TaxFormMacAppStrings.BC, 
@@ -4664,7 +4666,7 @@ namespace ElbeNor
         {
             get
             {
-				if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+				if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
                 {
 					// The last entry is empty, so a blank choice can be made.
 					string[] arr = { ZenleRex.Graphics.TaxFormMacAppStrings.Country1, ZenleRex.Graphics.TaxFormMacAppStrings.Country2, ZenleRex.Graphics.TaxFormMacAppStrings.Country3, string.Empty };
@@ -4687,7 +4689,7 @@ namespace ElbeNor
 		{
 			// Only the six provinces with a separate French name are translated; any other value
 			// comes back unchanged.
-			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
 			{
 				switch (val)
 				{
@@ -4735,7 +4737,7 @@ namespace ElbeNor
         {
 			// Unknown names, including the blank entry, are returned unchanged and stored that
 			// way.
-			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
             {
                 switch (val)
                 {
@@ -4771,7 +4773,7 @@ namespace ElbeNor
         {
 			// Unknown codes give an empty string, which leaves the country list with nothing
 			// selected.
-			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.English)
+			if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.ENGLISH)
             {
                 switch (val)
                 {
@@ -4900,11 +4902,11 @@ namespace ElbeNor
 		{
 			if (_tslipYesNo_Yes.State == NSCellStateValue.On)
 			{
-				buttoncache.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French) ? ZenleRex.Graphics.TaxFormMacAppStrings.Oui : ZenleRex.Graphics.TaxFormMacAppStrings.Yes;
+				buttoncache.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.Oui : ZenleRex.Graphics.TaxFormMacAppStrings.Yes;
 			}
 			else if (_tslipYesNo_No.State == NSCellStateValue.On)
 			{
-				buttoncache.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.French) ? ZenleRex.Graphics.TaxFormMacAppStrings.Non : ZenleRex.Graphics.TaxFormMacAppStrings.No;
+				buttoncache.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.Non : ZenleRex.Graphics.TaxFormMacAppStrings.No;
 			}
 			// A value is always written: ZeroStr when Yes is on, InvoCode otherwise, even when
 			// neither button is on.

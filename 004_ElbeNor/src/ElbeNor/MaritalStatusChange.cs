@@ -4,8 +4,8 @@ using MonoMac.Foundation;
 using MonoMac.AppKit;
 using MonoMac.ObjCRuntime;
 using System.Data;
-using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.TaxDataRep;
+using ZenleRex.TaxEngine2014;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 using FormsManager;
 
 namespace ElbeNor
@@ -39,9 +39,9 @@ namespace ElbeNor
 		
 		#region Properties
 		
-		private ZenleRex.TaxEngine.TaxEngineManager eMan {
+		private ZenleRex.TaxEngine2014.TaxEngineManager eMan {
 			get {
-				return (ZenleRex.TaxEngine.TaxEngineManager)ZenleRex.TaxEngine.TaxApplication.CurrentEngineManager;
+				return (ZenleRex.TaxEngine2014.TaxEngineManager)ZenleRex.TaxEngine2014.TaxApplication.CurrentEngineManager;
 			}
 		}
 		

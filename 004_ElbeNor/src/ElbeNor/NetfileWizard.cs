@@ -13,12 +13,11 @@ namespace ElbeNor
     using MonoMac.ObjCRuntime;
     using MonoMac.CoreAnimation;
     using MonoMac.CoreGraphics;
-    using MonoMac.CFNetwork;
     using System.Threading.Tasks;
     using System.IO;
     using System.Net.Http;
     using ZenleRex;
-    using ZenleRex.TaxEngine;
+    using ZenleRex.TaxEngine2014;
     using System.Text;
     using System.Text.RegularExpressions;
 
@@ -1089,7 +1088,7 @@ namespace ElbeNor
             string msg = string.Empty;
             string caption = string.Empty;
             // indicate No is selected so that User will decide whether to check the other netfile inhbitors
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.English)
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH)
             {
                 caption = "Change in Tax Reporting";
                 msg = "By selecting NO, you must note that effective January 1, 2017 "
@@ -1186,7 +1185,7 @@ namespace ElbeNor
                         // is shown and only Finish stays available.
                         if (m_CraWebSer.TransmissionException.Length > 0)
                         {
-                            _craWebServConfIdText.StringValue = TaxApplication.taxFormLanguage == TaxFormLanguage.English ?
+                            _craWebServConfIdText.StringValue = TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH ?
                                 TaxFormsLonnField.TAXFORMS_CRA_WEBSERVICE_RESPONSE_RETRY
                                 : TaxFormsLonnField.TAXFORMS_CRA_WEBSERVICE_RESPONSE_RETRY_FRENCH;
                             craWebServMsg = m_CraWebSer.TransmissionException;
@@ -1214,7 +1213,7 @@ namespace ElbeNor
                     try
                     {
                         ShowProgressing(false);
-                        _craWebServConfIdText.StringValue = TaxApplication.taxFormLanguage == TaxFormLanguage.English ?
+                        _craWebServConfIdText.StringValue = TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH ?
                                 TaxFormsLonnField.TAXFORMS_CRA_WEBSERVICE_RESPONSE_RETRY
                                 : TaxFormsLonnField.TAXFORMS_CRA_WEBSERVICE_RESPONSE_RETRY_FRENCH;
                         showResultInTraitTable("Transmission failure -" + errMsg);

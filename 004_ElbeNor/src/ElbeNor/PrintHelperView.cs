@@ -4,7 +4,7 @@ using MonoMac.AppKit;
 using System.Drawing;
 using ZenleRex.Forms;
 using ZenleRex.Graphics;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 using System.Collections.Specialized;
 using System.Collections;
 
@@ -59,7 +59,7 @@ namespace ElbeNor
 		private int _printPageNumberCount=0;
 		#endregion
 		#region Fields
-		private ZenleRex.TaxEngine.TaxEngineManager engineManager
+		private ZenleRex.TaxEngine2014.TaxEngineManager engineManager
 		{
 			get
 			{
@@ -289,7 +289,7 @@ namespace ElbeNor
 		{
 			get
 			{
-				return TaxApplication.taxFormLanguage == TaxFormLanguage.English;
+				return TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH;
 			}
 		}
 		#endregion
@@ -489,7 +489,7 @@ namespace ElbeNor
 					}
 				}
 			}
-			if(TaxApplication.taxFormLanguage ==TaxFormLanguage.English)
+			if(TaxApplication.taxFormLanguage ==TaxFormLanguage.ENGLISH)
 			{
 			// The output is "{mark} T1-{count} Attachment" in English and "{mark} FPC-{count}
 			// Annexe" otherwise; for example mark 2 with count 3 gives "2 T1-3 Attachment".
@@ -534,7 +534,7 @@ namespace ElbeNor
 					ZenleRex.Graphics.TaxFormComponent.IsT1KFS = false;
 					// Other pages load from the install directory, with ".tfc" replaced by ".bin"
 					// in the form name.
-					this._page = new TaxFormPage(this.engineManager, this._formPageIndex[this._printPageNumberCount], (int)_pageWidth8Half1, (int)_pageHeight11, 0, ZenleRex.TaxEngine.ApplicationStorage.InstallDir + "/" + currentFormName.Replace(".tfc", ".bin"), true);
+					this._page = new TaxFormPage(this.engineManager, this._formPageIndex[this._printPageNumberCount], (int)_pageWidth8Half1, (int)_pageHeight11, 0, ZenleRex.TaxEngine2014.ApplicationStorage.InstallDir + "/" + currentFormName.Replace(".tfc", ".bin"), true);
 				}
 				if (this._isQCForm)
 				{
@@ -635,7 +635,7 @@ namespace ElbeNor
 						if (payerSIN.Length > 4)
 						{
 							string sinStr = string.Empty;
-							if(TaxApplication.taxFormLanguage==TaxFormLanguage.French)
+							if(TaxApplication.taxFormLanguage==TaxFormLanguage.FRENCH)
 							{
 								sinStr += string.Format("de votre État et revenu annuels{0}  {1}",payerSIN,payerAccNo);
 							}
@@ -708,7 +708,7 @@ namespace ElbeNor
 				{
 					System.Drawing.PointF pageLocation = new System.Drawing.PointF(420, 10);
 					string remainderPageStr = "Net File Excluded Forms";
-					if(TaxApplication.taxFormLanguage==TaxFormLanguage.French)
+					if(TaxApplication.taxFormLanguage==TaxFormLanguage.FRENCH)
 					{
 						pageLocation = new System.Drawing.PointF(360, 10);
 						remainderPageStr = "Formulaires exclus pour la déclaration électronique";
@@ -762,7 +762,7 @@ namespace ElbeNor
 					this._isQCForm = true;
 					if (currentFormName.IndexOf("T1") != -1)
 					{
-						if (TaxApplication.ProductVersion != ProductVersionType.Personal)
+						if (TaxApplication.ProductVersion != ProductVersionType.NETFILE)
 						{
 							if (this.engineManager.GetValue("EFileWindow", "is_EFW_user") != 0.0d)
 							{
@@ -770,7 +770,7 @@ namespace ElbeNor
 								// an EFW user flag and an eight-character discounter number.
 								if (TaxApplication.EfileSettings.DiscounterNumber.Length == 8)
 								{
-                                    string discounterNumber = TaxApplication.taxFormLanguage != ZenleRex.TaxEngine.TaxFormLanguage.French ? "Discounter Number: " + TaxApplication.EfileSettings.DiscounterNumber : "Numéro d'escompteur";
+                                    string discounterNumber = TaxApplication.taxFormLanguage != ZenleRex.TaxEngine2014.TaxFormLanguage.FRENCH ? "Discounter Number: " + TaxApplication.EfileSettings.DiscounterNumber : "Numéro d'escompteur";
 									System.Drawing.PointF leaveFramePoint = new System.Drawing.PointF(280, 125);
 									this.drawString(discounterNumber, 10, leaveFramePoint,true);
 								}
@@ -1036,7 +1036,7 @@ namespace ElbeNor
 			this.SingleForm = false;
 			this.IsT1135 = false;
 			ZenleRex.Graphics.TaxFormPage.IsPrinting = true;
-            ZenleRex.TaxEngine.TaxFormProcessor.IsMAC = true;
+            ZenleRex.TaxEngine2014.TaxFormProcessor.IsMAC = true;
             // A new list must exist before ResolveFormList, which only appends to it. The mode
             // properties must be set before Print is called.
             this._printFormList = new StringCollection();
@@ -1113,7 +1113,7 @@ namespace ElbeNor
 			this.SingleForm = true;//IgnoreWatermark
 			ZenleRex.Graphics.TaxFormPage.IsPrinting = true;
 			this.IsT1135 = true;
-            ZenleRex.TaxEngine.TaxFormProcessor.IsMAC = true;
+            ZenleRex.TaxEngine2014.TaxFormProcessor.IsMAC = true;
             this._printFormList = new StringCollection();
 			if (this._page != null)
 			{
@@ -1192,7 +1192,7 @@ namespace ElbeNor
 			this.SingleForm = true;//IgnoreWatermark
 			this.IsT1135 = false;
 			ZenleRex.Graphics.TaxFormPage.IsPrinting = true;
-            ZenleRex.TaxEngine.TaxFormProcessor.IsMAC = true;
+            ZenleRex.TaxEngine2014.TaxFormProcessor.IsMAC = true;
             this._printFormList = new StringCollection();
 			if (this._page != null)
 			{

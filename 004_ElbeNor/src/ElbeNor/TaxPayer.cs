@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 using MonoMac.ObjCRuntime;
 using MonoMac.Foundation;
 

@@ -1,12 +1,11 @@
 using System;
 using System.Data;
 using System.Text;
-using System.Windows.Forms;
 
 using System.Xml.Serialization;
 
 using ZenleRex.Graphics;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 
 using System.Resources;
 
@@ -71,7 +70,7 @@ namespace ElbeNor
             _dobMonth.RemoveAllItems();
             _dobDay.RemoveAllItems();
 
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.Eng)
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH)
             {
                 _titleList.AddItems(new string[] { "Doctor", "Ms", "Mr", "Mrs" });
                 _dobMonth.AddItems(WizardController.MonthsEn);
@@ -219,7 +218,7 @@ namespace ElbeNor
                         || num == 0 || !TaxFormText.CheckMod10(num))
                 {
                     if (ReportError != null)
-                        ReportError(this, TaxEngineSeverity.ERROR_MSG, MSGID.BAD_SIN_MSG);
+                        ReportError(this, TaxEngineSeverity.ERROR, MSGID.SIN_NOT_VALID);
 
                     if (this.EnableNext != null)
                         this.EnableNext(this, false);
@@ -248,7 +247,7 @@ namespace ElbeNor
                             }
                             if (bErrorCase)
                             {
-                                SH.ReportError(TaxEngineSeverity.ERROR_MSG, MSGID.USED_SIN_MSG);
+                                SH.ReportError(TaxEngineSeverity.ERROR, MSGID.SIN_EXISTS);
                                 this._sin1.StringValue = this._sin2.StringValue = this._sin3.StringValue = String.Empty;
                                 if (this.EnableNext != null)
                                     this.EnableNext(this, false);
@@ -276,7 +275,7 @@ namespace ElbeNor
                 if (nsin.Length != 9 || num == 0 || !TaxFormText.CheckMod10(num))
                 {
                     if (ReportError != null)
-                        ReportError(this, TaxEngineSeverity.ERROR_MSG, MSGID.BAD_SIN_MSG);
+                        ReportError(this, TaxEngineSeverity.ERROR, MSGID.SIN_NOT_VALID);
                 }
                 else if (m_lastSinFormModel != num)
                 {

@@ -5,7 +5,7 @@ using MonoMac.CoreGraphics;
 using MonoMac.Foundation;
 
 using ZenleRex;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 
 using MonoMac.ObjCRuntime;
 
@@ -28,11 +28,11 @@ namespace ElbeNor
         /// <summary>
         /// Reads the application's current engine manager on every access instead of holding one.
         /// </summary>
-        ZenleRex.TaxEngine.TaxEngineManager SpouseResultEngineManager
+        ZenleRex.TaxEngine2014.TaxEngineManager SpouseResultEngineManager
         {
             get
             {
-                return ZenleRex.TaxEngine.TaxApplication.CurrentEngineManager;
+                return ZenleRex.TaxEngine2014.TaxApplication.CurrentEngineManager;
             }
         }
         bool m_bIsNewReturn;

@@ -4,8 +4,8 @@ using System;
 using System.Data;
 
 using ZenleRex.Graphics;
-using ZenleRex.TaxEngine;
-using ZenleRex.TaxEngine.TaxDataRep;
+using ZenleRex.TaxEngine2014;
+using static ZenleRex.TaxEngine2014.TaxDataRep;
 
 #endregion
 
@@ -123,7 +123,7 @@ namespace ZenleRex {
                             int row = comp20_2.Row;
                             if(_driver.ConfirmCopy("Confirm to copy from Work Space Line " + (row + 1) + " to spouse T776")) 
                                 if(TaxFormT776Processor.CopyToSpouceReturn(EngineManager, row)) 
-                                _driver.ShowError(ERROR_TITLE, MSG_NOT_SUPPORTED_ON_SPOQUSE_RETURN, TaxEngineSeverity.Info);
+                                _driver.ShowError(ERROR_TITLE, MSG_NOT_SUPPORTED_ON_SPOQUSE_RETURN, TaxEngineSeverity.INFO);
                         }
                         }finally{ _driver.SetCursor(false);}
                         break;
@@ -136,7 +136,7 @@ namespace ZenleRex {
                             // more it is an empty string.
                             if(_driver.ConfirmCopy(GetRowName(comp20_3))) 
                                 if(TaxFormT2124Processor.CopyToSpouceReturn(EngineManager, comp20_3.Row)) 
-                                _driver.ShowError(ERROR_TITLE, MSG_NOT_SUPPORTED_ON_SPOQUSE_RETURN, TaxEngineSeverity.Info);
+                                _driver.ShowError(ERROR_TITLE, MSG_NOT_SUPPORTED_ON_SPOQUSE_RETURN, TaxEngineSeverity.INFO);
                         }
                         }finally{ _driver.SetCursor(false);}
                         break;
@@ -148,7 +148,7 @@ namespace ZenleRex {
                             int row = comp20_5.Row;
                             if(_driver.ConfirmCopy("Confirm to copy from Investment Line " + (row + 1) + " to spouce T2042"))
                                 if(TaxFormT2042Processor.CopyToSpouceReturn(EngineManager, row)) 
-                                    _driver.ShowError(ERROR_TITLE, MSG_NOT_SUPPORTED_ON_SPOQUSE_RETURN, TaxEngineSeverity.Info);
+                                    _driver.ShowError(ERROR_TITLE, MSG_NOT_SUPPORTED_ON_SPOQUSE_RETURN, TaxEngineSeverity.INFO);
                         }
                         }finally{ _driver.SetCursor(false);}
                         break;
@@ -158,7 +158,7 @@ namespace ZenleRex {
                         string msg = "Confirm to copy all values to spouce return";
                         // The English prompt differs only by a trailing fullwidth question mark.
                         // Every other language gets the text above.
-                        if(TaxApplication.taxFormLanguage == TaxFormLanguage.English) msg = "Confirm to copy all values to spouce return ？";
+                        if(TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH) msg = "Confirm to copy all values to spouce return ？";
 
                         if(_driver.ConfirmCopy(msg))
                             CopyFS12ToSpouceReturn(EngineManager);
@@ -465,7 +465,7 @@ namespace ZenleRex {
                             // This error only appears after a dependant has been picked. The
                             // return then leaves GotoForm directly.
                             if(comp79 == null) {
-                                _driver.ShowError("Internal Error", "Failed to signal dependant change", TaxEngineSeverity.Error);
+                                _driver.ShowError("Internal Error", "Failed to signal dependant change", TaxEngineSeverity.ERROR);
                                 return;
                             }
                             TaxFormBaseControlBindConverter.ToggleDependant(comp79, personId);
@@ -743,7 +743,7 @@ namespace ZenleRex {
             string help_form_name = string.Empty;
             string help_text = string.Empty;
 
-            bool isFrench = TaxApplication.taxFormLanguage == TaxFormLanguage.French;
+            bool isFrench = TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH;
             if (!isFrench)
                 help_form_name = "T2201 Disability Tax Credit Certificate";
             else {
@@ -812,7 +812,7 @@ namespace ZenleRex {
         private static void ShowHelpMEssage_CPT(IFormLinkDriver _driver) {
             string title = string.Empty;
             string message = string.Empty;
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.French) {
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
                 title = "CPT30 - Résultat refusé";
                 message = "Vous n'êtes pas admissible à recevoir le crédit politique fédéral car votre état matrimonial (situation au moment de rédaction) n'est ni \"Célibataire\" ? ni \"Veuf/Veuve\" ? ni \"Divorcé(e)\" ? ni \"Séparé(e)\" ?.";
             } else {
@@ -825,7 +825,7 @@ namespace ZenleRex {
         private static void ShowHelpMEssage_Tp1Result(IFormLinkDriver _driver) {
             string title = string.Empty;
             string message = string.Empty;
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.French) {
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
                 title = "Calculateur sur le revenu net des affaires – T1 (TP-80 / TP-81.10 / TP-80-1)";
                 message = "Le formulaire est invalide parce que vous habitez en Colombie-Britannique. Vous devriez utiliser le formulaire BC428 pour calculer votre impôt net.";
             } else {
@@ -838,7 +838,7 @@ namespace ZenleRex {
         private static void ShowHelpMessageT2201(IFormLinkDriver _driver) {
             string title = string.Empty;
             string message = string.Empty;
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.French) {
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
                 title = "T2201 Certificat relatif aux crédits d'impôt pour invalidité";
                 message = "Cette fonctionnalité exige que vous remplissiez le T2201 afin de demander le crédit d'impôt pour invalidité. Ce formulaire peut être saisi dans l'auto-cotisation la plus riche pour le couple qui profitera probablement davantage de ce crédit.";
             } else {
@@ -851,7 +851,7 @@ namespace ZenleRex {
         private static void ShowHelpMessageBenvol(IFormLinkDriver _driver) {
             string title = string.Empty;
             string message = string.Empty;
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.French) {
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
                 title = "BENVOL";
                 message = "Vous devez remplir le formulaire sur la déclaration des fonds de pension (T1135) dans cette déclaration, si votre spouse vous a remplacé dans son auto-cotisation.";
             } else {
@@ -864,7 +864,7 @@ namespace ZenleRex {
         private static void ShowHelpMessageTables(IFormLinkDriver _driver) {
             string title = string.Empty;
             string message = string.Empty;
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.French) {
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
                 title = "Tableaux";
                 message = "Vous verrez cette vue après avoir confirmé l'opération.";
             } else {
@@ -877,7 +877,7 @@ namespace ZenleRex {
         private static void ShowHelpMessageEmploymentExpenses(IFormLinkDriver _driver) {
             string title = string.Empty;
             string message = string.Empty;
-            if (TaxApplication.taxFormLanguage == TaxFormLanguage.French) {
+            if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
                 title = "Frais d'emploi";
                 message = "Cette fonctionnalité n'est activée que lorsque vous retirez la case \"Sous contrat n'ayant pas droit aux frais d'emploi\".";
             } else {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Specialized;
 using System.Collections.Generic;
-using ZenleRex.TaxEngine;
+using ZenleRex.TaxEngine2014;
 
 
 namespace ZenleRex
@@ -94,7 +94,7 @@ namespace ZenleRex
 			TaxProcessor ret = null;
 
 			/* set the Tax Processor object for the current Return Id */
-			strTaxFormL = engineManager.GetData(ReturnId, "BothReturns", EngDataStorage2.DefaultRes).ToString();
+			strTaxFormL = engineManager.GetData(ReturnId, TaxEngineManager.RETURN_ID, EngDataStorage2.DefaultRes).ToString();
 
 			/* This ensures to clear the right form control's values using ChangeForm */
 			engineManager.Loading = true;
@@ -329,7 +329,7 @@ namespace ZenleRex
 										cant_open = false;
 									} catch (Exception ee) {
 										emsg = ee.Message;
-										if (TaxApplication.taxFormLanguage == TaxFormLanguage.FORMLANG_FR) {
+										if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
 											passhint = "le fichier est encrypté et le mot de passe fourni est invalide";
 										} else {
 											passhint = "the file is encrypted and the password is invalid";
@@ -338,7 +338,7 @@ namespace ZenleRex
 										// only when fname + ".bak~" exists on disk.
 										string bakfile = fname + ".bak~";
 										if (File.Exists (bakfile)) {
-											if (TaxApplication.taxFormLanguage == TaxFormLanguage.FORMLANG_FR) {
+											if (TaxApplication.taxFormLanguage == TaxFormLanguage.FRENCH) {
 												passhint += "Attention: En cliquant sur Abandonner, une copie de ce document sera ouverte.";
 											} else {
 												passhint += "Warning: By pressing 'Cancel', a copy of this document will be opened;";
@@ -364,7 +364,7 @@ namespace ZenleRex
 							// Only users[0] becomes the main return. Any other user in the file is
 							// loaded only as the selected spouse.
 							if (users.Count == 0) {
-								throw new System.Exception(TaxApplication.taxFormLanguage != TaxFormLanguage.FORMLANG_FR ? "This file contains no tax returns" : "Ce fichier ne contient pas de déclarations de revenus");
+								throw new System.Exception(TaxApplication.taxFormLanguage != TaxFormLanguage.FRENCH ? "This file contains no tax returns" : "Ce fichier ne contient pas de déclarations de revenus");
 							}
 
 							if (returnsMgrInt.TaxFileExplorer != null) 
@@ -387,12 +387,12 @@ namespace ZenleRex
 							engineManager.Password = password;
 
 							// If a spouse selected, load it, too
-							string m = engineManager.GetString("BothReturns", "depSel");
+							string m = engineManager.GetString(TaxEngineManager.RETURN_ID, "depSel");
 							if (m.Equals("1")) {
 								// The spouse must be a user in the same file. If no SIN matches,
 								// depSel is cleared and the link is dropped instead of failing the
 								// open.
-								int spouseSIN = Convert.ToInt32(engineManager.GetData("BothReturns", "depSel"));
+								int spouseSIN = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "depSel"));
 								UserId spouse = null;
 								foreach (UserId s in users) {
 									if (s.SIN == spouseSIN) {
@@ -409,7 +409,7 @@ namespace ZenleRex
 									secondmanager.LinkReturns(this.engineManager.SIN);
 									this.engineManager.LinkReturns(spouse.SIN);
 								} else {
-									engineManager.SetData("BothReturns", "depSel", "");
+									engineManager.SetData(TaxEngineManager.RETURN_ID, "depSel", "");
 									engineManager.IsLinkedReturns = false;
 									returnsMgrInt.ReportError("Can not load spouse return!!", "Can not load spouse return!!", TaxEngineSeverity.ERROR);
 								}
@@ -418,10 +418,10 @@ namespace ZenleRex
 						// This second duplicate check also covers the spouse SIN. On a hit, both
 						// engines are closed. The DB is closed too unless this is an Enterprise
 						// build with DB services.
-						int mySin = Convert.ToInt32(engineManager.GetData("BothReturns", "SIN"));
+						int mySin = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "SIN"));
 						int spSin = -1;
 						if (engineManager.IsLinkedReturns) {
-							spSin = Convert.ToInt32(engineManager.GetData("BothReturns", "depSel"));
+							spSin = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "depSel"));
 						}
 
 						if (returnsMgrInt.TaxFileExplorer != null) 
@@ -472,14 +472,14 @@ namespace ZenleRex
 					returnsMgrInt.CreateReturnUI ();
 
 					// change the forms title
-					String strName = engineManager.GetData ("BothReturns", "fName") + " " + engineManager.GetData ("BothReturns", "lName");
+					String strName = engineManager.GetData (TaxEngineManager.RETURN_ID, "FirstName") + " " + engineManager.GetData (TaxEngineManager.RETURN_ID, "LastName");
 					returnsMgrInt.SetTitle (("\t\t\t\t" + TaxEngineManager.TAX_YEARST + "\t-\t" + strName + "\t-\t" + FileName));
 
 					// Put in list of recently used files
 					engineManager.AddFileToHistory (FileName);
 
 					// Now sets controls data	
-					int actSIN = Convert.ToInt32(engineManager.GetData("BothReturns", "SIN"));
+					int actSIN = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "SIN"));
 
 					// check whether this is a linked return. If so then initialize the other return too
 					if (engineManager.IsLinkedReturns) {
@@ -487,11 +487,11 @@ namespace ZenleRex
 						// return is activated afterwards, so taxProcessor ends up pointing at the
 						// main return.
 						int spouseReturnId = engineManager.SpouseReturnId; 
-						String strNameS = engineManager.GetData (spouseReturnId, "BothReturns", "fName") + " " + engineManager.GetData (spouseReturnId, "BothReturns", "lName");
-						int spouseSIN = Convert.ToInt32(engineManager.GetData(spouseReturnId, "BothReturns", "SIN"));
+						String strNameS = engineManager.GetData (spouseReturnId, TaxEngineManager.RETURN_ID, "FirstName") + " " + engineManager.GetData (spouseReturnId, TaxEngineManager.RETURN_ID, "LastName");
+						int spouseSIN = Convert.ToInt32(engineManager.GetData(spouseReturnId, TaxEngineManager.RETURN_ID, "SIN"));
 
 						CurrentReturnId = engineManager.Activate(spouseSIN);
-						int myspouseSIN = Convert.ToInt32(engineManager.GetData("BothReturns", "depSel"));
+						int myspouseSIN = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "depSel"));
 
 
 
@@ -510,7 +510,7 @@ namespace ZenleRex
 						if (returnsMgrInt.TaxFileExplorer != null)
 							returnsMgrInt.TaxFileExplorer.LinkReturn(engineManager.ReturnName, strName, actSIN, taxProcessor);
 
-						int mySIN = Convert.ToInt32(engineManager.GetData("BothReturns","depSel")); 
+						int mySIN = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "depSel")); 
 						// Activating the spouse and then the main SIN leaves the main return
 						// active last.
 						int tmp1 = TaxApplication.Activate(mySIN); 
@@ -544,7 +544,7 @@ namespace ZenleRex
 		/// </summary>
 		internal static String GetHelpMessages(Exception e)
 		{
-			if (TaxApplication.taxFormLanguage == TaxFormLanguage.FORMLANG_EN)
+			if (TaxApplication.taxFormLanguage == TaxFormLanguage.ENGLISH)
 				return
 					".\nThis file may have been damaged because of a computer crash or a computer shutdown" +
 						" performed while this file was opened.\nStudio Tax has automatically restored a backup copy of this file." +
@@ -563,10 +563,10 @@ namespace ZenleRex
 		/// </summary>
 		public void NewReturn ()
 		{
-			int sin = Convert.ToInt32(engineManager.GetData("BothReturns", "SIN"));
+			int sin = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "SIN"));
 
 			// Check that the SIN has been set
-			if (engineManager.GetData("BothReturns", "fName").ToString().Length == 0 || engineManager.GetData("BothReturns", "lName").ToString().Length == 0 || sin == 0) 
+			if (engineManager.GetData(TaxEngineManager.RETURN_ID, "FirstName").ToString().Length == 0 || engineManager.GetData(TaxEngineManager.RETURN_ID, "LastName").ToString().Length == 0 || sin == 0) 
 			{
 				return;
 			}
@@ -584,13 +584,13 @@ namespace ZenleRex
 					// reid -1 means the spouse return is missing, so the link is removed and the
 					// rest runs as a single return.
 					if (reid != -1) {
-						String strNameS = engineManager.GetData (reid, "BothReturns", "fName") + " " + engineManager.GetData (reid, "BothReturns", "lName");
-						int spouseSIN = Convert.ToInt32(engineManager.GetData(reid, "BothReturns", "SIN"));
+						String strNameS = engineManager.GetData (reid, TaxEngineManager.RETURN_ID, "FirstName") + " " + engineManager.GetData (reid, TaxEngineManager.RETURN_ID, "LastName");
+						int spouseSIN = Convert.ToInt32(engineManager.GetData(reid, TaxEngineManager.RETURN_ID, "SIN"));
 						engineManager.Activate(spouseSIN);
-						int targetSIN = Convert.ToInt32(engineManager.GetData("BothReturns", "depSel"));
+						int targetSIN = Convert.ToInt32(engineManager.GetData(TaxEngineManager.RETURN_ID, "depSel"));
 						// An empty spouse depSel is pointed back at this SIN so the link holds
 						// from both sides.
-						if (targetSIN == 0) engineManager.SetData("BothReturns", "depSel", sin);
+						if (targetSIN == 0) engineManager.SetData(TaxEngineManager.RETURN_ID, "depSel", sin);
 						taxProcessor = CreateTaxProcessor(true, reid, false);
 						returnsMgrInt.TaxFileExplorer.AddReturn(strNameS, spouseSIN, taxProcessor);
 						properSC = engineManager.GetValue("V12", "100");
@@ -603,11 +603,11 @@ namespace ZenleRex
 
 				engineManager.Activate(sin);
 				if (engineManager.IsLinkedReturns == true) {
-					engineManager.SetData("BothReturns", "19099", properSC);
+					engineManager.SetData(TaxEngineManager.RETURN_ID, "19099", properSC);
 				}
 				SetTaxProcessor(true, false);
 
-				String strName = engineManager.GetData("BothReturns","fName") + " " + engineManager.GetData("BothReturns","lName");
+				String strName = engineManager.GetData(TaxEngineManager.RETURN_ID, "FirstName") + " " + engineManager.GetData(TaxEngineManager.RETURN_ID, "LastName");
 				// The Enterprise title leaves out the taxpayer name.
 				returnsMgrInt.SetTitle (!returnsMgrInt.Enterprise ? "\t\t\t\t" + TaxEngineManager.TAX_YEARST + "\t-\t" + strName
 					: "\t\t\t\tEnterprise\t" + TaxEngineManager.TAX_YEARST + "\t-\t");
@@ -629,7 +629,7 @@ namespace ZenleRex
 				// If linked returns then we need to reset the 19099 (Family tax credit / SC)
 				if (engineManager.IsLinkedReturns) {
 					double SC = engineManager.GetValue("V12","100");
-					engineManager.SetData(engineManager.SpouseReturnId, "BothReturns", "19099", properSC);
+					engineManager.SetData(engineManager.SpouseReturnId, TaxEngineManager.RETURN_ID, "19099", properSC);
 					if (SC > properSC) taxProcessor.ClaimCredits(true);
 				}
 

@@ -13,8 +13,6 @@ namespace MonoMac.AppKit
 	{
 		public NSMenuItem() { Enabled = true; }
 
-		public NSMenuItem(IntPtr handle) : base(handle) { Enabled = true; }
-
 		public NSMenuItem(string title) { Title = title; Enabled = true; }
 
 		public string Title { get; set; }
@@ -22,10 +20,6 @@ namespace MonoMac.AppKit
 		public bool Enabled { get; set; }
 
 		public bool Hidden { get; set; }
-
-		public int Tag { get; set; }
-
-		public NSCellStateValue State { get; set; }
 
 		public Selector Action { get; set; }
 
@@ -52,10 +46,6 @@ namespace MonoMac.AppKit
 	{
 		readonly List<NSMenuItem> items = new List<NSMenuItem>();
 		int selected = -1;
-
-		public NSPopUpButton() { }
-
-		public NSPopUpButton(IntPtr handle) : base(handle) { }
 
 		public void AddItem(string title)
 		{
@@ -126,31 +116,17 @@ namespace MonoMac.AppKit
 
 	public class NSBox : NSView
 	{
-		public NSBox() { }
-
-		public NSBox(IntPtr handle) : base(handle) { }
-
-		public string Title { get; set; }
-
 		public NSColor FillColor { get; set; }
-
-		public NSView ContentView { get; set; }
 	}
 
 	public class NSImageView : NSControl
 	{
-		public NSImageView() { }
-
-		public NSImageView(IntPtr handle) : base(handle) { }
-
 		public NSImage Image { get; set; }
 	}
 
 	public class NSTabViewItem : NSObject
 	{
 		public NSTabViewItem() { }
-
-		public NSTabViewItem(IntPtr handle) : base(handle) { }
 
 		public NSTabViewItem(NSObject identifier) { Identifier = identifier; }
 
@@ -164,10 +140,6 @@ namespace MonoMac.AppKit
 	public class NSTabView : NSView
 	{
 		readonly List<NSTabViewItem> items = new List<NSTabViewItem>();
-
-		public NSTabView() { }
-
-		public NSTabView(IntPtr handle) : base(handle) { }
 
 		public NSTabViewItem[] Items { get { return items.ToArray(); } }
 
@@ -215,21 +187,9 @@ namespace MonoMac.AppKit
 	{
 		readonly NSTextStorage storage = new NSTextStorage();
 
-		public NSTextView() { Editable = true; }
-
-		public NSTextView(IntPtr handle) : base(handle) { Editable = true; }
-
 		public NSTextStorage TextStorage { get { return storage; } }
 
-		public string Value
-		{
-			get { return storage.Value; }
-			set { storage.SetString(new NSAttributedString(value)); }
-		}
-
 		public bool RichText { get; set; }
-
-		public bool Editable { get; set; }
 
 		/// <summary>Inserts a string or attributed string at the insertion point (the end of the text).</summary>
 		public void InsertText(NSObject insertString)
@@ -243,29 +203,19 @@ namespace MonoMac.AppKit
 
 	public class NSScrollView : NSView
 	{
-		public NSScrollView() { }
-
-		public NSScrollView(IntPtr handle) : base(handle) { }
 	}
 
 	public class NSProgressIndicator : NSView
 	{
-		public NSProgressIndicator() { }
+		/// <summary>Nothing is shown, so nothing spins.</summary>
+		public void StartAnimation(NSObject sender) { }
 
-		public NSProgressIndicator(IntPtr handle) : base(handle) { }
-
-		public bool Animating { get; private set; }
-
-		public void StartAnimation(NSObject sender) { Animating = true; }
-
-		public void StopAnimation(NSObject sender) { Animating = false; }
+		public void StopAnimation(NSObject sender) { }
 	}
 
 	public class NSDatePicker : NSControl
 	{
 		public NSDatePicker() { DateValue = DateTime.Now; }
-
-		public NSDatePicker(IntPtr handle) : base(handle) { DateValue = DateTime.Now; }
 
 		public NSDate DateValue { get; set; }
 	}
@@ -274,10 +224,6 @@ namespace MonoMac.AppKit
 	public class NSMatrix : NSControl
 	{
 		readonly List<NSCell> cells = new List<NSCell>();
-
-		public NSMatrix() { }
-
-		public NSMatrix(IntPtr handle) : base(handle) { }
 
 		internal void AddCell(NSCell cell) { cells.Add(cell); }
 
@@ -297,10 +243,6 @@ namespace MonoMac.AppKit
 	{
 		readonly NSMutableArray content = new NSMutableArray();
 		int selection = -1;
-
-		public NSArrayController() { }
-
-		public NSArrayController(IntPtr handle) : base(handle) { }
 
 		public NSObject Content { get { return content; } }
 

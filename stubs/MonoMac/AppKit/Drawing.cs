@@ -1,9 +1,8 @@
-// Stand-in for MonoMac (MonoMac.AppKit): colours, fonts, paragraph styles, images, cursors and the graphics context as
-// plain values; images from absent or unreadable data are blank placeholders. Nothing is drawn.
+// Stand-in for MonoMac (MonoMac.AppKit): colours, fonts, paragraph styles, images, cursors, the graphics context and
+// printing as plain values; images are blank placeholders. Nothing is drawn.
 using System;
 using System.Drawing;
 using System.IO;
-using MonoMac.CoreGraphics;
 using MonoMac.Foundation;
 
 namespace MonoMac.AppKit
@@ -42,18 +41,7 @@ namespace MonoMac.AppKit
 
 	public class NSFont : NSObject
 	{
-		internal NSFont(string family, NSFontTraitMask traits, int weight, float size)
-		{
-			FamilyName = family;
-			Traits = traits;
-			Weight = weight;
-			PointSize = size;
-		}
-
-		public string FamilyName { get; private set; }
-		public NSFontTraitMask Traits { get; private set; }
-		public int Weight { get; private set; }
-		public float PointSize { get; private set; }
+		internal NSFont() { }
 	}
 
 	public class NSFontManager : NSObject
@@ -62,12 +50,10 @@ namespace MonoMac.AppKit
 
 		public static NSFontManager SharedFontManager { get { return shared; } }
 
-		/// <summary>A font of that family, traits, weight (0-15) and size; every family is available here.</summary>
+		/// <summary>A font of that family, traits, weight (0-15) and size; nothing is drawn, so any family will do.</summary>
 		public NSFont FontWithFamily(string family, NSFontTraitMask traits, int weight, float size)
 		{
-			if (string.IsNullOrEmpty(family))
-				return null;
-			return new NSFont(family, traits, weight, size);
+			return new NSFont();
 		}
 	}
 
@@ -85,26 +71,11 @@ namespace MonoMac.AppKit
 
 	public class NSImage : NSObject
 	{
-		public NSImage() { }
-
-		public NSImage(SizeF size) { Size = size; }
-
 		public SizeF Size { get; set; }
 
-		/// <summary>An image of the stream's picture size; a null, empty or unreadable stream gives a blank placeholder.</summary>
+		/// <summary>Nothing is drawn, so the picture is not read: a blank image (for an absent resource too) whose Size the caller sets.</summary>
 		public static NSImage FromStream(Stream stream)
 		{
-			if (stream != null)
-			{
-				try
-				{
-					using (Image img = Image.FromStream(stream))
-						return new NSImage(new SizeF(img.Width, img.Height));
-				}
-				catch (Exception)
-				{
-				}
-			}
 			return new NSImage();
 		}
 	}
@@ -119,21 +90,15 @@ namespace MonoMac.AppKit
 	{
 		static NSGraphicsContext current = new NSGraphicsContext(true);
 
-		internal NSGraphicsContext(bool toScreen)
-		{
-			IsDrawingToScreen = toScreen;
-			GraphicsPort = new CGContext();
-		}
+		internal NSGraphicsContext(bool toScreen) { IsDrawingToScreen = toScreen; }
 
 		public static NSGraphicsContext CurrentContext
 		{
 			get { return current; }
-			set { current = value; }
+			internal set { current = value; }
 		}
 
 		public bool IsDrawingToScreen { get; private set; }
-
-		public CGContext GraphicsPort { get; private set; }
 	}
 
 	public enum NSPrintingPaginationMode
@@ -174,9 +139,8 @@ namespace MonoMac.AppKit
 	}
 
 	/// <summary>
-	/// Prints a view: there is no printer, so the pages are laid out as Cocoa does (the page count from KnowsPageRange,
-	/// else one page; each page's rectangle from RectForPage) and the view's DrawRect runs for each page in a printing
-	/// context that paints nothing.
+	/// Prints a view: there is no printer, so the view is laid out on one page, as Cocoa does for a view that gives no page
+	/// range: its rectangle from RectForPage(1), then DrawRect runs in a printing context that paints nothing.
 	/// </summary>
 	public class NSPrintOperation : NSObject
 	{
@@ -189,7 +153,7 @@ namespace MonoMac.AppKit
 
 		public static NSPrintOperation FromView(NSView view) { return new NSPrintOperation(view); }
 
-		public NSView View { get; private set; }
+		NSView View { get; set; }
 
 		public NSPrintInfo PrintInfo { get; set; }
 
@@ -197,18 +161,11 @@ namespace MonoMac.AppKit
 
 		public bool RunOperation()
 		{
-			NSRange range = new NSRange(1, 1);
-			if (!View.KnowsPageRange(ref range))
-				range = new NSRange(1, 1);
 			NSGraphicsContext screen = NSGraphicsContext.CurrentContext;
 			NSGraphicsContext.CurrentContext = new NSGraphicsContext(false);
 			try
 			{
-				for (int page = range.Location; page < range.Location + range.Length; page++)
-				{
-					RectangleF rect = View.RectForPage(page);
-					View.DrawRect(rect);
-				}
+				View.DrawRect(View.RectForPage(1));
 			}
 			finally
 			{

@@ -36,12 +36,13 @@ namespace MonoMac.AppKit
 		/// <summary>
 		/// Runs the launch as the main nib would: loads MainMenu (see NibLoader) with the application as owner; when that
 		/// gives no delegate, creates the class registered as "AppDelegate" and connects its outlets. Then sends the
-		/// delegate WillFinishLaunching and FinishedLaunching. There is no event loop: it then returns.
+		/// delegate FinishedLaunching. There is no event loop: it then returns.
 		/// </summary>
 		public static void Main(string[] args)
 		{
 			Init();
 			NSApplication app = shared;
+			app.Delegate = null; // each call is a new launch (tests may launch more than once in a process)
 			NibLoader.Load("MainMenu", app);
 			if (app.Delegate == null)
 			{
@@ -53,12 +54,8 @@ namespace MonoMac.AppKit
 					NibLoader.Load(null, d);
 				}
 			}
-			NSNotification n = new NSNotification("NSApplicationDidFinishLaunchingNotification", app);
 			if (app.Delegate != null)
-			{
-				app.Delegate.WillFinishLaunching(n);
-				app.Delegate.FinishedLaunching(n);
-			}
+				app.Delegate.FinishedLaunching(new NSNotification("NSApplicationDidFinishLaunchingNotification", app));
 		}
 
 		public NSApplicationDelegate Delegate { get; set; }
@@ -132,15 +129,11 @@ namespace MonoMac.AppKit
 		/// <summary>Stops the event loop; there is none here, so Main has returned or will return.</summary>
 		public void Stop(NSObject sender) { }
 
-		/// <summary>Asks the delegate, then tells it the application ends. The process is not ended here: Main returns.</summary>
+		/// <summary>Asks the delegate whether the application may end. The process is not ended here: Main returns.</summary>
 		public void Terminate(NSObject sender)
 		{
 			if (Delegate != null)
-			{
-				if (Delegate.ApplicationShouldTerminate(this) != NSApplicationTerminateReply.Now)
-					return;
-				Delegate.WillTerminate(new NSNotification("NSApplicationWillTerminateNotification", this));
-			}
+				Delegate.ApplicationShouldTerminate(this);
 		}
 
 		/// <summary>Sends an action to a target: calls the target's method exported under that selector.</summary>
@@ -181,13 +174,9 @@ namespace MonoMac.AppKit
 
 		public NSApplicationDelegate(IntPtr handle) : base(handle) { }
 
-		public virtual void WillFinishLaunching(NSNotification notification) { }
-
 		public virtual void FinishedLaunching(NSObject notification) { }
 
 		public virtual NSApplicationTerminateReply ApplicationShouldTerminate(NSApplication sender) { return NSApplicationTerminateReply.Now; }
-
-		public virtual void WillTerminate(NSNotification notification) { }
 	}
 
 	public class NSResponder : NSObject

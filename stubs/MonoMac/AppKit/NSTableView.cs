@@ -1,5 +1,5 @@
-// Stand-in for MonoMac (MonoMac.AppKit): table and outline views. An outline view asks its data source for its items
-// and tells its delegate when the selection changes; nothing is drawn.
+// Stand-in for MonoMac (MonoMac.AppKit): table and outline views that ask their data source for rows and items at
+// ReloadData; an outline view tells its delegate when the selection changes. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 using MonoMac.Foundation;
@@ -8,25 +8,33 @@ namespace MonoMac.AppKit
 {
 	public class NSTableColumn : NSObject
 	{
-		public NSTableColumn() { }
-
-		public NSTableColumn(IntPtr handle) : base(handle) { }
-
 		public string Identifier { get; set; }
 	}
 
-	/// <summary>Rows and the selected row (-1: none).</summary>
+	public class NSTableViewDataSource : NSObject
+	{
+		public virtual int GetRowCount(NSTableView tableView) { return 0; }
+
+		public virtual NSObject GetObjectValue(NSTableView tableView, NSTableColumn tableColumn, int row) { return null; }
+	}
+
+	/// <summary>Rows, as many as the data source gives at ReloadData, and the selected row (-1: none).</summary>
 	public class NSTableView : NSControl
 	{
 		int selectedRow = -1;
+		int rowCount;
 
-		public NSTableView() { }
+		public NSTableViewDataSource DataSource { get; set; }
 
-		public NSTableView(IntPtr handle) : base(handle) { }
+		public virtual int RowCount { get { return rowCount; } }
 
-		public virtual int RowCount { get { return 0; } }
-
-		public virtual void ReloadData() { }
+		/// <summary>Asks the data source again; a selection past the last row is dropped.</summary>
+		public virtual void ReloadData()
+		{
+			rowCount = DataSource == null ? 0 : DataSource.GetRowCount(this);
+			if (selectedRow >= rowCount)
+				SetSelected(-1);
+		}
 
 		public int SelectedRow { get { return selectedRow; } }
 
@@ -73,11 +81,7 @@ namespace MonoMac.AppKit
 		readonly List<NSObject> rows = new List<NSObject>();
 		readonly HashSet<NSObject> expanded = new HashSet<NSObject>();
 
-		public NSOutlineView() { }
-
-		public NSOutlineView(IntPtr handle) : base(handle) { }
-
-		public NSOutlineViewDataSource DataSource { get; set; }
+		public new NSOutlineViewDataSource DataSource { get; set; }
 
 		public NSOutlineViewDelegate Delegate { get; set; }
 

@@ -18,8 +18,6 @@ namespace MonoMac.AppKit
 
 		public NSView(IntPtr handle) : base(handle) { }
 
-		public NSView(NSCoder coder) : base(coder) { }
-
 		public NSView(RectangleF frameRect) { Frame = frameRect; }
 
 		public RectangleF Frame { get; set; }
@@ -76,9 +74,6 @@ namespace MonoMac.AppKit
 		/// <summary>Called by the print stand-in for each page; the stand-in itself never draws.</summary>
 		public virtual void DrawRect(RectangleF dirtyRect) { }
 
-		/// <summary>Page count of the view when printed; false lets the print system use one page per view.</summary>
-		public virtual bool KnowsPageRange(ref NSRange range) { return false; }
-
 		/// <summary>Rectangle of a printed page (pages count from 1).</summary>
 		public virtual RectangleF RectForPage(int pageNumber) { return Bounds; }
 
@@ -121,10 +116,6 @@ namespace MonoMac.AppKit
 
 		public NSControl() { Enabled = true; }
 
-		public NSControl(IntPtr handle) : base(handle) { Enabled = true; }
-
-		public NSControl(NSCoder coder) : base(coder) { Enabled = true; }
-
 		public virtual string StringValue
 		{
 			get { return stringValue; }
@@ -161,10 +152,6 @@ namespace MonoMac.AppKit
 	{
 		public NSTextField() { Editable = true; }
 
-		public NSTextField(IntPtr handle) : base(handle) { Editable = true; }
-
-		public NSTextField(NSCoder coder) : base(coder) { Editable = true; }
-
 		public NSTextField(RectangleF frameRect) { Frame = frameRect; Editable = true; }
 
 		public bool Editable { get; set; }
@@ -183,18 +170,11 @@ namespace MonoMac.AppKit
 
 	public class NSSecureTextField : NSTextField
 	{
-		public NSSecureTextField() { }
-
-		public NSSecureTextField(IntPtr handle) : base(handle) { }
 	}
 
 	/// <summary>Converts between a control's text and its value; subclasses limit what may be typed.</summary>
 	public class NSFormatter : NSObject
 	{
-		public NSFormatter() { }
-
-		public NSFormatter(IntPtr handle) : base(handle) { }
-
 		public virtual string StringFor(NSObject value) { return value == null ? null : value.ToString(); }
 
 		public virtual bool GetObjectValue(out NSObject obj, string str, out NSString error)
@@ -214,14 +194,6 @@ namespace MonoMac.AppKit
 
 	public class NSButton : NSControl
 	{
-		public NSButton() { }
-
-		public NSButton(IntPtr handle) : base(handle) { }
-
-		public NSButton(NSCoder coder) : base(coder) { }
-
-		public NSButton(RectangleF frameRect) { Frame = frameRect; }
-
 		public string Title { get; set; }
 
 		public NSAttributedString AttributedTitle
@@ -239,11 +211,7 @@ namespace MonoMac.AppKit
 	{
 		public NSCell() { Enabled = true; }
 
-		public NSCell(IntPtr handle) : base(handle) { Enabled = true; }
-
 		public string StringValue { get; set; }
-
-		public string Title { get; set; }
 
 		public bool Enabled { get; set; }
 
@@ -254,17 +222,10 @@ namespace MonoMac.AppKit
 
 	public class NSTextFieldCell : NSCell
 	{
-		public NSTextFieldCell() { }
-
-		public NSTextFieldCell(IntPtr handle) : base(handle) { }
 	}
 
 	public class NSButtonCell : NSCell
 	{
-		public NSButtonCell() { }
-
-		public NSButtonCell(IntPtr handle) : base(handle) { }
-
 		/// <summary>Raised when the cell sends its action.</summary>
 		public event EventHandler Activated;
 

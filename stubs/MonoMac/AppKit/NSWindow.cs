@@ -1,7 +1,6 @@
 // Stand-in for MonoMac (MonoMac.AppKit): windows, panels and their controllers. Windows keep their state (title,
 // visibility, frame, content view, delegate) and raise WillClose; nothing is shown. Nib names are loaded by NibLoader.
 using System;
-using System.Drawing;
 using MonoMac.Foundation;
 
 namespace MonoMac.AppKit
@@ -18,11 +17,12 @@ namespace MonoMac.AppKit
 
 		public bool IsVisible { get; set; }
 
-		public RectangleF Frame { get; set; }
-
 		public NSView ContentView { get; set; }
 
 		public NSColor BackgroundColor { get; set; }
+
+		/// <summary>The controller whose Window this is.</summary>
+		public NSWindowController WindowController { get; internal set; }
 
 		NSWindowDelegate windowDelegate;
 		EventHandler willClose;
@@ -75,12 +75,6 @@ namespace MonoMac.AppKit
 
 	public class NSPanel : NSWindow
 	{
-		public NSPanel() { }
-
-		public NSPanel(IntPtr handle) : base(handle) { }
-
-		public NSPanel(NSCoder coder) : base(coder) { }
-
 		public bool FloatingPanel { get; set; }
 
 		public bool HidesOnDeactivate { get; set; }
@@ -128,12 +122,15 @@ namespace MonoMac.AppKit
 				}
 				return window;
 			}
-			set { window = value; }
+			set
+			{
+				window = value;
+				if (value != null)
+					value.WindowController = this;
+			}
 		}
 
 		public virtual void WindowDidLoad() { }
-
-		public void ShowWindow(NSObject sender) { Window.MakeKeyAndOrderFront(sender); }
 
 		public void Close() { if (Window != null) Window.Close(); }
 	}
@@ -144,8 +141,6 @@ namespace MonoMac.AppKit
 		NSView view;
 
 		public NSViewController(IntPtr handle) : base(handle) { }
-
-		public NSViewController(NSCoder coder) : base(coder) { }
 
 		/// <summary>The nib is loaded when View is first read, as Cocoa does.</summary>
 		public NSViewController(string viewNibName, NSBundle bundle) { nibName = viewNibName; }

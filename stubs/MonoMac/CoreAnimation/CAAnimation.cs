@@ -12,15 +12,12 @@ namespace MonoMac.CoreAnimation
 		/// <summary>There is no render loop: the animation ends as soon as it is added.</summary>
 		public void AddAnimation(CAAnimation animation, string key)
 		{
-			animation.OnStopped(new CAAnimationStateEventArgs(true));
+			animation.OnStopped(new CAAnimationStateEventArgs());
 		}
 	}
 
 	public class CAAnimationStateEventArgs : EventArgs
 	{
-		public CAAnimationStateEventArgs(bool finished) { Finished = finished; }
-
-		public bool Finished { get; private set; }
 	}
 
 	public class CAAnimation : NSObject
@@ -42,9 +39,7 @@ namespace MonoMac.CoreAnimation
 
 	public class CABasicAnimation : CAAnimation
 	{
-		public static CABasicAnimation FromKeyPath(string path) { return new CABasicAnimation { KeyPath = path }; }
-
-		public string KeyPath { get; private set; }
+		public static CABasicAnimation FromKeyPath(string path) { return new CABasicAnimation(); }
 		public NSObject From { get; set; }
 		public NSObject To { get; set; }
 	}

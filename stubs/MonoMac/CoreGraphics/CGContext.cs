@@ -1,24 +1,25 @@
-// Stand-in for MonoMac (MonoMac.CoreGraphics): a drawing context that keeps its graphics state but paints nothing.
+// Stand-in for MonoMac (MonoMac.CoreGraphics): a drawing context that keeps its graphics state (the rotation of its
+// transform, saved and restored) but paints nothing.
 using System;
 using System.Collections.Generic;
-using System.Drawing.Drawing2D;
 
 namespace MonoMac.CoreGraphics
 {
 	public class CGContext : IDisposable
 	{
-		Matrix ctm = new Matrix();
-		readonly Stack<Matrix> saved = new Stack<Matrix>();
+		float rotation;
+		readonly Stack<float> saved = new Stack<float>();
 
-		public void SaveState() { saved.Push(ctm.Clone()); }
+		public void SaveState() { saved.Push(rotation); }
 
 		public void RestoreState()
 		{
 			if (saved.Count > 0)
-				ctm = saved.Pop();
+				rotation = saved.Pop();
 		}
 
-		public void RotateCTM(float angle) { ctm.Rotate((float)(angle * 180.0 / Math.PI)); }
+		/// <summary>Turns the user space by angle radians.</summary>
+		public void RotateCTM(float angle) { rotation += angle; }
 
 		public void Dispose() { }
 	}

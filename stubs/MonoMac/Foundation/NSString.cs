@@ -66,7 +66,6 @@ namespace MonoMac.Foundation
 
 		public string Value { get { return text.ToString(); } }
 
-
 		/// <summary>Nothing is drawn: there is no window server.</summary>
 		public void DrawString(PointF point) { }
 
@@ -110,8 +109,6 @@ namespace MonoMac.Foundation
 
 	public class NSValue : NSObject
 	{
-		public NSValue() { }
-
 		internal static NSValue FromSizeF(SizeF size) { return new NSValue { SizeFValue = size }; }
 
 		internal static NSValue ValueFromPointer(IntPtr ptr) { return new NSValue { PointerValue = ptr }; }
@@ -164,7 +161,7 @@ namespace MonoMac.Foundation
 	{
 		public void Add(NSObject obj) { items.Add(obj); }
 
-		public void RemoveObject(int index) { items.RemoveAt(index); }
+		internal void RemoveObject(int index) { items.RemoveAt(index); }
 
 		public void RemoveAllObjects() { items.Clear(); }
 	}
@@ -183,8 +180,6 @@ namespace MonoMac.Foundation
 	public class NSDictionary : NSObject
 	{
 		protected readonly Dictionary<NSObject, NSObject> items = new Dictionary<NSObject, NSObject>();
-
-		public NSDictionary() { }
 
 		public NSObject ObjectForKey(NSObject key)
 		{

@@ -253,8 +253,6 @@ namespace MonoMac.Foundation
 					((NSTextField)o).StringValue = title;
 				else if (o is NSWindow && title != null)
 					((NSWindow)o).Title = title;
-				else if (o is NSBox && title != null)
-					((NSBox)o).Title = title;
 				else if (o is NSTabViewItem)
 				{
 					NSTabViewItem item = (NSTabViewItem)o;
@@ -266,16 +264,12 @@ namespace MonoMac.Foundation
 					((NSTableColumn)o).Identifier = (string)e.Attribute("identifier");
 				else if (o is NSMenuItem)
 				{
-					NSMenuItem m = (NSMenuItem)o;
-					m.Title = title;
-					if (hasTag) m.Tag = tag;
-					if (state != null) m.State = state.Value;
-					if (Yes(e, "hidden")) m.Hidden = true;
+					((NSMenuItem)o).Title = title;
+					((NSMenuItem)o).Hidden = Yes(e, "hidden");
 				}
 				else if (o is NSCell)
 				{
 					NSCell c = (NSCell)o;
-					c.Title = title;
 					if (hasTag) c.Tag = tag;
 					if (state != null) c.State = state.Value;
 				}
@@ -285,8 +279,6 @@ namespace MonoMac.Foundation
 			{
 				if (parent is NSWindow && key == "contentView" && o is NSView)
 					((NSWindow)parent).ContentView = (NSView)o;
-				else if (parent is NSBox && key == "contentView" && o is NSView)
-					((NSBox)parent).ContentView = (NSView)o;
 				else if (parent is NSTabViewItem && o is NSView)
 					((NSTabViewItem)parent).View = (NSView)o;
 				else if (parent is NSTabView && o is NSTabViewItem)
@@ -323,7 +315,8 @@ namespace MonoMac.Foundation
 				}
 			}
 
-			/// <summary>Sets the outlet named property (or the property of that name with a capital first letter).</summary>
+			/// <summary>Sets the outlet named property: through a property of that name (or with a capital first letter), as a
+			/// setter comes first in Cocoa, else a field of that name.</summary>
 			static void SetOutlet(NSObject source, string property, NSObject value)
 			{
 				if (string.IsNullOrEmpty(property))
@@ -338,13 +331,16 @@ namespace MonoMac.Foundation
 							p.SetValue(source, value, null);
 							return;
 						}
-						FieldInfo f = t.GetField(name, InstanceMembers);
-						if (f != null && f.FieldType.IsInstanceOfType(value))
-						{
-							f.SetValue(source, value);
-							return;
-						}
 					}
+				for (Type t = source.GetType(); t != null; t = t.BaseType)
+				{
+					FieldInfo f = t.GetField(property, InstanceMembers);
+					if (f != null && f.FieldType.IsInstanceOfType(value))
+					{
+						f.SetValue(source, value);
+						return;
+					}
+				}
 			}
 
 			/// <summary>Fills the outlets still empty, then wakes the nib's objects and last the owner.</summary>

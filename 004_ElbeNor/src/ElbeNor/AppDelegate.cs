@@ -1,0 +1,114 @@
+using System;
+using MonoMac.Foundation;
+using MonoMac.AppKit;
+
+namespace ElbeNor
+{
+	/// <summary>
+	/// The application's delegate (created by the main nib): at launch it loads the main window, and
+	/// it keeps the menu in step with the open returns and the recent files.
+	/// </summary>
+	[Register("AppDelegate")]
+	public class AppDelegate : NSApplicationDelegate
+	{
+		private MainWindowController _mainWindowController;
+
+		/// <summary>Menu items that act on an open return.</summary>
+		[Outlet]
+		NSMenuItem _saveMenuItem { get; set; }
+
+		[Outlet]
+		NSMenuItem _saveAsMenuItem { get; set; }
+
+		[Outlet]
+		NSMenuItem _closeMenuItem { get; set; }
+
+		[Outlet]
+		NSMenuItem _printMenuItem { get; set; }
+
+		/// <summary>The four recent-return items of the File menu.</summary>
+		[Outlet]
+		NSMenuItem _recent1 { get; set; }
+
+		[Outlet]
+		NSMenuItem _recent2 { get; set; }
+
+		[Outlet]
+		NSMenuItem _recent3 { get; set; }
+
+		[Outlet]
+		NSMenuItem _recent4 { get; set; }
+
+		public AppDelegate(IntPtr handle) : base(handle)
+		{
+		}
+
+		public AppDelegate()
+		{
+		}
+
+		public MainWindowController MainWindowController
+		{
+			get { return _mainWindowController; }
+		}
+
+		public override void FinishedLaunching(NSObject notification)
+		{
+			_mainWindowController = new MainWindowController();
+			_mainWindowController.Window.MakeKeyAndOrderFront(this);
+		}
+
+		public override NSApplicationTerminateReply ApplicationShouldTerminate(NSApplication sender)
+		{
+			if (_mainWindowController == null || _mainWindowController.Window.DoExit())
+				return NSApplicationTerminateReply.Now;
+			return NSApplicationTerminateReply.Cancel;
+		}
+
+		private NSMenuItem[] ReturnItems
+		{
+			get { return new[] { _saveMenuItem, _saveAsMenuItem, _closeMenuItem, _printMenuItem }; }
+		}
+
+		private NSMenuItem[] RecentItems
+		{
+			get { return new[] { _recent1, _recent2, _recent3, _recent4 }; }
+		}
+
+		/// <summary>A return is open: its menu items apply.</summary>
+		public void ReturnOpen()
+		{
+			foreach (NSMenuItem item in ReturnItems)
+				if (item != null)
+					item.Enabled = true;
+		}
+
+		/// <summary>No return is open.</summary>
+		public void MenuNoReturns()
+		{
+			foreach (NSMenuItem item in ReturnItems)
+				if (item != null)
+					item.Enabled = false;
+		}
+
+		public void DisableRecentReturns()
+		{
+			foreach (NSMenuItem item in RecentItems)
+				if (item != null)
+					item.Hidden = true;
+		}
+
+		/// <summary>Shows recent file number (1 to 4) under a name.</summary>
+		public void SetRencentTitle(int number, string name)
+		{
+			if (number < 1 || number > 4)
+				return;
+			NSMenuItem item = RecentItems[number - 1];
+			if (item != null)
+			{
+				item.Title = name;
+				item.Hidden = false;
+			}
+		}
+	}
+}

@@ -1,0 +1,79 @@
+using System.IO;
+using ElbeNor;
+using MonoMac.AppKit;
+using MonoMac.Foundation;
+using Xunit;
+using ZenleRex;
+using ZenleRex.Graphics;
+
+namespace ElbeNor.Tests
+{
+	/// <summary>The start and the return jobs: new return through the wizard, amounts, save, close and open.</summary>
+	[Collection("app")]
+	public class ReturnTests
+	{
+		private readonly MacApp _app;
+
+		public ReturnTests(MacApp app)
+		{
+			_app = app;
+		}
+
+		[Fact]
+		public void Start_RunsTheLaunchAndAwakeFromNib()
+		{
+			Assert.IsType<MainWindow>(_app.Window);
+			Assert.NotNull(_app.Window.TaxFileExplorer);
+			Assert.Empty(Directory.GetFiles(_app.Home, "ApplicationCrash*"));
+			Assert.Empty(Directory.GetFiles(_app.Home, "Exception*"));
+		}
+
+		[Fact]
+		public void NewReturn_WizardWritesTheHeaderAndTheEngineComputesTheBalance()
+		{
+			int before = _app.Window.TaxFileExplorer.ReturnsCount;
+			_app.NewReturn("Anne", "Roy", "123456782", TaxFormMacAppStrings.ON);
+
+			Assert.Equal(before + 1, _app.Window.TaxFileExplorer.ReturnsCount);
+			Assert.Equal("Anne", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderFirstName));
+			Assert.Equal(123456782, _app.Engine.SIN);
+			Assert.Equal(TaxFormMacAppStrings.ON, _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderTaxClientProvince));
+
+			// Employment income typed on the income page, no tax deducted: a balance is owed.
+			_app.Engine.SetData("UserIncome", "Line101", 0, 60000.0);
+			Assert.True(_app.Engine.GetValue("UserTaxResult", "Line485") > 0);
+		}
+
+		[Fact]
+		public void NewReturn_BadSinKeepsTheWizardFromFinishing()
+		{
+			int before = _app.Window.TaxFileExplorer.ReturnsCount;
+			int alerts = _app.Alerts.Count;
+			_app.NewReturn("Bob", "Lee", "123456789", TaxFormMacAppStrings.QC);
+			Assert.True(_app.Alerts.Count > alerts);
+			// The wizard refused the number, so nothing was added.
+			Assert.Equal(before, _app.Window.TaxFileExplorer.ReturnsCount);
+		}
+
+		[Fact]
+		public void SaveCloseOpen_GivesTheReturnBack()
+		{
+			_app.NewReturn("Carl", "Dubois", "123456790", TaxFormMacAppStrings.AB);
+			_app.Engine.SetData("UserIncome", "Line101", 0, 42000.0);
+			string file = _app.SaveAs("carl.sti");
+			Assert.True(File.Exists(file));
+			Assert.True(_app.Engine.DataSaved);
+
+			int count = _app.Window.TaxFileExplorer.ReturnsCount;
+			_app.Window.CloseReturn();
+			Assert.Equal(count - 1, _app.Window.TaxFileExplorer.ReturnsCount);
+
+			_app.Then(panel => ((NSOpenPanel)panel).Url = new NSUrl(file));
+			MacApp.Click(_app.Window, "ToolBarOpen:");
+			Assert.Equal(count, _app.Window.TaxFileExplorer.ReturnsCount);
+			Assert.Equal(123456790, _app.Engine.SIN);
+			Assert.Equal("Dubois", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderLastName));
+			Assert.Equal(42000.0, _app.Engine.GetValue("UserIncome", "Line101"));
+		}
+	}
+}
