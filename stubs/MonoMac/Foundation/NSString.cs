@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace MonoMac.Foundation
 {
@@ -57,10 +59,15 @@ namespace MonoMac.Foundation
 
 		public NSAttributedString(string str) { text.Append(str); }
 
-		/// <summary>Document data (RTF or HTML on a Mac); the stand-in keeps the data's text as it is.</summary>
-		public NSAttributedString(NSData data, NSUrl url, out NSDictionary docAttributes)
+		/// <summary>
+		/// An HTML document (Cocoa's initWithHTML:baseURL:documentAttributes:): its text, with line breaks for br, p, div
+		/// and li ends, the head, scripts and styles left out and entities decoded. Fonts and colours are not kept.
+		/// </summary>
+		public NSAttributedString(NSData htmlData, NSUrl baseUrl, out NSDictionary docAttributes)
 		{
-			text.Append(data.ToString());
+			string html = Regex.Replace(htmlData.ToString(), "<(head|script|style)[^>]*>.*?</\\1\\s*>", string.Empty, RegexOptions.IgnoreCase | RegexOptions.Singleline);
+			html = Regex.Replace(html, "<(br|/p|/div|/li|/h[1-6])[^>]*>", "\n", RegexOptions.IgnoreCase);
+			text.Append(WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", string.Empty)));
 			docAttributes = new NSDictionary();
 		}
 
