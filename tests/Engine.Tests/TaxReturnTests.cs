@@ -201,6 +201,39 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void StoreKeepsColumnsThatDifferOnlyInCase()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N") + ".s21");
+            try
+            {
+                System.Data.DataTable table = new System.Data.DataTable("PWS");
+                table.Columns.Add("Line7", typeof(double));
+                table.Columns.Add("line7", typeof(double));
+                table.Columns.Add("rownum", typeof(string));
+                table.Rows.Add(1.5, 2.5, "a");
+                table.Rows.Add(3.0, 4.0, "b");
+                SQLiteDbDriver driver = new SQLiteDbDriver(file);
+                driver.CreateNewDb();
+                driver.SaveTable(table, 7);
+                driver.Close();
+
+                System.Data.DataTable loaded = table.Clone();
+                SQLiteDbDriver reader = new SQLiteDbDriver(file);
+                reader.Open();
+                reader.LoadTable(loaded, 7);
+                reader.Close();
+                Assert.Equal(2, loaded.Rows.Count);
+                Assert.Equal(2.5, (double)loaded.Rows[0]["line7"]);
+                Assert.Equal(3.0, (double)loaded.Rows[1]["Line7"]);
+                Assert.Equal("b", loaded.Rows[1]["rownum"]);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void FederalNetfileFileIsWritten()
         {
             string file = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N") + ".tax");

@@ -226,11 +226,11 @@ namespace ZenleRex.TaxEngine2014
             double x = 0;
             for (int index = 6; index <= 17; index++)
             {
-                x += GetValue(global::A.FI.M(16349), global::A.FI.M(7548) + Convert.ToString(index));
+                x += GetValue(global::A.FI.M(15155), "Line" + Convert.ToString(index));
             }
 
-            x += GetValue(global::A.FI.M(16349), global::A.FI.M(38122));
-            x += GetValue(global::A.FI.M(7675), global::A.FI.M(12977));
+            x += GetValue(global::A.FI.M(15155), global::A.FI.M(38122));
+            x += GetValue("RC269", global::A.FI.M(12977));
 
             x += userFederalTax.Line317;
 
@@ -291,7 +291,7 @@ namespace ZenleRex.TaxEngine2014
         {
             get
             {
-                return global::A.FI.M(7009);
+                return global::A.FI.M(7018);
             }
         }
 
@@ -464,7 +464,7 @@ namespace ZenleRex.TaxEngine2014
 
             taxRow.OZ = DolMultiply(this.dependantAmount, rate);
 
-            if (GetString(global::A.FI.M(3422), global::A.FI.M(7557)).Length != 0)
+            if (GetString(global::A.FI.M(3422), global::A.FI.M(7566)).Length != 0)
             {
                 if (CanClainEligibleDependant)
                 {
@@ -494,7 +494,7 @@ namespace ZenleRex.TaxEngine2014
 
             // When the field has no manual value, it is replaced by the default if DblEqual rejects it;
             // a manual value is only lowered to the default when it exceeds it and engMgr.AllowOverride is false.
-            if (!IsChecked(taxRow, global::A.FI.M(38035)))
+            if (!IsChecked(taxRow, "Line13PH"))
             {
                 if (!DblEqual(taxRow.Line10, PWS.Line5820_5))
                 {
@@ -514,7 +514,7 @@ namespace ZenleRex.TaxEngine2014
             taxRow.Line13 = userFederalTax.Line312;
             taxRow.Line14 = this.CappedAmount();
 
-            if (!IsChecked(taxRow, global::A.FI.M(38054)))
+            if (!IsChecked(taxRow, "Line18PH"))
             {
                 if (!DblEqual(taxRow.Line15, PWS.Line5840_5))
                 {
@@ -569,7 +569,7 @@ namespace ZenleRex.TaxEngine2014
 
             taxRow.Line16 = DolMultiply(taxRow.Line16, ProrateBankRuptFactor);
 
-            if (!IsChecked(taxRow, global::A.FI.M(38073)))
+            if (!IsChecked(taxRow, "Line20PH"))
             {
                 if (!DblEqual(taxRow.Line17, PWS.Line5848_9))
                 {
@@ -589,12 +589,12 @@ namespace ZenleRex.TaxEngine2014
 
             taxRow.Line18 = userFederalTax.Line319;
             taxRow.Line22 = userFederalTax.Line330;
-            taxRow.Line19 = GetValue(global::A.FI.M(5959), global::A.FI.M(4672));
+            taxRow.Line19 = GetValue("RC310", global::A.FI.M(4672));
             taxRow.Line21 = DolMultiply(GetValue(global::A.FI.M(4862), global::A.FI.M(7136)), (engMgr.IsBankrupt ? rate : 1.0));
 
             // Medical threshold is 3% of the income figure, capped at medicalLimit; for example 3%
             // of 90000 = 2700 is reduced to 2298.
-            amount = DolMultiply(GetValue(global::A.FI.M(5609), global::A.FI.M(12138)), 0.03);
+            amount = DolMultiply(GetValue(global::A.FI.M(5609), global::A.FI.M(10851)), 0.03);
             taxRow.Line23 = amount > this.medicalLimit ? this.medicalLimit : amount;
 
             taxRow.Line24 = Sub(taxRow.Line22, taxRow.Line23);
@@ -643,15 +643,15 @@ namespace ZenleRex.TaxEngine2014
 
             amount += taxRow.L5833;
             amount += taxRow.Line26;
-            amount += GetValue(global::A.FI.M(7675), global::A.FI.M(12977));
+            amount += GetValue("RC269", global::A.FI.M(12977));
 
             taxRow.Line27 = amount;
             // Non-refundable credits equal 10% of the summed base.
             taxRow.Line29 = DolMultiply(taxRow.Line27, 0.1);
 
-            taxRow.Line28 = DolMultiply(GetValue(global::A.FI.M(4786), global::A.FI.M(78865)), 0.1);
+            taxRow.Line28 = DolMultiply(GetValue("OPTIONS", global::A.FI.M(78865)), 0.1);
             // The two dividend lines use different rates, 10% and 21%.
-            taxRow.Line30 = DolMultiply(GetValue(global::A.FI.M(4786), global::A.FI.M(78880)), 0.21);
+            taxRow.Line30 = DolMultiply(GetValue("OPTIONS", global::A.FI.M(78880)), 0.21);
 
             taxRow.Line32 = taxRow.Line28 + taxRow.Line30;
             taxRow.Line33 = taxRow.Line29 + taxRow.Line32;
@@ -686,7 +686,7 @@ namespace ZenleRex.TaxEngine2014
 
             ProvincialForeignTax(taxRow.Line35 + taxRow.Line42 + taxRow.Line41);
 
-            taxRow.Line42 = GetValue(global::A.FI.M(3586), global::A.FI.M(62981));
+            taxRow.Line42 = GetValue("T2209", global::A.FI.M(62981));
             taxRow.Line43 = Sub(taxRow.Line41, taxRow.Line42);
 
             // With a positive P428.Polit the amount goes to WC; otherwise WC is zero and the amount

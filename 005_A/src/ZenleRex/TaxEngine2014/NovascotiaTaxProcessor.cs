@@ -284,7 +284,7 @@ namespace ZenleRex.TaxEngine2014
                 StringCollection messages = new StringCollection();
                 if (IsMaried)
                 {
-                    if (!IsChecked(Netfile, global::A.FI.M(17183)))
+                    if (!IsChecked(Netfile, "LowTax"))
                     {
                         if (P428.Line53 > 0)
                         {
@@ -303,7 +303,7 @@ namespace ZenleRex.TaxEngine2014
         {
             get
             {
-                return IsChecked(P428, global::A.FI.M(38483));
+                return IsChecked(P428, "LowTax");
             }
         }
         public override void ClaimCredits(bool value)
@@ -314,7 +314,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else
             {
-                P428.LowTax = global::A.FI.M(6685);
+                P428.LowTax = global::A.FI.M(6694);
             }
         }
         protected override double SpS2Line1()
@@ -324,7 +324,7 @@ namespace ZenleRex.TaxEngine2014
 
         protected override double SpS2Line3()
         {
-            return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4513));
+            return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line101");
         }
 
         protected override double SpS2Line6()
@@ -335,7 +335,7 @@ namespace ZenleRex.TaxEngine2014
                 // When taxable income passes the first threshold, the P428 value is scaled by
                 // 11.376564277588168, which is 1 / 0.0879. Otherwise taxable income is returned as
                 // it is.
-                return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3676)), 11.376564277588168);
+                return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line37"), 11.376564277588168);
             }
             else
             {
@@ -344,7 +344,7 @@ namespace ZenleRex.TaxEngine2014
         }
         protected override double SpS2Line7()
         {
-            return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(7136)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4422)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3645)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3658)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(7173)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, global::A.FI.M(12977));
+            return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line1") + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4422)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3645)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3658)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(7182)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, "Line24");
         }
 
         protected override double S11Line8()
@@ -352,10 +352,10 @@ namespace ZenleRex.TaxEngine2014
             double dblReturn = 0;
             for (var i = 9; i <= 20; i++)
             {
-                dblReturn += GetValue(global::A.FI.M(16349), global::A.FI.M(7548) + Convert.ToString(i));
+                dblReturn += GetValue(global::A.FI.M(15155), "Line" + Convert.ToString(i));
             }
             dblReturn += P428.EB;
-            dblReturn += GetValue(global::A.FI.M(7675), global::A.FI.M(12977));
+            dblReturn += GetValue("RC269", global::A.FI.M(12977));
 
             dblReturn += userFederalTax.Line317;
 
@@ -369,7 +369,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else
             {
-                P428.LowTax = global::A.FI.M(6685);
+                P428.LowTax = global::A.FI.M(6694);
             }
         }
         protected override double S11TaxOnTaxableIncome
@@ -442,7 +442,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     if (j != 5)
                     {
-                        row[global::A.FI.M(7548) + i + global::A.FI.M(12654) + j] = 0d;
+                        row[global::A.FI.M(7548) + i + "_" + j] = 0d;
                     }
                 }
             }
@@ -479,7 +479,7 @@ namespace ZenleRex.TaxEngine2014
             // If the field is empty, it is filled with PWS.Line5820_5 when DblEqual does not already accept it.
             // If the user entered a value above PWS.Line5820_5, it is cut back to PWS.Line5820_5 unless engMgr.AllowOverride is set.
             // The same pattern follows for GB and IB.
-            if (!IsChecked(row, global::A.FI.M(38035)))
+            if (!IsChecked(row, "Line13PH"))
             {
                 if (!DblEqual(row.Line13, PWS.Line5820_5))
                 {
@@ -491,7 +491,7 @@ namespace ZenleRex.TaxEngine2014
                 row.Line13 = PWS.Line5820_5;
             }
 
-            if (!IsChecked(row, global::A.FI.M(38054)))
+            if (!IsChecked(row, "Line18PH"))
             {
                 if (!DblEqual(row.Line18, PWS.Line5840_5))
                 {
@@ -530,7 +530,7 @@ namespace ZenleRex.TaxEngine2014
 
             row.Line19 = DolMultiply(row.Line19, ProrateBankRuptFactor);
 
-            if (!IsChecked(row, global::A.FI.M(38073)))
+            if (!IsChecked(row, "Line20PH"))
             {
                 if (!DblEqual(row.Line20, PWS.Line5848_9))
                 {
@@ -558,7 +558,7 @@ namespace ZenleRex.TaxEngine2014
             row.Line42_1 = userNetFederalTax.Line426;
             row.Line43_1 = userNetFederalTax.Line427;
             row.Line22 = GetValue(engMgr.DataCache.PS11, global::A.FI.M(4672));
-            row.Line24 = DolMultiply(GetValue(engMgr.DataCache.PS2, global::A.FI.M(7136)), engMgr.IsBankrupt ? ratio : 1d);
+            row.Line24 = DolMultiply(GetValue(engMgr.DataCache.PS2, "Line1"), engMgr.IsBankrupt ? ratio : 1d);
             row.Line33_1 = GetValue(engMgr.DataCache.UserSchedule9, global::A.FI.M(78865));
             row.Line34_1 = GetValue(engMgr.DataCache.UserSchedule9, global::A.FI.M(78880));
             row.Line41_1 = userIncome.Line120;
@@ -668,7 +668,7 @@ namespace ZenleRex.TaxEngine2014
             row.Line29 = row.Line27 + row.Line28;
 
             months = FillYoungChildSlots(true);
-            if (!IsChecked(P479, global::A.FI.M(7033)))
+            if (!IsChecked(P479, global::A.FI.M(7042)))
             {
                 row.Line14_1 = 0;
                 // Months are counted only when engMgr.IsLinkedReturns is not set, or when it is set and net income
@@ -715,7 +715,7 @@ namespace ZenleRex.TaxEngine2014
             amount += row.L5860_1;
             amount += row.Line24;
             amount += row.Line29;
-            amount += GetValue(engMgr.DataCache.RC269, global::A.FI.M(12977));
+            amount += GetValue(engMgr.DataCache.RC269, "Line24");
             row.Line30 = amount;
 
             // Every non-refundable amount is credited at the lowest rate of 8.79%, except MQ,
@@ -737,7 +737,7 @@ namespace ZenleRex.TaxEngine2014
 
             if (Nzero(GetValue(engMgr.DataCache.T691, global::A.FI.M(5560))))
             {
-                row.Line46_1 = GetValue(engMgr.DataCache.T691, global::A.FI.M(65953));
+                row.Line46_1 = GetValue(engMgr.DataCache.T691, "Line_78500");
             }
             else
             {
@@ -757,7 +757,7 @@ namespace ZenleRex.TaxEngine2014
 
             ProvincialForeignTax(row.Line72);
 
-            row.Line50 = GetValue(engMgr.DataCache.T2209, global::A.FI.M(62981));
+            row.Line50 = GetValue(engMgr.DataCache.T2209, "Line19");
             CalculateNetTax(row);
 
             // Filers aged 17 or under go through ProcessT1206. Everyone else has the final net tax copied
@@ -813,17 +813,17 @@ namespace ZenleRex.TaxEngine2014
                 {
                     if (!Nzero(P428.Line12))
                     {
-                        engMgr.SetData(global::A.FI.M(16349), global::A.FI.M(38483), global::A.FI.M(12938));
+                        engMgr.SetData(global::A.FI.M(15155), "LowTax", global::A.FI.M(12938));
                     }
                 }
             }
 
             // The low-income block runs only when the row field is set and engMgr.IsBankrupt is not set.
             // Otherwise every field of the block is zeroed, so no old amounts stay behind.
-            if (IsChecked(row, global::A.FI.M(38483)) && !engMgr.IsBankrupt)
+            if (IsChecked(row, "LowTax") && !engMgr.IsBankrupt)
             {
                 row.Line52 = 300;
-                if (IsMaried && !IsChecked(Netfile, global::A.FI.M(17183)))
+                if (IsMaried && !IsChecked(Netfile, "LowTax"))
                 {
                     row.Line53 = 300;
                 }
@@ -956,16 +956,16 @@ namespace ZenleRex.TaxEngine2014
             if (text != null)
             {
                 // A change in this table reruns the full provincial calculation.
-                if (text == global::A.FI.M(27214))
+                if (text == global::A.FI.M(26199))
                 {
                     ProcessP428();
                     return true;
                 }
-                if (text == global::A.FI.M(5051) || text == global::A.FI.M(27060))
+                if (text == global::A.FI.M(5051) || text == global::A.FI.M(5051))
                 {
                     if (engMgr.IsLinkedReturns)
                     {
-                        if (fieldName.Equals(global::A.FI.M(7033)))
+                        if (fieldName.Equals(global::A.FI.M(7042)))
                         {
                             // engMgr.EnableInMemDbNotification is forced to true while the linked fields are written and is
                             // then put back to its earlier value. Because of this, the order of
@@ -973,9 +973,9 @@ namespace ZenleRex.TaxEngine2014
                             bool bln = engMgr.EnableInMemDbNotification;
                             engMgr.EnableInMemDbNotification = true;
 
-                            if (IsChecked(P479, global::A.FI.M(7033)))
+                            if (IsChecked(P479, global::A.FI.M(7042)))
                             {
-                                engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7033), global::A.FI.M(3044));
+                                engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7042), global::A.FI.M(3044));
 
                                 // When the field is set, P428.Line14_1 and the matching child-months field
                                 // are both cleared, so no child amount is claimed with it.
@@ -983,16 +983,16 @@ namespace ZenleRex.TaxEngine2014
                                 {
                                     P428.Line14_1 = 0;
                                 }
-                                engMgr.SpouseEngineMgr.SetData(global::A.FI.M(16349), global::A.FI.M(38018), 0);
+                                engMgr.SpouseEngineMgr.SetData(global::A.FI.M(15155), global::A.FI.M(36736), 0);
                             }
                             else
                             {
-                                engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7033), global::A.FI.M(6685));
+                                engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7042), global::A.FI.M(6694));
                             }
                             engMgr.EnableInMemDbNotification = bln;
                         }
                     }
-                    return base.HandleProvincialTax(global::A.FI.M(16349));
+                    return base.HandleProvincialTax(global::A.FI.M(15155));
                 }
             }
             return base.HandleProvincialTax(tableName);

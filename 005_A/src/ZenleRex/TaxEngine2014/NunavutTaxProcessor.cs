@@ -117,23 +117,23 @@ namespace ZenleRex.TaxEngine2014
 
         protected override double SpS2Line1() { return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(5166)); }
 
-        protected override double SpS2Line3() { return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4513)); }
+        protected override double SpS2Line3() { return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line101"); }
 
         protected override double SpS2Line6()
         {
             double taxableIncome = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserTaxableIncome, global::A.FI.M(12168));
             // Above P428.Line3_3, 25% of the P428 line is used instead of the taxable income itself.
-            if (taxableIncome > P428.Line3_3) { return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3676)), 25.0); }
+            if (taxableIncome > P428.Line3_3) { return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line37"), 25.0); }
             return taxableIncome;
         }
 
-        protected override double SpS2Line7() { return spouseEngMgr.GetValue((DataTable)spouseEngMgr.DataCache.P428, global::A.FI.M(7136)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4422)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3645)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3658)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(7173)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, global::A.FI.M(12977)); }
+        protected override double SpS2Line7() { return spouseEngMgr.GetValue((DataTable)spouseEngMgr.DataCache.P428, global::A.FI.M(7136)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4422)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3645)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3658)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(7182)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, "Line24"); }
 
         protected override void InitSchedule2FromSp(TaxDataRep.PS2Row K, bool Z)
         {
             // The factor of 1 copies the line unchanged. When Z is false, K.Line11 is zeroed before the
             // base runs.
-            if (Z) { float factor = (float)1; K.Line11 = DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(38219)), factor); base.InitSchedule2FromSp(K, Z); }
+            if (Z) { float factor = (float)1; K.Line11 = DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "L367"), factor); base.InitSchedule2FromSp(K, Z); }
             else { K.Line11 = 0.0; base.InitSchedule2FromSp(K, Z); }
         }
 
@@ -153,9 +153,9 @@ namespace ZenleRex.TaxEngine2014
         {
             double total = 0;
             // These are lines 9 to 20 inclusive, since the upper bound is exclusive.
-            for (int line = 9; line < 21; line++) { total += GetValue(global::A.FI.M(16349), global::A.FI.M(7548) + Convert.ToString(line)); }
+            for (int line = 9; line < 21; line++) { total += GetValue(global::A.FI.M(15155), "Line" + Convert.ToString(line)); }
             total += P428.EB;
-            total += GetValue(global::A.FI.M(7675), global::A.FI.M(12977));
+            total += GetValue("RC269", global::A.FI.M(12977));
             total += userFederalTax.Line317;
             return total;
         }
@@ -197,7 +197,7 @@ namespace ZenleRex.TaxEngine2014
             row.Line10 = 60000;
             // This is 2% of the amount above 60000, capped at 255.12. It applies only when the box
             // is flagged and the filer is full-year; otherwise all three lines are zero.
-            if ((IsChecked(row, global::A.FI.M(37772))) && (!engMgr.IsBankrupt)) { row.Line9 = row.Line5; row.Line8 = Sub(row.Line9, row.Line10); row.Line13 = DolMultiply(row.Line8, 0.02); if (row.Line13 > 255.12) { row.Line13 = 255.12; } } else { row.Line9 = row.Line8 = row.Line13 = 0.0; }
+            if ((IsChecked(row, "LowTax")) && (!engMgr.IsBankrupt)) { row.Line9 = row.Line5; row.Line8 = Sub(row.Line9, row.Line10); row.Line13 = DolMultiply(row.Line8, 0.02); if (row.Line13 > 255.12) { row.Line13 = 255.12; } } else { row.Line9 = row.Line8 = row.Line13 = 0.0; }
             row.Line14 = row.Line8 + row.Line13; ProcessWorkSheet(); row.Line18 = row.Line14;
             row.Line17 = P428.Line49; row.Line19 = Sub(row.Line17, row.Line18);
             row.Line20 = row.Line16; if (row.Line20 > row.Line19) { row.Line20 = row.Line19; }
@@ -214,7 +214,7 @@ namespace ZenleRex.TaxEngine2014
             if (row == null) { return; }
             // Lines 2 to 5 are zeroed in every column except 5 before the bracket branch below
             // fills just one of them, so a bracket left over from an earlier run cannot remain.
-            for (int line = 2; line <= 5; line++) { for (int column = 2; column < 9; column++) { if (column != 5) { row[global::A.FI.M(7548) + line + global::A.FI.M(12654) + column] = 0.0; } } }
+            for (int line = 2; line <= 5; line++) { for (int column = 2; column < 9; column++) { if (column != 5) { row[global::A.FI.M(7548) + line + "_" + column] = 0.0; } } }
             // These are the bracket thresholds with the cumulative tax due at each one. For
             // example, 41909 * 0.04 = 1676, and 1676 + (83818 - 41909) * 0.07 = 4610.
             double amount = 0.0; row.Line1 = userTaxableIncome.Line260; row.Line3_3 = 41909; row.Line3_7 = 1676; row.Line4_3 = 83818; row.Line4_7 = 4610; row.Line5_3 = 136270; row.Line5_7 = 9331;
@@ -230,7 +230,7 @@ namespace ZenleRex.TaxEngine2014
 
             // When not flagged, the line is forced to PWS.Line5820_5 unless DblEqual already accepts it. When
             // flagged, a larger entry is cut back to PWS.Line5820_5 unless engMgr.AllowOverride is set.
-            if (!IsChecked(row, global::A.FI.M(38035)))
+            if (!IsChecked(row, "Line13PH"))
             {
                 if (!DblEqual(row.Line13, PWS.Line5820_5))
                 {
@@ -242,7 +242,7 @@ namespace ZenleRex.TaxEngine2014
                 if (!engMgr.AllowOverride) { row.Line13 = PWS.Line5820_5; }
             }
 
-            if (!IsChecked(row, global::A.FI.M(38054)))
+            if (!IsChecked(row, "Line18PH"))
             {
                 if (!DblEqual(row.Line18, PWS.Line5840_5))
                 {
@@ -253,7 +253,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 if (!engMgr.AllowOverride) { row.Line18 = PWS.Line5840_5; }
             }
-            if (!IsChecked(row, global::A.FI.M(38073)))
+            if (!IsChecked(row, "Line20PH"))
             {
                 if (!DblEqual(row.Line20, PWS.Line5848_9))
                 {
@@ -289,7 +289,7 @@ namespace ZenleRex.TaxEngine2014
 
             row.Line22 = GetValue(engMgr.DataCache.PS11, global::A.FI.M(4672));
 
-            row.Line24 = DolMultiply(GetValue(engMgr.DataCache.PS2, global::A.FI.M(7136)), engMgr.IsBankrupt ? proration : 1.0);
+            row.Line24 = DolMultiply(GetValue(engMgr.DataCache.PS2, "Line1"), engMgr.IsBankrupt ? proration : 1.0);
             row.Line33_1 = GetValue(engMgr.DataCache.UserSchedule9, global::A.FI.M(78865));
             row.Line34_1 = GetValue(engMgr.DataCache.UserSchedule9, global::A.FI.M(78880));
 
@@ -326,7 +326,7 @@ namespace ZenleRex.TaxEngine2014
             // Unless the box is flagged, the count is reset and filled only when engMgr.IsLinkedReturns is off or
             // userNetIncome.Line236 is below userInfo.SpouceNetIncome. In every case it is then capped at the computed exemption
             // count.
-            if (!IsChecked(P479, global::A.FI.M(7033))) { row.Line14_1 = 0; if (!engMgr.IsLinkedReturns || (engMgr.IsLinkedReturns && userNetIncome.Line236 < userInfo.SpouceNetIncome)) { row.Line14_1 = exemptionCount; } }
+            if (!IsChecked(P479, global::A.FI.M(7042))) { row.Line14_1 = 0; if (!engMgr.IsLinkedReturns || (engMgr.IsLinkedReturns && userNetIncome.Line236 < userInfo.SpouceNetIncome)) { row.Line14_1 = exemptionCount; } }
             if (row.Line14_1 > exemptionCount) { row.Line14_1 = exemptionCount; }
             // Each exemption is worth 1200, prorated. For example, 2 exemptions at a proration of
             // 0.5 give 1200.
@@ -351,7 +351,7 @@ namespace ZenleRex.TaxEngine2014
             amount += row.L5860_1;
             amount += row.Line24;
             amount += row.Line29;
-            amount += GetValue(engMgr.DataCache.RC269, global::A.FI.M(12977));
+            amount += GetValue(engMgr.DataCache.RC269, "Line24");
 
             row.Line30 = amount; row.Line32 = DolMultiply(amount, 0.04); row.Line33 = DolMultiply(row.Line33_1, 0.04); row.Line34 = DolMultiply(row.Line34_1, 0.115);
             row.Line35 = row.Line33 + row.Line34; row.Line42 = row.Line32 + row.Line35; row.Line39 = row.Line38 + row.Line37;
@@ -370,7 +370,7 @@ namespace ZenleRex.TaxEngine2014
 
             row.Line49 = Sub(row.Line47, row.Line48);
             // The fixed 553 applies only to full-year filers with the box flagged.
-            if (IsChecked(row, global::A.FI.M(38483))) { if (!engMgr.IsBankrupt) { row.Line50 = 553; } else { row.Line50 = 0.0; } }
+            if (IsChecked(row, "LowTax")) { if (!engMgr.IsBankrupt) { row.Line50 = 553; } else { row.Line50 = 0.0; } }
             else { row.Line50 = 0.0; }
             row.Line51 = Sub(row.Line49, row.Line50);
             // Filers aged 17 or under go through ProcessT1206; otherwise the final amount goes to userTaxResult.Line428.
@@ -417,39 +417,39 @@ namespace ZenleRex.TaxEngine2014
 
         public override bool HandleProvincialTax(string K, string Z, int B)
         {
-            if (K == global::A.FI.M(27229))
+            if (K == global::A.FI.M(26199))
             {
                 // The amount is recomputed before ProcessP428 so that P479.Line26 is current in the same pass.
                 CalculateNut1317Amount();
                 ProcessP428();
                 return true;
             }
-            if (K == global::A.FI.M(5051) || K == global::A.FI.M(27060))
+            if (K == global::A.FI.M(5051) || K == global::A.FI.M(5051))
             {
                 if (engMgr.IsLinkedReturns)
                 {
-                    if (Z.Equals(global::A.FI.M(7033)))
+                    if (Z.Equals(global::A.FI.M(7042)))
                     {
                         // engMgr.EnableInMemDbNotification is forced on only while the field is rewritten, and then restored
                         // to its earlier value.
                         bool previousHQ = engMgr.EnableInMemDbNotification;
                         engMgr.EnableInMemDbNotification = true;
-                        if (IsChecked(P479, global::A.FI.M(7033)))
+                        if (IsChecked(P479, global::A.FI.M(7042)))
                         {
                             // Flagging clears P428.Line14_1 and zeroes the related line, so the count
                             // cannot stay in use.
-                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7033), global::A.FI.M(3044)); if (P428.Line14_1 != 0) { P428.Line14_1 = 0; }
-                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(16349), global::A.FI.M(38018), 0);
+                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7042), global::A.FI.M(3044)); if (P428.Line14_1 != 0) { P428.Line14_1 = 0; }
+                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(15155), global::A.FI.M(36736), 0);
                         }
                         else
                         {
-                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7033), global::A.FI.M(6685));
+                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7042), global::A.FI.M(6694));
                         }
                         engMgr.EnableInMemDbNotification = previousHQ;
                     }
                 }
-                // Both keys recalculate under the global::A.FI.M(16349) key.
-                return base.HandleProvincialTax(global::A.FI.M(16349));
+                // Both keys recalculate under the global::A.FI.M(15155) key.
+                return base.HandleProvincialTax(global::A.FI.M(15155));
             }
             return base.HandleProvincialTax(K);
         }

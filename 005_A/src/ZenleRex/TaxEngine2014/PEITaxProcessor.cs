@@ -199,10 +199,10 @@ namespace ZenleRex.TaxEngine2014
 			double total = 0;
 			for (int line = 9; line <= 21; line = line + 1)
 			{
-				total += GetValue(global::A.FI.M(16349), global::A.FI.M(7548) + Convert.ToString(line));
+				total += GetValue(global::A.FI.M(15155), "Line" + Convert.ToString(line));
 			}
 			total += P428.EB;
-			total += GetValue(global::A.FI.M(7675), global::A.FI.M(12977));
+			total += GetValue("RC269", global::A.FI.M(12977));
 			total = total + userFederalTax.Line317;
 			return total;
 		}
@@ -279,7 +279,7 @@ namespace ZenleRex.TaxEngine2014
 				if (IsMaried)
 				{
 
-					if (!IsChecked(Netfile, global::A.FI.M(17183)))
+					if (!IsChecked(Netfile, "LowTax"))
 					{
 						if (P428.Line54 > 0)
 						{
@@ -302,7 +302,7 @@ namespace ZenleRex.TaxEngine2014
 		{
 			get
 			{
-				return IsChecked(P428, global::A.FI.M(38483));
+				return IsChecked(P428, "LowTax");
 			}
 		}
 		override public void ClaimCredits(bool K)
@@ -313,7 +313,7 @@ namespace ZenleRex.TaxEngine2014
 			}
 			else
 			{
-				P428.LowTax = global::A.FI.M(6685);
+				P428.LowTax = global::A.FI.M(6694);
 			}
 		}
 
@@ -323,7 +323,7 @@ namespace ZenleRex.TaxEngine2014
 		}
 		override protected double SpS2Line3()
 		{
-			return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4513));
+			return spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line101");
 		}
 		override protected double SpS2Line6()
 		{
@@ -338,13 +338,13 @@ namespace ZenleRex.TaxEngine2014
 		}
 		override protected double SpS2Line7()
 		{
-			double amount1 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428,global::A.FI.M(7136));
+			double amount1 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428,"Line1");
             double amount4 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4422));
             double amount5 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3645));
             double amount6 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(3658));
             double amount7 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(4435));
             double amount2 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385));
-            double amount3 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, global::A.FI.M(12977));
+            double amount3 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, "Line24");
 			return amount1 + amount4 + amount5 + amount6 + amount7 + amount2 + amount3;
 		}
 		override public void ClaimProvSpousalCredits(bool K)
@@ -402,7 +402,7 @@ namespace ZenleRex.TaxEngine2014
                 for (column = 2; column < 9; column++)
                 {
                     if (column != 5)
-                        row[global::A.FI.M(7548) + line + global::A.FI.M(12654) + column] = 0d;
+                        row[global::A.FI.M(7548) + line + "_" + column] = 0d;
                 }
             }
 			amount = 0;
@@ -427,7 +427,7 @@ namespace ZenleRex.TaxEngine2014
 			row.Line12 = DolMultiply(amount > cappedAmount ? cappedAmount : amount, prorationFactor);
 			// When the field is not flagged, it is forced to the PWS value. When it is flagged,
 			// only a larger value is cut back, and only while engMgr.AllowOverride is false.
-			if (!IsChecked(row, global::A.FI.M(38035)))
+			if (!IsChecked(row, "Line13PH"))
 			{
 				if (!DblEqual(row.Line13, PWS.Line5820_5))
 				{
@@ -438,7 +438,7 @@ namespace ZenleRex.TaxEngine2014
 			{
 				row.Line13 = PWS.Line5820_5;
 			}
-			if (!IsChecked(row, global::A.FI.M(38054)))
+			if (!IsChecked(row, "Line18PH"))
 			{
 				if (!DblEqual(row.Line18, PWS.Line5840_5))
 				{
@@ -473,7 +473,7 @@ namespace ZenleRex.TaxEngine2014
 				row.Line19 = 0;
 			}
 			row.Line19 = DolMultiply(row.Line19, ProrateBankRuptFactor);
-			if (!IsChecked(row, global::A.FI.M(38073)))
+			if (!IsChecked(row, "Line20PH"))
 			{
 				if (!DblEqual(row.Line20, PWS.Line5848_9))
 				{
@@ -499,7 +499,7 @@ namespace ZenleRex.TaxEngine2014
 			}
 			row.Line22 = userFederalTax.Line319;
 			row.Line23 = GetMultiValue(engMgr.DataCache.PS11,global::A.FI.M(4672));
-			row.Line25 = DolMultiply(GetValue(engMgr.DataCache.PS2, global::A.FI.M(7136)), engMgr.IsBankrupt ? residencyFactor : 1);
+			row.Line25 = DolMultiply(GetValue(engMgr.DataCache.PS2, "Line1"), engMgr.IsBankrupt ? residencyFactor : 1);
 			row.Line34_1 = GetValue(engMgr.DataCache.UserSchedule9, global::A.FI.M(78865));
 			row.AQ = GetValue(engMgr.DataCache.UserSchedule9, global::A.FI.M(78880));
 			// PB is held to 500.
@@ -590,7 +590,7 @@ namespace ZenleRex.TaxEngine2014
 			row.Line28 = Sub(row.Line26, row.Line27);
 			row.Line30 = row.Line28 + row.Line29;
 			maxCount = FillYoungChildSlots(true);
-			if (!IsChecked(P479, global::A.FI.M(7033)))
+			if (!IsChecked(P479, global::A.FI.M(7042)))
 			{
 				row.Line14_1 = 0;
 				if (!engMgr.IsLinkedReturns || (engMgr.IsLinkedReturns && userNetIncome.Line236 <= userInfo.SpouceNetIncome))
@@ -625,7 +625,7 @@ namespace ZenleRex.TaxEngine2014
 			amount += row.L5860_1;
 			amount += row.Line25;
 			amount += row.Line30;
-			amount += GetValue(engMgr.DataCache.RC269, global::A.FI.M(12977));
+			amount += GetValue(engMgr.DataCache.RC269, "Line24");
 			row.YQ = amount;
 			// Credits are valued at 9.8%, except AQ, which is valued at 16.7%.
 			row.Line33 = DolMultiply(amount, .098);
@@ -645,7 +645,7 @@ namespace ZenleRex.TaxEngine2014
 			row.Line46 = Sub(row.Line40, row.Line45);
 			if (Nzero(GetValue(engMgr.DataCache.T691, global::A.FI.M(5560))))
             {
-				row.EC = GetValue(engMgr.DataCache.T691, global::A.FI.M(65953));
+				row.EC = GetValue(engMgr.DataCache.T691, "Line_78500");
 			}
 			else
 			{
@@ -667,7 +667,7 @@ namespace ZenleRex.TaxEngine2014
 			}
 			if (engMgr.IsLinkedReturns)
 			{
-                row.Line51 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, global::A.FI.M(22467));
+                row.Line51 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Column_34");
 			}
 			if (engMgr.IsBankrupt)
 			{
@@ -692,11 +692,11 @@ namespace ZenleRex.TaxEngine2014
                 {
                     if (!Nzero(P428.Line12))
                     {
-                        engMgr.SetData(global::A.FI.M(16349), global::A.FI.M(38483), global::A.FI.M(12938));
+                        engMgr.SetData(global::A.FI.M(15155), "LowTax", global::A.FI.M(12938));
                     }
                 }
             }
-			if (IsChecked(row, global::A.FI.M(38483)))
+			if (IsChecked(row, "LowTax"))
 			{
 				excluded = engMgr.IsDeceased || engMgr.IsBankrupt;
 				if (!excluded)
@@ -710,7 +710,7 @@ namespace ZenleRex.TaxEngine2014
 
 				if (IsMaried)
 				{
-					if (IsChecked(Netfile, global::A.FI.M(17183)))
+					if (IsChecked(Netfile, "LowTax"))
 					{
 						row.Line54 = 0;
 					}
@@ -785,7 +785,7 @@ namespace ZenleRex.TaxEngine2014
 			// with VR taken off. Keep this order, because the first ZD must not include VR.
 			row.Line67 = Sub(row.Line65, row.Line66);
 			ProvincialForeignTax(row.Line67);
-            row.Line64 = GetValue(global::A.FI.M(3586), global::A.FI.M(62981));
+            row.Line64 = GetValue("T2209", global::A.FI.M(62981));
 			row.Line65 = Sub(row.Line63, row.Line64);
 			row.Line67 = Sub(row.Line65, row.Line66);
 			row.Line73 = row.Line68 + row.Line72;
@@ -818,8 +818,8 @@ namespace ZenleRex.TaxEngine2014
 			get
 			{
                 int count = 0;
-                string ownNamePart1 = engMgr.GetString(engMgr.DataCache.FS5, global::A.FI.M(7557));
-                string ownNamePart2 = engMgr.GetString(engMgr.DataCache.FS5, global::A.FI.M(7570));
+                string ownNamePart1 = engMgr.GetString(engMgr.DataCache.FS5, global::A.FI.M(7566));
+                string ownNamePart2 = engMgr.GetString(engMgr.DataCache.FS5, global::A.FI.M(7579));
                 foreach (System.Data.DataRow dataRow in engMgr.DataCache.Dependant.Rows)
 				{
                     TaxDataRep.DependantRow dependant = dataRow as TaxDataRep.DependantRow;
@@ -848,38 +848,38 @@ namespace ZenleRex.TaxEngine2014
         public override bool HandleProvincialTax(string K, string Z, int B)
         {
             bool previousFlag;
-            if (K == global::A.FI.M(5051) || K == global::A.FI.M(27060))
+            if (K == global::A.FI.M(5051) || K == global::A.FI.M(5051))
 			{
 				ProcessP479();
 				if (engMgr.IsLinkedReturns)
 				{
-                    if (Z.Equals(global::A.FI.M(7033)))
+                    if (Z.Equals(global::A.FI.M(7042)))
 					{
 						// engMgr.EnableInMemDbNotification is set only for the duration of these updates and is restored
 						// afterwards, even when it was already true.
 						previousFlag = engMgr.EnableInMemDbNotification;
 						engMgr.EnableInMemDbNotification = true;
-                        if (IsChecked(P479, global::A.FI.M(7033)))
+                        if (IsChecked(P479, global::A.FI.M(7042)))
 						{
                             // Setting the P479 flag clears P428.Line14_1 and the dependant-count field, so
                             // the count is recomputed rather than kept.
-                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7033), global::A.FI.M(3044));
+                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7042), global::A.FI.M(3044));
 							if (P428.Line14_1 != 0)
 							{
 								P428.Line14_1 = 0;
 							}
-                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(16349), global::A.FI.M(38018), 0);
+                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(15155), global::A.FI.M(36736), 0);
 						}
 						else
 						{
-                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7033), global::A.FI.M(6685));
+                            engMgr.SpouseEngineMgr.SetData(global::A.FI.M(5051), global::A.FI.M(7042), global::A.FI.M(6694));
 						}
 						engMgr.EnableInMemDbNotification = previousFlag;
 					}
 				}
                 // Both handled keys re-enter the base through the same key after ProcessP479 has refreshed
                 // P479.RK.
-                return base.HandleProvincialTax(global::A.FI.M(16349));
+                return base.HandleProvincialTax(global::A.FI.M(15155));
 			}
             return base.HandleProvincialTax(K);
         }

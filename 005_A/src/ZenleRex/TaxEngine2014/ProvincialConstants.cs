@@ -40,7 +40,7 @@ namespace ZenleRex.TaxEngine2014
         public const string Line20_L6846 = "Line20_L6846";
         public const string Line4_3 = "Line4_3";
         public const string tableName = "S27071";
-        public const string wkTableName = "S335";
+        public const string wkTableName = "USERINFO";
     }
 
     public static class P479Col

@@ -15,7 +15,7 @@ namespace ZenleRex.TaxEngine2014
         {
             get
             {
-                return IsChecked(Netfile, global::A.FI.M(17183));
+                return IsChecked(Netfile, "LowTax");
             }
         }
 
@@ -51,11 +51,11 @@ namespace ZenleRex.TaxEngine2014
                                 if (peR.IsMNull() || peR.M.Length == 0)
                                 {
                                     iPosSuffix = System.Convert.ToString(n++);
-                                    r[global::A.FI.M(17280) + iPosSuffix] = peR.Q;
-                                    r[global::A.FI.M(17285) + iPosSuffix] = peR.dob.Substring(0, 4);
-                                    r[global::A.FI.M(17290) + iPosSuffix] = peR.dob.Substring(4, 2);
-                                    r[global::A.FI.M(17295) + iPosSuffix] = peR.dob.Substring(6, 2);
-                                    r[global::A.FI.M(17300) + iPosSuffix] = peR.IsrelatNull() ? global::A.FI.M(9586) : peR.relat;
+                                    r[global::A.FI.M(56006) + iPosSuffix] = peR.Q;
+                                    r[global::A.FI.M(1212215) + iPosSuffix] = peR.dob.Substring(0, 4);
+                                    r[global::A.FI.M(1212220) + iPosSuffix] = peR.dob.Substring(4, 2);
+                                    r[global::A.FI.M(1212225) + iPosSuffix] = peR.dob.Substring(6, 2);
+                                    r[global::A.FI.M(19991) + iPosSuffix] = peR.IsrelatNull() ? global::A.FI.M(9586) : peR.relat;
                                     if (IsShow)
                                     {
                                         try
@@ -69,9 +69,9 @@ namespace ZenleRex.TaxEngine2014
                                                 yearNo = 12 - System.Convert.ToInt32(peR.dob.Substring(4, 2)) + 1;
                                             }
                                             int noOfBenefit = 0;
-                                            if (!r.IsNull(global::A.FI.M(17307) + iPosSuffix))
+                                            if (!r.IsNull(global::A.FI.M(1288329) + iPosSuffix))
                                             {
-                                                noOfBenefit = System.Convert.ToInt32(r[global::A.FI.M(17307) + iPosSuffix]);
+                                                noOfBenefit = System.Convert.ToInt32(r[global::A.FI.M(1288329) + iPosSuffix]);
                                             }
 
                                             if (yearNo > 12)
@@ -83,7 +83,7 @@ namespace ZenleRex.TaxEngine2014
                                             if (noOfBenefit > yearNo)
                                             {
                                                 engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, global::A.FI.M(100), System.Convert.ToString(yearNo));
-                                                r[global::A.FI.M(17307) + iPosSuffix] = 0;
+                                                r[global::A.FI.M(1288329) + iPosSuffix] = 0;
                                             }
                                             iNoOfAttachIndividuals = iNoOfAttachIndividuals + noOfBenefit;
                                         }
@@ -93,7 +93,7 @@ namespace ZenleRex.TaxEngine2014
                                     }
                                     else
                                     {
-                                        r[global::A.FI.M(17307) + iPosSuffix] = peR.IsONull() ? global::A.FI.M(9586) : peR.O;
+                                        r[global::A.FI.M(1288329) + iPosSuffix] = peR.IsONull() ? global::A.FI.M(9586) : peR.O;
                                         iNoOfAttachIndividuals++;
                                     }
                                 }
@@ -107,12 +107,12 @@ namespace ZenleRex.TaxEngine2014
             for (int i = n; i <= 4; i++)
             {
                 iPosSuffix = System.Convert.ToString(i);
-                r[global::A.FI.M(17280) + iPosSuffix] = global::A.FI.M(9586);
-                r[global::A.FI.M(17285) + iPosSuffix] = global::A.FI.M(9586);
-                r[global::A.FI.M(17290) + iPosSuffix] = global::A.FI.M(9586);
-                r[global::A.FI.M(17295) + iPosSuffix] = global::A.FI.M(9586);
-                r[global::A.FI.M(17300) + iPosSuffix] = global::A.FI.M(9586);
-                r[global::A.FI.M(17307) + iPosSuffix] = global::A.FI.M(9586);
+                r[global::A.FI.M(56006) + iPosSuffix] = global::A.FI.M(9586);
+                r[global::A.FI.M(1212215) + iPosSuffix] = global::A.FI.M(9586);
+                r[global::A.FI.M(1212220) + iPosSuffix] = global::A.FI.M(9586);
+                r[global::A.FI.M(1212225) + iPosSuffix] = global::A.FI.M(9586);
+                r[global::A.FI.M(19991) + iPosSuffix] = global::A.FI.M(9586);
+                r[global::A.FI.M(1288329) + iPosSuffix] = global::A.FI.M(9586);
             }
             // With IsShow this is the sum of the entered counts; otherwise it is the number of
             // dependants placed in slots.

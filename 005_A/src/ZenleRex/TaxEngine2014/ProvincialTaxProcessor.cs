@@ -151,7 +151,7 @@ namespace ZenleRex.TaxEngine2014
         {
             if (setFromSp)
             {
-                if (!IsChecked(engMgr.DataCache.UserSchedule2, global::A.FI.M(14263)))
+                if (!IsChecked(engMgr.DataCache.UserSchedule2, global::A.FI.M(13015)))
                 {
                     InitS2Line2(true);
                     double t = ProrateFactor;
@@ -230,27 +230,27 @@ namespace ZenleRex.TaxEngine2014
         {
             get
             {
-                return IsChecked(P479, global::A.FI.M(17183));
+                return IsChecked(P479, "LowTax");
             }
         }
 
         private void ApplyS2Limits(TaxDataRep.PS2Row qr)
         {
-            bool studentLoanInterestAllocation = ProvSymbol.Equals(global::A.FI.M(4984)) && IsChecked(P479, global::A.FI.M(7033));
+            bool studentLoanInterestAllocation = ProvSymbol.Equals(global::A.FI.M(4984)) && IsChecked(P479, global::A.FI.M(7042));
 
             // When the filer is not married or the NETFILE flag is set, every PS2 amount is
             // zeroed. The message is raised only when the flag is not set and some amount was
             // nonzero.
-            if (!IsMaried || IsChecked(engMgr.DataCache.NETFILE, global::A.FI.M(14524)))
+            if (!IsMaried || IsChecked(engMgr.DataCache.NETFILE, "L65340"))
             {
-                if (!IsChecked(engMgr.DataCache.NETFILE, global::A.FI.M(14524)))
+                if (!IsChecked(engMgr.DataCache.NETFILE, "L65340"))
                 {
                     if (Nzero(qr.Line1 + qr.Line2 + qr.Line3 + qr.Line4) || Nzero(qr.Line6 + qr.Line7))
                     {
-                        string catName = global::A.FI.M(17198);
+                        string catName = global::A.FI.M(1288175);
                         if (TaxEngineNLS.IsFrensh)
                         {
-                            catName = global::A.FI.M(17241);
+                            catName = global::A.FI.M(1288218);
                         }
                         engMgr.ReportError1(TaxEngineSeverity.ERROR, MSGID.NotMarried, catName);
                     }
@@ -260,7 +260,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // Over its limit, Line1 is discarded entirely rather than reduced to the limit. Line3
             // and Line4 below work the same way; only Line2 is reduced to its limit.
-            if (SpouseAge() >= 65 || GetString(userInfo, global::A.FI.M(14611)).Length == 0)
+            if (SpouseAge() >= 65 || GetString(userInfo, "L99999").Length == 0)
             {
                 if (studentLoanInterestAllocation)
                 {
@@ -409,7 +409,7 @@ namespace ZenleRex.TaxEngine2014
                                 {
                                     double cpDep = dR.CPPDisability;
                                     z6 = dR.InfirmAmount;
-                                    z8 = ToDbl(dR[global::A.FI.M(3461)]);
+                                    z8 = ToDbl(dR["L5020"]);
                                     if (!dR.IsdobNull())
                                     {
                                         if (dR.dob.Length > 4)
@@ -561,7 +561,7 @@ namespace ZenleRex.TaxEngine2014
                             // FindT778Index returns a 1-based position; the dependant table is
                             // read at position minus one.
                             int index = FindT778Index(row.FirstName, row.LastName);
-                            q.Line5820_2 = engMgr.GetValue(engMgr.DataCache.Dependant, global::A.FI.M(3461), index - 1);
+                            q.Line5820_2 = engMgr.GetValue(engMgr.DataCache.Dependant, "L5020", index - 1);
                             q.Line5820_4 = 0;
                             try
                             {
@@ -626,7 +626,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 for (int j = 1; j < 7; j++)
                 {
-                    q[global::A.FI.M(17359) + i + global::A.FI.M(12654) + j] = 0d;
+                    q["Line20_" + i + "_" + j] = 0d;
                 }
             }
             // The contribution falls in exactly one of four tiers; each branch returns, so only
@@ -777,7 +777,7 @@ namespace ZenleRex.TaxEngine2014
         {
             bool handled = false;
 
-            if (tableName == global::A.FI.M(16349))
+            if (tableName == global::A.FI.M(15155))
             {
                 ProcessWorkSheet();
                 handled = true;
@@ -792,7 +792,7 @@ namespace ZenleRex.TaxEngine2014
                 ProcessS11();
                 handled = true;
             }
-            else if (tableName == global::A.FI.M(5051) || tableName == global::A.FI.M(17374))
+            else if (tableName == global::A.FI.M(5051) || tableName == "sp_ca_child_fitness_eligible")
             {
                 ProcessWorkSheet();
                 ProcessP479();

@@ -219,6 +219,26 @@ namespace ZenleRex.TaxEngine2014
             return "\"" + name.Replace("\"", "\"\"") + "\"";
         }
 
+        /// <summary>
+        /// File column names of a table's columns, in order. SQLite compares names without case,
+        /// so a column whose name differs from an earlier one only in case gets its position added.
+        /// </summary>
+        private static string[] FileColumns(DataTable table)
+        {
+            string[] names = new string[table.Columns.Count];
+            Dictionary<string, bool> seen = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
+            seen["TaxIndex"] = true;
+            seen["RowNum"] = true;
+            for (int c = 0; c < names.Length; c++)
+            {
+                string name = table.Columns[c].ColumnName;
+                if (seen.ContainsKey(name)) name = name + "_" + c.ToString(CultureInfo.InvariantCulture);
+                seen[name] = true;
+                names[c] = name;
+            }
+            return names;
+        }
+
         /// <summary>The returns the file holds; a code gives only the return of that SIN.</summary>
         public List<UserId> ListUsers(string code)
         {
@@ -254,10 +274,11 @@ namespace ZenleRex.TaxEngine2014
         {
             if (tableNames.Contains(table.TableName)) return;
             string text = "CREATE TABLE " + Quote(table.TableName) + "(\r\nTaxIndex INTEGER DEFAULT 0,\r\nRowNum INTEGER DEFAULT 0,\r\n";
-            foreach (DataColumn column in table.Columns)
+            string[] fileColumns = FileColumns(table);
+            for (int c = 0; c < fileColumns.Length; c++)
             {
-                text += Quote(column.ColumnName) + " ";
-                string name = column.DataType.Name;
+                text += Quote(fileColumns[c]) + " ";
+                string name = table.Columns[c].DataType.Name;
                 if (name == "Int32" || name == "Int16" || name == "Int64")
                 {
                     text += "INTEGER DEFAULT 0,\r\n";
@@ -290,9 +311,9 @@ namespace ZenleRex.TaxEngine2014
             Execute("DELETE FROM " + Quote(table.TableName) + " WHERE TaxIndex = ?", sin);
             string text = "INSERT INTO " + Quote(table.TableName) + " (TaxIndex, RowNum";
             string values = " VALUES(?, ?";
-            foreach (DataColumn column in table.Columns)
+            foreach (string column in FileColumns(table))
             {
-                text += ", " + Quote(column.ColumnName);
+                text += ", " + Quote(column);
                 values += ", ?";
             }
             text += ")" + values + ");";
@@ -316,15 +337,18 @@ namespace ZenleRex.TaxEngine2014
             using (SqliteCommand command = Command("SELECT * FROM " + Quote(table.TableName) + " WHERE TaxIndex = ? ORDER BY RowNum", new object[] { sin }))
             using (SqliteDataReader reader = command.ExecuteReader())
             {
+                Dictionary<string, int> fields = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+                for (int i = 0; i < reader.FieldCount; i++) fields[reader.GetName(i)] = i;
+                string[] fileColumns = FileColumns(table);
                 while (reader.Read())
                 {
                     DataRow row = table.NewRow();
-                    for (int i = 0; i < reader.FieldCount; i++)
+                    for (int c = 0; c < fileColumns.Length; c++)
                     {
-                        string name = reader.GetName(i);
-                        if (table.Columns.Contains(name) && !reader.IsDBNull(i))
+                        int i;
+                        if (fields.TryGetValue(fileColumns[c], out i) && !reader.IsDBNull(i))
                         {
-                            row[name] = Convert.ChangeType(reader.GetValue(i), table.Columns[name].DataType, CultureInfo.InvariantCulture);
+                            row[c] = Convert.ChangeType(reader.GetValue(i), table.Columns[c].DataType, CultureInfo.InvariantCulture);
                         }
                     }
                     table.Rows.Add(row);

@@ -28,10 +28,10 @@ namespace ZenleRex.TaxEngine2014
             public const string TBL_OTHER_INCOME = "S5702";
             public const string TBL_QUESTN = "S5351";
             public const string TBL_S7 = "S5099";
-            public const string TBL_SUMMARY = "S40";
-            public const string TBL_T1032 = "S4277";
+            public const string TBL_SUMMARY = "exp0";
+            public const string TBL_T1032 = "L272";
             public const string TBL_T1M = "S5908";
-            public const string TBL_T2200 = "S4526";
+            public const string TBL_T2200 = "L7_PENSION_INCOME";
             public const string TBL_T2202 = "S5959";
             public const string TBL_T3_SLIP = "S4122";
             public const string TBL_T4A_SLIP = "S4907";
@@ -43,8 +43,8 @@ namespace ZenleRex.TaxEngine2014
 
             public static class ROW_DEPEND
             {
-                public const string COL_CATEGORY = "S5750";
-                public const string COL_DOB = "S5743";
+                public const string COL_CATEGORY = "L9926";
+                public const string COL_DOB = "L9927";
             }
 
             public static class ROW_HEADER
@@ -96,8 +96,8 @@ namespace ZenleRex.TaxEngine2014
 
             public static class ROW_T1032
             {
-                public const string COL_LINE_15_SPOUSE_AMOUNT = "S4321";
-                public const string COL_LINE_22_SHARED_AMT = "S4310";
+                public const string COL_LINE_15_SPOUSE_AMOUNT = "L6802";
+                public const string COL_LINE_22_SHARED_AMT = "L4800";
                 public const string COL_RELATION_STYLE = "S5129";
                 public const string COL_SHARE = "S4288";
             }
@@ -200,7 +200,7 @@ namespace ZenleRex.TaxEngine2014
             public const string Line1082 = "S5207";
             public const string Line24 = "S4037";
             public const string Line25 = "S4050";
-            public const string Line26 = "S5225";
+            public const string Line26 = "L50100";
             public const string Line29 = "S3623";
             public const string Line3011 = "S3671";
             public const string Line38 = "S5212";
@@ -212,7 +212,7 @@ namespace ZenleRex.TaxEngine2014
             public const string Line488_US = "S5189";
             public const string Line489_US = "S5202";
             public const string Line490_US = "S5212";
-            public const string Line491_US = "S5225";
+            public const string Line491_US = "L50100";
             public const string Line6000 = "S3623";
         }
 

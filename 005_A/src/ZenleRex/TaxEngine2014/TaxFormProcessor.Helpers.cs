@@ -571,7 +571,7 @@ namespace ZenleRex.TaxEngine2014
             if (province == global::A.FI.M(1097)) return c == 'G' || c == 'H' || c == 'J';
             if (province == global::A.FI.M(330)) return c == 'R';
             if (province == global::A.FI.M(4857)) return c == 'S';
-            if (province == global::A.FI.M(7009)) return c == 'T';
+            if (province == global::A.FI.M(7018)) return c == 'T';
             if (province == global::A.FI.M(794)) return c == 'V';
             if (province == global::A.FI.M(789)) return c == 'Y';
             if (province == global::A.FI.M(856) || province == global::A.FI.M(7014)) return c == 'X';
@@ -666,14 +666,14 @@ namespace ZenleRex.TaxEngine2014
         /// <summary>"20140315" becomes "2014-03-15" (separator inserted at 6, then at 4).</summary>
         protected static string ToXmlDate(string value)
         {
-            string text = value.Insert(6, global::A.FI.M(219));
-            return text.Insert(4, global::A.FI.M(219));
+            string text = value.Insert(6, "-");
+            return text.Insert(4, "-");
         }
 
         protected string ToQCDate(string value)
         {
-            string text = value.Insert(6, global::A.FI.M(219));
-            return text.Insert(4, global::A.FI.M(219));
+            string text = value.Insert(6, "-");
+            return text.Insert(4, "-");
         }
 
         #endregion

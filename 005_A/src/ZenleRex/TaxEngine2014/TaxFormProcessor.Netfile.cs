@@ -233,7 +233,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 messages.Add(TaxEngineNLS.ErrorMessage(MSGID.SIN_ZERO));
             }
-            if (GetString(global::A.FI.M(799), global::A.FI.M(7583)).Length > 0)
+            if (GetString("RC269", global::A.FI.M(7583)).Length > 0)
             {
                 messages.Add(TaxEngineNLS.ErrorMessage(MSGID.LEFT_CANADA));
             }
@@ -250,7 +250,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 count++;
             }
-            if (Nzero(GetValue(global::A.FI.M(7675), global::A.FI.M(7686))))
+            if (Nzero(GetValue("RC269", global::A.FI.M(7686))))
             {
                 count++;
             }
@@ -282,7 +282,7 @@ namespace ZenleRex.TaxEngine2014
                 if (engMgr.IsBankrupt)
                 {
                     // The date text must hold at least 8 digits, or Convert and Substring throw.
-                    string dateText = GetString(global::A.FI.M(799), global::A.FI.M(7695));
+                    string dateText = GetString("RC269", global::A.FI.M(7695));
                     int month = Convert.ToInt32(dateText.Substring(4, 2));
                     int day = Convert.ToInt32(dateText.Substring(6, 2));
                     if (month == 1 && day == 1)

@@ -8,7 +8,7 @@ namespace ZenleRex.TaxEngine2014
     public abstract partial class TaxFormProcessor
     {
         protected static readonly string NA = global::A.FI.M(116);
-        protected static readonly string NetFileNL = global::A.FI.M(11442);
+        protected static readonly string NetFileNL = global::A.FI.M(1293230);
         protected static readonly string NG = global::A.FI.M(11996);
 
         // Table and column names GenXMLNetFile reads; the twin DSB.TL writes the same names in plain text.

@@ -35,7 +35,7 @@ namespace ZenleRex.TaxEngine2014
                         SetValue(global::A.FI.M(4630),global::A.FI.M(7122),(0));
                     }
                 }
-                SetValue(global::A.FI.M(4630),global::A.FI.M(7129),(0));
+                SetValue(global::A.FI.M(4630),global::A.FI.M(7138),(0));
             }
             if(IsMaried)
             {
@@ -130,11 +130,11 @@ namespace ZenleRex.TaxEngine2014
                                             if(Zero(Netfile.L5347))
                                             {
                                                 total = (0);
-                                                if(Nzero(GetMultiValue((DataTable)engMgr.DataCache.UserT4RIF,global::A.FI.M(7147))))
+                                                if(Nzero(GetMultiValue((DataTable)engMgr.DataCache.UserT4RIF,global::A.FI.M(7156))))
                                                 {
                                                     total += GetValue(engMgr.DataCache.UserT1Line130,global::A.FI.M(7160));
                                                 }
-                                                if(Nzero(GetMultiValue((DataTable)engMgr.DataCache.UserT4A,global::A.FI.M(7173))))
+                                                if(Nzero(GetMultiValue((DataTable)engMgr.DataCache.UserT4A,global::A.FI.M(7182))))
                                                 {
                                                     total += GetValue(engMgr.DataCache.UserT1Line130,global::A.FI.M(7186));
                                                 }
@@ -158,13 +158,13 @@ namespace ZenleRex.TaxEngine2014
                     }
                 }
             }
-            if(ZeroDol(GetValue(global::A.FI.M(4630),global::A.FI.M(7208))))
+            if(ZeroDol(GetValue(global::A.FI.M(4630),"L10")))
             {
                 // The flag is raised on a negative CK.ZK, on a negative CK.UK together with a
                 // positive AK.QK, or on a positive value in the other table.
                 if((int)userIncome.Line122 < 0 || (((int)userIncome.Line141 < 0 && Netfile.QK > 0) || (int)GetValue(global::A.FI.M(7215),global::A.FI.M(7226)) > 0))
                 {
-                    SetValue(global::A.FI.M(4630),global::A.FI.M(7208),(1));
+                    SetValue(global::A.FI.M(4630),"L10",(1));
                 }
             }
             if((int)userIncome.QK < 0 || (NzeroDol(userIncome.OZ) && ZeroDol(userIncome.QK)))
@@ -319,7 +319,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 if((int)GetValue(global::A.FI.M(1185),global::A.FI.M(4771)) != 0)
                 {
-                    SetValue(global::A.FI.M(1185),global::A.FI.M(1216),(1));
+                    SetValue("T1170F",global::A.FI.M(1216),(1));
                 }
             }
             else
@@ -328,7 +328,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     if((int)GetValue(global::A.FI.M(1185),global::A.FI.M(4771)) == 0)
                     {
-                        SetValue(global::A.FI.M(1185),global::A.FI.M(4771),(1));
+                        SetValue("T1170F",global::A.FI.M(4771),(1));
                     }
                 }
             }
@@ -343,14 +343,14 @@ namespace ZenleRex.TaxEngine2014
             Netfile.GZ = (0);
             // Only 15% of this line counts toward AK.GZ, while the other amounts are added in
             // full.
-            if(Nzero(GetValue(engMgr.DataCache.UserT1Line115,global::A.FI.M(4377))))
+            if(Nzero(GetValue(engMgr.DataCache.UserT1Line115,"A")))
             {
-                Netfile.GZ += (GetValue(engMgr.DataCache.UserT1Line115,global::A.FI.M(4377)) * 0.15);
+                Netfile.GZ += (GetValue(engMgr.DataCache.UserT1Line115,"A") * 0.15);
             }
             Netfile.GZ += GetValue(engMgr.DataCache.UserTaxableIncome,global::A.FI.M(5487));
             Netfile.GZ += GetValue(engMgr.DataCache.UserFedWorkSheet,global::A.FI.M(7237));
             Netfile.GZ += GetMultiValue(engMgr.DataCache.UserT4RSP,global::A.FI.M(3976));
-            Netfile.GZ += GetMultiValue(engMgr.DataCache.UserT4RSP,global::A.FI.M(7173));
+            Netfile.GZ += GetMultiValue(engMgr.DataCache.UserT4RSP,global::A.FI.M(7182));
             if(Nzero(userIncome.Line116))
             {
                 Netfile.GZ += Sub(userIncome.Line116,GetValue(engMgr.DataCache.T1032,global::A.FI.M(7256)));
@@ -359,7 +359,7 @@ namespace ZenleRex.TaxEngine2014
             // totals, cap, additions from the other slips, zeroing, then manual amounts.
             TaxDataRep.T2209Row t2209 = engMgr.DataCache.T2209.Rows[rowId] as TaxDataRep.T2209Row;
             t2209.KZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),(global::A.FI.M(5)),0);
-            t2209.BZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(7263),0);
+            t2209.BZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(7272),0);
             double limit0,excess0;
             // The tax from these slips is held to LU(income, 0.15). When it exceeds that limit by
             // more than 1, the tax becomes the limit and the excess is moved back out of the
@@ -379,10 +379,10 @@ namespace ZenleRex.TaxEngine2014
                 SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),(global::A.FI.M(5)),0) +
                 SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),(global::A.FI.M(5)),0) +
                 SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),(global::A.FI.M(5)),0);
-            t2209.BZ += SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3597),global::A.FI.M(3610),global::A.FI.M(7263),0) +
-                SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(7263),0) +
-                SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(7263),0) +
-                SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(7263),0);
+            t2209.BZ += SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3597),global::A.FI.M(3610),global::A.FI.M(7272),0) +
+                SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(7272),0) +
+                SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(7272),0) +
+                SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(7272),0);
             // This order matters. First, when there is no tax, the income is cleared. Then, when
             // the income truncates to 0, the tax is cleared. So income with no tax never carries,
             // and tax on income below 1 is dropped.
@@ -399,7 +399,7 @@ namespace ZenleRex.TaxEngine2014
             t2209.KZ += t2209.IK;
             t2209.BZ += t2209.TK;
             t2209.QZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(5),1);
-            t2209.CZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(7263),1);
+            t2209.CZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(7272),1);
             double limit1,excess1;
             if(t2209.CZ > DolMultiply(t2209.QZ,0.15) + 1)
             {
@@ -415,10 +415,10 @@ namespace ZenleRex.TaxEngine2014
                 SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(5),1) +
                 SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(5),1) +
                 SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(5),1);
-            t2209.CZ += SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3597),global::A.FI.M(3610),global::A.FI.M(7263),1) +
-                SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(7263),1) +
-                SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(7263),1) +
-                SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(7263),1);
+            t2209.CZ += SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3597),global::A.FI.M(3610),global::A.FI.M(7272),1) +
+                SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(7272),1) +
+                SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(7272),1) +
+                SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(7272),1);
             if(Zero(t2209.CZ))
             {
                 t2209.QZ = (0);
@@ -430,7 +430,7 @@ namespace ZenleRex.TaxEngine2014
             t2209.QZ += t2209.NK;
             t2209.CZ += t2209.JK;
             t2209.RZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(5),2);
-            t2209.DZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(7263),2);
+            t2209.DZ = SumByPayType(engMgr.DataCache.T5,global::A.FI.M(3645),global::A.FI.M(3658),global::A.FI.M(7272),2);
             double limit2,excess2;
             if(t2209.DZ > DolMultiply(t2209.RZ,0.15) + 1)
             {
@@ -446,10 +446,10 @@ namespace ZenleRex.TaxEngine2014
                 SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(5),2) +
                 SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(5),2) +
                 SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(5),2);
-            t2209.DZ += SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3597),global::A.FI.M(3610),global::A.FI.M(7263),2) +
-                SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(7263),2) +
-                SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(7263),2) +
-                SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(7263),2);
+            t2209.DZ += SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3597),global::A.FI.M(3610),global::A.FI.M(7272),2) +
+                SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(3628),global::A.FI.M(3610),global::A.FI.M(7272),2) +
+                SumByPayType(engMgr.DataCache.UserT4PS,global::A.FI.M(3676),global::A.FI.M(3689),global::A.FI.M(7272),2) +
+                SumByPayType(engMgr.DataCache.T5013,global::A.FI.M(3711),global::A.FI.M(1073),global::A.FI.M(7272),2);
             if(Zero(t2209.DZ))
             {
                 t2209.RZ = (0);
@@ -467,7 +467,7 @@ namespace ZenleRex.TaxEngine2014
             // The second group has no cap. It only applies the same rule that income and tax are
             // cleared together.
             t2209.LZ = t2209.HZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),(global::A.FI.M(5)),0);
-            t2209.JZ = t2209.SZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),global::A.FI.M(7263),0);
+            t2209.JZ = t2209.SZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),global::A.FI.M(7272),0);
             if(Zero(t2209.JZ))
             {
                 t2209.LZ = (0);
@@ -477,7 +477,7 @@ namespace ZenleRex.TaxEngine2014
                 t2209.JZ = (0);
             }
             t2209.UZ = t2209.IZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),(global::A.FI.M(5)),1);
-            t2209.VZ = t2209.TZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),global::A.FI.M(7263),1);
+            t2209.VZ = t2209.TZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),global::A.FI.M(7272),1);
             if(Zero(t2209.VZ))
             {
                 t2209.UZ = (0);
@@ -487,7 +487,7 @@ namespace ZenleRex.TaxEngine2014
                 t2209.VZ = (0);
             }
             t2209.XB = t2209.PZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),(global::A.FI.M(5)),2);
-            t2209.KB = t2209.NZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),global::A.FI.M(7263),2);
+            t2209.KB = t2209.NZ + SumByPayType(engMgr.DataCache.UserT3,global::A.FI.M(4000),global::A.FI.M(4487),global::A.FI.M(7272),2);
             if(Zero(t2209.KB))
             {
                 t2209.XB = (0);
@@ -500,8 +500,8 @@ namespace ZenleRex.TaxEngine2014
             t2209.GZ = t2209.JZ + t2209.VZ + t2209.KB;
             Netfile.NK = netfileAdjustment;
             Netfile.R = (0);
-            // This reads row 0 directly, so the table must have at least one row.
-            string statusValue = engMgr.FindTable(global::A.FI.M(7266)).Rows[0][global::A.FI.M(7285)].ToString();
+            // The table is named by a hidden string in both copies; read it through the manager (row 0).
+            string statusValue = engMgr.GetString(global::A.FI.M(7275), global::A.FI.M(7294), 0);
             if(!ZeroDol(userIncome.Line115))
             {
                 // AK.R is filled only when CK.A is set and one of three conditions holds: age 65
@@ -509,7 +509,7 @@ namespace ZenleRex.TaxEngine2014
                 if(UserAge() >= 65 || engMgr.IsBankrupt || statusValue.Equals(global::A.FI.M(3044)))
                 {
                     Netfile.R = GetMultiValue(global::A.FI.M(3961),global::A.FI.M(4000)) + GetMultiValue(global::A.FI.M(3961),global::A.FI.M(7302)) +
-                        GetMultiValue(global::A.FI.M(7319),global::A.FI.M(4513)) + GetMultiValue(global::A.FI.M(7266),global::A.FI.M(3658)) + GetMultiValue(global::A.FI.M(7266),global::A.FI.M(3976));
+                        GetMultiValue(global::A.FI.M(7319),global::A.FI.M(4513)) + GetMultiValue(global::A.FI.M(7275),global::A.FI.M(3658)) + GetMultiValue(global::A.FI.M(7275),global::A.FI.M(3976));
                 }
             }
             if(UserAge() >= 65)
@@ -689,7 +689,7 @@ namespace ZenleRex.TaxEngine2014
                 }
                 for(int i = 0 ; i < 24 ; i++)
                 {
-                    form = engMgr.GetProcessor(global::A.FI.M(40),i);
+                    form = engMgr.GetProcessor("exp0",i);
                     if(form != null)
                     {
                         if(form.HasSFDRecords)
@@ -868,8 +868,8 @@ namespace ZenleRex.TaxEngine2014
                     return ((true));
                 }
                 int count = 0;
-                string excludedFirst = GetString(global::A.FI.M(3422),global::A.FI.M(7557));
-                string excludedSecond = GetString(global::A.FI.M(3422),global::A.FI.M(7570));
+                string excludedFirst = GetString(global::A.FI.M(3422),global::A.FI.M(7566));
+                string excludedSecond = GetString(global::A.FI.M(3422),global::A.FI.M(7579));
                 foreach(DataRow row in engMgr.DataCache.Dependant.Rows)
                 {
                     TaxDataRep.DependantRow dependant = row as TaxDataRep.DependantRow;
@@ -917,9 +917,9 @@ namespace ZenleRex.TaxEngine2014
             {
                 // A box set to exactly 1.0 is reset when either integer-truncated amount is
                 // negative, or when the second is negative and the AK value is positive.
-                if (GetValue(global::A.FI.M(4630), global::A.FI.M(7208)) == 1.0 && ((int)userIncome.Line122 < 0 || ((int)userIncome.Line141 < 0 && Netfile.QK > 0)))
+                if (GetValue(global::A.FI.M(4630), "L10") == 1.0 && ((int)userIncome.Line122 < 0 || ((int)userIncome.Line141 < 0 && Netfile.QK > 0)))
                 {
-                    SetValue(global::A.FI.M(4630), global::A.FI.M(7208), 0);
+                    SetValue(global::A.FI.M(4630), "L10", 0);
                 }
                 // The outer JJ test re-checks the current box value, so the reset runs only when
                 // JJ accepts it, even if the inner conditions hold.
@@ -962,7 +962,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // This call and the conditional one below run whether or not the box clearing above
             // ran.
-            engMgr.RefreshTable(global::A.FI.M(1252));
+            engMgr.RefreshTable("T1252F");
             if (Zero(userNetIncome.Line214))
             {
                 engMgr.RefreshTable(global::A.FI.M(4585));
@@ -978,11 +978,11 @@ namespace ZenleRex.TaxEngine2014
         protected DataTable GetFedNetFileTable()
         {
             Assembly assembly = Assembly.GetExecutingAssembly();
-            Stream xmlStream = assembly.GetManifestResourceStream(assemblyName + "." + global::A.FI.M(6824));
+            Stream xmlStream = assembly.GetManifestResourceStream(assemblyName + "." + global::A.FI.M(1287471));
 
             DataSet ds = new DataSet();
             XmlReadMode mode = ds.ReadXml(xmlStream);
-            DataTable tab = ds.Tables[global::A.FI.M(7724)];
+            DataTable tab = ds.Tables[global::A.FI.M(1287530)];
             return tab;
         }
 
@@ -1090,7 +1090,7 @@ namespace ZenleRex.TaxEngine2014
         protected GenericReturnLineType RTLine(string code, string value)
         {
             GenericReturnLineType genericReturnLineType = new GenericReturnLineType();
-            string s = value.Replace(global::A.FI.M(219), "").Replace(global::A.FI.M(116), "");
+            string s = value.Replace("-", "").Replace(global::A.FI.M(116), "");
             if (long.TryParse(s, out var _))
             {
                 genericReturnLineType.FieldCode = code;
@@ -1105,7 +1105,7 @@ namespace ZenleRex.TaxEngine2014
 
         protected static AddressProvinceCode XmlProvCode(string province)
         {
-            if (province == global::A.FI.M(7009))
+            if (province == global::A.FI.M(7018))
                 return AddressProvinceCode.AB;
             if (province == global::A.FI.M(794))
                 return AddressProvinceCode.BC;
@@ -1140,7 +1140,7 @@ namespace ZenleRex.TaxEngine2014
                 return ZenleRex.TaxEngine2014.MRQXML.codeProvince.ON;
             if (province == global::A.FI.M(1097))
                 return ZenleRex.TaxEngine2014.MRQXML.codeProvince.QC;
-            if (province == global::A.FI.M(7009))
+            if (province == global::A.FI.M(7018))
                 return ZenleRex.TaxEngine2014.MRQXML.codeProvince.AB;
             if (province == global::A.FI.M(794))
                 return ZenleRex.TaxEngine2014.MRQXML.codeProvince.BC;

@@ -30,7 +30,7 @@ namespace ZenleRex.TaxEngine2014
         protected void AddNode(XmlDocument document, string name, string value)
         {
             XmlElement documentElement = document.DocumentElement;
-            XmlNode xmlNode = documentElement.SelectSingleNode(global::A.FI.M(8829) + documentElement.Name + global::A.FI.M(8829) + name);
+            XmlNode xmlNode = documentElement.SelectSingleNode("/" + documentElement.Name + "/" + name);
             if (xmlNode != null)
             {
                 xmlNode.InnerText = value;

@@ -125,7 +125,7 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1289264), global::A.FI.M(60728), global::A.FI.M(366) },
                 { global::A.FI.M(1289273), global::A.FI.M(60739), global::A.FI.M(366) },
                 { global::A.FI.M(1221446), global::A.FI.M(60765), global::A.FI.M(366) },
-                { global::A.FI.M(11729), global::A.FI.M(60808), global::A.FI.M(366) },
+                { "9143", global::A.FI.M(60808), global::A.FI.M(366) },
                 { global::A.FI.M(1289282), global::A.FI.M(60847), global::A.FI.M(366) },
                 { global::A.FI.M(1289291), global::A.FI.M(60858), global::A.FI.M(366) },
                 { global::A.FI.M(1289300), global::A.FI.M(60869), global::A.FI.M(366) },
@@ -144,14 +144,14 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1221482), global::A.FI.M(61042), global::A.FI.M(366) },
                 { global::A.FI.M(1221491), global::A.FI.M(61053), global::A.FI.M(366) },
                 { global::A.FI.M(210), global::A.FI.M(61064), global::A.FI.M(366) },
-                { global::A.FI.M(1221500), global::A.FI.M(61075), global::A.FI.M(366) },
-                { global::A.FI.M(1221509), global::A.FI.M(61086), global::A.FI.M(366) },
+                { global::A.FI.M(1221500), "J1", global::A.FI.M(366) },
+                { global::A.FI.M(1221509), "J3", global::A.FI.M(366) },
                 { global::A.FI.M(1289381), global::A.FI.M(61097), global::A.FI.M(366) },
                 { global::A.FI.M(1221518), global::A.FI.M(61108), global::A.FI.M(366) },
                 { global::A.FI.M(1221527), global::A.FI.M(61119), global::A.FI.M(366) },
                 { global::A.FI.M(1289390), global::A.FI.M(61130), global::A.FI.M(366) },
                 { global::A.FI.M(1221536), global::A.FI.M(61141), global::A.FI.M(366) },
-                { global::A.FI.M(231), global::A.FI.M(61152), global::A.FI.M(366) },
+                { global::A.FI.M(231), "J5", global::A.FI.M(366) },
                 { global::A.FI.M(1221545), global::A.FI.M(61163), global::A.FI.M(366) },
                 { global::A.FI.M(1221554), global::A.FI.M(61174), global::A.FI.M(366) },
                 { global::A.FI.M(1289399), global::A.FI.M(52615), global::A.FI.M(366) },
@@ -161,7 +161,7 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1221608), global::A.FI.M(50337), global::A.FI.M(369) },
                 { global::A.FI.M(1221617), global::A.FI.M(59324), global::A.FI.M(369) },
                 { global::A.FI.M(1221572), global::A.FI.M(59348), global::A.FI.M(369) },
-                { global::A.FI.M(10709), global::A.FI.M(50348), global::A.FI.M(369) },
+                { "9699", global::A.FI.M(50348), global::A.FI.M(369) },
                 { global::A.FI.M(1289417), global::A.FI.M(55019), global::A.FI.M(369) },
                 { global::A.FI.M(1289426), global::A.FI.M(55030), global::A.FI.M(369) },
                 { global::A.FI.M(1289435), global::A.FI.M(55041), global::A.FI.M(369) },
@@ -177,7 +177,7 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1289264), global::A.FI.M(60728), global::A.FI.M(366) },
                 { global::A.FI.M(1289273), global::A.FI.M(60739), global::A.FI.M(366) },
                 { global::A.FI.M(1221446), global::A.FI.M(60765), global::A.FI.M(366) },
-                { global::A.FI.M(11729), global::A.FI.M(60808), global::A.FI.M(366) },
+                { "9143", global::A.FI.M(60808), global::A.FI.M(366) },
                 { global::A.FI.M(1221455), global::A.FI.M(60965), global::A.FI.M(366) },
                 { global::A.FI.M(1289345), global::A.FI.M(60976), global::A.FI.M(366) },
                 { global::A.FI.M(1289354), global::A.FI.M(60987), global::A.FI.M(366) },
@@ -188,14 +188,14 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1221482), global::A.FI.M(61042), global::A.FI.M(366) },
                 { global::A.FI.M(1221491), global::A.FI.M(61053), global::A.FI.M(366) },
                 { global::A.FI.M(210), global::A.FI.M(61064), global::A.FI.M(366) },
-                { global::A.FI.M(1221500), global::A.FI.M(61075), global::A.FI.M(366) },
-                { global::A.FI.M(1221509), global::A.FI.M(61086), global::A.FI.M(366) },
+                { global::A.FI.M(1221500), "J1", global::A.FI.M(366) },
+                { global::A.FI.M(1221509), "J3", global::A.FI.M(366) },
                 { global::A.FI.M(1289381), global::A.FI.M(61097), global::A.FI.M(366) },
                 { global::A.FI.M(1221518), global::A.FI.M(61108), global::A.FI.M(366) },
                 { global::A.FI.M(1221527), global::A.FI.M(61119), global::A.FI.M(366) },
                 { global::A.FI.M(1289390), global::A.FI.M(61130), global::A.FI.M(366) },
                 { global::A.FI.M(1221536), global::A.FI.M(61141), global::A.FI.M(366) },
-                { global::A.FI.M(231), global::A.FI.M(61152), global::A.FI.M(366) },
+                { global::A.FI.M(231), "J5", global::A.FI.M(366) },
                 { global::A.FI.M(1221545), global::A.FI.M(61163), global::A.FI.M(366) },
                 { global::A.FI.M(1221554), global::A.FI.M(61174), global::A.FI.M(366) },
                 { global::A.FI.M(1289399), global::A.FI.M(52615), global::A.FI.M(366) },
@@ -205,7 +205,7 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1221608), global::A.FI.M(50337), global::A.FI.M(369) },
                 { global::A.FI.M(1221617), global::A.FI.M(59324), global::A.FI.M(369) },
                 { global::A.FI.M(1221572), global::A.FI.M(59348), global::A.FI.M(369) },
-                { global::A.FI.M(10709), global::A.FI.M(50348), global::A.FI.M(369) },
+                { "9699", global::A.FI.M(50348), global::A.FI.M(369) },
                 { global::A.FI.M(1289417), global::A.FI.M(55019), global::A.FI.M(369) },
                 { global::A.FI.M(1289426), global::A.FI.M(55030), global::A.FI.M(369) },
                 { global::A.FI.M(1289435), global::A.FI.M(55041), global::A.FI.M(369) },
@@ -219,7 +219,7 @@ namespace ZenleRex.TaxEngine2014
             FishingLineMap = new string[,]
             {
                 { global::A.FI.M(1289444), global::A.FI.M(61314), global::A.FI.M(366) },
-                { global::A.FI.M(11729), global::A.FI.M(60808), global::A.FI.M(366) },
+                { "9143", global::A.FI.M(60808), global::A.FI.M(366) },
                 { global::A.FI.M(1289453), global::A.FI.M(61430), global::A.FI.M(366) },
                 { global::A.FI.M(1289462), global::A.FI.M(61441), global::A.FI.M(366) },
                 { global::A.FI.M(1289372), global::A.FI.M(61009), global::A.FI.M(366) },
@@ -228,8 +228,8 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(1221473), global::A.FI.M(61031), global::A.FI.M(366) },
                 { global::A.FI.M(210), global::A.FI.M(61064), global::A.FI.M(366) },
                 { global::A.FI.M(1289354), global::A.FI.M(60987), global::A.FI.M(366) },
-                { global::A.FI.M(1221500), global::A.FI.M(61075), global::A.FI.M(366) },
-                { global::A.FI.M(1221509), global::A.FI.M(61086), global::A.FI.M(366) },
+                { global::A.FI.M(1221500), "J1", global::A.FI.M(366) },
+                { global::A.FI.M(1221509), "J3", global::A.FI.M(366) },
                 { global::A.FI.M(1289480), global::A.FI.M(61463), global::A.FI.M(366) },
                 { global::A.FI.M(1221518), global::A.FI.M(61108), global::A.FI.M(366) },
                 { global::A.FI.M(1221536), global::A.FI.M(61141), global::A.FI.M(366) },
@@ -241,7 +241,7 @@ namespace ZenleRex.TaxEngine2014
                 { global::A.FI.M(10682), global::A.FI.M(61226), global::A.FI.M(366) },
                 { global::A.FI.M(1221617), global::A.FI.M(59324), global::A.FI.M(369) },
                 { global::A.FI.M(1221572), global::A.FI.M(59348), global::A.FI.M(369) },
-                { global::A.FI.M(10709), global::A.FI.M(50348), global::A.FI.M(369) },
+                { "9699", global::A.FI.M(50348), global::A.FI.M(369) },
                 { global::A.FI.M(1289417), global::A.FI.M(55019), global::A.FI.M(369) },
                 { global::A.FI.M(1289426), global::A.FI.M(55030), global::A.FI.M(369) },
                 { global::A.FI.M(1289435), global::A.FI.M(55041), global::A.FI.M(369) },
@@ -462,7 +462,7 @@ namespace ZenleRex.TaxEngine2014
             part4Row.GK = part4Row.KB;
             double firstExpenses = 0.0;
             for (int line = 3; line <= 10; ++line)
-                firstExpenses += ToDouble(part4Row[global::A.FI.M(50292) + (object)line + global::A.FI.M(366)]);
+                firstExpenses += ToDouble(part4Row[global::A.FI.M(49030) + (object)line + global::A.FI.M(366)]);
             part4Row.V = firstExpenses;
             double firstRatio = 0.0;
             // The ratio stays 0 when the denominator fails TJ, which also avoids dividing by zero.
@@ -473,7 +473,7 @@ namespace ZenleRex.TaxEngine2014
             part4Row.BK = part4Row.XK + part4Row.KK + part4Row.ZK;
             double secondExpenses = 0.0;
             for (int line = 3; line <= 10; ++line)
-                secondExpenses += ToDouble(part4Row[global::A.FI.M(50292) + (object)line + global::A.FI.M(369)]);
+                secondExpenses += ToDouble(part4Row[global::A.FI.M(49030) + (object)line + global::A.FI.M(369)]);
             part4Row.AK = secondExpenses;
             double secondRatio = 0.0;
             if (Nzero(part4Row.CK))
@@ -558,7 +558,7 @@ namespace ZenleRex.TaxEngine2014
                     part1Row.UQ = GetMultiValue(global::A.FI.M(3961), global::A.FI.M(3976));
             }
             else if (IsBusiness && row == 0)
-                part1Row.UQ = GetMultiValue(global::A.FI.M(3961), global::A.FI.M(16290));
+                part1Row.UQ = GetMultiValue(global::A.FI.M(3961), global::A.FI.M(15096));
             part1Row.La = part1Row.UQ + part1Row.VQ;
             part1Row.KZ = part1Row.Lb1 + part1Row.Lb2;
             part1Row.JK = Sub(part1Row.La, part1Row.KZ);
@@ -719,7 +719,7 @@ namespace ZenleRex.TaxEngine2014
                 part1Row.Z = 0;
                 part1Row.Z = userInfo.SIN;
             }
-            part1Row.Q = GetString((DataRow)userInfo, global::A.FI.M(73237)) + global::A.FI.M(116) + GetString((DataRow)userInfo, global::A.FI.M(73256));
+            part1Row.Q = GetString((DataRow)userInfo, global::A.FI.M(72174)) + global::A.FI.M(116) + GetString((DataRow)userInfo, global::A.FI.M(72193));
             // Each addition and disposition line is PU of its two entered amounts. Those results
             // feed SumAdditions and SumDispositions by matching class.
             part3Row.XR = Sub(part3Row.OC, part3Row.SC);
@@ -922,7 +922,7 @@ namespace ZenleRex.TaxEngine2014
             if (!part1Row.IsBKNull() && !part1Row.IsQKNull() && !part1Row.IsCKNull())
                 part4Row.ZB = part1Row.BK + part1Row.QK + part1Row.CK;
             bool adjusted = false;
-            if (startDate.Length == 8 && endDate.Length == 8 && IsChecked((DataRow)part4Row, global::A.FI.M(53008)))
+            if (startDate.Length == 8 && endDate.Length == 8 && IsChecked((DataRow)part4Row, global::A.FI.M(51761)))
             {
                 try
                 {
@@ -1032,8 +1032,8 @@ namespace ZenleRex.TaxEngine2014
                 StringCollection stringCollection = new StringCollection();
                 if (ActivityCode == 0)
                     return stringCollection;
-                FiscalDateCheck(stringCollection, GetString((DataRow)part1Row, global::A.FI.M(60403)), GetString((DataRow)part1Row, global::A.FI.M(60414)), IsChecked((DataRow)part1Row, global::A.FI.M(49881)), formTitle);
-                if (GetString((DataRow)part1Row, global::A.FI.M(49865)).Length == 0 || !IsValidIndustryCode(part1Row.U))
+                FiscalDateCheck(stringCollection, GetString((DataRow)part1Row, global::A.FI.M(60403)), GetString((DataRow)part1Row, global::A.FI.M(60414)), IsChecked((DataRow)part1Row, global::A.FI.M(48608)), formTitle);
+                if (GetString((DataRow)part1Row, global::A.FI.M(48592)).Length == 0 || !IsValidIndustryCode(part1Row.U))
                 {
                     string codeName;
                     if (TaxEngineNLS.IsFrensh)
@@ -1062,7 +1062,7 @@ namespace ZenleRex.TaxEngine2014
                     if (partnershipNumber.Length != 9 || !int.TryParse(partnershipNumber, out parsedNumber))
                         stringCollection.Add(TaxEngineNLS.ErrorMessage1(MSGID.PartNumberError, formTitle));
                 }
-                string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(60520)).Trim();
+                string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(59302)).Trim();
                 if (taxShelterNumber.Length != 0 && (taxShelterNumber.Length != 8 || !TaxFormProcessor.ValidPartNumber(taxShelterNumber)))
                     stringCollection.Add(TaxEngineNLS.ErrorMessage1(MSGID.TaxShelterNumberError, formTitle));
                 // Five partner rows are validated, although only three are written to the record
@@ -1070,10 +1070,10 @@ namespace ZenleRex.TaxEngine2014
                 for (int partner = 1; partner <= 5; ++partner)
                 {
                     string suffix = Convert.ToString(partner);
-                    if ((int)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) >= 100)
+                    if ((int)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) >= 100)
                         stringCollection.Add(TaxEngineNLS.ErrorMessage1(MSGID.PartPercError, formTitle));
-                    string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                    string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                    string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                    string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                     if (!part2Row.IsNull(firstNameColumn) && part2Row[firstNameColumn].ToString().Length != 0 && (part2Row.IsNull(lastNameColumn) || part2Row[lastNameColumn].ToString().Length == 0))
                         stringCollection.Add(TaxEngineNLS.ErrorMessage1(MSGID.PartNameError, formTitle));
                 }
@@ -1107,31 +1107,31 @@ namespace ZenleRex.TaxEngine2014
             string sequence = Convert.ToString(B);
             K.Write(global::A.FI.M(11413) + sequence + (object)ch);
             ++Z;
-            K.Write(global::A.FI.M(11442) + (object)ch);
+            K.Write(global::A.FI.M(1293230) + (object)ch);
             ++Z;
             string businessNumber = GetString((DataRow)part1Row, global::A.FI.M(60529)) + GetString((DataRow)part1Row, global::A.FI.M(60536)) + GetString((DataRow)part1Row, global::A.FI.M(60543));
             if (businessNumber.Length != 0)
             {
-                K.Write(global::A.FI.M(11455) + businessNumber + (object)ch);
+                K.Write(global::A.FI.M(1287590) + businessNumber + (object)ch);
                 ++Z;
             }
-            K.Write(global::A.FI.M(11470) + part1Row.U + (object)ch);
+            K.Write(global::A.FI.M(1287605) + part1Row.U + (object)ch);
             ++Z;
             string partnershipNumber = GetString((DataRow)part1Row, global::A.FI.M(60483));
             if (partnershipNumber.Length == 9)
             {
-                K.Write(global::A.FI.M(11485) + partnershipNumber + (object)ch);
+                K.Write(global::A.FI.M(1287620) + partnershipNumber + (object)ch);
                 ++Z;
             }
-            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(60520));
+            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(59302));
             if (taxShelterNumber.Length == 8)
             {
                 K.Write(global::A.FI.M(11500) + taxShelterNumber + (object)ch);
                 ++Z;
             }
-            K.Write(global::A.FI.M(11515) + part1Row.C + (object)ch);
+            K.Write(global::A.FI.M(1287667) + part1Row.C + (object)ch);
             ++Z;
-            K.Write(global::A.FI.M(11532) + part1Row.R + (object)ch);
+            K.Write(global::A.FI.M(1287684) + part1Row.R + (object)ch);
             ++Z;
             // An empty name is replaced by the text from DER.Z(116); longer names are cut to 30
             // characters.
@@ -1140,7 +1140,7 @@ namespace ZenleRex.TaxEngine2014
                 businessName = global::A.FI.M(116);
             else if (businessName.Length > 30)
                 businessName = businessName.Substring(0, 30);
-            K.Write(global::A.FI.M(11549) + businessName + (object)ch);
+            K.Write(global::A.FI.M(1287701) + businessName + (object)ch);
             ++Z;
             string address = MakeValidAddress(GetString((DataRow)part1Row, global::A.FI.M(60441)));
             string postalCode = GetString((DataRow)part1Row, global::A.FI.M(60478));
@@ -1150,14 +1150,14 @@ namespace ZenleRex.TaxEngine2014
             {
                 if (address.Length > 30)
                     address = address.Substring(0, 30);
-                K.Write(global::A.FI.M(1221256) + address + global::A.FI.M(363) + postalCode + (object)ch);
+                K.Write(global::A.FI.M(1287714) + address + global::A.FI.M(363) + postalCode + (object)ch);
                 ++Z;
             }
-            K.Write(global::A.FI.M(11594) + Convert.ToString(activityCode) + (object)ch);
+            K.Write(global::A.FI.M(1287753) + Convert.ToString(activityCode) + (object)ch);
             ++Z;
-            if (IsChecked((DataRow)part1Row, global::A.FI.M(49881)))
+            if (IsChecked((DataRow)part1Row, global::A.FI.M(48608)))
             {
-                K.Write(global::A.FI.M(11613) + (object)ch);
+                K.Write(global::A.FI.M(1287772) + (object)ch);
                 ++Z;
             }
             // Ownership is exported as hundredths of a percent padded to 4 digits; for example, 50
@@ -1171,7 +1171,7 @@ namespace ZenleRex.TaxEngine2014
                     ownershipText = global::A.FI.M(100) + ownershipText;
                 if (ownershipText.Length == 4)
                 {
-                    K.Write(global::A.FI.M(11634) + ownershipText + (object)ch);
+                    K.Write(global::A.FI.M(1287728) + ownershipText + (object)ch);
                     ++Z;
                 }
             }
@@ -1182,8 +1182,8 @@ namespace ZenleRex.TaxEngine2014
             for (int index = 1; index <= 5; ++index)
             {
                 string suffix = Convert.ToString(index);
-                string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                 string firstName = global::A.FI.M(116);
                 string lastName = global::A.FI.M(116);
                 if (!part2Row.IsNull(firstNameColumn) && part2Row[firstNameColumn].ToString().Length != 0)
@@ -1192,30 +1192,30 @@ namespace ZenleRex.TaxEngine2014
                     lastName = part2Row[lastNameColumn].ToString();
                 if (!firstName.Equals(global::A.FI.M(116)) || !lastName.Equals(global::A.FI.M(116)))
                 {
-                    K.Write(global::A.FI.M(1221284) + Convert.ToString(partnerNumber) + (object)ch);
+                    K.Write(global::A.FI.M(1295397) + Convert.ToString(partnerNumber) + (object)ch);
                     ++Z;
                     K.Write(global::A.FI.M(1221295) + partnerCode + (object)ch);
                     ++Z;
-                    K.Write(global::A.FI.M(1221316) + MaxStrSize(firstName, 30) + (object)ch);
+                    K.Write(global::A.FI.M(1295418) + MaxStrSize(firstName, 30) + (object)ch);
                     ++Z;
-                    K.Write(global::A.FI.M(1221365) + MaxStrSize(lastName, 30) + (object)ch);
+                    K.Write(global::A.FI.M(1295433) + MaxStrSize(lastName, 30) + (object)ch);
                     ++Z;
                     // The share is multiplied by 10000 and padded to 6 digits; for example, 25.5
                     // becomes 255000. A zero share writes no share record.
-                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) * 10000.0);
+                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) * 10000.0);
                     if (share != 0)
                     {
                         string shareText = Convert.ToString(share);
                         for (; shareText.Length < 6; shareText = global::A.FI.M(100) + shareText)
                             ;
                         shareText = shareText.Substring(0, 6);
-                        K.Write(global::A.FI.M(1221380) + shareText + (object)ch);
+                        K.Write(global::A.FI.M(1295448) + shareText + (object)ch);
                         ++Z;
                     }
                     ++partnerNumber;
                 }
             }
-            K.Write(global::A.FI.M(11659) + (object)ch);
+            K.Write(global::A.FI.M(1293262) + (object)ch);
             ++Z;
             for (int index = 0; index < lineMap.GetLength(0); ++index)
             {
@@ -1236,7 +1236,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     double rounded = Math.Round(amount, 2);
                     string amountText = Convert.ToString((int)rounded);
-                    K.Write(global::A.FI.M(8625) + lineMap[index, 0] + global::A.FI.M(363) + amountText + (object)ch);
+                    K.Write(global::A.FI.M(8634) + lineMap[index, 0] + global::A.FI.M(363) + amountText + (object)ch);
                     ++Z;
                 }
             }
@@ -1257,7 +1257,7 @@ namespace ZenleRex.TaxEngine2014
             string partnershipNumber = GetString((DataRow)part1Row, global::A.FI.M(60483));
             if (partnershipNumber.Length == 9)
                 businessActivityDataType.PartnershipNumber = partnershipNumber;
-            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(60520));
+            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(59302));
             if (taxShelterNumber.Length == 8)
                 businessActivityDataType.TaxShelterNumber = taxShelterNumber;
             businessActivityDataType.FiscalPeriodStartDate = ToXmlDate(part1Row.C);
@@ -1281,7 +1281,7 @@ namespace ZenleRex.TaxEngine2014
                 businessActivityDataType.BusinessAddress.BusinessAddressStreetText = new ZenleRex.TaxEngine2014.CRAXML.BusinessAddressStreetText();
                 businessActivityDataType.BusinessAddress.BusinessAddressStreetText.Value = address;
             }
-            if (IsChecked((DataRow)part1Row, global::A.FI.M(49881)))
+            if (IsChecked((DataRow)part1Row, global::A.FI.M(48608)))
             {
                 businessActivityDataType.FinalBusinessYearIndicator = ZenleRex.TaxEngine2014.CRAXML.FinalBusinessYearIndicator.Item1;
                 businessActivityDataType.FinalBusinessYearIndicatorSpecified = true;
@@ -1371,8 +1371,8 @@ namespace ZenleRex.TaxEngine2014
             for (int partner = 1; partner <= 5; ++partner)
             {
                 string suffix = Convert.ToString(partner);
-                string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                 if (!part2Row.IsNull(firstNameColumn) && part2Row[firstNameColumn].ToString().Length != 0 || !part2Row.IsNull(lastNameColumn) && part2Row[lastNameColumn].ToString().Length != 0)
                     ++partnerCount;
             }
@@ -1383,8 +1383,8 @@ namespace ZenleRex.TaxEngine2014
                 for (int partner = 1; partner <= 5; ++partner)
                 {
                     string suffix = Convert.ToString(partner);
-                    string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                    string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                    string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                    string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                     if ((part2Row.IsNull(firstNameColumn) || part2Row[firstNameColumn].ToString().Length == 0) && (part2Row.IsNull(lastNameColumn) || part2Row[lastNameColumn].ToString().Length == 0))
                         continue;
                     ZenleRex.TaxEngine2014.CRAXML.PartnerCoOwnerDataType coOwnerDataType = new ZenleRex.TaxEngine2014.CRAXML.PartnerCoOwnerDataType();
@@ -1404,7 +1404,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                     // The XML share uses the same ×10000 scale as the flat-file record, without
                     // padding.
-                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) * 10000.0);
+                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) * 10000.0);
                     if (share != 0)
                         coOwnerDataType.PartnerBusinessOwnershipPercent = (Decimal)share;
                 }
@@ -1426,7 +1426,7 @@ namespace ZenleRex.TaxEngine2014
             string partnershipNumber = GetString((DataRow)part1Row, global::A.FI.M(60483));
             if (partnershipNumber.Length == 9)
                 professionalActivityDataType.PartnershipNumber = partnershipNumber;
-            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(60520));
+            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(59302));
             if (taxShelterNumber.Length == 8)
                 professionalActivityDataType.TaxShelterNumber = taxShelterNumber;
             professionalActivityDataType.FiscalPeriodStartDate = ToXmlDate(part1Row.C);
@@ -1450,7 +1450,7 @@ namespace ZenleRex.TaxEngine2014
                 professionalActivityDataType.BusinessAddress.BusinessAddressStreetText = new ZenleRex.TaxEngine2014.CRAXML.BusinessAddressStreetText();
                 professionalActivityDataType.BusinessAddress.BusinessAddressStreetText.Value = address;
             }
-            if (IsChecked((DataRow)part1Row, global::A.FI.M(49881)))
+            if (IsChecked((DataRow)part1Row, global::A.FI.M(48608)))
             {
                 professionalActivityDataType.FinalBusinessYearIndicator = ZenleRex.TaxEngine2014.CRAXML.FinalBusinessYearIndicator.Item1;
                 professionalActivityDataType.FinalBusinessYearIndicatorSpecified = true;
@@ -1534,8 +1534,8 @@ namespace ZenleRex.TaxEngine2014
             for (int partner = 1; partner <= 5; ++partner)
             {
                 string suffix = Convert.ToString(partner);
-                string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                 if (!part2Row.IsNull(firstNameColumn) && part2Row[firstNameColumn].ToString().Length != 0 || !part2Row.IsNull(lastNameColumn) && part2Row[lastNameColumn].ToString().Length != 0)
                     ++partnerCount;
             }
@@ -1546,8 +1546,8 @@ namespace ZenleRex.TaxEngine2014
                 for (int partner = 1; partner <= 5; ++partner)
                 {
                     string suffix = Convert.ToString(partner);
-                    string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                    string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                    string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                    string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                     if ((part2Row.IsNull(firstNameColumn) || part2Row[firstNameColumn].ToString().Length == 0) && (part2Row.IsNull(lastNameColumn) || part2Row[lastNameColumn].ToString().Length == 0))
                         continue;
                     ZenleRex.TaxEngine2014.CRAXML.PartnerCoOwnerDataType coOwnerDataType = new ZenleRex.TaxEngine2014.CRAXML.PartnerCoOwnerDataType();
@@ -1565,7 +1565,7 @@ namespace ZenleRex.TaxEngine2014
                         coOwnerDataType.PartnerName.FamilyName = new ZenleRex.TaxEngine2014.CRAXML.FamilyName1();
                         coOwnerDataType.PartnerName.FamilyName.Value = MaxStrSize(part2Row[lastNameColumn].ToString(), 30);
                     }
-                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) * 10000.0);
+                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) * 10000.0);
                     if (share != 0)
                         coOwnerDataType.PartnerBusinessOwnershipPercent = (Decimal)share;
                 }
@@ -1589,7 +1589,7 @@ namespace ZenleRex.TaxEngine2014
             string partnershipNumber = GetString((DataRow)part1Row, global::A.FI.M(60483));
             if (partnershipNumber.Length == 9)
                 fishingActivityDataType.PartnershipNumber = partnershipNumber;
-            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(60520));
+            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(59302));
             if (taxShelterNumber.Length == 8)
                 fishingActivityDataType.TaxShelterNumber = taxShelterNumber;
             fishingActivityDataType.FiscalPeriodStartDate = ToXmlDate(part1Row.C);
@@ -1602,7 +1602,7 @@ namespace ZenleRex.TaxEngine2014
                 fishingActivityDataType.BoatName = new ZenleRex.TaxEngine2014.CRAXML.BoatName();
                 fishingActivityDataType.BoatName.Value = boatName;
             }
-            if (IsChecked((DataRow)part1Row, global::A.FI.M(49881)))
+            if (IsChecked((DataRow)part1Row, global::A.FI.M(48608)))
             {
                 fishingActivityDataType.FinalBusinessYearIndicator = ZenleRex.TaxEngine2014.CRAXML.FinalBusinessYearIndicator.Item1;
                 fishingActivityDataType.FinalBusinessYearIndicatorSpecified = true;
@@ -1686,13 +1686,13 @@ namespace ZenleRex.TaxEngine2014
             for (int partner = 1; partner <= 5; ++partner)
             {
                 string suffix = Convert.ToString(partner);
-                int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) * 10000.0);
+                int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) * 10000.0);
                 // The count loop and the fill loop use the same share and name tests, so
                 // partnerIndex never exceeds the array length.
                 if (share > 0 && (double)share < 999999.99)
                 {
-                    string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                    string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                    string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                    string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                     if ((part2Row.IsNull(firstNameColumn) || part2Row[firstNameColumn].ToString().Length == 0) && (part2Row.IsNull(lastNameColumn) || part2Row[lastNameColumn].ToString().Length == 0))
                         continue;
                     ++partnerCount;
@@ -1705,11 +1705,11 @@ namespace ZenleRex.TaxEngine2014
                 for (int partner = 1; partner <= 5; ++partner)
                 {
                     string suffix = Convert.ToString(partner);
-                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) * 10000.0);
+                    int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) * 10000.0);
                     if (share > 0 && (double)share < 999999.99)
                     {
-                        string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                        string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                        string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                        string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                         if ((part2Row.IsNull(firstNameColumn) || part2Row[firstNameColumn].ToString().Length == 0) && (part2Row.IsNull(lastNameColumn) || part2Row[lastNameColumn].ToString().Length == 0))
                             continue;
                         ZenleRex.TaxEngine2014.CRAXML.PartnerCoOwnerDataType coOwnerDataType = new ZenleRex.TaxEngine2014.CRAXML.PartnerCoOwnerDataType();
@@ -1828,7 +1828,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else
                 percentText = global::A.FI.M(168);
-            string record = header + FixStrSize(MakeValidName(GetString((DataRow)part1Row, global::A.FI.M(37196))), 30) + FixStrSize(MakeValidAddress(GetString((DataRow)part1Row, global::A.FI.M(60441))), 30) + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60478)), 6, ' ') + part1Row.C + part1Row.R + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60483)), 9, '0') + FixStrSize(percentText, 4, '0') + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60520)), 8, ' ') + (IsChecked((DataRow)part1Row, global::A.FI.M(49881)) ? global::A.FI.M(366) : global::A.FI.M(369)) + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60529)) + GetString((DataRow)part1Row, global::A.FI.M(60536)) + GetString((DataRow)part1Row, global::A.FI.M(60543)), 15) + (part1Row.IsFKNull() || part1Row.FK.Length <= 0 ? global::A.FI.M(194) : PadRightX(part1Row.FK, 4, ' ')) + PadRightX(GetString((DataRow)part1Row, global::A.FI.M(58636)), 96, ' ') + PadRightX(GetString((DataRow)part1Row, global::A.FI.M(58647)), 96, ' ');
+            string record = header + FixStrSize(MakeValidName(GetString((DataRow)part1Row, global::A.FI.M(37196))), 30) + FixStrSize(MakeValidAddress(GetString((DataRow)part1Row, global::A.FI.M(60441))), 30) + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60478)), 6, ' ') + part1Row.C + part1Row.R + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60483)), 9, '0') + FixStrSize(percentText, 4, '0') + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(59302)), 8, ' ') + (IsChecked((DataRow)part1Row, global::A.FI.M(48608)) ? global::A.FI.M(366) : global::A.FI.M(369)) + FixStrSize(GetString((DataRow)part1Row, global::A.FI.M(60529)) + GetString((DataRow)part1Row, global::A.FI.M(60536)) + GetString((DataRow)part1Row, global::A.FI.M(60543)), 15) + (part1Row.IsFKNull() || part1Row.FK.Length <= 0 ? global::A.FI.M(194) : PadRightX(part1Row.FK, 4, ' ')) + PadRightX(GetString((DataRow)part1Row, global::A.FI.M(58636)), 96, ' ') + PadRightX(GetString((DataRow)part1Row, global::A.FI.M(58647)), 96, ' ');
             double internetPercent;
             if (!part1Row.IsAKNull() && part1Row.AK.Length > 0 && double.TryParse(part1Row.AK, out internetPercent))
             {
@@ -1843,13 +1843,13 @@ namespace ZenleRex.TaxEngine2014
             for (int partner = 1; partner <= 3; ++partner)
             {
                 string suffix = Convert.ToString(partner);
-                string firstNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(58373);
-                string lastNameColumn = global::A.FI.M(1211541) + suffix + global::A.FI.M(21138);
+                string firstNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(58373);
+                string lastNameColumn = global::A.FI.M(1210319) + suffix + global::A.FI.M(19773);
                 record = part2Row.IsNull(firstNameColumn) || part2Row[firstNameColumn].ToString().Length == 0 ? record + FixStrSize(global::A.FI.M(116), 30) : record + FixStrSize(part2Row[firstNameColumn].ToString(), 30);
                 record = part2Row.IsNull(lastNameColumn) || part2Row[lastNameColumn].ToString().Length == 0 ? record + FixStrSize(global::A.FI.M(116), 30) : record + FixStrSize(part2Row[lastNameColumn].ToString(), 30);
                 record += global::A.FI.M(132);
-                string shareText = global::A.FI.M(103);
-                int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1211541) + suffix + global::A.FI.M(1289151)]) * 10000.0);
+                string shareText = "00";
+                int share = (int)((double)ToDbl(part2Row[global::A.FI.M(1210319) + suffix + global::A.FI.M(1289151)]) * 10000.0);
                 if (share != 0)
                 {
                     shareText = Convert.ToString(share);
@@ -1878,7 +1878,7 @@ namespace ZenleRex.TaxEngine2014
                 if (Nzero(amount) && (int)(amount = Math.Round(amount, 2)) != 0)
                 {
                     if (!first)
-                        record += global::A.FI.M(219);
+                        record += "-";
                     else
                         first = false;
                     string amountText = Convert.ToString((int)Math.Abs(amount));
@@ -1901,7 +1901,7 @@ namespace ZenleRex.TaxEngine2014
             K.DF9002Specified = true;
             K.DF9006 = global::A.FI.M(1916);
             uint result = 0;
-            if (uint.TryParse(GetString((DataRow)part1Row, global::A.FI.M(49865)), out result))
+            if (uint.TryParse(GetString((DataRow)part1Row, global::A.FI.M(48592)), out result))
                 K.DF9007 = result;
             string businessName = GetString((DataRow)part1Row, global::A.FI.M(37196));
             if (businessName.Length != 0)
@@ -1926,7 +1926,7 @@ namespace ZenleRex.TaxEngine2014
             K.DF9011 = ToXmlDate(GetString((DataRow)part1Row, global::A.FI.M(60403)));
             K.DF9012 = ToXmlDate(GetString((DataRow)part1Row, global::A.FI.M(60414)));
             K.DF9015 = global::A.FI.M(366);
-            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(60520));
+            string taxShelterNumber = GetString((DataRow)part1Row, global::A.FI.M(59302));
             if (taxShelterNumber.Length == 8)
                 K.DF9018 = taxShelterNumber;
             if (!part1Row.IsDKNull() && Nzero(part1Row.DK))
@@ -1934,7 +1934,7 @@ namespace ZenleRex.TaxEngine2014
                 K.DF9017Specified = true;
                 K.DF9017 = string.Format(global::A.FI.M(8832), (object)part1Row.DK);
             }
-            if (IsChecked((DataRow)part1Row, global::A.FI.M(49881)))
+            if (IsChecked((DataRow)part1Row, global::A.FI.M(48608)))
                 K.DF9019 = global::A.FI.M(366);
             string identificationNumber = GetString((DataRow)part1Row, global::A.FI.M(58605));
             if (identificationNumber.Length == 16)
@@ -2019,7 +2019,7 @@ namespace ZenleRex.TaxEngine2014
                 if (row4.B == Z)
                     break;
             }
-            string partnerFirstName = partnerReturn.GetString(global::A.FI.M(799), global::A.FI.M(73237));
+            string partnerFirstName = partnerReturn.GetString("RC269", global::A.FI.M(72174));
             string partnerSlot = "";
             // Only the first three partner name columns are searched. A match is a
             // case-insensitive equal name or a case-sensitive substring.
@@ -2040,7 +2040,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 try
                 {
-                    partnerReturn.SuspendProcessing(global::A.FI.M(40));
+                    partnerReturn.SuspendProcessing("exp0");
                     foreach (DataColumn dataColumn in row1.Table.Columns)
                     {
                         bool skipped = false;
@@ -2052,17 +2052,17 @@ namespace ZenleRex.TaxEngine2014
                         if (!skipped)
                             partnerReturn.SetData(global::A.FI.M(40), dataColumn.ColumnName, Z, K.GetData(global::A.FI.M(40), dataColumn.ColumnName, Z));
                     }
-                    partnerReturn.SetData(global::A.FI.M(40), global::A.FI.M(60550), Z, (object)K.GetValue(global::A.FI.M(15035), global::A.FI.M(1211541) + partnerSlot + global::A.FI.M(1289151), Z));
+                    partnerReturn.SetData(global::A.FI.M(40), global::A.FI.M(60550), Z, (object)K.GetValue(global::A.FI.M(15035), global::A.FI.M(1210319) + partnerSlot + global::A.FI.M(1289151), Z));
                     partnerReturn.SuspendProcessing(global::A.FI.M(15035));
                     foreach (DataColumn dataColumn in row2.Table.Columns)
                     {
                         if (!dataColumn.ColumnName.Equals(global::A.FI.M(7019)) && !dataColumn.ColumnName.Equals(global::A.FI.M(5275)))
                             partnerReturn.SetData(global::A.FI.M(15035), dataColumn.ColumnName, Z, K.GetData(global::A.FI.M(15035), dataColumn.ColumnName, Z));
                     }
-                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1211541) + partnerSlot + global::A.FI.M(58373), Z, (object)K.GetString(global::A.FI.M(799), global::A.FI.M(73237)));
-                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1211541) + partnerSlot + global::A.FI.M(21138), Z, (object)K.GetString(global::A.FI.M(799), global::A.FI.M(73256)));
-                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1211541) + partnerSlot + global::A.FI.M(1289151), Z, (object)row1.DK);
-                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1211541) + partnerSlot + global::A.FI.M(55198), Z, (object)K.GetString(global::A.FI.M(15035), global::A.FI.M(1211541) + partnerSlot + global::A.FI.M(55198), Z));
+                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1210319) + partnerSlot + global::A.FI.M(58373), Z, (object)K.GetString("RC269", global::A.FI.M(72174)));
+                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1210319) + partnerSlot + global::A.FI.M(19773), Z, (object)K.GetString("RC269", global::A.FI.M(72193)));
+                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1210319) + partnerSlot + global::A.FI.M(1289151), Z, (object)row1.DK);
+                    partnerReturn.SetData(global::A.FI.M(15035), global::A.FI.M(1210319) + partnerSlot + global::A.FI.M(55198), Z, (object)K.GetString(global::A.FI.M(15035), global::A.FI.M(1210319) + partnerSlot + global::A.FI.M(55198), Z));
                     partnerReturn.SuspendProcessing(global::A.FI.M(27591));
                     foreach (DataColumn dataColumn in row3.Table.Columns)
                     {
@@ -2083,9 +2083,9 @@ namespace ZenleRex.TaxEngine2014
             }
             finally
             {
-                partnerReturn.ResumeProcessing(global::A.FI.M(40));
+                partnerReturn.ResumeProcessing("exp0");
                 partnerReturn.EnableInMemDbNotification = false;
-                partnerReturn.RefreshTable(global::A.FI.M(40), global::A.FI.M(49865), Z, K.GetString(global::A.FI.M(40), global::A.FI.M(49865), Z));
+                partnerReturn.RefreshTable(global::A.FI.M(40), global::A.FI.M(48592), Z, K.GetString(global::A.FI.M(40), global::A.FI.M(48592), Z));
             }
             return true;
         }
@@ -2129,7 +2129,7 @@ namespace ZenleRex.TaxEngine2014
             {
                 try
                 {
-                    K.SuspendProcessing(global::A.FI.M(40));
+                    K.SuspendProcessing("exp0");
                     foreach (DataColumn dataColumn in row1.Table.Columns)
                     {
                         if (!dataColumn.ColumnName.Equals(global::A.FI.M(7019)) && !dataColumn.ColumnName.Equals(global::A.FI.M(5275)))
@@ -2161,9 +2161,9 @@ namespace ZenleRex.TaxEngine2014
             }
             finally
             {
-                K.ResumeProcessing(global::A.FI.M(40));
+                K.ResumeProcessing("exp0");
                 K.EnableInMemDbNotification = false;
-                K.RefreshTable(global::A.FI.M(40), global::A.FI.M(49865), Z, "");
+                K.RefreshTable(global::A.FI.M(40), global::A.FI.M(48592), Z, "");
             }
             return true;
         }

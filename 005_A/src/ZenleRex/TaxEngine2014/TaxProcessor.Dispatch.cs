@@ -32,7 +32,7 @@ namespace ZenleRex.TaxEngine2014
 
             UpdateT1212();
 
-            uincomeRow.Line101 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(4422)) + GetValue(engMgr.DataCache.T1212, global::A.FI.M(3499)) - GetMultiValue(engMgr.DataCache.UserT1Line104, global::A.FI.M(13876));
+            uincomeRow.Line101 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(4422)) + GetValue(engMgr.DataCache.T1212, "Line4") - GetMultiValue(engMgr.DataCache.UserT1Line104, global::A.FI.M(13876));
             if (userFederalTax.Line362 > 0 || userFederalTax.GZ > 0)
                 uincomeRow.Line101 = uincomeRow.Line101 + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(13921));
 
@@ -67,17 +67,17 @@ namespace ZenleRex.TaxEngine2014
 
             uincomeRow.Line120 = GetValue(engMgr.DataCache.UserSchedule4, global::A.FI.M(13934));
             uincomeRow.Line121 = GetValue(engMgr.DataCache.UserSchedule4, global::A.FI.M(13949));
-            uincomeRow.Line122 = GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(7173));
+            uincomeRow.Line122 = GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(7182));
             uincomeRow.Line125 = GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(4771));
 
             processTaxCredits();
 
             uincomeRow.YK = GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(3658));
             uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(4500));
-            uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(7147));
+            uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(7156));
             uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(3610));
             uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(3976));
-            uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(7173));
+            uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(7182));
             uincomeRow.YK = uincomeRow.YK + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(5981));
 
             uincomeRow.Line129 = uincomeRow.YK + uincomeRow.WK + uincomeRow.GK + uincomeRow.MK;
@@ -157,7 +157,7 @@ namespace ZenleRex.TaxEngine2014
                 }
             }
 
-            TaxFormS3Processor sc11 = engMgr.GetProcessor(global::A.FI.M(1252), 0) as TaxFormS3Processor;
+            TaxFormS3Processor sc11 = engMgr.GetProcessor("T1252F", 0) as TaxFormS3Processor;
 
             if (sc11 != null)
             {
@@ -200,7 +200,7 @@ namespace ZenleRex.TaxEngine2014
             grp3amt = grp3amt + uincomeRow.QZ;
             grp3amt = grp3amt + uincomeRow.Line145;
             grp3amt = grp3amt + uincomeRow.RZ;
-            if (IsChecked(global::A.FI.M(4277), global::A.FI.M(4288)))
+            if (IsChecked("L272", global::A.FI.M(4288)))
             {
                 ProcessT1032();
             }
@@ -267,7 +267,7 @@ namespace ZenleRex.TaxEngine2014
 
 
             // The int casts drop fractions: 12.75 becomes 12.
-            double taxUtilityAmt = (int)GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(14072));
+            double taxUtilityAmt = (int)GetMultiValue(engMgr.DataCache.T4, "Line50");
             double T4AdvanceOnPartIII = (int)GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(1073));
 
             // When the total passes TJ, it is rebuilt from only the rows whose 4685 value matches;
@@ -394,7 +394,7 @@ namespace ZenleRex.TaxEngine2014
                 engMgr.ReportError(TaxEngineSeverity.ERROR, MSGID.L9913);
             }
             Netfile.L5030 = ((!GetString(Netfile, global::A.FI.M(16270)).Equals(global::A.FI.M(3044))) ? 0 : 5);
-            Netfile.L5529 = ((!IsMaried || !GetString(Netfile, global::A.FI.M(3870)).Equals(global::A.FI.M(390))) ? 0 : 1);
+            Netfile.L5529 = ((!IsMaried || !GetString(Netfile, "Line121_3").Equals(global::A.FI.M(390))) ? 0 : 1);
             Netfile.L5527 = ((!IsMaried || !GetString(Netfile, global::A.FI.M(15073)).Equals(global::A.FI.M(390))) ? 0 : 1);
             // CK records the previous state, so DQK runs only when the flag turns on. Turning it off
             // also clears XK.HK and recalculates.
@@ -1009,11 +1009,11 @@ namespace ZenleRex.TaxEngine2014
         private void SetDependantFields(int formRow, int dependantNumber)
         {
             int rowIndex = dependantNumber - 1;
-            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14759), formRow, engMgr.GetData(engMgr.DataCache.Dependant, global::A.FI.M(5743), rowIndex));
-            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14764), formRow, engMgr.GetData(engMgr.DataCache.Dependant, global::A.FI.M(5750), rowIndex));
-            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14769), formRow, engMgr.GetData(engMgr.DataCache.Dependant, global::A.FI.M(3461), rowIndex));
-            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14774), formRow, engMgr.GetData(engMgr.DataCache.Dependant, global::A.FI.M(14779), rowIndex));
-            string value = engMgr.GetData(engMgr.DataCache.Dependant, global::A.FI.M(14794), rowIndex).ToString();
+            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14759), formRow, engMgr.GetData(engMgr.DataCache.Dependant, "L9927", rowIndex));
+            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14764), formRow, engMgr.GetData(engMgr.DataCache.Dependant, "L9926", rowIndex));
+            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14769), formRow, engMgr.GetData(engMgr.DataCache.Dependant, "L5020", rowIndex));
+            engMgr.SetData(global::A.FI.M(14817), global::A.FI.M(14774), formRow, engMgr.GetData(engMgr.DataCache.Dependant, "L5021", rowIndex));
+            string value = engMgr.GetData(engMgr.DataCache.Dependant, "L4380", rowIndex).ToString();
             int splitIndex = -1;
             if (value.Length > 25)
             {
@@ -1061,7 +1061,7 @@ namespace ZenleRex.TaxEngine2014
         {
             // If no recalculation is asked for, or the flag is set, every input line is zeroed so
             // that nothing carries over.
-            if (!recalculate || IsChecked(schedule, global::A.FI.M(14263)))
+            if (!recalculate || IsChecked(schedule, global::A.FI.M(13015)))
             {
                 schedule.B = 0.0;
                 schedule.Q = 0.0;
@@ -1094,10 +1094,10 @@ namespace ZenleRex.TaxEngine2014
             // by 6.6667 (that is, 20/3).
             if (amount > userFederalTax.Line3_2)
             {
-                amount = DolMultiply(spouseEngMgr.GetValue(global::A.FI.M(3066), global::A.FI.M(4650)), 6.666666666666667);
+                amount = DolMultiply(spouseEngMgr.GetValue("T1", global::A.FI.M(4650)), 6.666666666666667);
             }
             schedule.O = amount;
-            schedule.W = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14325)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14340)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14355)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14370)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14400)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14415)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14430)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14445)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(3810)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(3095)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(3825)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14464)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserSchedule11, global::A.FI.M(4474)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, global::A.FI.M(12977));
+            schedule.W = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14325)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14340)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14355)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14370)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14385)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14400)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14415)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14430)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14445)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(3810)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(3095)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(3825)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14464)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserSchedule11, global::A.FI.M(4474)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.RC269, "Line24");
             if (provinceFlag)
             {
                 schedule.W += spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14479)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14494)) + spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, global::A.FI.M(14509));
@@ -1108,7 +1108,7 @@ namespace ZenleRex.TaxEngine2014
         {
             TaxDataRep.RC310Row t4ARow = engMgr.DataCache.RC310.Rows[rowId] as TaxDataRep.RC310Row;
             TaxDataRep.UserSchedule3Row s3Row = engMgr.DataCache.UserSchedule3.Rows[rowId] as TaxDataRep.UserSchedule3Row;
-            if (IsChecked(t4ARow, global::A.FI.M(13400)))
+            if (IsChecked(t4ARow, global::A.FI.M(12139)))
             {
                 // Each 0.5 factor halves its source: Q of 1,000 gives C of 500, and R of 300 gives
                 // D of 150.
@@ -1174,7 +1174,7 @@ namespace ZenleRex.TaxEngine2014
             t936.AK = schedule3.BK + schedule3.KZ + schedule3.PZ;
             if (Nzero(schedule3.QD))
             {
-                t936.HK = GetValue(engMgr.DataCache.T2017, global::A.FI.M(15640)) + GetValue(engMgr.DataCache.T2017, global::A.FI.M(15651));
+                t936.HK = GetValue(engMgr.DataCache.T2017, "l2962") + GetValue(engMgr.DataCache.T2017, "l3224");
             }
             else
             {
@@ -1241,7 +1241,7 @@ namespace ZenleRex.TaxEngine2014
             workValue1 = 0.0;
             workValue2 = 0.0;
 
-            bool eligible = IsChecked(engMgr.DataCache.T1032, global::A.FI.M(4288)) && (!IsChecked(engMgr.DataCache.T1032, global::A.FI.M(4343)));
+            bool eligible = IsChecked(engMgr.DataCache.T1032, "Line1_1N") && (!IsChecked(engMgr.DataCache.T1032, global::A.FI.M(4343)));
             bool bResident = IsCreditChecked();
 
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(3658));
@@ -1250,7 +1250,7 @@ namespace ZenleRex.TaxEngine2014
             if (bResident)
             {
                 result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(4000));
-                result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13589));
+                result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12328));
             }
 
             SetValue(global::A.FI.M(5412), global::A.FI.M(7186), result);
@@ -1312,7 +1312,7 @@ namespace ZenleRex.TaxEngine2014
                     workValue1 = workValue1 + T4RSPPensionAmount;
                     workValue2 = T4ARCAPensionAmount;
                 }
-                SetValue(global::A.FI.M(4277), global::A.FI.M(13889), workValue1);
+                SetValue("L272", global::A.FI.M(13889), workValue1);
             }
 
             return result;
@@ -1320,8 +1320,8 @@ namespace ZenleRex.TaxEngine2014
 
         private bool IsCreditChecked()
         {
-            // Rows[0] is read directly, so a missing table or an empty table throws here.
-            string value = engMgr.FindTable(global::A.FI.M(7266)).Rows[0][global::A.FI.M(7285)].ToString();
+            // The table is named by a hidden string in both copies; read it through the manager (row 0).
+            string value = engMgr.GetString(global::A.FI.M(7275), global::A.FI.M(7294), 0);
             if (value.Equals(global::A.FI.M(3044)) || engMgr.IsBankrupt)
             {
                 return true;
@@ -1426,8 +1426,8 @@ namespace ZenleRex.TaxEngine2014
             {
                 return;
             }
-            schedule.B = GetT5Value(global::A.FI.M(4037)) + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(3597)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(14707)) + GetT3Value(global::A.FI.M(5189));
-            schedule.M = GetT5Value(global::A.FI.M(3597)) + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(13792)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(5248)) + GetT3Value(global::A.FI.M(5225));
+            schedule.B = GetT5Value(global::A.FI.M(4037)) + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(3597)) + GetMultiValue(engMgr.DataCache.T5013, "BK") + GetT3Value(global::A.FI.M(5189));
+            schedule.M = GetT5Value(global::A.FI.M(3597)) + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(13792)) + GetMultiValue(engMgr.DataCache.T5013, "L50600") + GetT3Value("L50100");
             schedule.W = schedule.B + schedule.C + schedule.D;
             userIncome.Line180 = schedule.W;
             schedule.V = schedule.W + schedule.M + schedule.S + schedule.L;
@@ -1437,7 +1437,7 @@ namespace ZenleRex.TaxEngine2014
             double amount = GetT5Value(global::A.FI.M(4672)) + GetT5Value(global::A.FI.M(4422)) + GetT5Value(global::A.FI.M(4474)) + GetT5Value(global::A.FI.M(3645));
             TaxDataRep.NETFILERow info = Netfile;
             info.V += Sub(GetMultiValue(engMgr.DataCache.T5, global::A.FI.M(4672)) + GetMultiValue(engMgr.DataCache.T5, global::A.FI.M(4422)) + GetMultiValue(engMgr.DataCache.T5, global::A.FI.M(3645)), amount);
-            schedule.XK = amount + Netfile.L9911 + GetT3Value(global::A.FI.M(3628)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(5225)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(3711)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(14720)) + GetT5008Amount();
+            schedule.XK = amount + Netfile.L9911 + GetT3Value(global::A.FI.M(3628)) + GetMultiValue(engMgr.DataCache.T5013, "L50100") + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(3711)) + GetMultiValue(engMgr.DataCache.T5013, "L54220") + GetT5008Amount();
             // The extra amount is added only when QBK() is false.
             if (!IsCreditChecked())
             {
@@ -1451,7 +1451,7 @@ namespace ZenleRex.TaxEngine2014
                 Netfile.D = global::A.FI.M(467);
                 Netfile.O = schedule.WK;
             }
-            schedule.HK = GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(14733)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(14746));
+            schedule.HK = GetMultiValue(engMgr.DataCache.T5013, "L104020") + GetMultiValue(engMgr.DataCache.T5013, "L54300");
             schedule.EK = GetDetailedAmount(engMgr.DataCache.L221_2Details);
             schedule.IK = schedule.GK + schedule.EK + schedule.HK;
             userNetIncome.Line221 = schedule.IK;
@@ -1475,7 +1475,7 @@ namespace ZenleRex.TaxEngine2014
                 return;
             }
             value.B = taxYearText;
-            value.C = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(15411));
+            value.C = GetMultiValue(engMgr.DataCache.T4, "Column_8");
             value.R = value.Q + value.C;
             value.O = Sub(value.R, value.D);
         }
@@ -1607,12 +1607,12 @@ namespace ZenleRex.TaxEngine2014
             }
             Netfile.VB = rc267Row.R + rc269Row.V;
             Netfile.UB = rc267Row.W + rc268Row.ZK + rc269Row.RK;
-            netIncome.Line206 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(5248));
+            netIncome.Line206 = GetMultiValue(engMgr.DataCache.T4, "L50600");
             netIncome.Line206 += GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(3610));
             netIncome.Line206 += rc267Row.W + rc268Row.ZK + rc269Row.RK;
             netIncome.R = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(3976)) + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(5189));
             netIncome.Line207 = netIncome.R + netIncome.D + rc267Row.C + rc268Row.W + rc269Row.ZK;
-            netIncome.N = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(13314));
+            netIncome.N = GetMultiValue(engMgr.DataCache.T4, "RCAmount1");
             netIncome.Line212 = netIncome.N + netIncome.A;
             ProcessT778();
             ProcessSchedule8();
@@ -1621,12 +1621,12 @@ namespace ZenleRex.TaxEngine2014
                 + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(13349)) + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(13362));
             netIncome.JK = GetDetailedAmount(engMgr.DataCache.L232Details);
             netIncome.AK = netIncome.Line232_2_1 + netIncome.NK + userNetIncome.Line232_2_1_2;
-            netIncome.Line232 = GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(3976)) + userNetIncome.KZ + GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(13083)) + GetValue(engMgr.DataCache.T1206, global::A.FI.M(13375))
+            netIncome.Line232 = GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(3976)) + userNetIncome.KZ + GetMultiValue(engMgr.DataCache.UserT4E, "Q") + GetValue(engMgr.DataCache.T1206, global::A.FI.M(12114))
                 + netIncome.VK + netIncome.EK + netIncome.AK + netIncome.UK + netIncome.JK + netIncome.Line232_8 + netIncome.Line232_9 + netIncome.Line232_10;
-            Netfile.BQ = GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(13083)) + netIncome.VK;
+            Netfile.BQ = GetMultiValue(engMgr.DataCache.UserT4E, "Q") + netIncome.VK;
             Netfile.EB = GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4500)) + netIncome.Line232_8 + workValue3;
             Netfile.GB = Netfile.EB + Netfile.HB;
-            netIncome.XZ = GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(13083)) + netIncome.VK;
+            netIncome.XZ = GetMultiValue(engMgr.DataCache.UserT4E, "Q") + netIncome.VK;
             ComputeAlimony();
             // BK is zeroed only when it exceeds FK. A message is raised through L.NR first, and
             // L.HQ is set to true around the write and then restored afterwards.
@@ -1695,13 +1695,13 @@ namespace ZenleRex.TaxEngine2014
             if (engMgr.IsLinkedReturns)
             {
                 double ownAmount = userInfo.SpouceNetIncome;
-                double storedAmount = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserInfo, global::A.FI.M(12395));
+                double storedAmount = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserInfo, global::A.FI.M(11108));
                 // When the stored spouse figure in UserInfo changes, BBK runs once more through VQ
                 // unless ownAmount is strictly above or strictly below both the stored and the new
                 // figure. VQ prevents an endless loop.
                 if (!DblEqual(storedAmount, netIncome.Line236))
                 {
-                    spouseEngMgr.SetData(spouseEngMgr.DataCache.UserInfo, global::A.FI.M(12395), netIncome.Line236);
+                    spouseEngMgr.SetData(spouseEngMgr.DataCache.UserInfo, global::A.FI.M(11108), netIncome.Line236);
                     if (!workFlag2)
                     {
                         if (!(ownAmount < storedAmount && ownAmount < netIncome.Line236) && !(ownAmount > storedAmount && ownAmount > netIncome.Line236))
@@ -1791,8 +1791,8 @@ namespace ZenleRex.TaxEngine2014
             {
                 return;
             }
-            income.Line244 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(10753));
-            income.Line248 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(3676));
+            income.Line244 = GetMultiValue(engMgr.DataCache.T4, "Line43");
+            income.Line248 = GetMultiValue(engMgr.DataCache.T4, "Line37");
             // In the case tested here, O is replaced whenever it differs from the computed limit.
             // In the other case O is only lowered to CK.DZ when it is above that value.
             if ((income.IsWNull() || !IsChecked(income.W)) && !engMgr.AllowOverride)
@@ -1807,11 +1807,11 @@ namespace ZenleRex.TaxEngine2014
             {
                 income.Line250 = userIncome.DZ;
             }
-            income.R = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(3689)) + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(10740));
+            income.R = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(3689)) + GetMultiValue(engMgr.DataCache.T4, "Line41");
             // Only half of the T1212 amount is counted, so 3000 contributes 1500.
-            income.D = GetValue(engMgr.DataCache.T1212, global::A.FI.M(3499)) * 0.5;
+            income.D = GetValue(engMgr.DataCache.T1212, "Line4") * 0.5;
             income.Line249 = income.R + income.D + GetValue(engMgr.DataCache.T691, global::A.FI.M(13246)) + GetValue(engMgr.DataCache.RC310, global::A.FI.M(13253));
-            income.CK = GetValue(engMgr.DataCache.UserT4E, global::A.FI.M(4087));
+            income.CK = GetValue(engMgr.DataCache.UserT4E, "Line100");
             income.RK = GetValue(engMgr.DataCache.UserT1Line115, global::A.FI.M(4377)) * 0.15 + GetValue(engMgr.DataCache.UserT1Line115, global::A.FI.M(13264)) * 0.5;
             income.Line256 = income.CK + income.RK + income.DK + income.FK + income.Line256_5 + income.WK + income.GK;
             income.Line251 = income.A + income.S + income.N;
@@ -1827,7 +1827,7 @@ namespace ZenleRex.TaxEngine2014
             total += income.Line254;
             if (Nzero(GetValue(engMgr.DataCache.T2222, global::A.FI.M(3645))))
             {
-                TaxFormProcessor form = engMgr.GetProcessor(global::A.FI.M(4639), 0);
+                TaxFormProcessor form = engMgr.GetProcessor("S7_CAP_GAINS", 0);
                 if (form != null)
                 {
                     form.ProcessForm();
@@ -1907,7 +1907,7 @@ namespace ZenleRex.TaxEngine2014
             }
 
             //Line 8
-            colRow.Q = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(15157)) + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(15157)) + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(15170));
+            colRow.Q = GetMultiValue(engMgr.DataCache.T4, "MedicalExpense") + GetMultiValue(engMgr.DataCache.UserT4A, "MedicalExpense") + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(15170));
 
             double vGetSum = GetDetailedAmount(engMgr.DataCache.S9Details);
 
@@ -2005,7 +2005,7 @@ namespace ZenleRex.TaxEngine2014
             //Line 17
             colRow.EK = colRow.FK + colRow.YK + colRow.MK;
 
-            SetValue(global::A.FI.M(3066), global::A.FI.M(15217), colRow.EK);
+            SetValue("T1", global::A.FI.M(15217), colRow.EK);
         }
 
         protected void ProcessSchedule8()
@@ -2043,7 +2043,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     if (vHasT2201d)
                     {
-                        spouseEngMgr.SetData(spouseEngMgr.DataCache.UserInfo, global::A.FI.M(610), global::A.FI.M(15150));
+                        spouseEngMgr.SetData(spouseEngMgr.DataCache.UserInfo, global::A.FI.M(610), global::A.FI.M(13943));
                     }
                 }
             }
@@ -2416,7 +2416,7 @@ namespace ZenleRex.TaxEngine2014
                 userTaxResult.Line448 = 0;
             }
 
-            SetValue(global::A.FI.M(15108), global::A.FI.M(15117), userTaxResult.Line448);
+            SetValue(global::A.FI.M(13901), global::A.FI.M(13910), userTaxResult.Line448);
 
 
 
@@ -2425,7 +2425,7 @@ namespace ZenleRex.TaxEngine2014
 
             //Line 23 - All Salary
 
-            colRow.Q = DolMultiply(GetValue(global::A.FI.M(15132), global::A.FI.M(13604)) - vT4, colRow.B / 12.0);
+            colRow.Q = DolMultiply(GetValue(global::A.FI.M(13925), global::A.FI.M(12343)) - vT4, colRow.B / 12.0);
 
             // Salary net of the T4 amount, pro-rated by B/12, can go negative when vT4 is larger,
             // so it is floored at zero.
@@ -2434,7 +2434,7 @@ namespace ZenleRex.TaxEngine2014
                 colRow.Q = 0;
             }
 
-            colRow.C = GetValue(global::A.FI.M(15141), global::A.FI.M(7285));
+            colRow.C = GetValue(global::A.FI.M(13934), global::A.FI.M(7294));
 
             //23 Salary
             Netfile.L371 = colRow.Q;
@@ -2547,7 +2547,7 @@ namespace ZenleRex.TaxEngine2014
                     // Half of the amount by which twice N exceeds the 10.35% figure is posted as
                     // extra tax, and XK.RZ is reduced by the same amount.
                     vAddTax1 = DolMultiply(Sub(colRow.IK, colRow.HK), 0.50);
-                    SetValue(global::A.FI.M(15108), global::A.FI.M(15117), vAddTax1);
+                    SetValue(global::A.FI.M(13901), global::A.FI.M(13910), vAddTax1);
 
 
                     userFederalTax.Line308 = Sub(userFederalTax.Line308, vAddTax1);
@@ -2755,7 +2755,7 @@ namespace ZenleRex.TaxEngine2014
             TaxDataRep.UserSchedule11Row u11 = engMgr.DataCache.UserSchedule11.Rows[rowId] as TaxDataRep.UserSchedule11Row;
             TaxDataRep.UserT1Line130Row t1_130 = engMgr.DataCache.UserT1Line130.Rows[rowId] as TaxDataRep.UserT1Line130Row;
 
-            double lineTotal = GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13574));
+            double lineTotal = GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12313));
             double automatic = 500.0;
             t1_130.W = lineTotal;
 
@@ -2794,28 +2794,28 @@ namespace ZenleRex.TaxEngine2014
             if (!IsCreditChecked())
             {
                 result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(4000));
-                result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13589));
+                result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12328));
             }
 
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(5981));
 
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13604));
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13083));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12343));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, "Q");
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(4720));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(5895));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13617));
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13632));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12371));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13647));
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13662));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12401));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13677));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13692));
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13707));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12446));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13722));
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12104));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(10817));
             result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13737));
-            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(7147));
-            result = result + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(5939));
-            result = result + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(13752));
+            result = result + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(7156));
+            result = result + GetMultiValue(engMgr.DataCache.T4, "Column_29");
+            result = result + GetMultiValue(engMgr.DataCache.T4, "Column_30");
             result = result + GetMultiValue(engMgr.DataCache.T4ARCA, global::A.FI.M(4422));
             result = result + GetMultiValue(engMgr.DataCache.T4ARCA, global::A.FI.M(3658));
             result = result + GetMultiValue(engMgr.DataCache.T4ARCA, global::A.FI.M(4500));
@@ -2823,7 +2823,7 @@ namespace ZenleRex.TaxEngine2014
 
             SetValue(global::A.FI.M(13765), global::A.FI.M(7186), result);
 
-            au3amt = GetT3Value(global::A.FI.M(7173));
+            au3amt = GetT3Value(global::A.FI.M(7182));
             double temp = GetT3Value(global::A.FI.M(5981));
             temp = temp - GetT3Value(global::A.FI.M(13792));
             // The difference is held at zero, so a larger second value cannot lower au3amt.
@@ -2842,7 +2842,7 @@ namespace ZenleRex.TaxEngine2014
                 au3amt = au3amt + GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(3658));
                 au3amt = au3amt + GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(3976));
             }
-            au3amt = au3amt + GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(7173));
+            au3amt = au3amt + GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(7182));
 
             SetValue(global::A.FI.M(13765), global::A.FI.M(7160), au3amt);
             result = result + au3amt;
@@ -2926,11 +2926,11 @@ namespace ZenleRex.TaxEngine2014
             au3amt = GetDetailedAmount(engMgr.DataCache.L104Details);
             line104Row.O = au3amt;
             result = result + au3amt;
-            au3amt = GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(10727));
+            au3amt = GetMultiValue(engMgr.DataCache.UserT4PS, "Line35");
             line104Row.R = au3amt;
             result = result + au3amt;
 
-            au3amt = GetT5Value(global::A.FI.M(13904));
+            au3amt = GetT5Value(global::A.FI.M(12656));
             line104Row.D = au3amt;
             result = result + au3amt;
 
@@ -2943,9 +2943,9 @@ namespace ZenleRex.TaxEngine2014
 
         private double SumT4AOtherAmounts()
         {
-            double pl = GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(13424), 0);
+            double pl = GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(12163), 0);
             pl = pl + GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(5994), 0);
-            pl = pl + GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(13439), 0);
+            pl = pl + GetValue(engMgr.DataCache.UserT4A, "L101360", 0);
             pl = pl + GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(13454), 0);
             pl = pl + GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(13469), 0);
             pl = pl + GetValue(engMgr.DataCache.UserT4A, global::A.FI.M(13484), 0);
@@ -2985,18 +2985,18 @@ namespace ZenleRex.TaxEngine2014
 
             // These two columns come out of pl before the total goes to TU, and then go back in,
             // each reduced by its value from UserT1Line104.
-            pl = pl - GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13424));
-            pl = pl - GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13439));
+            pl = pl - GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12163));
+            pl = pl - GetMultiValue(engMgr.DataCache.UserT4A, "L101360");
 
             // TU gets pl + de with those two columns taken out; the return value holds them in
             // their reduced form.
             SetValue(global::A.FI.M(4350), global::A.FI.M(13529), pl + de);
 
-            double po = GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13424));
+            double po = GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(12163));
             po = Sub(po, GetValue(engMgr.DataCache.UserT1Line104, global::A.FI.M(13542)));
             pl = pl + po;
 
-            po = GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(13439));
+            po = GetMultiValue(engMgr.DataCache.UserT4A, "L101360");
             po = Sub(po, GetValue(engMgr.DataCache.UserT1Line104, global::A.FI.M(13559)));
             pl = pl + po;
 
@@ -3158,7 +3158,7 @@ namespace ZenleRex.TaxEngine2014
                 colRow.ZK = 0;
             }
 
-            colRow.BK = GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(13604));
+            colRow.BK = GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(12343));
 
             colRow.CK = GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(3597));
             #endregion
@@ -3167,7 +3167,7 @@ namespace ZenleRex.TaxEngine2014
 
         private void processScC()
         {
-            TaxFormProcessor form= engMgr.GetProcessor(global::A.FI.M(1252), 0);
+            TaxFormProcessor form= engMgr.GetProcessor("T1252F", 0);
             if (form != null)
             {
                 form.ProcessForm();
@@ -3225,7 +3225,7 @@ namespace ZenleRex.TaxEngine2014
                             // When the row is not exempt, the explicit amount in column 5968 is
                             // preferred. The row's income column is used only when that amount is
                             // null or JJ rejects it.
-                            bool exempt = base.IsChecked(row, global::A.FI.M(15247));
+                            bool exempt = base.IsChecked(row, global::A.FI.M(14040));
                             if (!exempt && !row.IsNull(table.Columns[global::A.FI.M(5968)]) && !base.ZeroDol(System.Convert.ToDouble(row[global::A.FI.M(5968)])))
                             {
                                 pensionable += System.Convert.ToDouble(row[global::A.FI.M(5968)]);
@@ -3266,7 +3266,7 @@ namespace ZenleRex.TaxEngine2014
                         }
                         // This repeats the pensionable rule for every row, whatever the column
                         // 5166 test gave. So pensionableAll is always at least pensionable.
-                        bool exemptAll = base.IsChecked(row, global::A.FI.M(15247));
+                        bool exemptAll = base.IsChecked(row, global::A.FI.M(14040));
                         if (!exemptAll && !row.IsNull(table.Columns[global::A.FI.M(5968)]) && !base.ZeroDol(System.Convert.ToDouble(row[global::A.FI.M(5968)])))
                         {
                             pensionableAll += System.Convert.ToDouble(row[global::A.FI.M(5968)]);
@@ -3315,7 +3315,7 @@ namespace ZenleRex.TaxEngine2014
             // end.
             if (!base.IsChecked(value, global::A.FI.M(15264)))
             {
-                double selfEmployed = GetValue(global::A.FI.M(15132), global::A.FI.M(13604));
+                double selfEmployed = GetValue(global::A.FI.M(13925), global::A.FI.M(12343));
                 if (selfEmployed + value.YK >= 2000.0)
                 {
                     value.DK = selfEmployed;
@@ -3531,7 +3531,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     line.W = line.R + line.O;
                 }
-                else if (!line.IsDNull() && line.D.Equals(global::A.FI.M(219)))
+                else if (!line.IsDNull() && line.D.Equals("-"))
                 {
                     line.W = line.R - line.O;
                 }
@@ -3542,15 +3542,15 @@ namespace ZenleRex.TaxEngine2014
         {
             if (K.Equals(global::A.FI.M(3976)))
             {
-                TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 6);
+                TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 6);
                 if (worksheet != null)
                 {
                     worksheet.ProcessForm();
                 }
             }
-            else if (K.Equals(global::A.FI.M(16290)))
+            else if (K.Equals(global::A.FI.M(15096)))
             {
-                TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 0);
+                TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 0);
                 if (worksheet != null)
                 {
                     worksheet.ProcessForm();
@@ -3558,7 +3558,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else if (K.Equals(global::A.FI.M(16303)))
             {
-                TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 12);
+                TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 12);
                 if (worksheet != null)
                 {
                     worksheet.ProcessForm();
@@ -3574,15 +3574,15 @@ namespace ZenleRex.TaxEngine2014
                 // one may open.
                 if (GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(3976)) > 0.0)
                 {
-                    TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 6);
+                    TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 6);
                     if (worksheet != null)
                     {
                         worksheet.ProcessForm();
                     }
                 }
-                if (GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(16290)) > 0.0)
+                if (GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(15096)) > 0.0)
                 {
-                    TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 0);
+                    TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 0);
                     if (worksheet != null)
                     {
                         worksheet.ProcessForm();
@@ -3590,7 +3590,7 @@ namespace ZenleRex.TaxEngine2014
                 }
                 if (GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(16303)) > 0.0)
                 {
-                    TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 12);
+                    TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 12);
                     if (worksheet != null)
                     {
                         worksheet.ProcessForm();
@@ -3601,7 +3601,7 @@ namespace ZenleRex.TaxEngine2014
 
         private void processT1Changes()
         {
-            TaxFormProcessor worksheet = engMgr.GetProcessor(global::A.FI.M(40), 18);
+            TaxFormProcessor worksheet = engMgr.GetProcessor("exp0", 18);
             if (worksheet != null)
             {
                 worksheet.ProcessForm();
@@ -3621,16 +3621,16 @@ namespace ZenleRex.TaxEngine2014
             }
             // When the election is not checked or the status does not qualify, fields are set on
             // both returns and the method stops before the later checks.
-            if (!IsChecked(value, global::A.FI.M(4288)) || (!userInfo.MaritalStatus.Equals(global::A.FI.M(366)) && !userInfo.MaritalStatus.Equals(global::A.FI.M(369)) && (!userInfo.MaritalStatus.Equals(global::A.FI.M(372)) || !GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390)))))
+            if (!IsChecked(value, "Line1_1N") || (!userInfo.MaritalStatus.Equals(global::A.FI.M(366)) && !userInfo.MaritalStatus.Equals(global::A.FI.M(369)) && (!userInfo.MaritalStatus.Equals(global::A.FI.M(372)) || !GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390)))))
             {
                 engMgr.SetData(engMgr.DataCache.T1032, global::A.FI.M(4343), global::A.FI.M(12938));
-                spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, global::A.FI.M(4288), global::A.FI.M(12938));
+                spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, "Line1_1N", global::A.FI.M(12938));
                 spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, global::A.FI.M(4343), global::A.FI.M(12938));
                 return;
             }
-            if (IsChecked(value, global::A.FI.M(4288)))
+            if (IsChecked(value, "Line1_1N"))
             {
-                spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, global::A.FI.M(4288), global::A.FI.M(3044));
+                spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, "Line1_1N", global::A.FI.M(3044));
                 if (IsChecked(value, global::A.FI.M(4343)))
                 {
                     spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, global::A.FI.M(4343), global::A.FI.M(12938));
@@ -3672,13 +3672,13 @@ namespace ZenleRex.TaxEngine2014
             // DER.Z(366) suffix added.
             for (int i= 1; i <= 7; i++)
             {
-                total += ToDbl(tl2[global::A.FI.M(15688) + i]);
+                total += ToDbl(tl2["L85" + i]);
             }
             tl2.HB = total;
             total = 0;
             for (int j= 1; j <= 7; j++)
             {
-                total += ToDbl(tl2Part1[global::A.FI.M(15688) + j + global::A.FI.M(366)]);
+                total += ToDbl(tl2Part1["L85" + j + global::A.FI.M(366)]);
             }
             tl2.RQ = total;
             tl2.L8523 = tl2.HB;
@@ -3812,7 +3812,7 @@ namespace ZenleRex.TaxEngine2014
             value.A = income;
             // The combined text is built only when JC matches 3586. Parts are joined with the
             // 15382 separator, and empty parts are skipped.
-            if (ProcessingTableName.Equals(global::A.FI.M(3586)))
+            if (ProcessingTableName.Equals("english"))
             {
                 value.B = "";
                 if (!value.IsHKNull())
@@ -3828,7 +3828,7 @@ namespace ZenleRex.TaxEngine2014
                     {
                         if (value.B.Length != 0)
                         {
-                            value.B += global::A.FI.M(15382);
+                            value.B += "";
                         }
                         value.B += value.PK;
                     }
@@ -3839,7 +3839,7 @@ namespace ZenleRex.TaxEngine2014
                     {
                         if (value.B.Length != 0)
                         {
-                            value.B += global::A.FI.M(15382);
+                            value.B += "";
                         }
                         value.B += value.UK;
                     }
@@ -3851,7 +3851,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // Net income R is V.YZ plus a T1206 amount, minus the listed BK deductions. S is given
             // the same value.
-            value.S = (value.R = userNetIncome.Line236 + GetValue(engMgr.DataCache.T1206, global::A.FI.M(13375)) - userTaxableIncome.Line244 - userTaxableIncome.Line248 - userTaxableIncome.Line249 - userTaxableIncome.Line250 - userTaxableIncome.Line253 - userTaxableIncome.Line254 - userTaxableIncome.RK - userTaxableIncome.Line256_5 - userTaxableIncome.FK - userTaxableIncome.GK);
+            value.S = (value.R = userNetIncome.Line236 + GetValue(engMgr.DataCache.T1206, global::A.FI.M(12114)) - userTaxableIncome.Line244 - userTaxableIncome.Line248 - userTaxableIncome.Line249 - userTaxableIncome.Line250 - userTaxableIncome.Line253 - userTaxableIncome.Line254 - userTaxableIncome.RK - userTaxableIncome.Line256_5 - userTaxableIncome.FK - userTaxableIncome.GK);
             value.D = userNetFederalTax.Line429 + userNetFederalTax.Line425 + userNetFederalTax.Line426 - ProvincialForeignIncomeAdjustment - ProvincialForeignTaxAdjustment;
             if (value.C > value.R)
             {
@@ -4036,7 +4036,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                     if (!dataRow.IsNull(global::A.FI.M(4487)))
                     {
-                        taxPaid = (double)dataRow[global::A.FI.M(4487)] * share;
+                        taxPaid = (double)dataRow["Line75"] * share;
                         if (!DblEqual(taxPaid, 0.0))
                         {
                             income = 0.0;
@@ -4294,7 +4294,7 @@ namespace ZenleRex.TaxEngine2014
                             income = 0.0;
                             if (!dataRow.IsNull(global::A.FI.M(3676)))
                             {
-                                income = (double)dataRow[global::A.FI.M(3676)];
+                                income = (double)dataRow["Line37"];
                             }
                             if (DblEqual(income, 0.0) && !DblEqual(taxPaid, 0.0))
                             {
@@ -4404,7 +4404,7 @@ namespace ZenleRex.TaxEngine2014
             t2017.YK = t2017.DK - t2017.FK;
             t2017.WK = t2017.O + t2017.U + t2017.V + t2017.YK;
             t2017.EK = t2017.WK + t2017.GK;
-            SetValue(global::A.FI.M(1252), global::A.FI.M(15698), t2017.EK);
+            SetValue("T1252F", global::A.FI.M(15698), t2017.EK);
         }
 
         private void processT1212()
@@ -4494,25 +4494,25 @@ namespace ZenleRex.TaxEngine2014
             // zero so that no stale figures remain.
             if (t1170.B > 0)
             {
-                SetValue(global::A.FI.M(1185), global::A.FI.M(15713), t1170.B);
-                SetValue(global::A.FI.M(1185), global::A.FI.M(15734), t1170.L6822);
+                SetValue("T1170F", "L6115", t1170.B);
+                SetValue("T1170F", "L6823", t1170.L6822);
             }
             else
             {
-                SetValue(global::A.FI.M(1185), global::A.FI.M(15713), 0);
-                SetValue(global::A.FI.M(1185), global::A.FI.M(15734), 0);
+                SetValue("T1170F", "L6115", 0);
+                SetValue("T1170F", "L6823", 0);
             }
             if (t1170.Q > 0)
             {
-                SetValue(global::A.FI.M(1252), global::A.FI.M(15755), t1170.Q);
-                SetValue(global::A.FI.M(1252), global::A.FI.M(15774), t1170.L6824);
+                SetValue("T1252F", "L6155", t1170.Q);
+                SetValue("T1252F", "L6825", t1170.L6824);
             }
             else
             {
-                SetValue(global::A.FI.M(1252), global::A.FI.M(15755), 0);
-                SetValue(global::A.FI.M(1252), global::A.FI.M(15774), 0);
+                SetValue("T1252F", "L6155", 0);
+                SetValue("T1252F", "L6825", 0);
             }
-            TaxFormProcessor form= engMgr.GetProcessor(global::A.FI.M(1252), 0);
+            TaxFormProcessor form= engMgr.GetProcessor("T1252F", 0);
             if (form != null)
             {
                 form.ProcessForm();
@@ -4568,10 +4568,10 @@ namespace ZenleRex.TaxEngine2014
             }
             TaxDataRep.T1032Row pensionSplit = engMgr.DataCache.T1032.Rows[rowId] as TaxDataRep.T1032Row;
             result.C = GetValue(engMgr.DataCache.UserFedWorkSheet, global::A.FI.M(13062));
-            result.Line437 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(7173)) + GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(7173)) + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(13083))
-                + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(7173)) + GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(7173)) + GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4000))
-                + GetMultiValue(engMgr.DataCache.UserT4F, global::A.FI.M(7173)) + GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(7147)) + GetMultiValue(engMgr.DataCache.UserT4AP, global::A.FI.M(7173))
-                + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(13096)) + GetMultiValue(engMgr.DataCache.T4ARCA, global::A.FI.M(7173));
+            result.Line437 = GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(7182)) + GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(7182)) + GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(13083))
+                + GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(7182)) + GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(7182)) + GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4000))
+                + GetMultiValue(engMgr.DataCache.UserT4F, global::A.FI.M(7182)) + GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(7156)) + GetMultiValue(engMgr.DataCache.UserT4AP, global::A.FI.M(7182))
+                + GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(13096)) + GetMultiValue(engMgr.DataCache.T4ARCA, global::A.FI.M(7182));
             if (!IsChecked(engMgr.DataCache.T1032, global::A.FI.M(4343)))
             {
                 pensionSplit.CZ = result.Line437;
@@ -4634,14 +4634,14 @@ namespace ZenleRex.TaxEngine2014
                         {
                             try
                             {
-                                if (!slips.Rows[index].IsNull(slips.Columns[global::A.FI.M(7173)]))
+                                if (!slips.Rows[index].IsNull(slips.Columns[global::A.FI.M(7182)]))
                                 {
                                     // Slips whose GU-normalised value equals the DER.Z(1097) code
                                     // are left out of the cap base. Parse errors on a slip are
                                     // swallowed, so a bad row only drops that slip.
                                     if (!ProvicialSymbol(slips.Rows[index][global::A.FI.M(5166)].ToString()).Equals(global::A.FI.M(1097)))
                                     {
-                                        limit += System.Convert.ToDouble(slips.Rows[index][global::A.FI.M(7173)]);
+                                        limit += System.Convert.ToDouble(slips.Rows[index][global::A.FI.M(7182)]);
                                     }
                                 }
                             }
@@ -4650,14 +4650,14 @@ namespace ZenleRex.TaxEngine2014
                             }
                         }
                     }
-                    limit += GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(7173));
+                    limit += GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(7182));
                     limit += GetMultiValue(engMgr.DataCache.UserT4RSP, global::A.FI.M(13083));
-                    limit += GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(7173));
-                    limit += GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(7173));
+                    limit += GetMultiValue(engMgr.DataCache.UserT4A, global::A.FI.M(7182));
+                    limit += GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(7182));
                     limit += GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4000));
-                    limit += GetMultiValue(engMgr.DataCache.UserT4F, global::A.FI.M(7173));
-                    limit += GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(7147));
-                    limit += GetMultiValue(engMgr.DataCache.UserT4AP, global::A.FI.M(7173));
+                    limit += GetMultiValue(engMgr.DataCache.UserT4F, global::A.FI.M(7182));
+                    limit += GetMultiValue(engMgr.DataCache.UserT4RIF, global::A.FI.M(7156));
+                    limit += GetMultiValue(engMgr.DataCache.UserT4AP, global::A.FI.M(7182));
                     limit += GetMultiValue(engMgr.DataCache.T5013, global::A.FI.M(13096));
                     if (!IsChecked(engMgr.DataCache.T1032, global::A.FI.M(4343)))
                     {
@@ -5568,22 +5568,22 @@ namespace ZenleRex.TaxEngine2014
                 return;
             }
             int maxMonths = 12;
-            value.M = GetMultiInt(engMgr.DataCache.T2202, global::A.FI.M(15294));
+            value.M = GetMultiInt(engMgr.DataCache.T2202, "LastName");
             value.O = value.W + value.M;
-            value.L = GetMultiInt(engMgr.DataCache.T2202, global::A.FI.M(15305));
+            value.L = GetMultiInt(engMgr.DataCache.T2202, "FirstName");
             value.S = value.N + value.L;
             // When L.TZ is set, the month limit comes from characters 4–5 of a date string.
             // Substring throws if that string is shorter than 6 characters.
             if (engMgr.IsBankrupt)
             {
-                string dateText = GetString(global::A.FI.M(799), global::A.FI.M(7695));
+                string dateText = GetString("RC269", global::A.FI.M(7695));
                 maxMonths = System.Convert.ToInt32(dateText.Substring(4, 2));
             }
             if (value.O > maxMonths)
             {
                 // A message is shown only when the field being edited is the one that went over
                 // the limit. Clearing UC afterwards stops it showing again.
-                if ((ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(15294))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15327))))
+                if ((ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(14087))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15327))))
                 {
                     engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, global::A.FI.M(100), Convert.ToString(maxMonths));
                     ProcessingColName = "";
@@ -5592,7 +5592,7 @@ namespace ZenleRex.TaxEngine2014
             }
             if (value.S > maxMonths)
             {
-                if ((ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(15305))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15342))))
+                if ((ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(14098))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15342))))
                 {
                     engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.Min_To_Max, global::A.FI.M(100), Convert.ToString(maxMonths));
                     ProcessingColName = "";
@@ -5603,7 +5603,7 @@ namespace ZenleRex.TaxEngine2014
             // Example: 12 − 5 = 7.
             if (value.O + value.S > maxMonths)
             {
-                if ((ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(15294))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15327))) || (ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(15305))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15342))))
+                if ((ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(14087))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15327))) || (ProcessingTableName.Equals(global::A.FI.M(15316)) && ProcessingColName.Equals(global::A.FI.M(14098))) || (ProcessingTableName.Equals(global::A.FI.M(5351)) && ProcessingColName.Equals(global::A.FI.M(15342))))
                 {
                     engMgr.ReportError1(TaxEngineSeverity.ERROR, MSGID.S11_C_B, Convert.ToString(maxMonths));
                     ProcessingColName = "";
@@ -5638,7 +5638,7 @@ namespace ZenleRex.TaxEngine2014
             // GN must run before the XK credits are added up, because the sum reads XK values that
             // GN may set.
             processUserDefines();
-            double credits = userFederalTax.MK + userFederalTax.Line301 + userFederalTax.Line303 + userFederalTax.Line305 + userFederalTax.Line367 + userFederalTax.Line306 + userFederalTax.Line308 + userFederalTax.Line310 + userFederalTax.Line312 + userFederalTax.Line363 + userFederalTax.SZ + userFederalTax.Line365 + userFederalTax.Line370 + userFederalTax.Line369 + userFederalTax.Line313 + userFederalTax.Line314 + userFederalTax.Line315 + userFederalTax.Line316 + userFederalTax.Line317 + userFederalTax.Line362 + userFederalTax.GZ + userFederalTax.Line318 + GetValue(engMgr.DataCache.RC269, global::A.FI.M(12977));
+            double credits = userFederalTax.MK + userFederalTax.Line301 + userFederalTax.Line303 + userFederalTax.Line305 + userFederalTax.Line367 + userFederalTax.Line306 + userFederalTax.Line308 + userFederalTax.Line310 + userFederalTax.Line312 + userFederalTax.Line363 + userFederalTax.SZ + userFederalTax.Line365 + userFederalTax.Line370 + userFederalTax.Line369 + userFederalTax.Line313 + userFederalTax.Line314 + userFederalTax.Line315 + userFederalTax.Line316 + userFederalTax.Line317 + userFederalTax.Line362 + userFederalTax.GZ + userFederalTax.Line318 + GetValue(engMgr.DataCache.RC269, "Line24");
             // When RQ is off, the three contribution credits are cleared. This keeps older values
             // out of the sum and out of later readers.
             if (provinceFlag)
@@ -5682,15 +5682,15 @@ namespace ZenleRex.TaxEngine2014
 
         protected virtual int YoungDependantCount {
             get {
-                double netIncome = GetValue(engMgr.DataCache.UserNetIncome, global::A.FI.M(12138));
-                double threshold = GetValue(engMgr.DataCache.UserInfo, global::A.FI.M(12395));
+                double netIncome = GetValue(engMgr.DataCache.UserNetIncome, global::A.FI.M(10851));
+                double threshold = GetValue(engMgr.DataCache.UserInfo, global::A.FI.M(11108));
                 // Dependants are counted only when JU is off, or when L.UZ is set and net income
                 // is above the threshold. In every other case -1 signals "not applicable", which
                 // callers must tell apart from a real count of zero.
                 if (!IsMaried || (engMgr.IsLinkedReturns && netIncome > threshold)) {
                     int count = 0;
-                    string firstValue = GetString(global::A.FI.M(3422), global::A.FI.M(7557));
-                    string secondValue = GetString(global::A.FI.M(3422), global::A.FI.M(7570));
+                    string firstValue = GetString(global::A.FI.M(3422), global::A.FI.M(7566));
+                    string secondValue = GetString(global::A.FI.M(3422), global::A.FI.M(7579));
                     foreach (DataRow row in engMgr.DataCache.Dependant.Rows) {
                         var dependant = row as TaxDataRep.DependantRow;
                         if (!dependant.IsdobNull()) {
@@ -5762,7 +5762,7 @@ namespace ZenleRex.TaxEngine2014
 
             // Without the DER.Z(13400) flag, every FS13 output is cleared, but PCK still runs so
             // the forest worker state is updated.
-            if (!IsChecked(colRow, global::A.FI.M(13400)))
+            if (!IsChecked(colRow, global::A.FI.M(12139)))
             {
                 //Reset everything to zero.
                 colRow.R = 0;
