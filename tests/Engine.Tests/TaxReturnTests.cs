@@ -88,18 +88,18 @@ namespace Engine.Tests
         }
 
         [Theory]
-        [InlineData("NL", typeof(NewfoundlandTaxProcessor), Skip = "open (issue 4): the engine does not get through this recalculation yet")]
-        [InlineData("PE", typeof(PEITaxProcessor), Skip = "open (issue 4): the engine does not get through this recalculation yet")]
-        [InlineData("NS", typeof(NovascotiaTaxProcessor), Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [InlineData("NL", typeof(NewfoundlandTaxProcessor))]
+        [InlineData("PE", typeof(PEITaxProcessor))]
+        [InlineData("NS", typeof(NovascotiaTaxProcessor))]
         [InlineData("NB", typeof(NewBrunswickTaxProcessor))]
         [InlineData("ON", typeof(OntarioTaxProcessor))]
         [InlineData("MB", typeof(ManitobaTaxProcessor))]
         [InlineData("SK", typeof(SaskatchewanTaxProcessor))]
         [InlineData("AB", typeof(AlbertaTaxProcessor))]
-        [InlineData("BC", typeof(BCTaxProcessor), Skip = "open (issue 4): the engine does not get through this recalculation yet")]
-        [InlineData("YT", typeof(YukonTaxProcessor), Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [InlineData("BC", typeof(BCTaxProcessor))]
+        [InlineData("YT", typeof(YukonTaxProcessor))]
         [InlineData("NT", typeof(NWTTaxProcessor))]
-        [InlineData("NU", typeof(NunavutTaxProcessor), Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [InlineData("NU", typeof(NunavutTaxProcessor))]
         public void ProvincialTaxIsComputedByTheProvincesProcessor(string province, Type processorType)
         {
             TaxEngineManager mgr;

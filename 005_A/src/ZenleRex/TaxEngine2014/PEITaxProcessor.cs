@@ -406,7 +406,7 @@ namespace ZenleRex.TaxEngine2014
                 }
             }
 			amount = 0;
-		    row.Line1 = GetValue(global::A.FI.M(5452), global::A.FI.M(12168));
+		    row.Line1 = GetValue(TaxTables.T1, TaxFieldsNS.line260);
 			row.Line3_3 = 31984;
 			row.Line3_7 = 3134;
 			row.Line4_3 = 63969;

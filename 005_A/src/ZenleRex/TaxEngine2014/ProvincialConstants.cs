@@ -127,7 +127,7 @@ namespace ZenleRex.TaxEngine2014
         public const string P428Cache = "P428Cache";
         public const string PS428 = "PS428";
         public const string PS479 = "PS479";
-        public const string T1 = "T1";
+        public const string T1 = "UserTaxableIncome";
         public const string T7801 = "T7801";
         public const string TT366 = "TT366";
         public const string sX701 = "sX701";

@@ -27,7 +27,7 @@ namespace ZenleRex.TaxEngine2014
         public const string _l = "_l";
         public const string l69_2 = "l69_2";
         public const string line236 = "line236";
-        public const string line260 = "line260";
+        public const string line260 = "Line260";
         public const string line4_4 = "line4_4";
         public const string line7 = "line7";
         public const string net5022 = "net5022";

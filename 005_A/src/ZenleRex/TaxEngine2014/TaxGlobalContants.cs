@@ -167,6 +167,6 @@ namespace ZenleRex.TaxEngine2014
         public const string TBL_PS11 = "PS11";
         public const string TBL_PS2 = "PS2";
         public const string TBL_S11 = "S11";
-        public const string TBL_S2 = "S2";
+        public const string TBL_S2 = "UserTaxableIncome";
     }
 }

@@ -495,7 +495,7 @@ namespace ZenleRex.TaxEngine2014
                     // Column 5 is skipped, so any value it holds survives a recalculation.
                     if (j != 5)
                     {
-                        row["L" + i + "C" + j] = 0d;
+                        row["Line" + i + "_" + j] = 0d;
                     }
                 }
             }
@@ -599,7 +599,7 @@ namespace ZenleRex.TaxEngine2014
             // changes the credit base.
             for (int i = 9; i <= 25; i++)
             {
-                value += Convert.ToDouble(row["L" + i]);
+                value += Convert.ToDouble(row["Line" + i]);
             }
 
             value += row.L5860_1;
