@@ -909,14 +909,25 @@ namespace ZenleRex.TaxEngine2014
 
         /// <summary>
         /// Recalculates the whole return: StartRefreshReturn opens the processors' batch, and
-        /// EndRefreshReturn closes it, which recalculates the return from its slips and forms.
+        /// EndRefreshReturn closes it, which recalculates the return from its slips and forms
+        /// with notifications off (as a suspended return does), so the recalculation's own
+        /// writes start no nested recalculation.
         /// </summary>
         public void RefreshReturn()
         {
             StartRefreshReturnEventHandler start = StartRefreshReturn;
             if (start != null) start(this);
             EndRefreshReturnEventHandler end = EndRefreshReturn;
-            if (end != null) end(this);
+            bool old = disableNotification;
+            disableNotification = true;
+            try
+            {
+                if (end != null) end(this);
+            }
+            finally
+            {
+                disableNotification = old;
+            }
         }
 
         public void ReportError(TaxEngineSeverity severity, MSGID id)
