@@ -26,7 +26,7 @@ namespace ZenleRex.TaxEngine2014
         public const string RC310 = "RC310";
         public const string _l = "_l";
         public const string l69_2 = "l69_2";
-        public const string line236 = "line236";
+        public const string line236 = "Line236";
         public const string line260 = "Line260";
         public const string line4_4 = "line4_4";
         public const string line7 = "line7";
