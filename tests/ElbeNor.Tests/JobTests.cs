@@ -21,11 +21,11 @@ namespace ElbeNor.Tests
 			_app = app;
 		}
 
-		[Fact(Skip = "open (issue 6): stops in the engine's recalculation (issue 4)")]
+		[Fact(Skip = "needs the engine's federal NETFILE file (issue 4)")]
 		public void Netfile_WizardWritesTheFileToSend()
 		{
 			_app.NewReturn("Dan", "Smith", "123456808", TaxFormMacAppStrings.ON);
-			_app.Engine.SetData("UserIncome", "Line101", 0, 30000.0);
+			_app.EnterEmploymentIncome(30000.0);
 			_app.SaveAs("dan.sti");
 			string sent = null;
 			_app.AnswerAlert(0);	// the reminder of the identification asked: Yes
@@ -39,7 +39,12 @@ namespace ElbeNor.Tests
 					if (path.Length > 0)
 						sent = path;
 					else
+					{
+						// The information page keeps Next off until the user confirms the details.
+						MacApp.Outlet<NSButton>(wizard, "_infoChgConfirmCheck").State = NSCellStateValue.On;
+						MacApp.Click(wizard, "InfoChgConfirmCheck:");
 						MacApp.Click(wizard, "NextClicked:");
+					}
 				}
 				MacApp.Click(wizard, "CancelClicked:");
 			});
@@ -50,7 +55,7 @@ namespace ElbeNor.Tests
 			Assert.Contains("123456808", File.ReadAllText(sent));
 		}
 
-		[Fact(Skip = "open (issue 6): stops in the engine's recalculation (issue 4)")]
+		[Fact]
 		public void Dependants_AddThenRemove()
 		{
 			_app.NewReturn("Eve", "Martin", "123456816", TaxFormMacAppStrings.BC);
@@ -84,7 +89,7 @@ namespace ElbeNor.Tests
 			Assert.Equal(string.Empty, _app.Engine.GetString(TaxCst.TaxFormXMLList.DEPENDANT_INFO, TaxCst.TaxFormXMLElements.CHILD_FIRST_NAME, 0));
 		}
 
-		[Fact(Skip = "open (issue 6): stops in the engine's recalculation (issue 4)")]
+		[Fact]
 		public void MaritalStatus_WidowedRecordsTheDateOfDeath()
 		{
 			_app.NewReturn("Fay", "Ng", "123456824", TaxFormMacAppStrings.ON);
@@ -103,7 +108,7 @@ namespace ElbeNor.Tests
 			Assert.Equal("20140805", _app.Engine.GetString(FormsManager.L_1759.MyTable, FormsManager.L_1759.DeceasedDate_MyCol));
 		}
 
-		[Fact(Skip = "open (issue 6): stops in the engine's recalculation (issue 4)")]
+		[Fact]
 		public void T1135_PrintListsItsPages()
 		{
 			_app.NewReturn("Gil", "Ortiz", "123456832", TaxFormMacAppStrings.ON);

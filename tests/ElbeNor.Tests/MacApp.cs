@@ -136,7 +136,20 @@ namespace ElbeNor.Tests
 				if (((NSWindow)w).IsVisible)
 					Click(wizard, "cancelClicked:");
 			});
+			// The program first asks to save a return left unsaved: the user answers No.
+			if (Engine != null && Engine.NumberOfReturns() != 0 && !Engine.DataSaved)
+				AnswerAlert(1);
 			Click(Window, "ToolBarNew:");
+		}
+
+		/// <summary>
+		/// Employment income typed on the T4 slip (box 14, a column the engine names by its hidden
+		/// string 4422), then the program's refresh after an entry, which recalculates the return.
+		/// </summary>
+		public void EnterEmploymentIncome(double amount)
+		{
+			Engine.SetData("T4", A.FI.M(4422), 0, amount);
+			FormRefresher.RefreshAll();
 		}
 
 		/// <summary>Saves the current return under a name in the scratch folder through Save As.</summary>

@@ -5,6 +5,7 @@ using MonoMac.Foundation;
 using Xunit;
 using ZenleRex;
 using ZenleRex.Graphics;
+using ZenleRex.TaxEngine2014;
 
 namespace ElbeNor.Tests
 {
@@ -28,7 +29,7 @@ namespace ElbeNor.Tests
 			Assert.Empty(Directory.GetFiles(_app.Home, "Exception*"));
 		}
 
-		[Fact(Skip = "open (issue 6): stops in the engine's recalculation (issue 4)")]
+		[Fact]
 		public void NewReturn_WizardWritesTheHeaderAndTheEngineComputesTheBalance()
 		{
 			int before = _app.Window.TaxFileExplorer.ReturnsCount;
@@ -38,9 +39,11 @@ namespace ElbeNor.Tests
 			Assert.Equal("Anne", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderFirstName));
 			Assert.Equal(123456782, _app.Engine.SIN);
 			Assert.Equal(TaxFormMacAppStrings.ON, _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderTaxClientProvince));
+			Assert.IsType<OntarioTaxProcessor>(MacApp.Outlet<TaxProcessor>(_app.Window, "_taxProcessor"));
 
-			// Employment income typed on the income page, no tax deducted: a balance is owed.
-			_app.Engine.SetData("UserIncome", "Line101", 0, 60000.0);
+			// Employment income with no tax deducted: a balance is owed.
+			_app.EnterEmploymentIncome(60000.0);
+			Assert.Equal(60000.0, _app.Engine.GetValue("UserIncome", "Line101"));
 			Assert.True(_app.Engine.GetValue("UserTaxResult", "Line485") > 0);
 		}
 
@@ -55,11 +58,11 @@ namespace ElbeNor.Tests
 			Assert.Equal(before, _app.Window.TaxFileExplorer.ReturnsCount);
 		}
 
-		[Fact(Skip = "open (issue 6): stops in the engine's recalculation (issue 4)")]
+		[Fact]
 		public void SaveCloseOpen_GivesTheReturnBack()
 		{
 			_app.NewReturn("Carl", "Dubois", "123456790", TaxFormMacAppStrings.AB);
-			_app.Engine.SetData("UserIncome", "Line101", 0, 42000.0);
+			_app.EnterEmploymentIncome(42000.0);
 			string file = _app.SaveAs("carl.sti");
 			Assert.True(File.Exists(file));
 			Assert.True(_app.Engine.DataSaved);

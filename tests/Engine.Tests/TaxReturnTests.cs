@@ -108,7 +108,7 @@ namespace Engine.Tests
             {
                 Assert.IsType(processorType, processor);
                 EnterEmploymentIncome(mgr, 60000);
-                Assert.True(mgr.GetValue("UserTaxResult", "Line428") > 500, province + " tax: " + mgr.GetValue("UserTaxResult", "Line428"));
+                Assert.True(mgr.GetValue("UserTaxResult", "Line428") > 1500, province + " tax: " + mgr.GetValue("UserTaxResult", "Line428"));
             }
             finally
             {

@@ -100,7 +100,7 @@ namespace ZenleRex
 			engineManager.Loading = true;
 
 			/* set the Tax Processor object based on the Tax form language */
-			if (strTaxFormL.StartsWith("ON")) strTaxFormL = "ON2006";
+			if (strTaxFormL.StartsWith("ON")) strTaxFormL = "ON2003";
 			if (strTaxFormL.Contains("FED")) strTaxFormL = "FED2006";
 
 			if (strTaxFormL != null)

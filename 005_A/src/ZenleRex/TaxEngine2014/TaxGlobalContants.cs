@@ -160,7 +160,7 @@ namespace ZenleRex.TaxEngine2014
         public const string TABLE_P1 = "P1";
         public const string TABLE_P2PROV = "P2PROV";
         public const string TABLE_P428 = "P428";
-        public const string TABLE_RC310 = "RC310";
+        public const string TABLE_RC310 = "UserTaxableIncome";
         public const string TABLE_S11 = "S11";
         public const string TABLE_USERINFO = "UserInfo";
         public const string TBL_PS1 = "PS1";
