@@ -88,19 +88,19 @@ namespace Engine.Tests
         }
 
         [Theory]
-        [InlineData("NL", typeof(NewfoundlandTaxProcessor))]
-        [InlineData("PE", typeof(PEITaxProcessor))]
-        [InlineData("NS", typeof(NovascotiaTaxProcessor))]
-        [InlineData("NB", typeof(NewBrunswickTaxProcessor))]
-        [InlineData("ON", typeof(OntarioTaxProcessor))]
-        [InlineData("MB", typeof(ManitobaTaxProcessor))]
-        [InlineData("SK", typeof(SaskatchewanTaxProcessor))]
-        [InlineData("AB", typeof(AlbertaTaxProcessor))]
-        [InlineData("BC", typeof(BCTaxProcessor))]
-        [InlineData("YT", typeof(YukonTaxProcessor))]
-        [InlineData("NT", typeof(NWTTaxProcessor))]
-        [InlineData("NU", typeof(NunavutTaxProcessor))]
-        public void ProvincialTaxIsComputedByTheProvincesProcessor(string province, Type processorType)
+        [InlineData("NL", typeof(NewfoundlandTaxProcessor), 5195.74)]
+        [InlineData("PE", typeof(PEITaxProcessor), 6244.83)]
+        [InlineData("NS", typeof(NovascotiaTaxProcessor), 6416.21)]
+        [InlineData("NB", typeof(NewBrunswickTaxProcessor), 5955.11)]
+        [InlineData("ON", typeof(OntarioTaxProcessor), 3956.68)]
+        [InlineData("MB", typeof(ManitobaTaxProcessor), 6059.03)]
+        [InlineData("SK", typeof(SaskatchewanTaxProcessor), 5242.46)]
+        [InlineData("AB", typeof(AlbertaTaxProcessor), 4221.3)]
+        [InlineData("BC", typeof(BCTaxProcessor), 3127.97)]
+        [InlineData("YT", typeof(YukonTaxProcessor), 3783.89)]
+        [InlineData("NT", typeof(NWTTaxProcessor), 3279.1)]
+        [InlineData("NU", typeof(NunavutTaxProcessor), 2439.69)]
+        public void ProvincialTaxIsComputedByTheProvincesProcessor(string province, Type processorType, double tax)
         {
             TaxEngineManager mgr;
             TaxProcessor processor = NewReturn(province, 200000000 + province[0] * 100 + province[1], out mgr);
@@ -108,7 +108,9 @@ namespace Engine.Tests
             {
                 Assert.IsType(processorType, processor);
                 EnterEmploymentIncome(mgr, 60000);
-                Assert.True(mgr.GetValue("UserTaxResult", "Line428") > 1500, province + " tax: " + mgr.GetValue("UserTaxResult", "Line428"));
+                // 2014 brackets and rates on 60,000 of taxable income, less the basic personal credit
+                // (Ontario adds its health premium).
+                Assert.Equal(tax, mgr.GetValue("UserTaxResult", "Line428"), 0);
             }
             finally
             {

@@ -423,11 +423,11 @@ namespace ZenleRex.TaxEngine2014
             // The credit rate is 10% of the amount on line B.
             taxRow.A = taxRow.Line1 * 0.1;
             float rate = ProrateFactor;
-            P428.CZ = DolMultiply(this.basicAmount, rate);
+            P428.Line6 = DolMultiply(this.basicAmount, rate);
 
             taxRow.AK = taxRow.A + taxRow.KK;
 
-            taxRow.RZ = PWS.Line5808_7;
+            taxRow.Line7 = PWS.Line5808_7;
             bool prorated = engMgr.IsBankrupt;
 
             // For a non-prorated return the spouse amount is scaled by the rate; for a prorated
@@ -444,22 +444,22 @@ namespace ZenleRex.TaxEngine2014
             if (IsMaried)
             {
                 taxRow.FZ = userFederalTax.Line303_4;
-                taxRow.YZ = Sub(taxRow.DZ, taxRow.FZ);
+                taxRow.Line8 = Sub(taxRow.DZ, taxRow.FZ);
                 if (prorated)
                 {
-                    taxRow.YZ = DolMultiply(taxRow.YZ, rate);
+                    taxRow.Line8 = DolMultiply(taxRow.Line8, rate);
                 }
 
                 // Clears the spouse credit when ClaimSpouseAmount is false, even after it has been computed.
                 if (!ClaimSpouseAmount)
                 {
-                    taxRow.YZ = 0.0;
+                    taxRow.Line8 = 0.0;
                 }
 
             }
             else
             {
-                taxRow.YZ = taxRow.FZ = 0.0;
+                taxRow.Line8 = taxRow.FZ = 0.0;
             }
 
             taxRow.OZ = DolMultiply(this.dependantAmount, rate);
@@ -483,9 +483,9 @@ namespace ZenleRex.TaxEngine2014
 
             // Only the larger of the spouse and dependant credits is kept; when they are equal the
             // dependant line is the one cleared.
-            if (taxRow.Line9 > taxRow.YZ)
+            if (taxRow.Line9 > taxRow.Line8)
             {
-                taxRow.YZ = 0.0;
+                taxRow.Line8 = 0.0;
             }
             else
             {
@@ -607,7 +607,7 @@ namespace ZenleRex.TaxEngine2014
 
             for (index = 6; index <= 19; index++)
             {
-                amount = amount + Convert.ToDouble(taxRow[global::A.FI.M(7548) + index]);
+                amount = amount + Convert.ToDouble(taxRow["Line" + index]);
             }
 
             amount += taxRow.L5860_1;
