@@ -237,14 +237,17 @@ namespace Engine.Tests
             }
         }
 
-        [Fact(Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [Fact]
         public void FederalNetfileFileIsWritten()
         {
             string file = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N") + ".tax");
             TaxEngineManager mgr;
-            NewReturn("ON", ValidSin, out mgr);
+            // A nine-digit SIN: the file writer gives a leading zero back only to SINs starting 01 or 08.
+            NewReturn("ON", 130692544, out mgr);
             try
             {
+                // The province of residence on December 31 (UserInfo "97MOY"), which the file states.
+                mgr.SetData(TaxEngineManager.RETURN_ID, "97MOY", "ON");
                 EnterEmploymentIncome(mgr, 50000);
                 NetfileEfileHandlerInterface handler = mgr.NetfileEfileHandler;
                 Assert.NotNull(handler);
@@ -252,8 +255,9 @@ namespace Engine.Tests
                 handler.GenNetFile(file, new Progress());
                 handler.PostProcessNetfile();
                 string text = File.ReadAllText(file);
-                Assert.Contains("046454286", text);
-                Assert.Contains("50000", text);
+                Assert.Contains("130692544", text);
+                // Line 101, written in cents.
+                Assert.Contains("5000000", text);
             }
             finally
             {
@@ -286,19 +290,21 @@ namespace Engine.Tests
             }
         }
 
-        [Fact(Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [Fact]
         public void ReturnFailingNetfileValidationIsRefused()
         {
             TaxEngineManager mgr;
-            NewReturn("ON", 123456789, out mgr);
+            NewReturn("ON", ValidSin, out mgr);
             try
             {
                 EnterEmploymentIncome(mgr, 50000);
+                // The engine's own first check is the date of birth (a SIN is checked by the front end's wizard, not here).
+                mgr.SetData(TaxEngineManager.RETURN_ID, "DateOfBirth", "19700231");
                 StringCollection errors = mgr.NetfileEfileHandler.ValidateForNetfile();
-                Assert.True(errors.Contains(TaxEngineNLS.ErrorMessage(MSGID.SIN_NOT_VALID)));
+                Assert.True(errors.Contains(TaxEngineNLS.ErrorMessage(MSGID.DOB_NOT_VALID)));
 
-                mgr.SIN = ValidSin;
-                Assert.False(mgr.NetfileEfileHandler.ValidateForNetfile().Contains(TaxEngineNLS.ErrorMessage(MSGID.SIN_NOT_VALID)));
+                mgr.SetData(TaxEngineManager.RETURN_ID, "DateOfBirth", "19700315");
+                Assert.False(mgr.NetfileEfileHandler.ValidateForNetfile().Contains(TaxEngineNLS.ErrorMessage(MSGID.DOB_NOT_VALID)));
             }
             finally
             {

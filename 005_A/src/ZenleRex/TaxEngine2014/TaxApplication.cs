@@ -184,7 +184,13 @@ namespace ZenleRex.TaxEngine2014
             bool quebec = mgr.VM != null;
             if (form.StartsWith("TP128", StringComparison.Ordinal)) return quebec ? new TP128Processor(mgr, row) : null;
             if (form.StartsWith("TP80", StringComparison.Ordinal)) return quebec ? new TP80Processor(mgr, row) : null;
-            if (form.StartsWith("T776", StringComparison.Ordinal)) return quebec ? new TP128Processor(mgr, row) : new TaxFormT776Processor(mgr, row);
+            if (form.StartsWith("T776", StringComparison.Ordinal))
+            {
+                // Each instance gets its rows before it is built, as the twin (RMR.HR) pads them for instances 1 to 11.
+                foreach (string table in new string[] { "T776P1", "T776P2", DbConstant.T776P3 })
+                    while (mgr.RowCount(table) <= row) mgr.AddRow(table);
+                return quebec ? new TP128Processor(mgr, row) : new TaxFormT776Processor(mgr, row);
+            }
             if (form.StartsWith("T2124", StringComparison.Ordinal)) return quebec ? new TP80Processor(mgr, row) : new TaxFormT2124Processor(mgr, row);
             if (form.StartsWith("T777", StringComparison.Ordinal)) return new TaxFormT777Processor(mgr, row);
             if (form.StartsWith("T1163", StringComparison.Ordinal)) return new TaxFormT1163Processor(mgr);

@@ -965,7 +965,17 @@ namespace ZenleRex.TaxEngine2014
             string key = tableName.ToUpperInvariant() + "#" + row.ToString(CultureInfo.InvariantCulture);
             TaxFormProcessor processor;
             if (processors.TryGetValue(key, out processor)) return processor;
-            processor = TaxApplication.CreateFormProcessor(this, tableName, row);
+            // Events are off while a processor is built (twin RMR.HR), so its constructor's writes start no recalculation.
+            bool suspended = disableNotification;
+            disableNotification = true;
+            try
+            {
+                processor = TaxApplication.CreateFormProcessor(this, tableName, row);
+            }
+            finally
+            {
+                disableNotification = suspended;
+            }
             if (processor != null) processors[key] = processor;
             return processor;
         }

@@ -26,8 +26,11 @@ namespace ZenleRex.TaxEngine2014
         protected const string userT2201 = "PaymentInformation";
         protected const string TAG_BD16 = "TAG_BD16";
         protected const string TAG_BD16_S_BD18 = "TAG_BD16_S_BD18";
-        /// <summary>Software revision date of the CRA files (twin DSB.R; the T1135 writer uses the same number).</summary>
-        protected static readonly string MSR = global::A.FI.M(1801);
+        /// <summary>
+        /// Software revision date of the CRA file, yyyymmdd as ToXmlDate takes it. Its value is in neither copy
+        /// (twin DSB.R is missing), so it is a fixed date of the engine's tax year.
+        /// </summary>
+        protected static readonly string MSR = TaxEngineManager.TAX_YEARST + "1231";
 
         protected static class TaxFormTag
         {

@@ -1105,32 +1105,10 @@ namespace ZenleRex.TaxEngine2014
 
         protected static AddressProvinceCode XmlProvCode(string province)
         {
-            if (province == global::A.FI.M(7018))
-                return AddressProvinceCode.AB;
-            if (province == global::A.FI.M(794))
-                return AddressProvinceCode.BC;
-            if (province == global::A.FI.M(330))
-                return AddressProvinceCode.MB;
-            if (province == global::A.FI.M(4989))
-                return AddressProvinceCode.NB;
-            if (province == global::A.FI.M(861))
-                return AddressProvinceCode.NL;
-            if (province == global::A.FI.M(7004))
-                return AddressProvinceCode.NS;
-            if (province == global::A.FI.M(856))
-                return AddressProvinceCode.NT;
-            if (province == global::A.FI.M(7014))
-                return AddressProvinceCode.NU;
-            if (province == global::A.FI.M(4994))
-                return AddressProvinceCode.ON;
-            if (province == global::A.FI.M(4984))
-                return AddressProvinceCode.PE;
-            if (province == global::A.FI.M(1097))
-                return AddressProvinceCode.QC;
-            if (province == global::A.FI.M(4857))
-                return AddressProvinceCode.SK;
-            if (province == global::A.FI.M(789))
-                return AddressProvinceCode.YT;
+            // The return holds the plain province code (ProvTerr "ON"), which is the enum member's name; the twin's
+            // hidden-string codes never equal it.
+            if (Enum.IsDefined(typeof(AddressProvinceCode), province))
+                return (AddressProvinceCode) Enum.Parse(typeof(AddressProvinceCode), province);
             throw new Exception(global::A.FI.M(8733));
         }
 

@@ -230,7 +230,7 @@ namespace ZenleRex.TaxEngine2014
         {
             // The class number is read from column "C"+i of row2, and a blank or non-numeric cell
             // counts as class 0, which takes the default branch.
-            double I = ToDoubleOrZero(row2["C" + i]);
+            double I = LocalGetValue(DbConstant.T776P3, "C" + i);
             switch ((int)I)
             {
                 case 12:
