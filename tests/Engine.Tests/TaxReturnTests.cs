@@ -304,7 +304,11 @@ namespace Engine.Tests
                 Assert.True(errors.Contains(TaxEngineNLS.ErrorMessage(MSGID.DOB_NOT_VALID)));
 
                 mgr.SetData(TaxEngineManager.RETURN_ID, "DateOfBirth", "19700315");
-                Assert.False(mgr.NetfileEfileHandler.ValidateForNetfile().Contains(TaxEngineNLS.ErrorMessage(MSGID.DOB_NOT_VALID)));
+                Assert.Empty(mgr.NetfileEfileHandler.ValidateForNetfile());
+
+                // A postal code of another province (V: British Columbia) for an Ontario return.
+                mgr.SetData(TaxEngineManager.RETURN_ID, "PostalCode", "V5K0A1");
+                Assert.True(mgr.NetfileEfileHandler.ValidateForNetfile().Contains(TaxEngineNLS.ErrorMessage(MSGID.InvalidPCForProv)));
             }
             finally
             {

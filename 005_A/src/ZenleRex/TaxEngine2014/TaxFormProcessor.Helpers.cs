@@ -557,24 +557,25 @@ namespace ZenleRex.TaxEngine2014
             return ValidPCForProv(userInfo.ProvTerr, postalCode);
         }
 
-        /// <summary>Only the first character of the postal code is compared with the province.</summary>
+        /// <summary>Only the first character of the postal code is compared with the province (its symbol, as ProvSymbol gives it).</summary>
         protected bool ValidPCForProv(string province, string postalCode)
         {
             if (postalCode.Length != 6)
                 return false;
             char c = postalCode[0];
-            if (province == global::A.FI.M(4994)) return c == 'K' || c == 'L' || c == 'M' || c == 'N' || c == 'P';
-            if (province == global::A.FI.M(861)) return c == 'A';
-            if (province == global::A.FI.M(4984)) return c == 'B';
-            if (province == global::A.FI.M(7004)) return c == 'C';
-            if (province == global::A.FI.M(4989)) return c == 'E';
-            if (province == global::A.FI.M(1097)) return c == 'G' || c == 'H' || c == 'J';
-            if (province == global::A.FI.M(330)) return c == 'R';
-            if (province == global::A.FI.M(4857)) return c == 'S';
-            if (province == global::A.FI.M(7018)) return c == 'T';
-            if (province == global::A.FI.M(794)) return c == 'V';
-            if (province == global::A.FI.M(789)) return c == 'Y';
-            if (province == global::A.FI.M(856) || province == global::A.FI.M(7014)) return c == 'X';
+            string symbol = engMgr.ProvicialSymbol(province);
+            if (symbol == "ON") return c == 'K' || c == 'L' || c == 'M' || c == 'N' || c == 'P';
+            if (symbol == "NL") return c == 'A';
+            if (symbol == "NS") return c == 'B';
+            if (symbol == "PE") return c == 'C';
+            if (symbol == "NB") return c == 'E';
+            if (symbol == "QC") return c == 'G' || c == 'H' || c == 'J';
+            if (symbol == "MB") return c == 'R';
+            if (symbol == "SK") return c == 'S';
+            if (symbol == "AB") return c == 'T';
+            if (symbol == "BC") return c == 'V';
+            if (symbol == "YT") return c == 'Y';
+            if (symbol == "NT" || symbol == "NU") return c == 'X';
             return false;
         }
 
