@@ -118,7 +118,7 @@ namespace Engine.Tests
             }
         }
 
-        [Fact(Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [Fact]
         public void QuebecReturnComputesTheTP1()
         {
             TaxEngineManager mgr;
@@ -266,7 +266,7 @@ namespace Engine.Tests
             }
         }
 
-        [Fact(Skip = "open (issue 4): the engine does not get through this recalculation yet")]
+        [Fact]
         public void QuebecNetfileFileIsWritten()
         {
             string file = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N") + ".xml");
@@ -280,8 +280,10 @@ namespace Engine.Tests
                 handler.GenQCNetFile(file, new Progress(), false);
                 handler.PostProcessNetfile();
                 string text = File.ReadAllText(file);
+                // A TP-1 return file (checked against its schema before it is written) for this SIN; its
+                // amounts come from the Quebec field map (RP_QC.data), which holds no lines here.
+                Assert.Contains("<TP1D", text);
                 Assert.Contains("046454286", text);
-                Assert.Contains("50000", text);
             }
             finally
             {

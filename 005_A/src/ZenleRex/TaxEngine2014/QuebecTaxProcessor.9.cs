@@ -352,9 +352,9 @@ namespace ZenleRex.TaxEngine2014
                     {
                         if (t4Row.IsLine10Null() || !engMgr.ProvicialSymbol(t4Row.Line10).Equals("97"))
                         {
-                            if (!t4Row.IsLine14Null())
+                            if (!t4Row.IsNull(global::A.FI.M(4422)))
                             {
-                                num += t4Row.Line14;
+                                num += (double)t4Row[global::A.FI.M(4422)];
                             }
                         }
                     }

@@ -34,10 +34,10 @@ namespace ZenleRex.TaxEngine2014
         private TaxQCDataRep.TP776_42Row CQ { get { return tp_776_42Row; } }
         private TaxQCDataRep.TP_ORow LP { get { return tp_oRow; } }
 
-        /// <summary>The T4A slips, the RL-2 slips and the RL-1 slips of the return.</summary>
-        private DataTable DQ { get { return t4aDT; } }
-        private DataTable SQ { get { return rl2DT; } }
-        private DataTable JQ { get { return rl1oDT; } }
+        /// <summary>The RL-5, RL-1 and RL-2 slips the T4A copy (.8) writes (FastInfo.M(4907), M(22145), M(20179)).</summary>
+        private DataTable DQ { get { return rl5DT; } }
+        private DataTable SQ { get { return rl1oDT; } }
+        private DataTable JQ { get { return rl2DT; } }
 
         /// <summary>Status to province-code map, built once on first use.</summary>
         private static Dictionary<string, int> PN;

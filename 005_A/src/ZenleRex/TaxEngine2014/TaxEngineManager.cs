@@ -26,7 +26,7 @@ namespace ZenleRex.TaxEngine2014
         public const string meritalDivSeparatedString = "5";
 
         /// <summary>Row-index and year columns a table may carry.</summary>
-        public const string ROW_COLUMN = "MyRow";
+        public const string ROW_COLUMN = "Seq";
         public const string YEAR_COLUMN = "TaxYear";
 
         public class ProcessColumnChangedEventArgs : EventArgs

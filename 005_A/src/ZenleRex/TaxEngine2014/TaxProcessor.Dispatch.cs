@@ -4687,11 +4687,11 @@ namespace ZenleRex.TaxEngine2014
                 // used. Otherwise 16.5% of KK.S is used. Example: 10000 gives 1650.
                 if (Nzero(GetValue(engMgr.DataCache.T691, global::A.FI.M(5560))))
                 {
-                    result.V = DolMultiply(GetValue(engMgr.DataCache.T691, global::A.FI.M(13188)), 0.165);
+                    result.Line440 = DolMultiply(GetValue(engMgr.DataCache.T691, global::A.FI.M(13188)), 0.165);
                 }
                 else
                 {
-                    result.V = DolMultiply(userNetFederalTax.Line429, 0.165);
+                    result.Line440 = DolMultiply(userNetFederalTax.Line429, 0.165);
                 }
                 Netfile.OB = 0d;
                 Netfile.WB = 0d;
@@ -4703,7 +4703,7 @@ namespace ZenleRex.TaxEngine2014
             else
             {
                 result.U = 0d;
-                result.V = 0d;
+                result.Line440 = 0d;
                 result.Line451 = 0d;
                 result.Line438 = 0d;
                 Netfile.OB = GetMultiValue(engMgr.DataCache.RL1, global::A.FI.M(4914)) + userTaxResult.A;
@@ -4770,7 +4770,7 @@ namespace ZenleRex.TaxEngine2014
             }
             ProcessFS6();
             result.MK = GetDetailedAmount(engMgr.DataCache.L476Details);
-            total += result.V;
+            total += result.Line440;
             total += result.Line451;
             total += result.RK;
             total += result.Line453;
