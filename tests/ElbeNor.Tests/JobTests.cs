@@ -4,6 +4,7 @@ using System.IO;
 using ElbeNor;
 using MonoMac.AppKit;
 using MonoMac.Foundation;
+using MonoMac.ObjCRuntime;
 using Xunit;
 using ZenleRex;
 using ZenleRex.Graphics;
@@ -21,32 +22,52 @@ namespace ElbeNor.Tests
 			_app = app;
 		}
 
-		[Fact(Skip = "needs the engine's federal NETFILE file (issue 4)")]
+		[Fact]
 		public void Netfile_WizardWritesTheFileToSend()
 		{
 			_app.NewReturn("Dan", "Smith", "123456808", TaxFormMacAppStrings.ON);
 			_app.EnterEmploymentIncome(30000.0);
+			// The mailing address and the province of residence on December 31, typed on the T1
+			// identification area (the form fields write them to the header).
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, "StreetNumb", "12");
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, "StreetName", "Main");
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, "City", "Ottawa");
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderTaxClientPostalCode, "K1A0B1");
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, "97MOY", "ON");
 			_app.SaveAs("dan.sti");
 			string sent = null;
 			_app.AnswerAlert(0);	// the reminder of the identification asked: Yes
 			_app.Then(w =>
 			{
 				NetfileWizard wizard = (NetfileWizard)MacApp.ControllerOf(w);
-				MacApp.Outlet<NSButton>(wizard, "_termCndCheck").State = NSCellStateValue.On;
-				for (int i = 0; i < 15 && sent == null; i++)
+				NSButton next = MacApp.Outlet<NSButton>(wizard, "_nextButton");
+				// Transmission options: generate the file only (no transmission to the CRA from here).
+				MacApp.Outlet<NSButtonCell>(wizard, "_transOptRadioGenOnly").PerformClick(null);
+				for (int i = 0; i < 15 && !next.Hidden; i++)
 				{
 					string path = MacApp.Outlet<NSTextField>(wizard, "_craNetfileReadyFilePath").StringValue;
 					if (path.Length > 0)
 						sent = path;
-					else
+					// The information page keeps Next off until the user confirms the details.
+					if (MacApp.Outlet<NSView>(wizard, "_infoChgPage").Superview != null)
 					{
-						// The information page keeps Next off until the user confirms the details.
 						MacApp.Outlet<NSButton>(wizard, "_infoChgConfirmCheck").State = NSCellStateValue.On;
 						MacApp.Click(wizard, "InfoChgConfirmCheck:");
-						MacApp.Click(wizard, "NextClicked:");
 					}
+					// The prompts page keeps Next off until each question shown is answered: No.
+					for (int p = 1; MacApp.Outlet<NSView>(wizard, "_prmtPage").Superview != null && p <= 5
+						&& MacApp.Outlet<NSTextField>(wizard, "_prmtMsg" + p).StringValue.Length > 0; p++)
+					{
+						NSMatrix answers = new NSMatrix();
+						NSButtonCell no = new NSButtonCell { Tag = p };
+						answers.SelectCell(no);
+						no.State = NSCellStateValue.On;
+						Assert.True(NSApplication.SharedApplication.SendAction(new Selector("PrmtNo:"), wizard, answers));
+					}
+					Assert.True(next.Enabled, MacApp.Outlet<NSTextField>(wizard, "_subtitleLbl").StringValue);
+					MacApp.Click(wizard, "NextClicked:");
 				}
-				MacApp.Click(wizard, "CancelClicked:");
+				MacApp.Click(wizard, "FinishClicked:");
 			});
 			MacApp.Click(_app.Window, "ToolBarNetfile:");
 

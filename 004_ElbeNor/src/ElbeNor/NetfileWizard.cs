@@ -709,8 +709,14 @@ namespace ElbeNor
                 if (!m_ForPrint)
                 {
                     m_PageList.Add(_filePage);
-                    m_PageList.Add(_termCndPage);
-                    m_PageList.Add(_craWebServPage);
+                    // "Generate only" (Transmission Options) ends on the NETFILE Ready page instead of the transmit pages.
+                    if (_transOptRadioGenOnly.State == NSCellStateValue.On)
+                        m_PageList.Add(_craNetfileReadPage);
+                    else
+                    {
+                        m_PageList.Add(_termCndPage);
+                        m_PageList.Add(_craWebServPage);
+                    }
                     m_PageList.Add(_paymentPage);
                 }
                 else
@@ -836,7 +842,7 @@ namespace ElbeNor
             NetfilePrompt thisPrmt = m_NetfilePrompts[(int)(thisMatrix.SelectedCell.Tag - 1)] as NetfilePrompt;
             // In this matrix, turning the No cell on marks the prompt answered. PrmtYes keeps the
             // same rule for its own cell, so either answer clears the slot.
-            m_PrmtInputs[(int)(thisMatrix.SelectedCell.Tag - 1)] = (thisMatrix.SelectedCell.State == NSCellStateValue.On ? 1 : 0);
+            m_PrmtInputs[(int)(thisMatrix.SelectedCell.Tag - 1)] = (thisMatrix.SelectedCell.State == NSCellStateValue.On ? 0 : 1);
             // Prompts without a string value store a number: Val for Yes and 0 for No. String
             // prompts store StrVal for Yes and a single space for No.
             if (thisPrmt.StrVal == null)
