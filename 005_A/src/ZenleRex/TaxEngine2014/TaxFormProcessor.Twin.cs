@@ -1114,32 +1114,9 @@ namespace ZenleRex.TaxEngine2014
 
         protected ZenleRex.TaxEngine2014.MRQXML.codeProvince ProvForQC(string province)
         {
-            if (province == global::A.FI.M(4994))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.ON;
-            if (province == global::A.FI.M(1097))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.QC;
-            if (province == global::A.FI.M(7018))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.AB;
-            if (province == global::A.FI.M(794))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.BC;
-            if (province == global::A.FI.M(330))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.MB;
-            if (province == global::A.FI.M(4989))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.NB;
-            if (province == global::A.FI.M(861))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.NL;
-            if (province == global::A.FI.M(7004))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.NS;
-            if (province == global::A.FI.M(856))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.NT;
-            if (province == global::A.FI.M(7014))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.NU;
-            if (province == global::A.FI.M(4984))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.PE;
-            if (province == global::A.FI.M(4857))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.SK;
-            if (province == global::A.FI.M(789))
-                return ZenleRex.TaxEngine2014.MRQXML.codeProvince.YT;
+            // As XmlProvCode: the return's plain province code is the enum member's name; anything else is Quebec.
+            if (province != null && Enum.IsDefined(typeof(ZenleRex.TaxEngine2014.MRQXML.codeProvince), province))
+                return (ZenleRex.TaxEngine2014.MRQXML.codeProvince) Enum.Parse(typeof(ZenleRex.TaxEngine2014.MRQXML.codeProvince), province);
             return ZenleRex.TaxEngine2014.MRQXML.codeProvince.QC;
         }
 
