@@ -65,6 +65,56 @@ namespace ElbeNor
 			return NSApplicationTerminateReply.Cancel;
 		}
 
+		/// <summary>The menu's commands: each item calls the main window's method it names.</summary>
+		[Action("SetPassword:")]
+		void SetPassword(NSObject sender)
+		{
+			_mainWindowController.Window.SetPassword();
+		}
+
+		[Action("LinkReturn:")]
+		void LinkReturn(NSObject sender)
+		{
+			_mainWindowController.Window.LinkReturn();
+		}
+
+		[Action("UnLinkReturn:")]
+		void UnLinkReturn(NSObject sender)
+		{
+			_mainWindowController.Window.UnLinkReturn();
+		}
+
+		[Action("SetOptions:")]
+		void SetOptions(NSObject sender)
+		{
+			_mainWindowController.Window.SetOptions();
+		}
+
+		/// <summary>A zoom item's tag is its factor in percent.</summary>
+		[Action("Zoom:")]
+		void Zoom(NSObject sender)
+		{
+			_mainWindowController.Window.Zoom(((NSMenuItem)sender).Tag);
+		}
+
+		[Action("ShowAboutPanel:")]
+		void ShowAboutPanel(NSObject sender)
+		{
+			_mainWindowController.Window.ShowAboutPanel();
+		}
+
+		[Action("OpenUsedForms:")]
+		void OpenUsedForms(NSObject sender)
+		{
+			_mainWindowController.Window.OpenUsedForms();
+		}
+
+		[Action("CloseUnusedForms:")]
+		void CloseUnusedForms(NSObject sender)
+		{
+			_mainWindowController.Window.CloseUnusedForms();
+		}
+
 		private NSMenuItem[] ReturnItems
 		{
 			get { return new[] { _saveMenuItem, _saveAsMenuItem, _closeMenuItem, _printMenuItem }; }

@@ -129,7 +129,11 @@ namespace ElbeNor
 				Engine.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_LastName, 0, sp < 0 ? string.Empty : name.Substring(sp + 1).Trim());
 				Engine.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN, 0, user.SIN);
 				Engine.SIN = user.SIN;
-				int p = Array.IndexOf(Provinces, user.ReturnCode);
+				// The file keeps the processor's code with the return ("03" for Ontario); its header
+				// keeps the province as this wizard writes it.
+				System.Data.DataTable header = Engine.FindTable(TaxFormCommon.HeaderTable).Clone();
+				drv.LoadTable(header, user.SIN);
+				int p = header.Rows.Count == 0 ? -1 : Array.IndexOf(Provinces, Convert.ToString(header.Rows[0][TaxFormCommon.HeaderTaxClientProvince]));
 				if (p >= 0)
 					SetProvince(p);
 				return true;
@@ -175,6 +179,8 @@ namespace ElbeNor
 				p.RequireRefresh += OnRequireRefresh;
 				p.ReportError += OnReportError;
 				p.ReportError1 += OnReportError1;
+				// Reading the view loads the page's nib, which connects the outlets Initialize uses.
+				NSView view = ((NSViewController)p).View;
 				p.Initialize();
 			}
 		}

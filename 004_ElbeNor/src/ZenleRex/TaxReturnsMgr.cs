@@ -300,7 +300,7 @@ namespace ZenleRex
 								{
 									// Any error other than a plain open failing with
 									// "not_database" is rethrown to the outer catch.
-									if (!cant_open || !emsg.Equals("not_database"))
+									if (!cant_open || !emsg.Equals(SQLiteDbDriver.NotADatabase))
 										throw;
 								}
 								// ask for pwd
@@ -309,7 +309,7 @@ namespace ZenleRex
 								// The prompt repeats only while the latest open fails with
 								// "not_database". Any other error ends the loop with cant_open
 								// still true.
-								while (emsg.Equals("not_database")) {
+								while (emsg.Equals(SQLiteDbDriver.NotADatabase)) {
 									emsg = String.Empty;
 
 									try {

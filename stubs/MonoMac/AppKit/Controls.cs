@@ -21,6 +21,8 @@ namespace MonoMac.AppKit
 
 		public bool Hidden { get; set; }
 
+		public int Tag { get; set; }
+
 		public Selector Action { get; set; }
 
 		public NSObject Target { get; set; }

@@ -31,8 +31,9 @@ namespace ZenleRex.TaxEngine2014
     /// <summary>
     /// The SQLite return store: a tax file holds the file information (DTINFO), its returns
     /// (XUserNames) and one table per data table, whose rows carry the owner's SIN (TaxIndex) and
-    /// their row number. Mono.Data.Sqlite has no encryption, so the password is kept with the
-    /// driver but not applied to the file.
+    /// their row number. A password given to the driver encrypts the file (Mono.Data.Sqlite's
+    /// Password=, on SQLCipher through the program's Mono.Data.Sqlite.dll.config); a file with none
+    /// stays a plain SQLite file.
     /// </summary>
     public class SQLiteDbDriver
     {
@@ -132,7 +133,7 @@ namespace ZenleRex.TaxEngine2014
             if (isOpen) return;
             try
             {
-                connection = new SqliteConnection("Data Source=" + fileName);
+                connection = new SqliteConnection("Data Source=" + fileName + (password == DefaultPassword ? "" : ";Password=" + password));
                 connection.Open();
                 isOpen = true;
                 tableNames.Clear();
@@ -165,11 +166,14 @@ namespace ZenleRex.TaxEngine2014
                 Close();
                 if (ex.ErrorCode == SQLiteErrorCode.NotADatabase)
                 {
-                    throw new Exception("\r\nCannot open database\r\nPossible cause - another process: \r\n- is accessing the database\r\n- has crashed\r\n");
+                    throw new Exception(NotADatabase);
                 }
                 throw new Exception(ex.Message);
             }
         }
+
+        /// <summary>Message of an open that fails on a file that is encrypted (or no database).</summary>
+        public const string NotADatabase = "\r\nCannot open database\r\nPossible cause - another process: \r\n- is accessing the database\r\n- has crashed\r\n";
 
         public void Close()
         {

@@ -1,0 +1,112 @@
+using System.IO;
+using System.Text;
+using ElbeNor;
+using MonoMac.AppKit;
+using MonoMac.Foundation;
+using Xunit;
+using ZenleRex;
+using ZenleRex.Graphics;
+using ZenleRex.TaxEngine2014;
+
+namespace ElbeNor.Tests
+{
+	/// <summary>The menu commands, the wizard's pages and import, and the entries that reach the return.</summary>
+	[Collection("app")]
+	public class CommandTests
+	{
+		private readonly MacApp _app;
+
+		public CommandTests(MacApp app)
+		{
+			_app = app;
+		}
+
+		private AppDelegate Menu
+		{
+			get { return (AppDelegate)NSApplication.SharedApplication.Delegate; }
+		}
+
+		[Fact]
+		public void Password_EncryptsTheFileAndIsAskedOnOpen()
+		{
+			_app.NewReturn("Hal", "Park", "123456840", TaxFormMacAppStrings.ON);
+			_app.EnterEmploymentIncome(25000.0);
+			string file = _app.SaveAs("hal.sti");
+			_app.Then(w =>
+			{
+				MacApp.Type(MacApp.Outlet<NSSecureTextField>(_app.Window, "_passText1"), "s3cret");
+				MacApp.Type(MacApp.Outlet<NSSecureTextField>(_app.Window, "_passText2"), "s3cret");
+				MacApp.Click(_app.Window, "PassOKClicked:");
+			});
+			MacApp.Click(Menu, "SetPassword:");
+			byte[] head = new byte[15];
+			using (FileStream f = File.OpenRead(file))
+				f.Read(head, 0, head.Length);
+			Assert.NotEqual("SQLite format 3", Encoding.ASCII.GetString(head));
+
+			_app.Window.CloseReturn();
+			_app.Then(panel => ((NSOpenPanel)panel).Url = new NSUrl(file));
+			foreach (string typed in new[] { "wrong", "s3cret" })
+				_app.Then(w =>
+				{
+					MacApp.Type(MacApp.Outlet<NSSecureTextField>(_app.Window, "_passGetText"), typed);
+					MacApp.Click(_app.Window, "PassGetOKClicked:");
+				});
+			MacApp.Click(_app.Window, "ToolBarOpen:");
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Contains("password is invalid", MacApp.Outlet<NSTextField>(_app.Window, "_passGetMsg").StringValue);
+			Assert.Equal("Park", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderLastName));
+			Assert.Equal(25000.0, _app.Engine.GetValue("UserIncome", "Line101"));
+		}
+
+		[Fact]
+		public void Menu_ZoomItemReachesTheWindow()
+		{
+			NSMenuItem item = new NSMenuItem("150%") { Tag = 150, Action = new MonoMac.ObjCRuntime.Selector("Zoom:"), Target = Menu };
+			item.PerformClick(null);
+			Assert.Equal("150", ApplicationStorage.GetProperty(TaxFormMacAppStrings.Zoom));
+			Assert.Equal(150, TaxFormComponent.ScaleFactor);
+			new NSMenuItem("100%") { Tag = 100, Action = item.Action, Target = Menu }.PerformClick(null);
+		}
+
+		[Fact]
+		public void ImportLastYear_CarriesTheTaxpayerAndProvince()
+		{
+			_app.NewReturn("Ida", "Quinn", "123456857", TaxFormMacAppStrings.ON);
+			_app.EnterEmploymentIncome(18000.0);
+			string file = _app.SaveAs("ida.sti");
+			_app.Window.CloseReturn();
+
+			_app.Then(panel => ((NSOpenPanel)panel).Url = new NSUrl(file));
+			_app.Then(w => MacApp.Click(MacApp.Outlet<WizardController>(_app.Window, "_wizardController"), "finishClicked:"));
+			if (_app.Engine.NumberOfReturns() != 0 && !_app.Engine.DataSaved)
+				_app.AnswerAlert(1);	// another return left unsaved: not saved
+			MacApp.Click(_app.Window, "ImportBnt:");
+
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Equal("Quinn", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderLastName));
+			Assert.Equal(123456857, _app.Engine.SIN);
+			Assert.Equal(TaxFormMacAppStrings.ON, _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderTaxClientProvince));
+			Assert.IsType<OntarioTaxProcessor>(MacApp.Outlet<TaxProcessor>(_app.Window, "_taxProcessor"));
+			Assert.Equal(0.0, _app.Engine.GetValue("UserIncome", "Line101"));
+		}
+
+		[Fact]
+		public void Wizard_SpousePageWritesTheSpouseIncome()
+		{
+			_app.NewReturn("Joe", "Kim", "123456865", TaxFormMacAppStrings.ON);
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderMaritalStatus, 0, TaxFormCommon.MarryMarried);
+			_app.Then(w =>
+			{
+				WizardController wizard = (WizardController)MacApp.ControllerOf(w);
+				MacApp.Click(wizard, "nextClicked:");
+				WizardSpouseIncome page = Assert.IsType<WizardSpouseIncome>(wizard.CurrentPage);
+				MacApp.Type(MacApp.Outlet<NSTextField>(page, "_incomeTxt"), "8000");
+				MacApp.Click(wizard, "finishClicked:");
+			});
+			MacApp.Click(_app.Window, "ToolBarWizard:");
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Equal(8000.0, _app.Engine.GetValue(TagType.SpouseReturn, Tag.Wages));
+		}
+	}
+}
