@@ -108,5 +108,30 @@ namespace ElbeNor.Tests
 			Assert.Equal(0, _app.StepsLeft);
 			Assert.Equal(8000.0, _app.Engine.GetValue(TagType.SpouseReturn, Tag.Wages));
 		}
+
+		[Fact]
+		public void CodeList_WritesTheCodeToTheFormCell()
+		{
+			_app.NewReturn("Kay", "Lam", "123456873", TaxFormMacAppStrings.ON);
+			_app.Then(w =>
+			{
+				MacApp.Type(MacApp.Outlet<NSTextField>(MacApp.ControllerOf(w), "_code"), "541510");
+				MacApp.Click(MacApp.ControllerOf(w), "okClicked:");
+			});
+			FormLinkHandler.GotoForm(_app.Window, new TaxFormWinFormComponent { TableName = "T5013", ColumnName = "Naics", Row = 0 }, TaxForm.NAICSCode);
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Equal("541510", _app.Engine.GetString("T5013", "Naics", 0));
+		}
+
+		[Fact]
+		public void T1Links_ShowTheirPage()
+		{
+			_app.NewReturn("Lou", "Moe", "123456881", TaxFormMacAppStrings.ON);
+			NSTabView pages = MacApp.Outlet<NSTabView>(_app.Window, "_t1GeneralTabGroup");
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.FORM_T1D);
+			Assert.Same(pages.Items[3], pages.Selected);
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.FORM_T1A);
+			Assert.Same(pages.Items[0], pages.Selected);
+		}
 	}
 }

@@ -34,6 +34,7 @@ namespace ElbeNor
 
 		public void ShowModal(NSWindow parent)
 		{
+			NSWindow window = Window;	// loads the sheet's nib, which connects _code
 			_code.StringValue = TaxApplication.CurrentEngineManager.GetString(_table, _column, _row);
 			NSApplication.SharedApplication.BeginSheet(Window, parent);
 			NSApplication.SharedApplication.RunModalForWindow(Window);

@@ -2322,9 +2322,9 @@ namespace ElbeNor
         /// <param name="index">Index.</param>
         public void T1Page(int index)
         {
-            // index is one-based: 1 selects the first T1 tab.
+            // index counts from 0, as the form links pass it: 0 selects the first T1 tab (T1 A).
             _mainTabGroup.Select(_t1TabView);
-            NSTabViewItem tab = _t1GeneralTabGroup.Items[index - 1];
+            NSTabViewItem tab = _t1GeneralTabGroup.Items[index];
             if (tab != null)
                 _t1GeneralTabGroup.Select(tab);
         }
