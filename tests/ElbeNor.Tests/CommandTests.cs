@@ -133,5 +133,16 @@ namespace ElbeNor.Tests
 			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.FORM_T1A);
 			Assert.Same(pages.Items[0], pages.Selected);
 		}
+
+		[Fact]
+		public void Validate_ListsEachMessageOnItsLine()
+		{
+			_app.NewReturn("May", "Ness", "123456899", TaxFormMacAppStrings.ON);
+			MacApp.Click(_app.Window, "ToolBarValidate:");
+			string text = MacApp.Outlet<NSTextView>(_app.Window, "_messagesTextView").TextStorage.Value;
+			// No mailing address: the NETFILE checks list errors, each on a line of its own.
+			Assert.StartsWith(TaxEngineNLS.ErrorMessage(MSGID.MSG_ERRORS) + "\n- ", text);
+			Assert.DoesNotContain("ErrorText2", text);
+		}
 	}
 }

@@ -3,7 +3,8 @@ namespace ZenleRex.Graphics
 	/// <summary>
 	/// Names the Mac front end shares: province values of the return header and province symbols,
 	/// setting keys, form and slip names, image resource names and the keys of its messages and labels.
-	/// A message or label key is its own name (its text is not in this tree).
+	/// A message or label key is its own name (its text is not in this tree), but for the texts the
+	/// program writes itself (ErrorText2).
 	/// </summary>
 	public static class TaxFormMacAppStrings
 	{
@@ -31,7 +32,8 @@ namespace ZenleRex.Graphics
 		public const string DependButton = "DependButton";
 		public const string DependPng = "Depend.png";
 		public const string DoYouWantReminder = "DoYouWantReminder";
-		public const string ErrorText2 = "ErrorText2";
+		/// <summary>What starts each message line of the Validate sheet: a new line and a dash.</summary>
+		public const string ErrorText2 = "\n- ";
 		public const string ErrorTitle = "ErrorTitle";
 		public const string ErrorTitleFr = "ErrorTitleFr";
 		public const string FacebookBntPng = "FacebookBnt.png";
