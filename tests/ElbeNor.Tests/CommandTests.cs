@@ -144,5 +144,18 @@ namespace ElbeNor.Tests
 			Assert.StartsWith(TaxEngineNLS.ErrorMessage(MSGID.MSG_ERRORS) + "\n- ", text);
 			Assert.DoesNotContain("ErrorText2", text);
 		}
+
+		[Fact]
+		public void Tslips_ShowTheTableTheEngineReads()
+		{
+			_app.NewReturn("Ned", "Oak", "123456907", TaxFormMacAppStrings.ON);
+			MacApp.Click(_app.Window, "TslipButton:", new NSButton { Tag = 5 });	// T4RSP
+			TaxFormPage page = MacApp.Outlet<TaxFormScrollableCanves>(_app.Window, "panel").Pages[0];
+			foreach (TaxFormWinFormComponent field in page.Components)
+				if (field.ColumnName == A.FI.M(13083))	// income tax deducted
+					_app.Engine.SetData(field.TableName, field.ColumnName, field.Row, 500.0);
+			FormRefresher.RefreshAll();
+			Assert.Equal(500.0, _app.Engine.GetValue("UserTaxResult", "Line437"));
+		}
 	}
 }

@@ -99,10 +99,10 @@ namespace ElbeNor.Tests
 			return ((NSWindow)window).WindowController;
 		}
 
-		/// <summary>Sends an action (a click on a button or menu item connected to it).</summary>
-		public static void Click(NSObject target, string selector)
+		/// <summary>Sends an action (a click on a button or menu item connected to it, the sender).</summary>
+		public static void Click(NSObject target, string selector, NSObject sender = null)
 		{
-			Assert.True(NSApplication.SharedApplication.SendAction(new Selector(selector), target, null), selector);
+			Assert.True(NSApplication.SharedApplication.SendAction(new Selector(selector), target, sender), selector);
 		}
 
 		public static void Type(NSTextField field, string text)

@@ -11,13 +11,17 @@ namespace ZenleRex
 	/// </summary>
 	public static class TSlipDefinitions
 	{
-		/// <summary>Federal slips shown and printed, with their tables.</summary>
+		/// <summary>
+		/// Federal slips shown and printed, with the tables the engine reads them from (T1OP: the T4
+		/// slip; R62OP: RC62). The engine reads T5008 slips from "t5008data", a table the schema
+		/// lacks, so that slip has no form.
+		/// </summary>
 		private static readonly string[,] Federal =
 		{
-			{ TaxFormMacAppStrings.TslipT1OP, "T1OP" },
+			{ TaxFormMacAppStrings.TslipT1OP, "T4" },
 			{ TaxFormMacAppStrings.TslipT3, "UserT3" },
 			{ TaxFormMacAppStrings.TslipT5013, "T5013" },
-			{ TaxFormMacAppStrings.TslipT4PS, "T4PS" },
+			{ TaxFormMacAppStrings.TslipT4PS, "UserT4PS" },
 			{ TaxFormMacAppStrings.TslipT4A, "UserT4A" },
 			{ TaxFormMacAppStrings.TslipT4ASCP, "T4ARCA" },
 			{ TaxFormMacAppStrings.TslipT4AOAS, "UserT4AOAS" },
@@ -26,11 +30,11 @@ namespace ZenleRex
 			{ TaxFormMacAppStrings.TslipT4AOASourcePage2, "UserT4AOAS" },
 			{ TaxFormMacAppStrings.TslipT4AOASourcePage3, "UserT4AOAS" },
 			{ TaxFormMacAppStrings.TslipT4EDA, "UserT4E" },
-			{ TaxFormMacAppStrings.TslipT4RSP, "T4RSP" },
-			{ TaxFormMacAppStrings.TslipT4RIFSummary, "T4RIF" },
+			{ TaxFormMacAppStrings.TslipT4RSP, "UserT4RSP" },
+			{ TaxFormMacAppStrings.TslipT4RIFSummary, "UserT4RIF" },
 			{ TaxFormMacAppStrings.TslipT5007, "UserT5007" },
 			{ TaxFormMacAppStrings.TslipT5008, "T5008" },
-			{ TaxFormMacAppStrings.TslipR62OP, "R62OP" },
+			{ TaxFormMacAppStrings.TslipR62OP, "RC62" },
 			{ TaxFormMacAppStrings.TslipBankingT5, "T5" },
 		};
 
