@@ -157,5 +157,33 @@ namespace ElbeNor.Tests
 			FormRefresher.RefreshAll();
 			Assert.Equal(500.0, _app.Engine.GetValue("UserTaxResult", "Line437"));
 		}
+
+		[Fact]
+		public void EntryLinks_WriteWhereTheEngineReads()
+		{
+			_app.NewReturn("Ola", "Park", "123456915", TaxFormMacAppStrings.ON);
+			_app.EnterEmploymentIncome(40000.0);
+			double tax = _app.Engine.GetValue("UserTaxResult", "Line485");
+			_app.Then(w =>
+			{
+				GenericDialog dialog = (GenericDialog)MacApp.ControllerOf(w);
+				MacApp.Type(MacApp.Outlet<NSTextField>(MacApp.Outlet<MedicalExpense>(dialog, "_client"), "_amount"), "3000");
+				MacApp.Click(dialog, "okClicked:");
+			});
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.MedicalExpense);
+			_app.Then(w =>
+			{
+				AdditionInfo sheet = (AdditionInfo)MacApp.ControllerOf(w);
+				MacApp.Type(sheet.Fields[0], "1000");
+				MacApp.Click(sheet, "okClicked:");
+			});
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.FS3ForLine207);
+			FormRefresher.RefreshAll();
+
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Equal(3000.0, _app.Engine.GetValue("UserFederalTax", "Line330"));
+			Assert.Equal(1000.0, _app.Engine.GetValue("UserNetIncome", "Line207"));
+			Assert.True(_app.Engine.GetValue("UserTaxResult", "Line485") < tax);
+		}
 	}
 }

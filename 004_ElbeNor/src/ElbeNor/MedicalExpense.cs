@@ -11,9 +11,12 @@ namespace ElbeNor
 	[Register("MedicalExpense")]
 	public class MedicalExpense : NSViewController, DataInfoInterface
 	{
-		/// <summary>Table and column of the medical expenses claimed.</summary>
-		public const string Table = "Medical";
-		public const string Column = "Amount";
+		/// <summary>
+		/// Table and column of the medical expenses claimed: an amount the engine adds to line 330
+		/// as it is (the capped attendant, van and moving amounts and the detail list are apart).
+		/// </summary>
+		public const string Table = "UserFederalTax";
+		public const string Column = "Line330_D";
 
 		[Outlet]
 		NSTextField _amount { get; set; }

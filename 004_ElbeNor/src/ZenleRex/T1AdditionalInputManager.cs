@@ -9,7 +9,9 @@ namespace ZenleRex
 	/// <summary>
 	/// Asks the amounts a form line needs beside the form. Each Show_ call hands the window a table of
 	/// fields, one row each: { label key, table, column, row }. The window (MainWindow) shows them in
-	/// an AdditionInfo sheet, which writes the answers back to the engine.
+	/// an AdditionInfo sheet, which writes the answers back to the engine. The lines 104 (foreign
+	/// employment income), 207, 232 and the T778 earned income go to the input columns the engine adds
+	/// into those lines (UserT1Line104.W, UserNetIncome.D and Line232_10, UserT778.LineB6_3).
 	/// </summary>
 	public static class T1AdditionalInputManager
 	{
@@ -51,7 +53,7 @@ namespace ZenleRex
 		}
 
 		public static void Show_SpouceInc() { Show(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderSpouseIncome); }
-		public static void Show_ForeignInc() { ShowSide(T1.ID, "Line104F", 0); }
+		public static void Show_ForeignInc() { ShowSide("UserT1Line104", "W", 0); }
 		public static void Show_ForeignBInc() { ShowSide(T1.ID, "Line135F", 0); }
 		public static void Show_BusInc(int row) { Show("T2124", "Line135", row); }
 		public static void Show_L8230(int row) { Show("T2124", "L8230", row); }
@@ -59,7 +61,7 @@ namespace ZenleRex
 		public static void Show_TP128L346(int row) { Show("TP128", "Line346", row); }
 		public static void Show_T936Line11() { Show("T936", "Line11"); }
 		public static void Show_T936Line12() { Show("T936", "Line12"); }
-		public static void Show_T778EarnedIncome() { Show("T778", "EarnedIncome"); }
+		public static void Show_T778EarnedIncome() { Show("UserT778", "LineB6_3"); }
 		public static void Show_T777_Line25() { Show("T777", "Line25"); }
 		public static void Show_T1163_L9896() { Show("T1163", "L9896"); }
 		public static void Show_T1032LineM() { Show("T1032", "LineM"); }
@@ -68,9 +70,9 @@ namespace ZenleRex
 		public static void Show_Netfile5347() { Show(T1.ID, "Line5347"); }
 		public static void Show_LoggingInc() { Show("TP1", "LoggingInc"); }
 		public static void Show_Line129() { Show(T1.ID, "Line129"); }
-		public static void Show_Line207() { Show(T1.ID, "Line207"); }
+		public static void Show_Line207() { Show("UserNetIncome", "D"); }
 		public static void Show_Line212() { Show(T1.ID, "Line212"); }
-		public static void Show_Line232() { Show(T1.ID, "Line232"); }
+		public static void Show_Line232() { Show("UserNetIncome", "Line232_10"); }
 		public static void Show_Line249() { Show(T1.ID, "Line249"); }
 		public static void Show_Line251() { Show(T1.ID, "Line251"); }
 		public static void Show_Line252() { Show(T1.ID, "Line252"); }
