@@ -185,5 +185,22 @@ namespace ElbeNor.Tests
 			Assert.Equal(1000.0, _app.Engine.GetValue("UserNetIncome", "Line207"));
 			Assert.True(_app.Engine.GetValue("UserTaxResult", "Line485") < tax);
 		}
+
+		[Fact]
+		public void FormLinks_AddTheirFormsAndUnusedOnesClose()
+		{
+			_app.NewReturn("Pat", "Quay", "123456923", TaxFormMacAppStrings.ON);
+			ZenleRex.Forms.ZenleRexForms federal = MacApp.Outlet<ZenleRex.Forms.ZenleRexForms>(_app.Window, "_federalForms");
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.T777Form);
+			FormLinkHandler.GotoForm(_app.Window, new TaxFormBaseButton { ColumnName = "T2" }, TaxForm.T1135AT);
+			Assert.True(federal.FindForm("T777").loaded);
+			Assert.True(federal.FindForm("t1135s_2").loaded);
+
+			// The T1135 part 2 page writes T1135_AT2; nothing was entered on the T777.
+			_app.Engine.SetData("T1135_AT2", "Desc", 0, "Shares");
+			MacApp.Click(Menu, "CloseUnusedForms:");
+			Assert.False(federal.FindForm("T777").loaded);
+			Assert.True(federal.FindForm("t1135s_2").loaded);
+		}
 	}
 }

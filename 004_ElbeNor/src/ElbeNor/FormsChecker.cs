@@ -7,7 +7,8 @@ namespace ElbeNor
 {
 	/// <summary>
 	/// Opens the forms of the return that hold data and closes the removable ones that hold none. A
-	/// form's data is the table of its name.
+	/// form's data is the engine table its page writes: T1135_AT1 to T1135_AT7 for the T1135
+	/// attachment forms, else the table of its name.
 	/// </summary>
 	public class FormsChecker
 	{
@@ -26,7 +27,7 @@ namespace ElbeNor
 		/// <summary>True when a row of the form's table holds a value.</summary>
 		public bool IsUsed(ZenleRexForm form)
 		{
-			DataTable t = Engine.FindTable(form.name);
+			DataTable t = Engine.FindTable(form is ZenleRexT1135AttachForm ? "T1135_AT" + form.name.Substring(form.name.IndexOf('_') + 1) : form.name);
 			if (t == null)
 				return false;
 			foreach (DataRow row in t.Rows)

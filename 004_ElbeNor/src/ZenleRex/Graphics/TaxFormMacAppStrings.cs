@@ -112,7 +112,8 @@ namespace ZenleRex.Graphics
 		public const string Schedule1Form = "T776";
 		public const string Schedule21Form = "S21";
 		public const string Schedule2Form = "T777";
-		public const string Schedule30Form = "T1135";
+		/// <summary>Name of the T1135 attachment forms before their part number (t1135s_1 to t1135s_7).</summary>
+		public const string Schedule30Form = "t1135s_";
 		public const string Schedule34Form = "T2124";
 		public const string Schedule34Form1 = "T2124_1";
 		public const string Schedule34Form2 = "T2124_2";
