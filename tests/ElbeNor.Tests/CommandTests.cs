@@ -202,5 +202,22 @@ namespace ElbeNor.Tests
 			Assert.False(federal.FindForm("T777").loaded);
 			Assert.True(federal.FindForm("t1135s_2").loaded);
 		}
+
+		[Fact]
+		public void RrspSheet_AddsTheContributionToTheDetailsTheEngineReads()
+		{
+			_app.NewReturn("Quin", "Reed", "123456931", TaxFormMacAppStrings.ON);
+			int rows = _app.Engine.RowCount("RRSP1Details");
+			_app.Then(w =>
+			{
+				RRSPWindow sheet = (RRSPWindow)MacApp.ControllerOf(w);
+				MacApp.Type(MacApp.Outlet<NSTextField>(sheet, "_amount"), "5000");
+				MacApp.Click(sheet, "addClicked:");
+				MacApp.Click(sheet, "okClicked:");
+			});
+			MacApp.Click(_app.Window, "ToolBarRRSP:");
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Equal(rows + 1, _app.Engine.RowCount("RRSP1Details"));
+		}
 	}
 }

@@ -1,46 +1,21 @@
 using System;
 using MonoMac.Foundation;
-using MonoMac.AppKit;
 
 namespace ElbeNor
 {
 	/// <summary>
-	/// Sheet of the CharitableDonations window: shown over the editor until OK or Cancel ends it.
+	/// Sheet of the charitable donations: one row of S9Details per receipt, which the engine sums into
+	/// Schedule 9.
 	/// </summary>
 	[Register("CharitableDonations")]
-	public class CharitableDonations : NSWindowController
+	public class CharitableDonations : EditAmountList
 	{
 		public CharitableDonations(IntPtr handle) : base(handle)
 		{
 		}
 
-		public CharitableDonations() : base("CharitableDonations")
+		public CharitableDonations() : base("CharitableDonations", "S9Details")
 		{
-		}
-
-		public void ShowModal(NSWindow parent)
-		{
-			NSApplication.SharedApplication.BeginSheet(Window, parent);
-			NSApplication.SharedApplication.RunModalForWindow(Window);
-		}
-
-		[Action("okClicked:")]
-		void OkClicked(NSObject sender)
-		{
-			Close(sender);
-		}
-
-		[Action("cancelClicked:")]
-		void CancelClicked(NSObject sender)
-		{
-			Close(sender);
-		}
-
-		private void Close(NSObject sender)
-		{
-			NSApplication.SharedApplication.StopModal();
-			NSApplication.SharedApplication.EndSheet(Window);
-			Window.OrderOut(sender);
 		}
 	}
 }

@@ -8,7 +8,8 @@ namespace ElbeNor
 {
 	/// <summary>
 	/// Sheet listing the rows of a detail table of the return (one amount each): rows can be added
-	/// and removed when the list is editable. ShowModal is true when the sheet ended with OK.
+	/// (with the amount typed) and removed when the list is editable. ShowModal is true when the
+	/// sheet ended with OK. The amount goes to the column the engine sums in a detail table.
 	/// </summary>
 	[Register("EditAmountList")]
 	public class EditAmountList : NSWindowController
@@ -17,8 +18,14 @@ namespace ElbeNor
 		private readonly bool _editable;
 		private bool _ok;
 
+		/// <summary>Column of a detail row's amount, the one the engine's detail sums read.</summary>
+		private static readonly string AmountColumn = global::A.FI.M(29875);
+
 		[Outlet]
 		NSTableView _amountList { get; set; }
+
+		[Outlet]
+		NSTextField _amount { get; set; }
 
 		public EditAmountList(IntPtr handle) : base(handle)
 		{
@@ -28,6 +35,13 @@ namespace ElbeNor
 		{
 			_table = table;
 			_editable = editable;
+		}
+
+		/// <summary>A sheet of its own nib over the rows of a detail table.</summary>
+		protected EditAmountList(string nibName, string table) : base(nibName)
+		{
+			_table = table;
+			_editable = true;
 		}
 
 		public override void WindowDidLoad()
@@ -44,6 +58,7 @@ namespace ElbeNor
 		public bool ShowModal(NSWindow parent)
 		{
 			_ok = false;
+			NSWindow window = Window;	// loads the nib, which connects the list
 			_amountList.ReloadData();
 			NSApplication.SharedApplication.BeginSheet(Window, parent);
 			NSApplication.SharedApplication.RunModalForWindow(Window);
@@ -55,7 +70,9 @@ namespace ElbeNor
 		{
 			if (_editable)
 			{
-				TaxApplication.CurrentEngineManager.AddRow(_table);
+				TaxEngineManager mgr = TaxApplication.CurrentEngineManager;
+				mgr.SetData(_table, AmountColumn, mgr.AddRow(_table), AdditionInfo.ConvertToDouble(_amount.StringValue));
+				mgr.RefreshTable(_table);
 				_amountList.ReloadData();
 			}
 		}

@@ -1,46 +1,21 @@
 using System;
 using MonoMac.Foundation;
-using MonoMac.AppKit;
 
 namespace ElbeNor
 {
 	/// <summary>
-	/// Sheet of the T1Line104 window: shown over the editor until OK or Cancel ends it.
+	/// Sheet of the other employment income of line 104: one row of L104Details per amount, which the
+	/// engine adds into line 104.
 	/// </summary>
 	[Register("T1Line104")]
-	public class T1Line104 : NSWindowController
+	public class T1Line104 : EditAmountList
 	{
 		public T1Line104(IntPtr handle) : base(handle)
 		{
 		}
 
-		public T1Line104() : base("T1Line104")
+		public T1Line104() : base("T1Line104", "L104Details")
 		{
-		}
-
-		public void ShowModal(NSWindow parent)
-		{
-			NSApplication.SharedApplication.BeginSheet(Window, parent);
-			NSApplication.SharedApplication.RunModalForWindow(Window);
-		}
-
-		[Action("okClicked:")]
-		void OkClicked(NSObject sender)
-		{
-			Close(sender);
-		}
-
-		[Action("cancelClicked:")]
-		void CancelClicked(NSObject sender)
-		{
-			Close(sender);
-		}
-
-		private void Close(NSObject sender)
-		{
-			NSApplication.SharedApplication.StopModal();
-			NSApplication.SharedApplication.EndSheet(Window);
-			Window.OrderOut(sender);
 		}
 	}
 }

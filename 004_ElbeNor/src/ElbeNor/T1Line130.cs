@@ -1,46 +1,21 @@
 using System;
 using MonoMac.Foundation;
-using MonoMac.AppKit;
 
 namespace ElbeNor
 {
 	/// <summary>
-	/// Sheet of the T1Line130 window: shown over the editor until OK or Cancel ends it.
+	/// Sheet of the other income of line 130: one row of L130Details per amount, which the engine adds
+	/// into line 130.
 	/// </summary>
 	[Register("T1Line130")]
-	public class T1Line130 : NSWindowController
+	public class T1Line130 : EditAmountList
 	{
 		public T1Line130(IntPtr handle) : base(handle)
 		{
 		}
 
-		public T1Line130() : base("T1Line130")
+		public T1Line130() : base("T1Line130", "L130Details")
 		{
-		}
-
-		public void ShowModal(NSWindow parent)
-		{
-			NSApplication.SharedApplication.BeginSheet(Window, parent);
-			NSApplication.SharedApplication.RunModalForWindow(Window);
-		}
-
-		[Action("okClicked:")]
-		void OkClicked(NSObject sender)
-		{
-			Close(sender);
-		}
-
-		[Action("cancelClicked:")]
-		void CancelClicked(NSObject sender)
-		{
-			Close(sender);
-		}
-
-		private void Close(NSObject sender)
-		{
-			NSApplication.SharedApplication.StopModal();
-			NSApplication.SharedApplication.EndSheet(Window);
-			Window.OrderOut(sender);
 		}
 	}
 }
