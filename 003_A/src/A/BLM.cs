@@ -27,6 +27,11 @@ namespace A {
       Y = 32,
       YO = 33,
       _ = 34,
-      _2012 = 35
+      _2012 = 35,
+      E = 36,
+      Elite = 37,
+      ReferenceFormsLibrary = 38,
+      Trial = 39,
+      label = 40
    }
 }

@@ -5,6 +5,8 @@ using System.ComponentModel;
 
 namespace A
 {
+	using ProductVariation = global::A.BLM;
+
 	/// <summary>
 	/// User control to hold multiple data values.
 	/// </summary>

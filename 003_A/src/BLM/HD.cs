@@ -3,10 +3,11 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using BLM;
-using FormsManager;
+using A;
 
 namespace BLM
 {
+using BLMLangid = A.BLM;
     /// <summary>
     /// Summary description for HD.
     /// </summary>
@@ -14,7 +15,7 @@ namespace BLM
     {
         #region Windows Form Designer generated code
         private System.ComponentModel.IContainer components;
-        private FormsManager.FR groupBox1;
+        private FR groupBox1;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.GroupBox groupBox3;
         private System.Windows.Forms.RadioButton radioButton2;
@@ -103,7 +104,7 @@ namespace BLM
         /// </summary>
         private void InitializeComponent()
         {
-            this.groupBox1 = new FormsManager.FR();
+            this.groupBox1 = new FR();
             this.label1 = new System.Windows.Forms.Label();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
             this.radioButton2 = new System.Windows.Forms.RadioButton();

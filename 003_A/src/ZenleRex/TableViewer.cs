@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 namespace ZenleRex
 {
+    using A;
+    using BLM = global::A.BLM;
     /// <summary>
     /// Provides an environment for working with a ZenleRex table, and its label component if&#xD;
     /// it&apos;s a Panel-structure table.
