@@ -40,6 +40,8 @@ namespace A {
       public DLM ZE { get; set; }
       /// <summary>The coupled return itself.</summary>
       public HRM FY { get { return BY == -1 ? null : JRM.DY(BY); } }
+      /// <summary>Set while a form of the return is shown for the first time: its pages fill their defaults then.</summary>
+      public bool InitialForm { get; set; }
 
       private DataTable Table(string form) {
          DataTable table = data.Tables[form];

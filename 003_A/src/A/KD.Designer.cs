@@ -30,8 +30,8 @@ namespace A
 			InitializeComponent();
 			#region Initialize Variables
 			locHRM_Data = locData;
-			checkBox194.Checked = (locHRM_Data.LoadStringData("XDData","ADVISORCH_CHOOSE").Equals("X"));
-			textBox284.Text = locHRM_Data.LoadStringData("XDData","MICRO_COMP").ToString();
+			checkBox194.Checked = (locHRM_Data.HA("XDData","ADVISORCH_CHOOSE").Equals("X"));
+			textBox284.Text = locHRM_Data.HA("XDData","MICRO_COMP").ToString();
 			if(!locHRM_Data.InitialForm)
 			{
 				textBox284.Enabled=false;
@@ -40,7 +40,7 @@ namespace A
 			{
 				if(!checkBox194.Checked)
 				{
-					if(locHRM_Data.LoadRawData("XDData","ADVISORCH_CHOOSE").Length ==0)
+					if(locHRM_Data.HA("XDData","ADVISORCH_CHOOSE").Length ==0)
 						checkBox194.Checked = true;
 				}
 			}
@@ -160,7 +160,7 @@ namespace A
 				return;
 			}
 			// we now know which CTextBox we are working with
-			if (SG.IsNumeric(TempBox.Text, e.KeyChar))
+			if (SG.C(TempBox.Text, e.KeyChar))
 			{
 				e.Handled = false;
 			}
@@ -174,11 +174,11 @@ namespace A
 		{
 			if(checkBox194.Checked)
 			{
-				locHRM_Data.SaveData("XDData","ADVISORCH_CHOOSE","X");
+				locHRM_Data.HP("XDData","ADVISORCH_CHOOSE","X");
 			}
 			else
 			{
-				locHRM_Data.SaveData("XDData","ADVISORCH_CHOOSE","");
+				locHRM_Data.HP("XDData","ADVISORCH_CHOOSE","");
 			}
 		}
 
@@ -186,10 +186,10 @@ namespace A
 		{
 			if(textBox284.Text.Length != 0)
 			{
-				locHRM_Data.SaveData("XDData","MICRO_COMP",SG.ToDecimal(textBox284.Text));
+				locHRM_Data.HP("XDData","MICRO_COMP",SG.W(textBox284.Text));
 			}
 			else
-				locHRM_Data.SaveData("XDData","MICRO_COMP",0.00);
+				locHRM_Data.HP("XDData","MICRO_COMP",0.00);
 		}
 		#endregion
 

@@ -3,5 +3,7 @@
 // what is set, methods do nothing and give empty results (see 003_A in the README).
 namespace A {
    public static partial class LRM {
+      /// <summary>Number of language libraries loaded (0: none; the pages keep their designer captions).</summary>
+      public static int ActiveTraditions { get; set; }
    }
 }

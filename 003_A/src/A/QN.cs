@@ -17,5 +17,12 @@ namespace A {
       public static event A.QN.VN A;
       public static event A.QN.KN M;
       public static System.Collections.Generic.Dictionary<string, A.DLM> U { get; } = new System.Collections.Generic.Dictionary<string, A.DLM>();
+      /// <summary>Adds a store to the open stores (U, by its name UE) and tells the listeners (M).</summary>
+      public static void YE(A.DLM driver) {
+         U[driver.UE] = driver;
+         if (M != null) {
+            M(driver);
+         }
+      }
    }
 }

@@ -57,15 +57,15 @@ namespace A
 			}
 			else
 			{
-				checkBox91.Checked = (locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_HARDSHIP_16").Equals("X"));
-				checkBox92.Checked = (locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_HARDSHIP_17").Equals("X"));
-				checkBox93.Checked = (locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_HARDSHIP_18").Equals("X"));
+				checkBox91.Checked = (locHRM_Data.HA("STDData","IDGROUP1_SD_HARDSHIP_16").Equals("X"));
+				checkBox92.Checked = (locHRM_Data.HA("STDData","IDGROUP1_SD_HARDSHIP_17").Equals("X"));
+				checkBox93.Checked = (locHRM_Data.HA("STDData","IDGROUP1_SD_HARDSHIP_18").Equals("X"));
 			}
-			checkBox90.Checked = (locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_HARDSHIP_KTECH").Equals("X"));
+			checkBox90.Checked = (locHRM_Data.HA("STDData","IDGROUP1_SD_HARDSHIP_KTECH").Equals("X"));
 
-			textBox456.Text = locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_HARDSHIP_115").ToString();
-			textBox125.Text = locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_OUT_OF_POCKET").ToString();
-			textBox127.Text = locHRM_Data.LoadStringData("STDData","IDGROUP1_SD_OUT_OF_POCKET_100").ToString();
+			textBox456.Text = locHRM_Data.HA("STDData","IDGROUP1_SD_HARDSHIP_115").ToString();
+			textBox125.Text = locHRM_Data.HA("STDData","IDGROUP1_SD_OUT_OF_POCKET").ToString();
+			textBox127.Text = locHRM_Data.HA("STDData","IDGROUP1_SD_OUT_OF_POCKET_100").ToString();
 			#endregion
 
 			Resynchronize();
@@ -376,7 +376,7 @@ namespace A
 				return;
 			}
 			// we now know which CTextBox we are working with
-			if (SG.IsNumeric(TempBox.Text, e.KeyChar))
+			if (SG.C(TempBox.Text, e.KeyChar))
 			{
 				e.Handled = false;
 			}
@@ -390,12 +390,12 @@ namespace A
 			if(checkBox90.Checked)
 			{
 				textBox27.Text = "X";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_KTECH","X");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_KTECH","X");
 			}
 			else
 			{
 				textBox27.Text = "";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_KTECH","");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_KTECH","");
 			}
 		}
 
@@ -404,12 +404,12 @@ namespace A
 			if(checkBox91.Checked)
 			{
 				textBox126.Text = "X";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_16","X");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_16","X");
 			}
 			else
 			{
 				textBox126.Text = "";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_16","");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_16","");
 			}
 		}
 
@@ -417,30 +417,30 @@ namespace A
 		{
 			if(textBox456.Text.Length != 0)
 			{
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_115",SG.ToDecimal(textBox456.Text));
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_115",SG.W(textBox456.Text));
 			}
 			else
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_115",0.00);
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_115",0.00);
 		}
 
 		private void textBox125_TextChanged(object sender, System.EventArgs e)
 		{
 			if(textBox125.Text.Length != 0)
 			{
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_OUT_OF_POCKET",SG.ToDecimal(textBox125.Text));
+				locHRM_Data.HP("STDData","IDGROUP1_SD_OUT_OF_POCKET",SG.W(textBox125.Text));
 			}
 			else
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_OUT_OF_POCKET",0.00);
+				locHRM_Data.HP("STDData","IDGROUP1_SD_OUT_OF_POCKET",0.00);
 		}
 
 		private void textBox127_TextChanged(object sender, System.EventArgs e)
 		{
 			if(textBox127.Text.Length != 0)
 			{
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_OUT_OF_POCKET_100",SG.ToDecimal(textBox127.Text));
+				locHRM_Data.HP("STDData","IDGROUP1_SD_OUT_OF_POCKET_100",SG.W(textBox127.Text));
 			}
 			else
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_OUT_OF_POCKET_100",0.00);
+				locHRM_Data.HP("STDData","IDGROUP1_SD_OUT_OF_POCKET_100",0.00);
 		}
 
 		private void checkBox93_CheckedChanged(object sender, System.EventArgs e)
@@ -448,12 +448,12 @@ namespace A
 			if(checkBox93.Checked)
 			{
 				textBox129.Text = "X";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_18","X");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_18","X");
 			}
 			else
 			{
 				textBox129.Text = "";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_18","");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_18","");
 			}
 		}
 
@@ -462,12 +462,12 @@ namespace A
 			if(checkBox92.Checked)
 			{
 				textBox128.Text = "X";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_17","X");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_17","X");
 			}
 			else
 			{
 				textBox128.Text = "";
-				locHRM_Data.SaveData("STDData","IDGROUP1_SD_HARDSHIP_17","");
+				locHRM_Data.HP("STDData","IDGROUP1_SD_HARDSHIP_17","");
 			}
 		}
 		#endregion

@@ -28,12 +28,12 @@ namespace A
 			InitializeComponent();
 			#region Initialize Variables
 			locHRM_Data = locData;
-			checkBox194.Checked = (locHRM_Data.LoadStringData("XDData","ADVISORCH_CHOOSE").Equals("X"));
+			checkBox194.Checked = (locHRM_Data.HA("XDData","ADVISORCH_CHOOSE").Equals("X"));
 			if(locHRM_Data.InitialForm)
 			{
 				if(!checkBox194.Checked)
 				{
-					if(locHRM_Data.LoadRawData("XDData","ADVISORCH_CHOOSE").Length ==0)
+					if(locHRM_Data.HA("XDData","ADVISORCH_CHOOSE").Length ==0)
 						checkBox194.Checked = true;
 				}
 			}
@@ -129,7 +129,7 @@ namespace A
 				return;
 			}
 			// we now know which CTextBox we are working with
-			if (SG.IsNumeric(TempBox.Text, e.KeyChar))
+			if (SG.C(TempBox.Text, e.KeyChar))
 			{
 				e.Handled = false;
 			}
@@ -143,11 +143,11 @@ namespace A
 		{
 			if(checkBox194.Checked)
 			{
-				locHRM_Data.SaveData("XDData","ADVISORCH_CHOOSE","X");
+				locHRM_Data.HP("XDData","ADVISORCH_CHOOSE","X");
 			}
 			else
 			{
-				locHRM_Data.SaveData("XDData","ADVISORCH_CHOOSE","");
+				locHRM_Data.HP("XDData","ADVISORCH_CHOOSE","");
 			}
 		}
 		#endregion

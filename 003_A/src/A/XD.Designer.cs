@@ -30,8 +30,8 @@ namespace A
 			InitializeComponent();
 			#region Initialize Variables
 			locHRM_Data = locData;
-			checkBox194.Checked = (locHRM_Data.LoadStringData("XDData","ADVISORCH_CHOOSE").Equals("X"));
-			textBox183.Text = locHRM_Data.LoadStringData("XDData","NUMADVISORCH").ToString();
+			checkBox194.Checked = (locHRM_Data.HA("XDData","ADVISORCH_CHOOSE").Equals("X"));
+			textBox183.Text = locHRM_Data.HA("XDData","NUMADVISORCH").ToString();
 			if(!locHRM_Data.InitialForm)
 			{
 				textBox183.Enabled=false;
@@ -40,7 +40,7 @@ namespace A
 			{
 				if(!checkBox194.Checked)
 				{
-					if(locHRM_Data.LoadRawData("XDData","ADVISORCH_CHOOSE").Length ==0)
+					if(locHRM_Data.HA("XDData","ADVISORCH_CHOOSE").Length ==0)
 						checkBox194.Checked = true;
 				}
 			}
@@ -162,7 +162,7 @@ namespace A
 				return;
 			}
 			// we now know which CTextBox we are working with
-			if (SG.IsNumeric(TempBox.Text, e.KeyChar))
+			if (SG.C(TempBox.Text, e.KeyChar))
 			{
 				e.Handled = false;
 			}
@@ -176,11 +176,11 @@ namespace A
 		{
 			if(checkBox194.Checked)
 			{
-				locHRM_Data.SaveData("XDData","ADVISORCH_CHOOSE","X");
+				locHRM_Data.HP("XDData","ADVISORCH_CHOOSE","X");
 			}
 			else
 			{
-				locHRM_Data.SaveData("XDData","ADVISORCH_CHOOSE","");
+				locHRM_Data.HP("XDData","ADVISORCH_CHOOSE","");
 			}
 		}
 
@@ -188,10 +188,10 @@ namespace A
 		{
 			if(textBox183.Text.Length != 0)
 			{
-				locHRM_Data.SaveData("XDData","NUMADVISORCH",SG.ToDecimal(textBox183.Text));
+				locHRM_Data.HP("XDData","NUMADVISORCH",SG.W(textBox183.Text));
 			}
 			else
-				locHRM_Data.SaveData("XDData","NUMADVISORCH",0.00);
+				locHRM_Data.HP("XDData","NUMADVISORCH",0.00);
 		}
 		#endregion
 
