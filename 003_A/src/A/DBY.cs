@@ -22,6 +22,7 @@ namespace A {
       SecDef12 = 30,
       TooManyExpenses = 31,
       UDS = 32,
-      WQ = 33
+      WQ = 33,
+      STR_F1040_SCHED_8812_TABLE_NO_NAME = 34
    }
 }

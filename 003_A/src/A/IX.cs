@@ -10,5 +10,13 @@ namespace A {
       public void VE(A.HRM currentData, string[,] schema, System.Drawing.Point _p, int height, bool p4) {
       }
       public string JE { get; set; } = "";
+      /// <summary>The text shown for a stored value: stored and shown alike, without surrounding blanks.</summary>
+      public static string RE(string stored) {
+         return stored.Trim();
+      }
+      /// <summary>The value stored for a shown text (see RE).</summary>
+      public static string QE(string shown) {
+         return shown.Trim();
+      }
    }
 }
