@@ -42,6 +42,8 @@ namespace A {
       public HRM FY { get { return BY == -1 ? null : JRM.DY(BY); } }
       /// <summary>Set while a form of the return is shown for the first time: its pages fill their defaults then.</summary>
       public bool InitialForm { get; set; }
+      /// <summary>False for a return that its pages show but may not change.</summary>
+      public bool IsEditable { get; set; } = true;
       /// <summary>Name of the column of a form's table that holds an entry's row number (TableViewer).</summary>
       public const string sttable_row = "sttable_row";
 

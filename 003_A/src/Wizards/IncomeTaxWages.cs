@@ -4,9 +4,7 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using BaseForm;
-using Components;
-using DatenModul;
+using A;
 
 namespace Wizards
 {
@@ -37,15 +35,15 @@ namespace Wizards
 			this._welcomePageManager = welcomePageManager;
 			// Checked only when the stored value equals the one the handler writes for a checked
 			// box.
-			this.chkApply.Checked = this._welcomePageManager.GetFieldValue( DO.M(307005), DO.M(632459) ).Equals( DO.M(297) );
-			this.txtEarnings.Text = this._welcomePageManager.GetFieldValue( DO.M(307005), DO.M(176220) ).ToString();
-			this.txtWages.Text = this._welcomePageManager.GetFieldValue( DO.M(307005), DO.M(158702) ).ToString();
+			this.chkApply.Checked = this._welcomePageManager.HA( DO.M(307005), DO.M(632459) ).Equals( DO.M(297) );
+			this.txtEarnings.Text = this._welcomePageManager.HA( DO.M(307005), DO.M(176220) ).ToString();
+			this.txtWages.Text = this._welcomePageManager.HA( DO.M(307005), DO.M(158702) ).ToString();
 			if( !this._welcomePageManager.IsEditable )
 				this.txtEarnings.Enabled = false;
 			else if( !this.chkApply.Checked ) {
 				// Empty stored text means the question was never answered, so it defaults to
 				// checked and the handler stores that.
-				if( this._welcomePageManager.GetFieldText( DO.M(307005), DO.M(632459) ).Length == 0 )
+				if( this._welcomePageManager.HA( DO.M(307005), DO.M(632459) ).Length == 0 )
 					this.chkApply.Checked = true;
 			}
 			this.SetLanguage();
@@ -196,7 +194,7 @@ namespace Wizards
 			if( textBox == null )
 				return;
 			// Handled = true drops the key, so only keys TestDigitPress accepts reach the box.
-			if( Helpers.TestDigitPress( textBox.Text, e.KeyChar ) )
+			if( SG.C( textBox.Text, e.KeyChar ) )
 				e.Handled = false;
 			else
 				e.Handled = true;
@@ -205,23 +203,23 @@ namespace Wizards
 		private void ApplyCheckBox_CheckedChanged( object sender, EventArgs e )
 		{
 			if( chkApply.Checked )
-				this._welcomePageManager.SetFieldValue( DO.M(307005), DO.M(632459), DO.M(297) );
+				this._welcomePageManager.HP( DO.M(307005), DO.M(632459), DO.M(297) );
 			else
-				this._welcomePageManager.SetFieldValue( DO.M(307005), DO.M(632459), DO.M(342366) );
+				this._welcomePageManager.HP( DO.M(307005), DO.M(632459), DO.M(342366) );
 		}
 
 		private void SetEarningsSubjectToIncomeTax( object sender, EventArgs e )
 		{
 			// An empty box stores 0 instead of being parsed.
 			if( txtEarnings.Text.Length != 0 )
-				this._welcomePageManager.SetFieldValue( DO.M(307005), DO.M(176220), Helpers.ParseDouble( txtEarnings.Text ) );
+				this._welcomePageManager.HP( DO.M(307005), DO.M(176220), SG.W( txtEarnings.Text ) );
 			else
-				this._welcomePageManager.SetFieldValue( DO.M(307005), DO.M(176220), 0d );
+				this._welcomePageManager.HP( DO.M(307005), DO.M(176220), 0d );
 		}
 
         private void SetLanguage()
 		{
-			if( Translate.Language == LANGUAGE.US )
+			if( JRM.C == global::A.BLM.English )
 				return;
 			
 			groupBox1.Text = DO.M(637107);
@@ -234,9 +232,9 @@ namespace Wizards
 		private void SetWages( object sender, EventArgs e )
 		{
 			if( txtWages.Text.Length != 0 )
-				this._welcomePageManager.SetFieldValue( DO.M(307005), DO.M(158702), Helpers.ParseDouble( txtWages.Text ) );
+				this._welcomePageManager.HP( DO.M(307005), DO.M(158702), SG.W( txtWages.Text ) );
 			else
-				this._welcomePageManager.SetFieldValue( DO.M(307005), DO.M(158702), 0d );
+				this._welcomePageManager.HP( DO.M(307005), DO.M(158702), 0d );
 		}
 
 	}

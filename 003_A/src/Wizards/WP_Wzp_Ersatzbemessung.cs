@@ -3,9 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using BaseForm;
-using Components;
-using DatenModul;
+using A;
 
 namespace Wizards
 {
@@ -158,7 +156,7 @@ namespace Wizards
 			TextBox textBox = sender as TextBox;
 			if( textBox == null )
 				return;
-			if( Helpers.TestDigitPress( textBox.Text, e.KeyChar ) )
+			if( SG.C( textBox.Text, e.KeyChar ) )
 				e.Handled = false;
 			else
 				e.Handled = true;
@@ -183,7 +181,7 @@ namespace Wizards
 		{
 			// For US the designer texts stay as set; any other language replaces every caption
 			// here.
-			if( Translate.Language == LANGUAGE.US )
+			if( JRM.C == global::A.BLM.English )
 				return;
 
 			groupBox1.Text = DO.M(635522);
