@@ -241,7 +241,7 @@ namespace Lib
         {
             // English labels come from the designer text, so no lookup is needed; other languages
             // replace them here once, when the form loads.
-            if (AppEngine.OpenZenleRex == AppLanguage.English) return;
+            if (global::A.JRM.C == global::A.BLM.English) return;
             this.lbMedExpAmt.Text = ResourceEngine.getString("TRACID_4564");
             this.lbMedExpID.Text = ResourceEngine.getString("TRACID_4669");
             this.lblMChargesPaid.Text = ResourceEngine.getString("TRACID_4612");
@@ -258,7 +258,7 @@ namespace Lib
                 MyArg.Handled = true;
             }
             // Acceptance depends on both the text typed so far and the new character.
-            if (Utility.IsValidInt_float(myTextBox.Text, MyArg.KeyChar))
+            if (global::A.SG.C(myTextBox.Text, MyArg.KeyChar))
             {
                 MyArg.Handled = false;
                 return;
@@ -283,7 +283,7 @@ namespace Lib
             get
             {
                 // An empty field reads as 0 rather than being parsed.
-                return this.tbMedExpMedInsu.Text.Length == 0 ? 0 : Utility.ToDouble(this.tbMedExpMedInsu.Text);
+                return this.tbMedExpMedInsu.Text.Length == 0 ? 0 : global::A.SG.W(this.tbMedExpMedInsu.Text);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Lib
         {
             get
             {
-                return this.tbMedLimLow.Text.Length == 0 ? 0 : Utility.ToDouble(this.tbMedLimLow.Text);
+                return this.tbMedLimLow.Text.Length == 0 ? 0 : global::A.SG.W(this.tbMedLimLow.Text);
             }
         }
 
@@ -299,7 +299,7 @@ namespace Lib
         {
             get
             {
-                return this.tbMedLimMid.Text.Length == 0 ? 0 : Utility.ToDouble(this.tbMedLimMid.Text);
+                return this.tbMedLimMid.Text.Length == 0 ? 0 : global::A.SG.W(this.tbMedLimMid.Text);
             }
         }
 
