@@ -44,6 +44,10 @@ namespace A {
       public bool InitialForm { get; set; }
       /// <summary>False for a return that its pages show but may not change.</summary>
       public bool IsEditable { get; set; } = true;
+      /// <summary>The preparer's e-file identification number (the e-file print dialog builds its reference numbers from it).</summary>
+      public string Efin { get; set; } = "";
+      /// <summary>The identification number the tax authority gave this software for e-filing.</summary>
+      public static string SoftwareId { get; set; } = "";
       /// <summary>Name of the column of a form's table that holds an entry's row number (TableViewer).</summary>
       public const string sttable_row = "sttable_row";
 

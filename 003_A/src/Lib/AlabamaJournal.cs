@@ -2,6 +2,7 @@ namespace Lib
 {
     using System;
     using System.Windows.Forms;
+    using OpusAida = ZenleRex.PrintEngine.JFButton;
 
     /// <summary>
     /// Tool window for one schedule line, filled by the constructor and read back through the

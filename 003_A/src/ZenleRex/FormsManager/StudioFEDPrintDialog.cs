@@ -15,6 +15,7 @@ using ZenleRex.TaxEngine;
 
 namespace ZenleRex.FormsManager
 {
+    using ReturnManager = global::A.HRM;
     public class StudioFEDPrintDialog : Form
     {
         #region Data
@@ -50,7 +51,7 @@ namespace ZenleRex.FormsManager
         {
             InitializeComponent();
             fbtnNextClose.NextButton = true;
-            if (FormManager.RunningMode == RunMode.Demo)
+            if (ApplicationStorage.UE())
                 DemoDisable();
         }
 
@@ -58,8 +59,8 @@ namespace ZenleRex.FormsManager
         {
             InitializeComponent();
             fbtnNextClose.NextButton = true;
-            string strIdPart1 = FormManager.CurrentReturn.GetField("PT02", "EFN1100EICF").ToString();
-            string strIdPart2 = FormManager.CurrentReturn.GetField("PT02", "EFN1100PARTF").ToString();
+            string strIdPart1 = global::A.JRM.IY.HA("PT02", "EFN1100EICF").ToString();
+            string strIdPart2 = global::A.JRM.IY.HA("PT02", "EFN1100PARTF").ToString();
             // Each ID part is cut to at most 8 characters. "-" and "@" are replaced so they do not
             // appear in the file name.
             int iTrimPart1Len = strIdPart1.Length > 8 ? 8 : strIdPart1.Length;
@@ -94,7 +95,7 @@ namespace ZenleRex.FormsManager
                 // separator.
                 txtFileName.Text = ApplicationStorage.NetFileSaveDir + strFileID.ToUpper() + strStart + "efileUS.pdf";
             }
-            if (FormManager.RunningMode == RunMode.Demo)
+            if (ApplicationStorage.UE())
                 DemoDisable();
         }
 
@@ -181,13 +182,13 @@ namespace ZenleRex.FormsManager
                 // The reference number is "0", the 9-digit EFIN and its check digit, the software
                 // id, then the amount as 13 digits. An EFIN of exactly 8 characters gets a leading
                 // "1"; other lengths pass through unchanged.
-                ReturnManager aphrm = FormManager.CurrentReturn;
+                ReturnManager aphrm = global::A.JRM.IY;
                 string str1 = "0{0}{1}{2}";
                 string str2 = aphrm.Efin.ToString().TrimEnd();
                 if (str2.Length == 8)
                     str2 = "1" + str2;
                 string str3 = Convert.ToString(GetCheckDigit("1" + str2));
-                double num = aphrm.GetAmount("MOREMONEYRIC", "132");
+                double num = aphrm.WA("MOREMONEYRIC", "132");
                 // The amount is formatted with the current culture and only "." is removed, so
                 // 123.45 becomes "0000000012345". The result must be digits apart from "-", which
                 // is stripped before the final check digit, or GetCheckDigit throws.
@@ -209,7 +210,7 @@ namespace ZenleRex.FormsManager
                     "DMV","SOS","DMV","ND","NH","DMV","DEV","FTB","DOR","DMV",
                     "MSB","DMV","DMV","DMV","SOS","DMV","DMV","DMV","ACT","DMV",
                     "DER","DMV"};
-                ReturnManager apphrm = FormManager.CurrentReturn;
+                ReturnManager apphrm = global::A.JRM.IY;
                 string strEFN = apphrm.Efin.ToString().TrimEnd();
                 if (strEFN.Length == 8)
                     strEFN = "1" + strEFN;
@@ -219,7 +220,7 @@ namespace ZenleRex.FormsManager
                 string strLK = Convert.ToString(GetCheckDigit(strST));
                 // The table covers tax years 2015 through 2036. Any other year indexes outside it
                 // and throws.
-                string driv = drivCodes[ReturnManager.TaxYear - 2015];
+                string driv = drivCodes[ReturnManager.M - 2015];
                 strST = driv + strST + strLK;
                 // Hyphen offsets count from the start of the prefix, so a two-letter code moves
                 // them one digit left. With "DMV" and EFIN 123456789 the result is
@@ -234,25 +235,25 @@ namespace ZenleRex.FormsManager
         // Input fields on printouts
         static void SetPrintInputs()
         {
-            ReturnManager rm = FormManager.CurrentReturn;
+            ReturnManager rm = global::A.JRM.IY;
 
-            rm.SetValue("EFN1100", "EFN1100FORM3P", "FORM3P_TEXT");
-            string strST = rm.GetValue("PT02", "PT02F");
+            rm.HP("EFN1100", "EFN1100FORM3P", "FORM3P_TEXT");
+            string strST = rm.HA("PT02", "PT02F");
             // The ND/NH prefix of PT02F chooses which text variant is written into the two EFN1100
             // fields.
             if (strST.StartsWith("ND") || strST.StartsWith("NH"))
             {
-                rm.SetValue("EFN1100", "NDNHEFN1100", "NDNH_TEXT");
-                rm.SetValue("EFN1100", "ND1NH2EFN1100", "ND1NH2_TEXT");
+                rm.HP("EFN1100", "NDNHEFN1100", "NDNH_TEXT");
+                rm.HP("EFN1100", "ND1NH2EFN1100", "ND1NH2_TEXT");
             }
             else
             {
-                rm.SetValue("EFN1100", "NDNHEFN1100", "NDNH_OTHER_TEXT");
-                rm.SetValue("EFN1100", "ND1NH2EFN1100", "ND1NH2_OTHER_TEXT");
+                rm.HP("EFN1100", "NDNHEFN1100", "NDNH_OTHER_TEXT");
+                rm.HP("EFN1100", "ND1NH2EFN1100", "ND1NH2_OTHER_TEXT");
             }
-            rm.SetValue("EFN1100", "SSN1040", rm.GetValue("PT02", "SSNF"));
-            rm.SetValue("EFN1100", "PTCN1040", rm.GetValue("PT02", "PrimaryPTINF") + " " + rm.GetValue("PT02", "FiduciaryTrusteeNameF") + " ");
-            rm.SetValue("EFN1100", "DEFN1100EIC", rm.GetValue("PT02", "EFN1100PARTF") + "-" + rm.GetValue("PT02", "EFN1100EICF"));
+            rm.HP("EFN1100", "SSN1040", rm.HA("PT02", "SSNF"));
+            rm.HP("EFN1100", "PTCN1040", rm.HA("PT02", "PrimaryPTINF") + " " + rm.HA("PT02", "FiduciaryTrusteeNameF") + " ");
+            rm.HP("EFN1100", "DEFN1100EIC", rm.HA("PT02", "EFN1100PARTF") + "-" + rm.HA("PT02", "EFN1100EICF"));
         }
 
         static void drawText(XGraphics gfx) { XSolidBrush bkg = new XSolidBrush(XColors.Black);
@@ -346,7 +347,7 @@ namespace ZenleRex.FormsManager
 
             // Create the Graphical State Manager and blit the form gfx graphical state into it with its shapes and text
             string assy_res_path = ApplicationStorage.InstallDir + ars[form_index];
-            GraphicalStateManager gsm_blit = new GraphicalStateManager(FormManager.CurrentReturn, -1, page_width, page_height, 0, assy_res_path, true);
+            GraphicalStateManager gsm_blit = new GraphicalStateManager(global::A.JRM.IY, -1, page_width, page_height, 0, assy_res_path, true);
 
             // Scale the printed output to fit the printer page based on its rendering resolution and its physical resolution
             // Without scaling some printer drivers just clip the output
@@ -378,7 +379,7 @@ namespace ZenleRex.FormsManager
             int form_width = 612;
             int form_height = 792;
 
-            bool bPrinter = FormManager.RunningMode == RunMode.Full;
+            bool bPrinter = !ApplicationStorage.UE();
 
             PdfDocument document = new PdfDocument();
             XGraphics xgfx = null;
@@ -401,7 +402,7 @@ namespace ZenleRex.FormsManager
                 xgfx = XGraphics.FromPdfPage(page);
 
                 assy_res_path = ApplicationStorage.InstallDir + aForm;
-                GraphicalStateManager gsm_blit = new GraphicalStateManager(FormManager.CurrentReturn, -1, form_width, form_height, 0, assy_res_path, true);
+                GraphicalStateManager gsm_blit = new GraphicalStateManager(global::A.JRM.IY, -1, form_width, form_height, 0, assy_res_path, true);
                 gsm_blit.Create();
 
                 // Display the form text fields and graphic elements onto the print Graphics device.
@@ -423,7 +424,7 @@ namespace ZenleRex.FormsManager
             // Fields are filled first so both the printer path and the PDF path render them.
             SetPrintInputs();
 
-            bool bPrinter = FormManager.RunningMode == RunMode.Full;
+            bool bPrinter = !ApplicationStorage.UE();
 
             form_index = 0;
             if (rbPrintToFile.Checked)
@@ -443,7 +444,7 @@ namespace ZenleRex.FormsManager
                 }
                 catch (Exception err)
                 {
-                    FormManager.CurrentReturn.DisplayMessage(MessageLevel.Error, MessageCode.PrintFailure, err.Message);
+                    global::A.JRM.IY.IS(global::A.RBY.Error, global::A.DBY.PrintingError, err.Message);
                 }
                 return;
             }
@@ -465,7 +466,7 @@ namespace ZenleRex.FormsManager
                 }
                 catch (Exception ex)
                 {
-                    FormManager.CurrentReturn.DisplayMessage(MessageLevel.Error, MessageCode.PrintFailure, ex.Message);
+                    global::A.JRM.IY.IS(global::A.RBY.Error, global::A.DBY.PrintingError, ex.Message);
                 }
             }
             pdlg.Dispose();
