@@ -32,6 +32,7 @@ namespace A {
       Elite = 37,
       ReferenceFormsLibrary = 38,
       Trial = 39,
-      label = 40
+      label = 40,
+      chinese = 41
    }
 }

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 namespace ZenleRex
 {
+using UserInfo = global::A.HLM;
+using UserManager = global::A.DLM;
 //UserList 用户列表控件
 public partial class UserControlUserList : UserControl
 {
@@ -25,7 +27,7 @@ public partial class UserControlUserList : UserControl
 		m_userManager = null;
 		m_listUsers = null;
 		InitializeComponent();
-		if (WritOffForm.lang == emLang.chinese)
+		if (global::A.JRM.C == global::A.BLM.chinese)
 		{
 			InitializeLang();
 		}
@@ -111,7 +113,7 @@ public partial class UserControlUserList : UserControl
 
 		// The expiry rule matches the label shown for the date, not the stored date, so the
 		// keyword must be typed against that label text.
-		string expDate = (user.expDate.Length != 0) ? BasConst.date : BasConst.neverExpire;
+		string expDate = (user.K.Length != 0) ? BasConst.date : BasConst.neverExpire;
 		// The case numbers follow the item order of comboBoxSearchType and comboBoxCondition, so
 		// InitializeLang must list the items in the same order as the designer.
 		switch (comboBoxSearchType.SelectedIndex)
@@ -120,15 +122,15 @@ public partial class UserControlUserList : UserControl
 				switch (comboBoxCondition.SelectedIndex)
 				{
 					case 0:
-						return (user.userName.Equals(textBoxKey.Text));
+						return (user.U.Equals(textBoxKey.Text));
 					case 1:
-						return (user.email.Equals(textBoxKey.Text));
+						return (user.M.Equals(textBoxKey.Text));
 					case 2:
-						return (user.acnStatus.Equals(textBoxKey.Text));
+						return (user.S.Equals(textBoxKey.Text));
 					case 3:
 						// The ID is turned into text so the same string rules apply to it as to
 						// the other fields.
-						return (Convert.ToString(user.idPval).Equals(textBoxKey.Text));
+						return (Convert.ToString(user.C).Equals(textBoxKey.Text));
 					case 4:
 						return (expDate.Equals(textBoxKey.Text));
 					default:
@@ -138,13 +140,13 @@ public partial class UserControlUserList : UserControl
 				switch (comboBoxCondition.SelectedIndex)
 				{
 					case 0:
-						return (!user.userName.Equals(textBoxKey.Text));
+						return (!user.U.Equals(textBoxKey.Text));
 					case 1:
-						return (!user.email.Equals(textBoxKey.Text));
+						return (!user.M.Equals(textBoxKey.Text));
 					case 2:
-						return (!user.acnStatus.Equals(textBoxKey.Text));
+						return (!user.S.Equals(textBoxKey.Text));
 					case 3:
-						return (!Convert.ToString(user.idPval).Equals(textBoxKey.Text));
+						return (!Convert.ToString(user.C).Equals(textBoxKey.Text));
 					case 4:
 						return (!expDate.Equals(textBoxKey.Text));
 					default:
@@ -154,13 +156,13 @@ public partial class UserControlUserList : UserControl
 				switch (comboBoxCondition.SelectedIndex)
 				{
 					case 0:
-						return (user.userName.Contains(textBoxKey.Text));
+						return (user.U.Contains(textBoxKey.Text));
 					case 1:
-						return (user.email.Contains(textBoxKey.Text));
+						return (user.M.Contains(textBoxKey.Text));
 					case 2:
-						return (user.acnStatus.Contains(textBoxKey.Text));
+						return (user.S.Contains(textBoxKey.Text));
 					case 3:
-						return (Convert.ToString(user.idPval).Contains(textBoxKey.Text));
+						return (Convert.ToString(user.C).Contains(textBoxKey.Text));
 					case 4:
 						return (expDate.Contains(textBoxKey.Text));
 					default:
@@ -170,13 +172,13 @@ public partial class UserControlUserList : UserControl
 				switch (comboBoxCondition.SelectedIndex)
 				{
 					case 0:
-						return (!user.userName.Contains(textBoxKey.Text));
+						return (!user.U.Contains(textBoxKey.Text));
 					case 1:
-						return (!user.email.Contains(textBoxKey.Text));
+						return (!user.M.Contains(textBoxKey.Text));
 					case 2:
-						return (!user.acnStatus.Contains(textBoxKey.Text));
+						return (!user.S.Contains(textBoxKey.Text));
 					case 3:
-						return (!Convert.ToString(user.idPval).Contains(textBoxKey.Text));
+						return (!Convert.ToString(user.C).Contains(textBoxKey.Text));
 					case 4:
 						return (!expDate.Contains(textBoxKey.Text));
 					default:
@@ -186,13 +188,13 @@ public partial class UserControlUserList : UserControl
 				switch (comboBoxCondition.SelectedIndex)
 				{
 					case 0:
-						return (user.userName.StartsWith(textBoxKey.Text));
+						return (user.U.StartsWith(textBoxKey.Text));
 					case 1:
-						return (user.email.StartsWith(textBoxKey.Text));
+						return (user.M.StartsWith(textBoxKey.Text));
 					case 2:
-						return (user.acnStatus.StartsWith(textBoxKey.Text));
+						return (user.S.StartsWith(textBoxKey.Text));
 					case 3:
-						return (Convert.ToString(user.idPval).StartsWith(textBoxKey.Text));
+						return (Convert.ToString(user.C).StartsWith(textBoxKey.Text));
 					case 4:
 						return (expDate.StartsWith(textBoxKey.Text));
 					default:
@@ -202,13 +204,13 @@ public partial class UserControlUserList : UserControl
 				switch (comboBoxCondition.SelectedIndex)
 				{
 					case 0:
-						return (user.userName.EndsWith(textBoxKey.Text));
+						return (user.U.EndsWith(textBoxKey.Text));
 					case 1:
-						return (user.email.EndsWith(textBoxKey.Text));
+						return (user.M.EndsWith(textBoxKey.Text));
 					case 2:
-						return (user.acnStatus.EndsWith(textBoxKey.Text));
+						return (user.S.EndsWith(textBoxKey.Text));
 					case 3:
-						return (Convert.ToString(user.idPval).EndsWith(textBoxKey.Text));
+						return (Convert.ToString(user.C).EndsWith(textBoxKey.Text));
 					case 4:
 						return (expDate.EndsWith(textBoxKey.Text));
 					default:
@@ -233,17 +235,17 @@ public partial class UserControlUserList : UserControl
 			{
 				// The whole list is fetched again on each refresh; lookups by ID later search this
 				// copy, including users hidden by the filter.
-				this.m_listUsers = this.m_userManager.GetUserList("");
+				this.m_listUsers = this.m_userManager.SE("");
 				foreach (UserInfo user in this.m_listUsers)
 					if (this.chkConditionSatisfied(user))
 					{
 						int index = dataGridViewUserList.Rows.Add();
 						DataGridViewRow tr = dataGridViewUserList.Rows[index];
-						tr.Cells[resUserCol.colNmName].Value = user.userName;
-						tr.Cells[resUserCol.coleMailName].Value = user.email;
-						tr.Cells[resUserCol.colPvalName].Value = user.idPval;
+						tr.Cells[resUserCol.colNmName].Value = user.U;
+						tr.Cells[resUserCol.coleMailName].Value = user.M;
+						tr.Cells[resUserCol.colPvalName].Value = user.C;
 						// An expiry value of up to 8 characters is shown as never expiring.
-						tr.Cells[resUserCol.colExpName].Value = (user.expDate.Length <= 8) ? BasConst.neverExpire : BasConst.date;
+						tr.Cells[resUserCol.colExpName].Value = (user.K.Length <= 8) ? BasConst.neverExpire : BasConst.date;
 					}
 			}
 		}
@@ -288,7 +290,7 @@ public partial class UserControlUserList : UserControl
 		// m_listUsers stays null until List has been set, so this needs a loaded list.
 		foreach (UserInfo user in this.m_listUsers)
 		{
-			if (user.idPval == pVal)
+			if (user.C == pVal)
 			{
 				return user;
 			}
