@@ -167,7 +167,7 @@ namespace ZenleRex.TaxEngine2014
                     SetValue(global::A.FI.M(4630),"L10",(1));
                 }
             }
-            if((int)userIncome.QK < 0 || (NzeroDol(userIncome.OZ) && ZeroDol(userIncome.QK)))
+            if((int)userIncome.Line126 < 0 || (NzeroDol(userIncome.OZ) && ZeroDol(userIncome.Line126)))
             {
                 if(ZeroDol(GetValue(global::A.FI.M(4630),global::A.FI.M(1944))))
                 {
@@ -923,7 +923,7 @@ namespace ZenleRex.TaxEngine2014
                 }
                 // The outer JJ test re-checks the current box value, so the reset runs only when
                 // JJ accepts it, even if the inner conditions hold.
-                if (((GetValue(global::A.FI.M(4630), global::A.FI.M(1944)) == 1.0 && (int)userIncome.QK < 0) || (NzeroDol(userIncome.OZ) && ZeroDol(userIncome.QK))) && ZeroDol(GetValue(global::A.FI.M(4630), global::A.FI.M(1944))))
+                if (((GetValue(global::A.FI.M(4630), global::A.FI.M(1944)) == 1.0 && (int)userIncome.Line126 < 0) || (NzeroDol(userIncome.OZ) && ZeroDol(userIncome.Line126))) && ZeroDol(GetValue(global::A.FI.M(4630), global::A.FI.M(1944))))
                 {
                     SetValue(global::A.FI.M(4630), global::A.FI.M(1944), 0);
                 }

@@ -40,14 +40,14 @@ namespace ZenleRex.TaxEngine2014
 
             uincomeRow.Line104 = ComputeLine104();
 
-            // O is taken from age 65 and RZ from age 60; below those ages each is set to 0.
+            // Line113 is taken from age 65 and RZ from age 60; below those ages each is set to 0.
             if (UserAge() >= 65)
             {
-                uincomeRow.Line114 = GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(4500));
+                uincomeRow.Line113 = GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(4500));
             }
             else
             {
-                uincomeRow.Line114 = 0.0;
+                uincomeRow.Line113 = 0.0;
             }
             if (UserAge() >= 60)
             {
@@ -62,7 +62,7 @@ namespace ZenleRex.TaxEngine2014
             uincomeRow.Line115 = ComputePensionIncome();
             uincomeRow.Line152 = GetMultiValue(engMgr.DataCache.UserT4AP, global::A.FI.M(3658));
 
-            uincomeRow.Line129 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4422)), GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4500)));
+            uincomeRow.Line119 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4422)), GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4500)));
             processInvestmentIncomeCapGainLoss();
 
             uincomeRow.Line120 = GetValue(engMgr.DataCache.UserSchedule4, global::A.FI.M(13934));
@@ -208,17 +208,17 @@ namespace ZenleRex.TaxEngine2014
             double income = 0.0;
             income = income + uincomeRow.Line101;
             income = income + uincomeRow.Line104;
-            income = income + uincomeRow.Line114;
+            income = income + uincomeRow.Line113;
             income = income + uincomeRow.Line114;
             income = income + uincomeRow.Line115;
             income = income + uincomeRow.Line116;
             income = income + uincomeRow.Line117;
-            income = income + uincomeRow.Line129;
+            income = income + uincomeRow.Line119;
             income = income + uincomeRow.Line120;
             income = income + uincomeRow.Line121;
             income = income + uincomeRow.Line122;
             income = income + uincomeRow.Line125;
-            income = income + uincomeRow.QK;
+            income = income + uincomeRow.Line126;
             income = income + uincomeRow.Line127;
             income = income + uincomeRow.Line128;
             income = income + uincomeRow.Line129;
@@ -1198,7 +1198,7 @@ namespace ZenleRex.TaxEngine2014
             t936.XZ = t936.VK * 0.5;
             t936.KZ = Sub(t936.NK, t936.XZ);
             t936.B = userNetIncome.Line221;
-            t936.Q = ((userIncome.QK < 0) ? (0 - userIncome.QK) : 0);
+            t936.Q = ((userIncome.Line126 < 0) ? (0 - userIncome.Line126) : 0);
             t936.C = ((userIncome.Line122 < 0) ? (0 - userIncome.Line122) : 0);
             t936.R = userTaxableIncome.Line251;
             t936.D = userNetIncome.Line224 * 0.5;
@@ -1209,7 +1209,7 @@ namespace ZenleRex.TaxEngine2014
             }
             t936.A = t936.B + t936.Q + t936.C + t936.R + t936.D + t936.O + t936.W;
             t936.M = userIncome.Line120 + userIncome.Line121;
-            t936.S = ((userIncome.QK > 0) ? userIncome.QK : 0);
+            t936.S = ((userIncome.Line126 > 0) ? userIncome.Line126 : 0);
             t936.N = ((userIncome.Line122 > 0) ? userIncome.Line122 : 0);
             t936.KK = t936.KZ;
             t936.V = GetValue(engMgr.DataCache.UserT1Line130, global::A.FI.M(13805)) + t936.XK;
