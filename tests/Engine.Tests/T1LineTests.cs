@@ -49,5 +49,25 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void EmploymentExpensesOfTheT777ReachLine229()
+        {
+            TaxEngineManager mgr = NewReturn(300000002);
+            try
+            {
+                mgr.SetData("T777", "L8810", 0, 1000.0);
+                mgr.SetData("T777", "L8862", 0, 500.0);
+                mgr.RefreshReturn();
+                Assert.Equal(1500, mgr.GetValue("T777", "L9368"), 2);
+                Assert.Equal(1500, mgr.GetValue("UserNetIncome", "Line229"), 2);
+                Assert.Equal(48500, mgr.GetValue("UserNetIncome", "Line236"), 2);
+                Assert.Contains("300000002", mgr.GetProcessor("T777", 0).GetBarCode());
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

@@ -1617,7 +1617,7 @@ namespace ZenleRex.TaxEngine2014
             ProcessT778();
             ProcessSchedule8();
             ProcessRC359();
-            netIncome.Line229 = GetValue(engMgr.DataCache.RC359, global::A.FI.M(13327)) + GetValue(engMgr.DataCache.TL2, global::A.FI.M(4546)) + GetMultiValue(engMgr.DataCache.T777, global::A.FI.M(13338))
+            netIncome.Line229 = GetValue(engMgr.DataCache.RC359, global::A.FI.M(13327)) + GetValue(engMgr.DataCache.TL2, global::A.FI.M(4546)) + GetMultiValue(engMgr.DataCache.T777, "L9368")
                 + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(13349)) + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(13362));
             netIncome.JK = GetDetailedAmount(engMgr.DataCache.L232Details);
             netIncome.AK = netIncome.Line232_2_1 + netIncome.NK + userNetIncome.Line232_2_1_2;
