@@ -69,5 +69,25 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void MinimumTaxReplacesBasicFederalTax()
+        {
+            TaxEngineManager mgr = NewReturn(300000003);
+            try
+            {
+                double credits = mgr.GetValue("UserFederalTax", "Line350");
+                mgr.SetData("T691", "Q", 0, 200000.0);
+                mgr.RefreshReturn();
+                Assert.IsType<TaxFormT691Processor>(mgr.GetProcessor("T691", 0));
+                Assert.Equal(1839.75, credits, 2);   // 15 % of the basic personal (11,138) and Canada employment (1,127) amounts
+                // 15 % of the adjusted taxable income (50,000 + 200,000) over the 40,000 exemption, less the credits
+                Assert.Equal(31500 - 1839.75, mgr.GetValue("UserNetFederalTax", "Line417"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

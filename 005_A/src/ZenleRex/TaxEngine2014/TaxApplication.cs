@@ -196,7 +196,7 @@ namespace ZenleRex.TaxEngine2014
             if (form.StartsWith("T1163", StringComparison.Ordinal)) return new TaxFormT1163Processor(mgr);
             if (form.Equals("S3") || form.Equals("USERSCHEDULE3")) return new TaxFormS3Processor(mgr);
             // The T691 form is named by its hidden string (TaxFormKey.FORMT691; twin RMR.HR: NMR).
-            if (tableName.Equals(global::A.FI.M(4630))) return new TaxFormT691Processor(mgr);
+            if (tableName.Equals(global::A.FI.M(4630)) || form.Equals("T691")) return new TaxFormT691Processor(mgr);
             return null;
         }
 

@@ -109,7 +109,7 @@ namespace ZenleRex.TaxEngine2014
         }
         /// <summary>
         /// Computes the form's amounts in a fixed order, since later lines read fields set earlier.
-        /// wasZero captures NQ before this run, so a change from nonzero to zero can return early.
+        /// wasZero captures S5560 before this run, so a change from nonzero to zero can return early.
         /// </summary>
         public override string ProcessForm()
         {
@@ -120,7 +120,7 @@ namespace ZenleRex.TaxEngine2014
                 return global::A.FI.M(5666);
             }
             bool wasZero;
-            wasZero = Zero(form.NQ);
+            wasZero = Zero(form.S5560);
 
             form.B = userNetIncome.Line234 - userNetIncome.Line235 - userTaxableIncome.MK;
             form.R = Sub(form.Q, form.C);
@@ -256,13 +256,13 @@ namespace ZenleRex.TaxEngine2014
             form.SQ = form.BQ;
             form.IQ = form.HB;
             form.TQ = Sub(form.SQ, form.IQ);
-            form.NQ = Sub(form.HQ, form.TQ);
+            form.S5560 = Sub(form.HQ, form.TQ);
             // When L.HZ is set, the result is forced to zero.
             if(engMgr.IsDeceased)
             {
-                form.NQ = 0;
+                form.S5560 = 0;
             }
-            if(Zero(form.NQ))
+            if(Zero(form.S5560))
             {
                 // Columns 96 to 107 are reset when the result is zero. A zero that was already
                 // zero before this run falls through to the final return code.
@@ -301,9 +301,9 @@ namespace ZenleRex.TaxEngine2014
                     form.OC = form.YC;
                 }
                 // A value that TJ accepts is passed on to KK.FK before returning.
-                if(Nzero(form.NQ))
+                if(Nzero(form.S5560))
                 {
-                    userNetFederalTax.FK = form.OC;
+                    userNetFederalTax.Line417 = form.OC;
                     return global::A.FI.M(5666);
                 }
             }
