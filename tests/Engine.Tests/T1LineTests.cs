@@ -89,5 +89,23 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void TuitionOfTheT2202ReachesLine323()
+        {
+            TaxEngineManager mgr = NewReturn(300000004);
+            try
+            {
+                mgr.SetData("T2202", A.FI.M(4925), 0, 6000.0);   // tuition fees
+                mgr.SetData("T2202", A.FI.M(15305), 0, 8);      // full-time months
+                mgr.RefreshReturn();
+                // 6,000 + 8 months x (400 + 65)
+                Assert.Equal(9720, mgr.GetValue("UserFederalTax", "Line323"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

@@ -5568,9 +5568,9 @@ namespace ZenleRex.TaxEngine2014
                 return;
             }
             int maxMonths = 12;
-            value.M = GetMultiInt(engMgr.DataCache.T2202, "LastName");
+            value.M = GetMultiInt(engMgr.DataCache.T2202, global::A.FI.M(15294));
             value.O = value.W + value.M;
-            value.L = GetMultiInt(engMgr.DataCache.T2202, "FirstName");
+            value.L = GetMultiInt(engMgr.DataCache.T2202, global::A.FI.M(15305));
             value.S = value.N + value.L;
             // When L.TZ is set, the month limit comes from characters 4–5 of a date string.
             // Substring throws if that string is shorter than 6 characters.
@@ -5661,7 +5661,7 @@ namespace ZenleRex.TaxEngine2014
             value.FK = Sub(value.RK, value.DK);
             value.YK = ((value.FK > value.ZK) ? value.ZK : value.FK);
             value.WK = value.DK + value.YK;
-            userFederalTax.CB = value.WK;
+            userFederalTax.Line323 = value.WK;
             value.GK = value.BK;
             value.MK = value.WK;
             credits = value.GK - value.MK;
