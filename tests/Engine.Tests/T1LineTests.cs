@@ -107,5 +107,31 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void RrspDeductionReachesLine208()
+        {
+            TaxEngineManager mgr = NewReturn(300000005);
+            try
+            {
+                mgr.SetData("UserSchedule7", "B", 0, 5000.0);
+                mgr.SetData("UserSchedule7", "U", 0, 7000.0);
+                mgr.RefreshReturn();
+                // The amount claimed is held to the contributions (line 11).
+                Assert.Equal(5000, mgr.GetValue("UserNetIncome", "Line208"), 2);
+                Assert.Equal(45000, mgr.GetValue("UserNetIncome", "Line236"), 2);
+
+                // A contribution deducted by the employer raises the limit, and the amount can be claimed.
+                mgr.SetData("RRSP1Details", A.FI.M(29875), 0, 2000.0);
+                mgr.SetData("UserSchedule7", "U", 0, 7000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(7000, mgr.GetValue("UserNetIncome", "Line208"), 2);
+                Assert.Equal(43000, mgr.GetValue("UserNetIncome", "Line236"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

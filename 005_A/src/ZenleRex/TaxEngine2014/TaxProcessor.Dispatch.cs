@@ -1644,7 +1644,7 @@ namespace ZenleRex.TaxEngine2014
             netIncome.Line213 = GetMultiValue(engMgr.DataCache.RC62, global::A.FI.M(4546));
             total = 0d;
             total += netIncome.Line207;
-            total += netIncome.O;
+            total += netIncome.Line208;
             total += netIncome.Line210;
             total += netIncome.Line212;
             total += netIncome.Line213;
@@ -3146,7 +3146,7 @@ namespace ZenleRex.TaxEngine2014
             colRow.KK += vAmount;
 
             //Line 16
-            userNetIncome.O = colRow.KK;
+            userNetIncome.Line208 = colRow.KK;
 
             //Line 17 (line 11 minus line 15)
             colRow.ZK = (colRow.L - colRow.KK) - (vAmount);
