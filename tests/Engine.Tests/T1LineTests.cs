@@ -133,5 +133,22 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void SpouseAmountIsReducedByTheSpousesNetIncome()
+        {
+            TaxEngineManager mgr = NewReturn(300000006);
+            try
+            {
+                mgr.SetData(TaxEngineManager.RETURN_ID, "MaritalStatus", TaxEngineManager.meritalMarriedString);
+                mgr.SetData(TaxEngineManager.RETURN_ID, "SpouceNetIncome", 3000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(11138 - 3000, mgr.GetValue("UserFederalTax", "Line303"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

@@ -165,7 +165,7 @@ namespace ZenleRex.TaxEngine2014
         /// </summary>
         protected void InitMarriedStatus()
         {
-            isMariedNo5522 = userInfo.MaritalStatus.Equals(global::A.FI.M(366)) || userInfo.MaritalStatus.Equals(global::A.FI.M(369));
+            isMariedNo5522 = userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) || userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString);
             isMaried = isMariedNo5522 || GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390));
         }
             /// <summary>True when any gross self-employment income line (135 to 143) is non-zero.</summary>

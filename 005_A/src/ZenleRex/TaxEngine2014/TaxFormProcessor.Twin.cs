@@ -148,7 +148,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                 }
             }
-            if(userInfo.MaritalStatus.Equals(global::A.FI.M(366)) || userInfo.MaritalStatus.Equals(global::A.FI.M(369)))
+            if(userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) || userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString))
             {
                 if(IsChecked(global::A.FI.M(5099),global::A.FI.M(5090)))
                 {
@@ -1015,7 +1015,7 @@ namespace ZenleRex.TaxEngine2014
         {
             get
             {
-                if (!userInfo.MaritalStatus.Equals(global::A.FI.M(366)) && !userInfo.MaritalStatus.Equals(global::A.FI.M(369)))
+                if (!userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) && !userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString))
                 {
                     return GenIfSupportField(5522);
                 }

@@ -984,7 +984,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     // Returns false only when QK.IK matches one of the two codes and neither AK.MK
                     // nor AK.CK is 1.
-                    if ((userInfo.MaritalStatus.Equals(global::A.FI.M(366)) || userInfo.MaritalStatus.Equals(global::A.FI.M(369))) && Netfile.L5529 != 1 && (userInfo.MaritalStatus.Equals(global::A.FI.M(366)) || userInfo.MaritalStatus.Equals(global::A.FI.M(369))) && Netfile.L5522 != 1)
+                    if ((userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) || userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString)) && Netfile.L5529 != 1 && (userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) || userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString)) && Netfile.L5522 != 1)
                     {
                         return false;
                     }
@@ -3621,7 +3621,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // When the election is not checked or the status does not qualify, fields are set on
             // both returns and the method stops before the later checks.
-            if (!IsChecked(value, "Line1_1N") || (!userInfo.MaritalStatus.Equals(global::A.FI.M(366)) && !userInfo.MaritalStatus.Equals(global::A.FI.M(369)) && (!userInfo.MaritalStatus.Equals(global::A.FI.M(372)) || !GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390)))))
+            if (!IsChecked(value, "Line1_1N") || (!userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) && !userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString) && (!userInfo.MaritalStatus.Equals(global::A.FI.M(372)) || !GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390)))))
             {
                 engMgr.SetData(engMgr.DataCache.T1032, global::A.FI.M(4343), global::A.FI.M(12938));
                 spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, "Line1_1N", global::A.FI.M(12938));
