@@ -150,5 +150,23 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void PaperReturnBarcodeCarriesTheReturnsLines()
+        {
+            TaxEngineManager mgr;
+            TaxProcessor processor = TaxReturnTests.NewReturn("ON", 300000007, out mgr);
+            try
+            {
+                TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
+                string data = processor.GenBarCodeData();
+                Assert.StartsWith("300000007", data);
+                Assert.Contains("15050000", data);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

@@ -32,5 +32,26 @@ namespace ZenleRex.TaxEngine2014
         {
             return GetBarCode();
         }
+
+        /// <summary>
+        /// The T1 bar code (the twin has no override of its own): the SIN, then each line of the
+        /// federal NETFILE map whose amount rounds to a whole non-zero value, as line code and amount
+        /// in the blocks of the form processors' bar codes (TaxFormT777Processor.GetBarCode).
+        /// </summary>
+        public override string GetBarCode()
+        {
+            string stBarCode = userInfo.SIN.ToString();
+            bool bFirstBlock = true;
+            foreach (System.Data.DataRow row in GetFedNetFileTable().Rows)
+            {
+                string table = row["tbl"].ToString(), column = row["col"].ToString();
+                double doubleVal = System.Math.Round(row["cmt"].Equals("M") ? GetMultiValue(table, column) : GetValue(table, column), 2);
+                if ((int)doubleVal == 0) continue;
+                if (!bFirstBlock) stBarCode += global::A.FI.M(219);
+                bFirstBlock = false;
+                stBarCode += row["footnote"] + (doubleVal < 0 ? global::A.FI.M(8669) : string.Empty) + System.Convert.ToString((int)System.Math.Abs(doubleVal));
+            }
+            return stBarCode + global::A.FI.M(240);
+        }
     }
 }
