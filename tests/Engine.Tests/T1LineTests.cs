@@ -49,7 +49,6 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
-
         [Fact]
         public void EmploymentExpensesOfTheT777ReachLine229()
         {
@@ -167,6 +166,14 @@ namespace Engine.Tests
             {
                 Close(mgr);
             }
+        }
+
+        [Fact]
+        public void MessagesGiveTheirEnglishText()
+        {
+            Assert.Equal("Address", TaxEngineNLS.ErrorMessage(MSGID.ADDRESS_INVALID));
+            Assert.Equal("Negative amount not accepted on line 130", TaxEngineNLS.ErrorMessage1(MSGID.NegativeAmountLine2, "130"));
+            Assert.Equal("UCCBError", TaxEngineNLS.ErrorMessage(MSGID.UCCBError));
         }
     }
 }
