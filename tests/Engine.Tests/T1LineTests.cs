@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 using ZenleRex.TaxEngine2014;
 
@@ -36,19 +37,20 @@ namespace Engine.Tests
             TaxEngineManager mgr = NewReturn(300000001);
             try
             {
-                Assert.Equal(50000, mgr.GetValue("UserIncome", "FZ"), 2);
+                Assert.Equal(50000, mgr.GetValue("UserIncome", "FZ"), 2);     // line 150
                 mgr.SetData("UserT4RSP", A.FI.M(3658), 0, 1000.0);   // T4RSP: line 129
                 mgr.SetData("UserT4E", A.FI.M(4422), 0, 2000.0);     // T4E: line 119
                 mgr.RefreshReturn();
                 Assert.Equal(1000, mgr.GetValue("UserIncome", "Line129"), 2);
                 Assert.Equal(2000, mgr.GetValue("UserIncome", "Line119"), 2);
-                Assert.Equal(53000, mgr.GetValue("UserIncome", "FZ"), 2);       // line 150
+                Assert.Equal(53000, mgr.GetValue("UserIncome", "FZ"), 2);
             }
             finally
             {
                 Close(mgr);
             }
         }
+
         [Fact]
         public void EmploymentExpensesOfTheT777ReachLine229()
         {
@@ -75,11 +77,11 @@ namespace Engine.Tests
             TaxEngineManager mgr = NewReturn(300000003);
             try
             {
-                double credits = mgr.GetValue("UserFederalTax", "Line350");
-                mgr.SetData("T691", "Q", 0, 200000.0);
+                // 15 % of the basic personal (11,138) and Canada employment (1,127) amounts
+                Assert.Equal(1839.75, mgr.GetValue("UserFederalTax", "Line350"), 2);
+                mgr.SetData("T691", "Q", 0, 200000.0);   // an addition to taxable income for minimum tax
                 mgr.RefreshReturn();
                 Assert.IsType<TaxFormT691Processor>(mgr.GetProcessor("T691", 0));
-                Assert.Equal(1839.75, credits, 2);   // 15 % of the basic personal (11,138) and Canada employment (1,127) amounts
                 // 15 % of the adjusted taxable income (50,000 + 200,000) over the 40,000 exemption, less the credits
                 Assert.Equal(31500 - 1839.75, mgr.GetValue("UserNetFederalTax", "Line417"), 2);
             }
@@ -169,11 +171,23 @@ namespace Engine.Tests
         }
 
         [Fact]
-        public void MessagesGiveTheirEnglishText()
+        public void ValidationMessagesGiveTheirText()
         {
-            Assert.Equal("Address", TaxEngineNLS.ErrorMessage(MSGID.ADDRESS_INVALID));
-            Assert.Equal("Negative amount not accepted on line 130", TaxEngineNLS.ErrorMessage1(MSGID.NegativeAmountLine2, "130"));
-            Assert.Equal("UCCBError", TaxEngineNLS.ErrorMessage(MSGID.UCCBError));
+            TaxEngineManager mgr = NewReturn(300000008);
+            try
+            {
+                mgr.SetData(TaxEngineManager.RETURN_ID, "DateOfBirth", "19700231");
+                Assert.Contains("Incorrect date format", mgr.NetfileEfileHandler.ValidateForNetfile().Cast<string>());   // its MSGID comment
+
+                // A postal code of another province: a message whose MSGID has no comment gives its identifier.
+                mgr.SetData(TaxEngineManager.RETURN_ID, "DateOfBirth", "19700315");
+                mgr.SetData(TaxEngineManager.RETURN_ID, "PostalCode", "V5K0A1");
+                Assert.Contains("InvalidPCForProv", mgr.NetfileEfileHandler.ValidateForNetfile().Cast<string>());
+            }
+            finally
+            {
+                Close(mgr);
+            }
         }
     }
 }
