@@ -40,14 +40,14 @@ namespace ZenleRex.TaxEngine2014
 
             uincomeRow.Line104 = ComputeLine104();
 
-            // O is taken from age 65 and RZ from age 60; below those ages each is set to 0.
+            // Line113 is taken from age 65 and RZ from age 60; below those ages each is set to 0.
             if (UserAge() >= 65)
             {
-                uincomeRow.Line114 = GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(4500));
+                uincomeRow.Line113 = GetMultiValue(engMgr.DataCache.UserT4AOAS, global::A.FI.M(4500));
             }
             else
             {
-                uincomeRow.Line114 = 0.0;
+                uincomeRow.Line113 = 0.0;
             }
             if (UserAge() >= 60)
             {
@@ -62,7 +62,7 @@ namespace ZenleRex.TaxEngine2014
             uincomeRow.Line115 = ComputePensionIncome();
             uincomeRow.Line152 = GetMultiValue(engMgr.DataCache.UserT4AP, global::A.FI.M(3658));
 
-            uincomeRow.Line129 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4422)), GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4500)));
+            uincomeRow.Line119 = Sub(GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4422)), GetMultiValue(engMgr.DataCache.UserT4E, global::A.FI.M(4500)));
             processInvestmentIncomeCapGainLoss();
 
             uincomeRow.Line120 = GetValue(engMgr.DataCache.UserSchedule4, global::A.FI.M(13934));
@@ -208,17 +208,17 @@ namespace ZenleRex.TaxEngine2014
             double income = 0.0;
             income = income + uincomeRow.Line101;
             income = income + uincomeRow.Line104;
-            income = income + uincomeRow.Line114;
+            income = income + uincomeRow.Line113;
             income = income + uincomeRow.Line114;
             income = income + uincomeRow.Line115;
             income = income + uincomeRow.Line116;
             income = income + uincomeRow.Line117;
-            income = income + uincomeRow.Line129;
+            income = income + uincomeRow.Line119;
             income = income + uincomeRow.Line120;
             income = income + uincomeRow.Line121;
             income = income + uincomeRow.Line122;
             income = income + uincomeRow.Line125;
-            income = income + uincomeRow.QK;
+            income = income + uincomeRow.Line126;
             income = income + uincomeRow.Line127;
             income = income + uincomeRow.Line128;
             income = income + uincomeRow.Line129;
@@ -984,7 +984,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     // Returns false only when QK.IK matches one of the two codes and neither AK.MK
                     // nor AK.CK is 1.
-                    if ((userInfo.MaritalStatus.Equals(global::A.FI.M(366)) || userInfo.MaritalStatus.Equals(global::A.FI.M(369))) && Netfile.L5529 != 1 && (userInfo.MaritalStatus.Equals(global::A.FI.M(366)) || userInfo.MaritalStatus.Equals(global::A.FI.M(369))) && Netfile.L5522 != 1)
+                    if ((userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) || userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString)) && Netfile.L5529 != 1 && (userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) || userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString)) && Netfile.L5522 != 1)
                     {
                         return false;
                     }
@@ -1198,7 +1198,7 @@ namespace ZenleRex.TaxEngine2014
             t936.XZ = t936.VK * 0.5;
             t936.KZ = Sub(t936.NK, t936.XZ);
             t936.B = userNetIncome.Line221;
-            t936.Q = ((userIncome.QK < 0) ? (0 - userIncome.QK) : 0);
+            t936.Q = ((userIncome.Line126 < 0) ? (0 - userIncome.Line126) : 0);
             t936.C = ((userIncome.Line122 < 0) ? (0 - userIncome.Line122) : 0);
             t936.R = userTaxableIncome.Line251;
             t936.D = userNetIncome.Line224 * 0.5;
@@ -1209,7 +1209,7 @@ namespace ZenleRex.TaxEngine2014
             }
             t936.A = t936.B + t936.Q + t936.C + t936.R + t936.D + t936.O + t936.W;
             t936.M = userIncome.Line120 + userIncome.Line121;
-            t936.S = ((userIncome.QK > 0) ? userIncome.QK : 0);
+            t936.S = ((userIncome.Line126 > 0) ? userIncome.Line126 : 0);
             t936.N = ((userIncome.Line122 > 0) ? userIncome.Line122 : 0);
             t936.KK = t936.KZ;
             t936.V = GetValue(engMgr.DataCache.UserT1Line130, global::A.FI.M(13805)) + t936.XK;
@@ -1617,7 +1617,7 @@ namespace ZenleRex.TaxEngine2014
             ProcessT778();
             ProcessSchedule8();
             ProcessRC359();
-            netIncome.Line229 = GetValue(engMgr.DataCache.RC359, global::A.FI.M(13327)) + GetValue(engMgr.DataCache.TL2, global::A.FI.M(4546)) + GetMultiValue(engMgr.DataCache.T777, global::A.FI.M(13338))
+            netIncome.Line229 = GetValue(engMgr.DataCache.RC359, global::A.FI.M(13327)) + GetValue(engMgr.DataCache.TL2, global::A.FI.M(4546)) + GetMultiValue(engMgr.DataCache.T777, "L9368")
                 + GetMultiValue(engMgr.DataCache.UserT4PS, global::A.FI.M(13349)) + GetMultiValue(engMgr.DataCache.T4, global::A.FI.M(13362));
             netIncome.JK = GetDetailedAmount(engMgr.DataCache.L232Details);
             netIncome.AK = netIncome.Line232_2_1 + netIncome.NK + userNetIncome.Line232_2_1_2;
@@ -1644,7 +1644,7 @@ namespace ZenleRex.TaxEngine2014
             netIncome.Line213 = GetMultiValue(engMgr.DataCache.RC62, global::A.FI.M(4546));
             total = 0d;
             total += netIncome.Line207;
-            total += netIncome.O;
+            total += netIncome.Line208;
             total += netIncome.Line210;
             total += netIncome.Line212;
             total += netIncome.Line213;
@@ -3146,7 +3146,7 @@ namespace ZenleRex.TaxEngine2014
             colRow.KK += vAmount;
 
             //Line 16
-            userNetIncome.O = colRow.KK;
+            userNetIncome.Line208 = colRow.KK;
 
             //Line 17 (line 11 minus line 15)
             colRow.ZK = (colRow.L - colRow.KK) - (vAmount);
@@ -3621,7 +3621,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // When the election is not checked or the status does not qualify, fields are set on
             // both returns and the method stops before the later checks.
-            if (!IsChecked(value, "Line1_1N") || (!userInfo.MaritalStatus.Equals(global::A.FI.M(366)) && !userInfo.MaritalStatus.Equals(global::A.FI.M(369)) && (!userInfo.MaritalStatus.Equals(global::A.FI.M(372)) || !GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390)))))
+            if (!IsChecked(value, "Line1_1N") || (!userInfo.MaritalStatus.Equals(TaxEngineManager.meritalMarriedString) && !userInfo.MaritalStatus.Equals(TaxEngineManager.meritalCommonLawString) && (!userInfo.MaritalStatus.Equals(global::A.FI.M(372)) || !GetString(Netfile, global::A.FI.M(1040)).Equals(global::A.FI.M(390)))))
             {
                 engMgr.SetData(engMgr.DataCache.T1032, global::A.FI.M(4343), global::A.FI.M(12938));
                 spouseEngMgr.SetData(spouseEngMgr.DataCache.T1032, "Line1_1N", global::A.FI.M(12938));
@@ -5568,9 +5568,9 @@ namespace ZenleRex.TaxEngine2014
                 return;
             }
             int maxMonths = 12;
-            value.M = GetMultiInt(engMgr.DataCache.T2202, "LastName");
+            value.M = GetMultiInt(engMgr.DataCache.T2202, global::A.FI.M(15294));
             value.O = value.W + value.M;
-            value.L = GetMultiInt(engMgr.DataCache.T2202, "FirstName");
+            value.L = GetMultiInt(engMgr.DataCache.T2202, global::A.FI.M(15305));
             value.S = value.N + value.L;
             // When L.TZ is set, the month limit comes from characters 4–5 of a date string.
             // Substring throws if that string is shorter than 6 characters.
@@ -5661,7 +5661,7 @@ namespace ZenleRex.TaxEngine2014
             value.FK = Sub(value.RK, value.DK);
             value.YK = ((value.FK > value.ZK) ? value.ZK : value.FK);
             value.WK = value.DK + value.YK;
-            userFederalTax.CB = value.WK;
+            userFederalTax.Line323 = value.WK;
             value.GK = value.BK;
             value.MK = value.WK;
             credits = value.GK - value.MK;
