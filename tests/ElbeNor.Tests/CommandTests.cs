@@ -218,6 +218,7 @@ namespace ElbeNor.Tests
 			MacApp.Click(_app.Window, "ToolBarRRSP:");
 			Assert.Equal(0, _app.StepsLeft);
 			Assert.Equal(rows + 1, _app.Engine.RowCount("RRSP1Details"));
+			Assert.Equal(5000.0, _app.Engine.GetValue("UserSchedule7", "Q"));     // Schedule 7 line 1: the detail sum
 		}
 	}
 }

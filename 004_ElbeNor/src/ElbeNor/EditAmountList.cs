@@ -72,7 +72,7 @@ namespace ElbeNor
 			{
 				TaxEngineManager mgr = TaxApplication.CurrentEngineManager;
 				mgr.SetData(_table, AmountColumn, mgr.AddRow(_table), AdditionInfo.ConvertToDouble(_amount.StringValue));
-				mgr.RefreshTable(_table);
+				FormRefresher.RefreshAll();
 				_amountList.ReloadData();
 			}
 		}
@@ -85,7 +85,7 @@ namespace ElbeNor
 			if (_editable && t != null && row >= 0 && row < t.Rows.Count)
 			{
 				t.Rows.RemoveAt(row);
-				TaxApplication.CurrentEngineManager.RefreshTable(_table);
+				FormRefresher.RefreshAll();
 				_amountList.ReloadData();
 			}
 		}
