@@ -13,8 +13,7 @@ namespace ZenleRex
 	{
 		/// <summary>
 		/// Federal slips shown and printed, with the tables the engine reads them from (T1OP: the T4
-		/// slip; R62OP: RC62). The engine reads T5008 slips from "t5008data", a table the schema
-		/// lacks, so that slip has no form.
+		/// slip; R62OP: RC62; T5008: t5008data, the table Schedule 3 sums).
 		/// </summary>
 		private static readonly string[,] Federal =
 		{
@@ -33,7 +32,7 @@ namespace ZenleRex
 			{ TaxFormMacAppStrings.TslipT4RSP, "UserT4RSP" },
 			{ TaxFormMacAppStrings.TslipT4RIFSummary, "UserT4RIF" },
 			{ TaxFormMacAppStrings.TslipT5007, "UserT5007" },
-			{ TaxFormMacAppStrings.TslipT5008, "T5008" },
+			{ TaxFormMacAppStrings.TslipT5008, "t5008data" },
 			{ TaxFormMacAppStrings.TslipR62OP, "RC62" },
 			{ TaxFormMacAppStrings.TslipBankingT5, "T5" },
 		};
