@@ -11,6 +11,15 @@ namespace Crownwood.Magic.Controls
     {
         private System.Windows.Forms.Control control;
 
+        /// <summary>The page properties a change notification names.</summary>
+        public enum Property
+        {
+            Title,
+            Control,
+            Icon,
+            Selected
+        }
+
         public TabPage()
         {
         }

@@ -12,8 +12,17 @@ using Magic.Data;
 using Microsoft.Win32;
 
 using TaxSys = TaxSystem;
+using TaxSystem;
 using FormsManager;
 using Crownwood.Magic.Controls;
+using System.Collections.Generic;
+using DLM = A.DLM;
+using GLM = A.GLM;
+using HRM = A.HRM;
+using JRM = A.JRM;
+using TaxReturn = A.HRM;
+using MessageType = A.RBY;
+using MessageCode = A.DBY;
 
 #endregion
 
@@ -42,7 +51,7 @@ namespace AnnualReturns
 
 			this.hsTxBox.Text = this.partTxBox.Text = this.templateTxBox.Text = "" ;
 
-            string var = this.doc.GetValue(StringTable.Get(26), StringTable.Get(28562)).ToString();
+            string var = this.doc.HA(StringTable.Get(26), StringTable.Get(28562)).ToString();
 
             // The marital status is stored as one character and the combo index is that value
             // minus one, e.g. "3" gives index 2. An empty or longer value leaves no status
@@ -54,7 +63,7 @@ namespace AnnualReturns
                 // Statuses other than the first two skip the spouse data unless the checkbox
                 // 369251 on form 17849 is checked. The same test appears in validate_SpouseInfo
                 // and in the leave handler.
-                if ( tmpI != 0 && tmpI != 1 && !this.doc.IsChecked(StringTable.Get(17849), StringTable.Get(369251)))
+                if ( tmpI != 0 && tmpI != 1 && !this.doc.ZY(StringTable.Get(17849), StringTable.Get(369251)))
                 {
                     ((Control)this.spouseInfo_Page).Tag = StringTable.Get(16794);
                     this.cert_CheckBox.Enabled = false;
@@ -68,29 +77,29 @@ namespace AnnualReturns
                     else
                         this.cert_CheckBox.Enabled = false;
 
-                    var = this.doc.GetValue(StringTable.Get(26), StringTable.Get(19303)).ToString();
+                    var = this.doc.HA(StringTable.Get(26), StringTable.Get(19303)).ToString();
 
                     if( var.Equals("1"))
                     {
                         this.cert_CheckBox.Checked = true;
                         this.RTP_Panel.Visible = true;
-                        int pDocIndex = this.doc.ActiveElecDocIndex;
+                        int pDocIndex = this.doc.BY;
                         if(pDocIndex != -1)
                         {
-                            int nFormBgColor = doc.ReadDefaultInteger(pDocIndex, StringTable.Get(26), StringTable.Get(39266));
+                            int nFormBgColor = JRM.DY(pDocIndex).NA(StringTable.Get(26), StringTable.Get(39266));
                             if(nFormBgColor != 0)
                             {
                                 this.pictureBox1.BackColor = Color.FromArgb(nFormBgColor);
                             }
 
-                            nFormBgColor = doc.ReadDefaultInteger(StringTable.Get(26), StringTable.Get(39266));
+                            nFormBgColor = doc.NA(StringTable.Get(26), StringTable.Get(39266));
                             if(nFormBgColor != 0)
                             {
                                 this.pictureBox2.BackColor = Color.FromArgb(nFormBgColor);
                             }
                         }
                     }
-                    else if( var.Equals("0") || (!this.Certified && !this.doc.CachedCertifiedStatus))
+                    else if( var.Equals("0") || (!this.Certified && !this.doc.TY))
                     {
                         this.cert_CheckBox.Checked = false;
                     }
@@ -115,16 +124,16 @@ namespace AnnualReturns
                 this.ok_Finish.Enabled = false;
             }
 
-            var = this.doc.GetValue(StringTable.Get(26), StringTable.Get(369266)).ToString();
+            var = this.doc.HA(StringTable.Get(26), StringTable.Get(369266)).ToString();
             this.spouseFlag_CheckBox.Checked = var.Length != 0 && var.Equals(StringTable.Get(369363));
 
-            var = this.doc.GetValue(StringTable.Get(219366), StringTable.Get(374530)).ToString();
+            var = this.doc.HA(StringTable.Get(219366), StringTable.Get(374530)).ToString();
             this.simpli_Radio.Checked = var.Length != 0 && var.Equals("1");
 
-            this.firstName_TextBox.Text = this.doc.GetValue(StringTable.Get(26), StringTable.Get(30309)).ToString();
-            this.lastName_TextBox.Text = this.doc.GetValue(StringTable.Get(26), StringTable.Get(37415)).ToString();
+            this.firstName_TextBox.Text = this.doc.HA(StringTable.Get(26), StringTable.Get(30309)).ToString();
+            this.lastName_TextBox.Text = this.doc.HA(StringTable.Get(26), StringTable.Get(37415)).ToString();
 
-            string sin = this.doc.GetValue(StringTable.Get(26), StringTable.Get(19328)).ToString();
+            string sin = this.doc.HA(StringTable.Get(26), StringTable.Get(19328)).ToString();
             // The SIN is stored as an int (see the leave handler), so leading digits can drop out
             // of its text form. An eight-character value is prefixed with string 2461 before it is
             // split.
@@ -140,7 +149,7 @@ namespace AnnualReturns
                 this.templateTxBox.Text = sin.Substring(6, 3);
             }
 
-            string birthDate = this.doc.GetValue(StringTable.Get(26), StringTable.Get(369046)).ToString();
+            string birthDate = this.doc.HA(StringTable.Get(26), StringTable.Get(369046)).ToString();
             // The birth date is stored as yyyyMMdd. For example "19750314" gives year "1975",
             // month index 2 and day index 13.
             if (birthDate.Length == 8)
@@ -167,7 +176,7 @@ namespace AnnualReturns
             this.ok_Finish.Enabled = true;
 
             if (maritalStatus_ComboBox.SelectedIndex != 0 && maritalStatus_ComboBox.SelectedIndex != 1 &&
-                !this.doc.IsChecked(StringTable.Get(17849), StringTable.Get(369251)))
+                !this.doc.ZY(StringTable.Get(17849), StringTable.Get(369251)))
             {
                 TypeOfReturn_WI.EnableNextButton = WizardControl.Status.Yes;
                 return;
@@ -188,12 +197,12 @@ namespace AnnualReturns
                     // Zero is rejected before the checksum test.
                     if (sin == 0 || !SinValidator.IsValid(sin))
                     {
-                        this.doc.OutputMessage(MessageType.Error, MessageCode.InvalidSin);
+                        this.doc.VS(MessageType.Error, MessageCode.InvalidSin);
                         invalid = true;
                     }
-                    else if (sin == this.doc.SinNumber)
+                    else if (sin == this.doc.GE)
                     {
-                        this.doc.OutputMessage(MessageType.Error, MessageCode.SinSameAsTaxpayer);
+                        this.doc.VS(MessageType.Error, MessageCode.SinSameAsTaxpayer);
                         invalid = true;
                     }
 
@@ -222,25 +231,25 @@ namespace AnnualReturns
             {
                 // The saved value is compared with the typed one so that a SIN already stored for
                 // this spouse is not reported as in use by another return.
-                int savedSin = System.Convert.ToInt32(this.doc.GetValue(StringTable.Get(26), StringTable.Get(19328)));
+                int savedSin = System.Convert.ToInt32(this.doc.HA(StringTable.Get(26), StringTable.Get(19328)));
                 sin = System.Convert.ToInt32(this.hsTxBox.Text + this.partTxBox.Text + this.templateTxBox.Text);
                 invalid = false;
                 if (sin == 0 || !SinValidator.IsValid(sin))
                 {
-                    this.doc.OutputMessage(MessageType.Error, MessageCode.InvalidSin);
+                    this.doc.VS(MessageType.Error, MessageCode.InvalidSin);
                     invalid = true;
                 }
-                else if (sin == this.doc.SinNumber)
+                else if (sin == this.doc.GE)
                 {
-                    this.doc.OutputMessage(MessageType.Error, MessageCode.SinSameAsTaxpayer);
+                    this.doc.VS(MessageType.Error, MessageCode.SinSameAsTaxpayer);
                     invalid = true;
                 }
 
                 // This check runs even when an earlier check already failed, so more than one
                 // error message can appear.
-                if (savedSin != sin && this.doc.IsSinInUse(sin))
+                if (savedSin != sin && JRM.OY(sin) != -1)
                 {
-                    this.doc.OutputMessage(MessageType.Error, MessageCode.SinAlreadyUsed);
+                    this.doc.VS(MessageType.Error, MessageCode.SinAlreadyUsed);
                     invalid = true;
                 }
 
@@ -317,46 +326,46 @@ namespace AnnualReturns
             // return's spouse fields (30309, 37415, 19328, 369046), so the spouse return names
             // this return's taxpayer as its spouse. The leave handler does the reverse for the
             // spouse's names and birth date.
-            spouseReturn.SetValue(formKey, StringTable.Get(30309), 0, this.doc.GetValue(formKey, StringTable.Get(43)));
-            spouseReturn.SetValue(formKey, StringTable.Get(37415), 0, this.doc.GetValue(formKey, StringTable.Get(65)));
-            spouseReturn.SetValue(formKey, StringTable.Get(19328), 0, this.doc.GetValue(formKey, StringTable.Get(19147)));
-            spouseReturn.SetValue(formKey, StringTable.Get(369046), 0, this.doc.GetValue(formKey, StringTable.Get(368933)));
+            spouseReturn.HP(formKey, StringTable.Get(30309), 0, this.doc.HA(formKey, StringTable.Get(43)));
+            spouseReturn.HP(formKey, StringTable.Get(37415), 0, this.doc.HA(formKey, StringTable.Get(65)));
+            spouseReturn.HP(formKey, StringTable.Get(19328), 0, this.doc.HA(formKey, StringTable.Get(19147)));
+            spouseReturn.HP(formKey, StringTable.Get(369046), 0, this.doc.HA(formKey, StringTable.Get(368933)));
 
             // An uncertified return passes on only the identity fields above.
             if (!this.Certified)
                 return;
 
-            spouseReturn.SetValue(formKey, StringTable.Get(19303), 0, "0");
-            spouseReturn.SetValue(formKey, StringTable.Get(19303), 0, "1");
-            spouseReturn.SetValue(formKey, StringTable.Get(369223), 0, "");
+            spouseReturn.HP(formKey, StringTable.Get(19303), 0, "0");
+            spouseReturn.HP(formKey, StringTable.Get(19303), 0, "1");
+            spouseReturn.HP(formKey, StringTable.Get(369223), 0, "");
 
             // These fields are copied key for key, so both returns hold the same value.
             int[] sharedFields = { 369076, 369091, 369112, 369144, 369149, 369133, 17230, 17244, 16910, 219433 };
             foreach (int field in sharedFields)
             {
-                spouseReturn.SetValue(formKey, StringTable.Get(field), 0, this.doc.GetValue(formKey, StringTable.Get(field)));
+                spouseReturn.HP(formKey, StringTable.Get(field), 0, this.doc.HA(formKey, StringTable.Get(field)));
             }
 
-            string province = this.doc.GetString(formKey, StringTable.Get(25516));
-            spouseReturn.SetValue(formKey, StringTable.Get(25516), 0, province);
+            string province = this.doc.HA(formKey, StringTable.Get(25516));
+            spouseReturn.HP(formKey, StringTable.Get(25516), 0, province);
             // Provincial forms are enabled on the spouse return only for province 25935.
             if (province.Equals(StringTable.Get(25935)))
                 spouseReturn.EnableProvincialForms();
 
-            spouseReturn.SetValue(formKey, StringTable.Get(369173), 0, this.doc.GetValue(formKey, StringTable.Get(369173)));
+            spouseReturn.HP(formKey, StringTable.Get(369173), 0, this.doc.HA(formKey, StringTable.Get(369173)));
 
-            string statusDate = this.doc.GetString(formKey, StringTable.Get(374545));
+            string statusDate = this.doc.HA(formKey, StringTable.Get(374545));
             // With an eight-character status date, the spouse gets that date in 374564 and status
             // 1, and the method returns. Otherwise the status is copied and 374564 is cleared.
             if (statusDate.Length == 8)
             {
-                spouseReturn.SetValue(formKey, StringTable.Get(374564), 0, statusDate);
-                spouseReturn.SetValue(formKey, StringTable.Get(28562), 0, 1);
+                spouseReturn.HP(formKey, StringTable.Get(374564), 0, statusDate);
+                spouseReturn.HP(formKey, StringTable.Get(28562), 0, 1);
                 return;
             }
 
-            spouseReturn.SetValue(formKey, StringTable.Get(28562), 0, this.doc.GetValue(formKey, StringTable.Get(28562)));
-            spouseReturn.SetValue(formKey, StringTable.Get(374564), 0, "");
+            spouseReturn.HP(formKey, StringTable.Get(28562), 0, this.doc.HA(formKey, StringTable.Get(28562)));
+            spouseReturn.HP(formKey, StringTable.Get(374564), 0, "");
         }
 
         /// <summary>
@@ -369,7 +378,7 @@ namespace AnnualReturns
                 return;
 
             if (maritalStatus_ComboBox.SelectedIndex != 0 && maritalStatus_ComboBox.SelectedIndex != 1 &&
-                !this.doc.IsChecked(StringTable.Get(17849), StringTable.Get(369251)))
+                !this.doc.ZY(StringTable.Get(17849), StringTable.Get(369251)))
             {
                 ((Control)this.spouseInfo_Page).Tag = StringTable.Get(16794);
                 ((Control)this.coupledSpouse_Page).Tag = StringTable.Get(16794);
@@ -402,13 +411,13 @@ namespace AnnualReturns
 
             if (maritalStatus_ComboBox.SelectedIndex != -1)
             {
-                string oldStatus = this.doc.GetValue(StringTable.Get(26), StringTable.Get(28562)).ToString();
+                string oldStatus = this.doc.HA(StringTable.Get(26), StringTable.Get(28562)).ToString();
                 // The index is converted back to the stored value, e.g. index 2 is saved as "3".
                 // m_bDataChanged is set only on a real change.
                 string newStatus = System.Convert.ToString(maritalStatus_ComboBox.SelectedIndex + 1);
                 if (!newStatus.Equals(oldStatus))
                 {
-                    this.doc.SetValue(StringTable.Get(26), StringTable.Get(28562), 0, newStatus);
+                    this.doc.HP(StringTable.Get(26), StringTable.Get(28562), 0, newStatus);
                     m_bDataChanged = true;
                 }
             }
@@ -417,32 +426,32 @@ namespace AnnualReturns
             // wiped (SIN 0, names and birth date empty, amount 19196 set to 0.0) and the method
             // returns before anything typed is saved.
             if (maritalStatus_ComboBox.SelectedIndex != 0 && maritalStatus_ComboBox.SelectedIndex != 1 &&
-                !this.doc.IsChecked(StringTable.Get(17849), StringTable.Get(369251)) &&
-                !this.doc.IsChecked(StringTable.Get(17849), StringTable.Get(28589)))
+                !this.doc.ZY(StringTable.Get(17849), StringTable.Get(369251)) &&
+                !this.doc.ZY(StringTable.Get(17849), StringTable.Get(28589)))
             {
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(369266), 0, StringTable.Get(369303));
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(19196), 0, 0d);
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(30309), 0, "");
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(37415), 0, "");
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(19328), 0, 0);
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(369046), 0, "");
-                this.doc.SetValue(StringTable.Get(219366), StringTable.Get(374530), 0, "");
-                this.doc.CachedCertifiedStatus = false;
+                this.doc.HP(StringTable.Get(26), StringTable.Get(369266), 0, StringTable.Get(369303));
+                this.doc.HP(StringTable.Get(26), StringTable.Get(19196), 0, 0d);
+                this.doc.HP(StringTable.Get(26), StringTable.Get(30309), 0, "");
+                this.doc.HP(StringTable.Get(26), StringTable.Get(37415), 0, "");
+                this.doc.HP(StringTable.Get(26), StringTable.Get(19328), 0, 0);
+                this.doc.HP(StringTable.Get(26), StringTable.Get(369046), 0, "");
+                this.doc.HP(StringTable.Get(219366), StringTable.Get(374530), 0, "");
+                this.doc.TY = false;
                 return;
             }
 
             // An invalid name is reported but still saved.
             if (this.firstName_TextBox.Text.Length != 0 && !this.IsValidName(this.firstName_TextBox.Text))
             {
-                this.doc.OutputMessage(MessageType.Error, MessageCode.InvalidName, this.firstName_TextBox.Text);
+                this.doc.IS(MessageType.Error, MessageCode.InvalidName, this.firstName_TextBox.Text);
             }
-            this.doc.SetValue(StringTable.Get(26), StringTable.Get(30309), 0, this.firstName_TextBox.Text);
+            this.doc.HP(StringTable.Get(26), StringTable.Get(30309), 0, this.firstName_TextBox.Text);
 
             if (this.lastName_TextBox.Text.Length != 0 && !this.IsValidName(this.lastName_TextBox.Text))
             {
-                this.doc.OutputMessage(MessageType.Error, MessageCode.InvalidName, this.lastName_TextBox.Text);
+                this.doc.IS(MessageType.Error, MessageCode.InvalidName, this.lastName_TextBox.Text);
             }
-            this.doc.SetValue(StringTable.Get(26), StringTable.Get(37415), 0, this.lastName_TextBox.Text);
+            this.doc.HP(StringTable.Get(26), StringTable.Get(37415), 0, this.lastName_TextBox.Text);
 
             string birthDate = "";
             if (this.birthYear_TextBox.Text.Length == 4 &&
@@ -459,12 +468,12 @@ namespace AnnualReturns
 
                 // Forms 374587 and 374594 are recalculated only when the birth date actually
                 // changed.
-                if (!birthDate.Equals(this.doc.GetValue(StringTable.Get(26), StringTable.Get(369046)).ToString()))
+                if (!birthDate.Equals(this.doc.HA(StringTable.Get(26), StringTable.Get(369046)).ToString()))
                 {
                     m_bDataChanged = true;
-                    this.doc.SetValue(StringTable.Get(26), StringTable.Get(369046), 0, birthDate);
-                    this.doc.RecalculateForm(StringTable.Get(374587));
-                    this.doc.RecalculateForm(StringTable.Get(374594));
+                    this.doc.HP(StringTable.Get(26), StringTable.Get(369046), 0, birthDate);
+                    this.doc.DP(StringTable.Get(374587));
+                    this.doc.DP(StringTable.Get(374594));
                 }
             }
 
@@ -476,41 +485,41 @@ namespace AnnualReturns
                 int sin = System.Convert.ToInt32(sinText);
 
                 if (sinText.Length == 9)
-                    this.doc.SetValue(StringTable.Get(26), StringTable.Get(19328), 0, sin);
+                    this.doc.HP(StringTable.Get(26), StringTable.Get(19328), 0, sin);
 
                 if (sinText.Length != 9)
                 {
-                    this.doc.OutputMessage(MessageType.Error, MessageCode.InvalidSin);
+                    this.doc.VS(MessageType.Error, MessageCode.InvalidSin);
                     this.hsTxBox.Focus();
                 }
                 else if (this.cert_CheckBox.Checked)
                 {
-                    int docIndex = this.doc.ActiveElecDocIndex;
+                    int docIndex = this.doc.BY;
                     // A new electronic document is created only when none is active and the spouse
                     // is not yet linked.
                     if (!m_bSpouseLinked && docIndex == -1)
                         docIndex = this.doc.AddElecDocument();
                     else
-                        docIndex = this.doc.ActiveElecDocIndex;
+                        docIndex = this.doc.BY;
 
-                    this.doc.SetValue(StringTable.Get(26), StringTable.Get(19303), 0, "1");
+                    this.doc.HP(StringTable.Get(26), StringTable.Get(19303), 0, "1");
                     // The colours cross over: this return stores pictureBox2's colour, and the
                     // spouse document stores pictureBox1's. The opening handler reads them back
                     // the same way, pictureBox1 from the active electronic document and
                     // pictureBox2 from this return.
-                    this.doc.SetValue(StringTable.Get(26), StringTable.Get(39266), 0, this.pictureBox2.BackColor.ToArgb());
+                    this.doc.HP(StringTable.Get(26), StringTable.Get(39266), 0, this.pictureBox2.BackColor.ToArgb());
 
-                    TaxReturn spouseReturn = ReturnManager.GetReturn(docIndex);
+                    TaxReturn spouseReturn = JRM.DY(docIndex);
                     // The spouse return gets this SIN as its own taxpayer SIN, both in field 19147
                     // and in SinNumber. SinNumber is what validate_SpouseInfo compares against to
                     // reject a spouse SIN equal to the taxpayer's.
-                    spouseReturn.SetValue(StringTable.Get(26), StringTable.Get(19147), 0, sin);
-                    spouseReturn.SinNumber = sin;
+                    spouseReturn.HP(StringTable.Get(26), StringTable.Get(19147), 0, sin);
+                    spouseReturn.GE = sin;
 
-                    this.doc.SetValue(docIndex, StringTable.Get(26), StringTable.Get(43), 0, this.firstName_TextBox.Text);
-                    this.doc.SetValue(docIndex, StringTable.Get(26), StringTable.Get(65), 0, this.lastName_TextBox.Text);
-                    this.doc.SetValue(docIndex, StringTable.Get(26), StringTable.Get(368933), 0, birthDate);
-                    this.doc.SetValue(docIndex, StringTable.Get(26), StringTable.Get(39266), 0, this.pictureBox1.BackColor.ToArgb());
+                    this.doc.HP(docIndex, StringTable.Get(26), StringTable.Get(43), 0, this.firstName_TextBox.Text);
+                    this.doc.HP(docIndex, StringTable.Get(26), StringTable.Get(65), 0, this.lastName_TextBox.Text);
+                    this.doc.HP(docIndex, StringTable.Get(26), StringTable.Get(368933), 0, birthDate);
+                    this.doc.HP(docIndex, StringTable.Get(26), StringTable.Get(39266), 0, this.pictureBox1.BackColor.ToArgb());
 
                     copy_SpouseInfo(spouseReturn);
 
@@ -525,19 +534,19 @@ namespace AnnualReturns
                 {
                     // Without certification the cached status is cleared and flag 19303 is set to
                     // "0", which the opening handler reads to leave the checkbox unchecked.
-                    this.doc.CachedCertifiedStatus = false;
-                    this.doc.SetValue(StringTable.Get(26), StringTable.Get(19303), 0, "0");
+                    this.doc.TY = false;
+                    this.doc.HP(StringTable.Get(26), StringTable.Get(19303), 0, "0");
                 }
             }
             else
             {
                 // All boxes empty stores SIN 0, the same value used when spouse data are wiped.
-                this.doc.SetValue(StringTable.Get(26), StringTable.Get(19328), 0, 0);
+                this.doc.HP(StringTable.Get(26), StringTable.Get(19328), 0, 0);
             }
 
             string option = this.simpli_Radio.Checked ? "1" : "0";
-            this.doc.SetValue(StringTable.Get(219366), StringTable.Get(374530), 0, option);
-            this.doc.RecalculateForm(StringTable.Get(17849));
+            this.doc.HP(StringTable.Get(219366), StringTable.Get(374530), 0, option);
+            this.doc.DP(StringTable.Get(17849));
         }
 
         /// <summary>
@@ -594,8 +603,8 @@ namespace AnnualReturns
             if (this.Certified)
             {
                 this.doc.UpdateLinkedReturns();
-                this.SetSpouseName(this.doc.GetString(StringTable.Get(26), StringTable.Get(43)),
-                                   this.doc.GetString(StringTable.Get(26), StringTable.Get(65)));
+                this.SetSpouseName(this.doc.HA(StringTable.Get(26), StringTable.Get(43)),
+                                   this.doc.HA(StringTable.Get(26), StringTable.Get(65)));
                 // After linking, Certified is false, so a later leave skips UpdateLinkedReturns.
                 // Status and province can no longer be changed.
                 m_bSpouseLinked = true;
@@ -620,7 +629,7 @@ namespace AnnualReturns
 		/// 
         public bool import_Data_FromFile()
         {
-            StringCollection tmpRecentFiles = ReturnManager.RecentFiles;
+            List<string> tmpRecentFiles = JRM.KY;
 
             if (tmpRecentFiles.Count != 0)
             {
@@ -652,7 +661,7 @@ namespace AnnualReturns
                 string s = this.openFileDiag.FileName;
                 if (!File.Exists(s))
                 {
-                    this.doc.OutputMessage(MessageType.Error, MessageCode.FileNotFound, s);            // file not found
+                    this.doc.IS(MessageType.Error, MessageCode.FileNotFound, s);            // file not found
                     this.openFileDiag.Dispose();
                     return false;
                 }
@@ -665,7 +674,7 @@ namespace AnnualReturns
                     // A file whose first line starts with "<TransExtr>" is refused.
                     if (readFromFile.ReadLine().StartsWith("<TransExtr>"))
                     {
-                        this.doc.OutputMessage(MessageType.Error, MessageCode.TranscriptNotSupported);  // Error: Unable to process EFile Transition file (*.TXF)
+                        this.doc.VS(MessageType.Error, MessageCode.TranscriptNotSupported);  // Error: Unable to process EFile Transition file (*.TXF)
                         this.openFileDiag.Dispose();
                         return false;
                     }
@@ -679,7 +688,7 @@ namespace AnnualReturns
                 {
                     this.Cursor = Cursors.WaitCursor;
 
-                    doc.ImportData(this.openFileDiag.FileName, sPassword);
+                    doc.DM((DLM)new GLM(this.openFileDiag.FileName, sPassword));
                     
                     this.Cursor = Cursors.Default;
                 }
@@ -708,7 +717,7 @@ namespace AnnualReturns
                                 
                             sPassword = passwdObj.password;
                             this.Cursor = Cursors.WaitCursor;
-                            doc.ImportData(this.openFileDiag.FileName, sPassword);
+                            doc.DM((DLM)new GLM(this.openFileDiag.FileName, sPassword));
                             this.Cursor = Cursors.Default;
 
                             passwdObj.Dispose();                            
@@ -737,7 +746,7 @@ namespace AnnualReturns
             catch (Exception excep)//catch any import error other than pswd error (already handled)
             {
                 this.Cursor = Cursors.Default;
-                this.doc.OutputMessage(MessageType.Error, MessageCode.ImportFailed, excep.Message);
+                this.doc.IS(MessageType.Error, MessageCode.ImportFailed, excep.Message);
                 return false;
             }
 
@@ -780,7 +789,7 @@ namespace AnnualReturns
 
 			((Control) provincial_TabPage).Tag = StringTable.Get(16794);
 
-            string province = this.doc.ProvinceCode;
+            string province = this.doc.HA(StringTable.Get(26), StringTable.Get(25516));
 			// The provincial tab gets tag 297 only for these codes. provincial_TabPage_Enter
 			// builds a page for the same list and leaves the tab empty for any other code.
 			if( province == "EMT" || 
@@ -801,7 +810,7 @@ namespace AnnualReturns
         {
             ((Control)provincial_TabPage).Controls.Clear();
 
-            string province = this.doc.ProvinceCode;
+            string province = this.doc.HA(StringTable.Get(26), StringTable.Get(25516));
             if (province == "EMT")
                 ((Control)provincial_TabPage).Controls.Add(new Province1_Page(this.doc));
             else if (province == StringTable.Get(120742))
@@ -914,15 +923,15 @@ namespace AnnualReturns
 
             this.m_bDatesPageProcessed = true;
 
-            string date = this.doc.GetValue(StringTable.Get(26), StringTable.Get(374960)).ToString();
+            string date = this.doc.HA(StringTable.Get(26), StringTable.Get(374960)).ToString();
             // Dates are stored as MMdd in the tax year, e.g. "0315" gives March 15 of
-            // TaxReturn.TaxYear.
+            // HRM.M.
             if (date.Length == 4)
             {
                 int month = System.Convert.ToInt32(date.Substring(0, 2));
                 int day = System.Convert.ToInt32(date.Substring(2, 2));
                 entry_CheckBox.Checked = true;
-                entry_DateTimePicker.Value = new DateTime(TaxReturn.TaxYear, month, day);
+                entry_DateTimePicker.Value = new DateTime(HRM.M, month, day);
             }
             else
             {
@@ -930,31 +939,31 @@ namespace AnnualReturns
                 entry_DateTimePicker.Enabled = false;
             }
 
-            date = this.doc.GetValue(StringTable.Get(26), StringTable.Get(374987)).ToString();
+            date = this.doc.HA(StringTable.Get(26), StringTable.Get(374987)).ToString();
             if (date.Length == 4)
             {
                 int month = System.Convert.ToInt32(date.Substring(0, 2));
                 int day = System.Convert.ToInt32(date.Substring(2, 2));
                 departure_CheckBox.Checked = true;
-                departure_DateTimePicker.Value = new DateTime(TaxReturn.TaxYear, month, day);
+                departure_DateTimePicker.Value = new DateTime(HRM.M, month, day);
 
                 string incomeFormat = StringTable.Get(307);
                 string residencyForm = StringTable.Get(26274);
 
-                this.residencyIncome1_TextBox.Text = string.Format(incomeFormat, this.doc.GetValue(residencyForm, StringTable.Get(375006)).ToString());
-                this.residencyIncome2_TextBox.Text = string.Format(incomeFormat, this.doc.GetValue(residencyForm, StringTable.Get(375017)).ToString());
-                this.residencyOption1_CheckBox.Checked = this.doc.GetValue(residencyForm, StringTable.Get(375028)).ToString().Equals("1");
-                this.residencyOption2_CheckBox.Checked = this.doc.GetValue(residencyForm, StringTable.Get(375045)).ToString().Equals("1");
+                this.residencyIncome1_TextBox.Text = string.Format(incomeFormat, this.doc.HA(residencyForm, StringTable.Get(375006)).ToString());
+                this.residencyIncome2_TextBox.Text = string.Format(incomeFormat, this.doc.HA(residencyForm, StringTable.Get(375017)).ToString());
+                this.residencyOption1_CheckBox.Checked = this.doc.HA(residencyForm, StringTable.Get(375028)).ToString().Equals("1");
+                this.residencyOption2_CheckBox.Checked = this.doc.HA(residencyForm, StringTable.Get(375045)).ToString().Equals("1");
 
                 // The spouse columns are filled only when SpouseResidencyEnabled.
                 if (SpouseResidencyEnabled)
                 {
                     this.spouseResidency_Panel.Visible = true;
                     this.spouseResidency_Panel.Enabled = true;
-                    this.spouseResidencyIncome1_TextBox.Text = string.Format(incomeFormat, this.doc.GetValue(residencyForm, StringTable.Get(369352)).ToString());
-                    this.spouseResidencyIncome2_TextBox.Text = string.Format(incomeFormat, this.doc.GetValue(residencyForm, StringTable.Get(369341)).ToString());
-                    this.spouseResidencyOption1_CheckBox.Checked = this.doc.GetValue(residencyForm, StringTable.Get(375062)).ToString().Equals("1");
-                    this.spouseResidencyOption2_CheckBox.Checked = this.doc.GetValue(residencyForm, StringTable.Get(375079)).ToString().Equals("1");
+                    this.spouseResidencyIncome1_TextBox.Text = string.Format(incomeFormat, this.doc.HA(residencyForm, StringTable.Get(369352)).ToString());
+                    this.spouseResidencyIncome2_TextBox.Text = string.Format(incomeFormat, this.doc.HA(residencyForm, StringTable.Get(369341)).ToString());
+                    this.spouseResidencyOption1_CheckBox.Checked = this.doc.HA(residencyForm, StringTable.Get(375062)).ToString().Equals("1");
+                    this.spouseResidencyOption2_CheckBox.Checked = this.doc.HA(residencyForm, StringTable.Get(375079)).ToString().Equals("1");
                 }
             }
             else

@@ -6,10 +6,16 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using FormsManager;
-using TaxEngine;
+using ZenleRex.TaxEngine;
 using System.Text;
 using Crownwood.Magic.Controls;
 using System.Drawing;
+using DBY = A.DBY;
+using HRM = A.HRM;
+using JRM = A.JRM;
+using OBY = A.OBY;
+using TaxReturn = A.HRM;
+using UiLanguage = A.BLM;
 
 
 
@@ -33,7 +39,7 @@ namespace ZenleRex.FormsManager
                 // below.
                 if (l_request.Kind == FieldRequest.CheckBoxKind)
                 {
-                    l_checkField = new CheckBoxField(AppState.CurrentReturn);
+                    l_checkField = new CheckBoxField(JRM.IY);
                     l_checkField.Label = l_request.Label;
                     l_checkField.Location = new System.Drawing.Point(10, 0);
                     int index = p_bag.Add(l_checkField);
@@ -45,11 +51,11 @@ namespace ZenleRex.FormsManager
                 // with one it is built from the choices instead.
                 if (l_request.Choices == null)
                 {
-                    l_outputField = new InputField(AppState.CurrentReturn, l_request.Section, l_request.FieldName, l_request.Instance, l_request.DefaultValue);
+                    l_outputField = new InputField(JRM.IY, l_request.Section, l_request.FieldName, l_request.Instance, l_request.DefaultValue);
                 }
                 else
                 {
-                    l_outputField = new InputField(AppState.CurrentReturn, l_request.Section, l_request.FieldName, l_request.Instance, l_request.Choices);
+                    l_outputField = new InputField(JRM.IY, l_request.Section, l_request.FieldName, l_request.Instance, l_request.Choices);
                 }
 
                 l_outputField.Label = l_request.Label;
@@ -134,7 +140,7 @@ namespace ZenleRex.FormsManager
             // Both lists are cleared on every attempt, including ones that fail validation below.
             m_QReview.Clear();
             m_QChecklist.Clear();
-            bool l_english = AppState.Language == UiLanguage.English;
+            bool l_english = JRM.C == UiLanguage.English;
             string l_id, l_code;
             if (m_failedRequiredQC)
             {
@@ -158,19 +164,19 @@ namespace ZenleRex.FormsManager
             }
 
             AppState.SavedCount = 0;
-            TaxReturn l_return = AppState.CurrentReturn;
-            l_return.SetValue(Res.Get(273059), Res.Get(369201), this.authorizeCheckBox.Checked ? Res.Get(6381) : Res.Get(19347));
-            l_return.SetValue(Res.Get(17), Res.Get(523917), this.confirmCheckBox.Checked ? Res.Get(6381) : Res.Get(19347));
+            TaxReturn l_return = JRM.IY;
+            l_return.HP(Res.Get(273059), Res.Get(369201), this.authorizeCheckBox.Checked ? Res.Get(6381) : Res.Get(19347));
+            l_return.HP(Res.Get(17), Res.Get(523917), this.confirmCheckBox.Checked ? Res.Get(6381) : Res.Get(19347));
             // All three option fields are reset to 0 first, so an option unchecked since the last
             // save does not keep its old value.
-            l_return.SetValue(Res.Get(17), Res.Get(523928), 0);
-            l_return.SetValue(Res.Get(17), Res.Get(523939), 0);
-            l_return.SetValue(Res.Get(17), Res.Get(523950), 0);
+            l_return.HP(Res.Get(17), Res.Get(523928), 0);
+            l_return.HP(Res.Get(17), Res.Get(523939), 0);
+            l_return.HP(Res.Get(17), Res.Get(523950), 0);
             // The primary option takes precedence; the secondary one is recorded only when the
             // primary is not checked.
             if (primaryOptionCheckBox.Checked)
             {
-                l_return.SetValue(Res.Get(17), Res.Get(523928), 1);
+                l_return.HP(Res.Get(17), Res.Get(523928), 1);
                 int l_choice = 0;
                 if (this.firstChoiceRadio.Checked)
                 {
@@ -185,11 +191,11 @@ namespace ZenleRex.FormsManager
                     // With neither the first nor the second radio checked, the choice is always 3.
                     l_choice = 3;
                 }
-                l_return.SetValue(Res.Get(17), Res.Get(523950), l_choice);
+                l_return.HP(Res.Get(17), Res.Get(523950), l_choice);
             }
             else if (this.secondaryOptionCheckBox.Checked)
             {
-                l_return.SetValue(Res.Get(17), Res.Get(523939), 1);
+                l_return.HP(Res.Get(17), Res.Get(523939), 1);
             }
 
             try
@@ -220,7 +226,7 @@ namespace ZenleRex.FormsManager
             catch (Exception ex)
             {
                 l_return.Busy = false;
-                System.Windows.Forms.DialogResult dlgres = MessageBox.Show(this, Messages.Format(MessageId.SaveFailed, ex.Message), Res.Get(15070) + TaxReturn.ProductName,
+                System.Windows.Forms.DialogResult dlgres = MessageBox.Show(this, OBY.Q(DBY.SaveFailed, ex.Message), Res.Get(15070) + HRM.A,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
                 // On failure the wizard goes back to the file page so another file name can be
@@ -375,7 +381,7 @@ namespace ZenleRex.FormsManager
                 saveDialog.Filter = Res.Get(524119);
             }
 
-            if (AppState.Language == UiLanguage.French)
+            if (JRM.C == UiLanguage.French)
             {
                 saveDialog.Title = Res.Get(524146);
             }
@@ -487,7 +493,7 @@ namespace ZenleRex.FormsManager
                 return true;
             }
 
-            if (s_openReturns.Contains(p_return.Id))
+            if (s_openReturns.Contains(p_return.GE))
             {
                 return false;
             }
@@ -515,9 +521,9 @@ namespace ZenleRex.FormsManager
 
                 ReturnEntry l_entry = m_returns[index];
                 int l_slot = AppState.LoadReturn(l_entry.Template, l_entry);
-                TaxReturn l_return = AppState.GetReturnAt(l_slot);
+                TaxReturn l_return = JRM.DY(l_slot);
                 ReturnView l_view = AppState.OpenView(l_return, l_slot);
-                l_return.PrepareSection(Res.Get(26));
+                l_return.XP(Res.Get(26));
                 ReturnProcessor l_processor = l_return.Processor;
                 StringCollection l_messages = l_processor.CheckRequired(false);
                 if (l_messages.Count != 0)
@@ -528,7 +534,7 @@ namespace ZenleRex.FormsManager
                     // or passed stay loaded so the save pass can find them with FindReturn.
                     if (CanUnload(l_return))
                     {
-                        l_return.Unload();
+                        JRM.BY(l_return);
                     }
                     // ProgressPercentage carries the return's index rather than a percentage;
                     // Worker_ProgressChanged reads it that way.
@@ -545,7 +551,7 @@ namespace ZenleRex.FormsManager
                         l_entry.Messages = l_messages;
                         if (CanUnload(l_return))
                         {
-                            l_return.Unload();
+                            JRM.BY(l_return);
                         }
                         p_worker.ReportProgress(index);
                     }
@@ -603,7 +609,7 @@ namespace ZenleRex.FormsManager
                 return;
             }
 
-            string l_name = Res.Get(524308) + AppState.ProductCode + Convert.ToString(AppState.TaxYear) + Res.Get(524319);
+            string l_name = Res.Get(524308) + AppState.ProductCode + Convert.ToString(HRM.M) + Res.Get(524319);
             string l_folder = AppSettings.Current.BatchSaveFolder;
             // Adds the separator only when the folder lacks it, so it is never doubled.
             if (!l_folder.EndsWith(Res.Get(513564)))
@@ -611,7 +617,7 @@ namespace ZenleRex.FormsManager
                 l_folder += Res.Get(513564);
             }
             batchFileName.Text = l_folder + l_name.ToUpper();
-            AppState.IsBusy = true;
+            JRM.KE = true;
             // Every wizard button is disabled until Worker_RunWorkerCompleted turns them back on.
             this.wizardForms.EnableNextButton = WizardControl.Status.No;
             this.wizardForms.EnableBackButton = WizardControl.Status.No;
@@ -641,8 +647,8 @@ namespace ZenleRex.FormsManager
 
         private string BuildFileName(TaxReturn p_return, out string p_name)
         {
-            string l_first = p_return.GetValue(Res.Get(26), Res.Get(43)).ToString();
-            string l_last = p_return.GetValue(Res.Get(26), Res.Get(65)).ToString();
+            string l_first = p_return.HA(Res.Get(26), Res.Get(43)).ToString();
+            string l_last = p_return.HA(Res.Get(26), Res.Get(65)).ToString();
             p_name = l_first + Res.Get(62) + l_last;
             // Each name part is cut to at most 10 characters. Example: an 11-letter first name
             // keeps its first 10 letters.
@@ -676,7 +682,7 @@ namespace ZenleRex.FormsManager
             AppState.SavedCount = 0;
             foreach (ReturnEntry l_entry in m_returns)
             {
-                TaxReturn l_return = AppState.FindReturn(l_entry.Id);
+                TaxReturn l_return = JRM.GY(l_entry.Id);
                 // A return that is not loaded is skipped and sends no progress report.
                 if (l_return != null)
                 {
@@ -822,7 +828,7 @@ namespace ZenleRex.FormsManager
             // RunSave reads m_returns[0], so the list must hold at least one return.
             this.batchPathLabel.Text = batchFileName.Text;
             this.m_savedFiles = new StringDictionary();
-            AppState.IsBusy = true;
+            JRM.KE = true;
             m_isSaving = true;
             // Passing a non-null argument makes Worker_DoWork save instead of check, and
             // m_isSaving true keeps Worker_ProgressChanged from adding result rows.
@@ -968,12 +974,12 @@ namespace ZenleRex.FormsManager
         {
             this.m_progress.Hide();
             this.m_progress = null;
-            AppState.IsBusy = false;
+            JRM.KE = false;
             // On worker errors the wizard buttons stay as StartCheck left them, and the next-step
             // button is disabled.
             if (this.m_workerErrors.Length != 0)
             {
-                MessageBox.Show(this, Messages.Format(MessageId.SaveFailed, this.m_workerErrors), Res.Get(15070) + TaxReturn.ProductName,
+                MessageBox.Show(this, OBY.Q(DBY.SaveFailed, this.m_workerErrors), Res.Get(15070) + HRM.A,
                     MessageBoxButtons.OK,
                     MessageBoxIcon.Error);
                 this.nextStepButton.Enabled = false;
@@ -1014,7 +1020,7 @@ namespace ZenleRex.FormsManager
         {
             try
             {
-                bool l_english = AppState.Language == UiLanguage.English;
+                bool l_english = JRM.C == UiLanguage.English;
                 if (!ValidateSettings())
                 {
                     System.Windows.Forms.DialogResult dlgres = MessageBox.Show(l_english ? Res.Get(524921) : Res.Get(524723), Res.Get(523584), MessageBoxButtons.OK);
@@ -1042,7 +1048,7 @@ namespace ZenleRex.FormsManager
         {
             try
             {
-                bool l_english = AppState.Language == UiLanguage.English;
+                bool l_english = JRM.C == UiLanguage.English;
                 if (!ValidateSettings())
                 {
                     System.Windows.Forms.DialogResult dlgres = MessageBox.Show(l_english ? Res.Get(524921) : Res.Get(524723), Res.Get(523584), MessageBoxButtons.OK);
@@ -1057,10 +1063,10 @@ namespace ZenleRex.FormsManager
                 // After a batch save, each loaded return is unloaded unless it is in the open set.
                 foreach (ReturnEntry l_entry in m_returns)
                 {
-                    TaxReturn l_return = AppState.FindReturn(l_entry.Id);
+                    TaxReturn l_return = JRM.GY(l_entry.Id);
                     if (l_return != null && CanUnload(l_return))
                     {
-                        l_return.Unload();
+                        JRM.BY(l_return);
                     }
                 }
                 this.Cursor = Cursors.Default;
@@ -1073,7 +1079,7 @@ namespace ZenleRex.FormsManager
 
         private void SubmitPage_Enter(object sender, EventArgs e)
         {
-            bool l_english = AppState.Language == UiLanguage.English;
+            bool l_english = JRM.C == UiLanguage.English;
             if (!ValidateSettings())
             {
                 return;
