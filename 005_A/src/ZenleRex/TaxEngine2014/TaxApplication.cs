@@ -191,7 +191,13 @@ namespace ZenleRex.TaxEngine2014
                     while (mgr.RowCount(table) <= row) mgr.AddRow(table);
                 return quebec ? new TP128Processor(mgr, row) : new TaxFormT776Processor(mgr, row);
             }
-            if (form.StartsWith("T2124", StringComparison.Ordinal)) return quebec ? new TP80Processor(mgr, row) : new TaxFormT2124Processor(mgr, row);
+            if (form.StartsWith("T2124", StringComparison.Ordinal))
+            {
+                // Each slot's rows carry its index in B, which the processor matches them by (twin RMR.HR stamps slots 1 to 23).
+                foreach (string table in new string[] { "T2124P1", "T2124P2", "T2124P3", "T2124P4", "FCCA1972" })
+                    for (int slot = 0; slot <= row; slot++) mgr.SetData(table, "B", slot, (double)slot);
+                return quebec ? new TP80Processor(mgr, row) : new TaxFormT2124Processor(mgr, row);
+            }
             if (form.StartsWith("T777", StringComparison.Ordinal)) return new TaxFormT777Processor(mgr, row);
             if (form.StartsWith("T1163", StringComparison.Ordinal)) return new TaxFormT1163Processor(mgr);
             if (form.Equals("S3") || form.Equals("USERSCHEDULE3")) return new TaxFormS3Processor(mgr);

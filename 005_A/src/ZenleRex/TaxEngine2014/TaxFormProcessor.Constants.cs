@@ -218,18 +218,20 @@ namespace ZenleRex.TaxEngine2014
 
         /// <summary>
         /// Form, table and line names of the T5013/T776 family (twin: the DER.Z numbers of FSB; each
-        /// stands as the FI.M token of its number). The names below the numbered ones have no twin
-        /// (TaxFormT776Processor's twin is not in the source) and stand as their own names.
+        /// stands as the FI.M token of its number). The T776 and T1163 names are the table and
+        /// columns their readable processors write (T776P1 net L9946 and gross L8299; T1163P1 net
+        /// after the farm-loss limit L9946_1 and gross L9959). The names below the numbered ones
+        /// have no twin (TaxFormT776Processor's twin is not in the source) and stand as their own names.
         /// </summary>
-        public const string T1ROOT = "S14";
-        public const string T1546SFORM = "S70";
+        public const string T1ROOT = "T1163P1";
+        public const string T1546SFORM = "T776P1";
         public const string T1546RPFORM = "S55";
         public const string T2125FORM = "S11938";
-        public const string LINE126 = "S11905";
-        public const string LINE141 = "S11953";
+        public const string LINE126 = "L9946";
+        public const string LINE141 = "L9946_1";
         public const string LINE141_1 = "S11968";
-        public const string LINE160 = "S3989";
-        public const string LINE168 = "S11916";
+        public const string LINE160 = "L8299";
+        public const string LINE168 = "L9959";
         public const string YES = "S5666";
         public const string NO = "S366";
         public const string ZERO = "S100";

@@ -908,7 +908,7 @@ namespace ZenleRex.TaxEngine2014
         /// <summary>
         /// Computes the additional income for a fiscal period that ends before December 31 of year
         /// TaxEngineManager.Z. The net income is scaled by days remaining in the year over days in the period.
-        /// SB ends as the adjusted total, or as the plain net income when neither adjustment flag
+        /// Line63963 ends as the adjusted total, or as the plain net income when neither adjustment flag
         /// applies.
         /// </summary>
         private void CalculateAdjustedIncome(double netIncome)
@@ -977,12 +977,12 @@ namespace ZenleRex.TaxEngine2014
                 part4Row.CB = 0.0;
                 part4Row.DB = 0.0;
             }
-            part4Row.SB = part4Row.DB + part4Row.GB;
-            // If either adjustment section ran, SB keeps DB + GB. If neither ran, SB falls back to
+            part4Row.Line63963 = part4Row.DB + part4Row.GB;
+            // If either adjustment section ran, Line63963 keeps DB + GB. If neither ran, it falls back to
             // the net income unchanged.
             if (adjusted)
                 return;
-            part4Row.SB = netIncome;
+            part4Row.Line63963 = netIncome;
         }
 
         /// <summary>

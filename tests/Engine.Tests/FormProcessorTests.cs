@@ -1,0 +1,104 @@
+using System;
+using Xunit;
+using ZenleRex.TaxEngine2014;
+
+namespace Engine.Tests
+{
+    /// <summary>
+    /// Forms whose result feeds a T1 line: each is entered through the manager on a fresh Ontario
+    /// return (T4 of 50,000), the return is refreshed, and the T1 line is checked against the
+    /// form's own rules worked out by hand.
+    /// </summary>
+    public class FormProcessorTests
+    {
+        private static TaxEngineManager NewReturn(int sin)
+        {
+            TaxEngineManager mgr;
+            TaxReturnTests.NewReturn("ON", sin, out mgr);
+            TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
+            return mgr;
+        }
+
+        private static void Close(TaxEngineManager mgr)
+        {
+            mgr.CloseDb();
+            mgr.Close();
+        }
+
+        [Fact]
+        public void RentalIncomeReachesLine126()
+        {
+            TaxEngineManager mgr = NewReturn(600000001);
+            try
+            {
+                // T776: gross rents 12,000 less 4,000 of expenses, no CCA: net 8,000.
+                mgr.SetData("T776P1", "Gross1", 0, 12000.0);
+                mgr.SetData("T776P1", "L8521", 0, 4000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(8000, mgr.GetValue("T776P1", "L9946"), 2);
+                Assert.Equal(8000, mgr.GetValue("UserIncome", "Line126"), 2);
+                Assert.Equal(12000, mgr.GetValue("UserIncome", "Line160"), 2);
+
+                // A T5013 slip's rental income (box 26) adds to the statements' net.
+                mgr.SetData("T5013", "Line26", 0, 2000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(10000, mgr.GetValue("UserIncome", "Line126"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
+
+        [Fact]
+        public void BusinessAndFishingIncomeReachLines135And143()
+        {
+            TaxEngineManager mgr = NewReturn(600000002);
+            try
+            {
+                // T2124 business slot 0: sales 30,000 less 5,000 of expenses.
+                mgr.SetData("T2124P1", "VQ", 0, 30000.0);
+                mgr.SetData("T2124P1", "GB", 0, 5000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(25000, mgr.GetValue("T2124P4", "Line63963"), 2);
+                Assert.Equal(25000, mgr.GetValue("UserIncome", "Line135"), 2);
+
+                // Fishing slot 18: 9,000 of fishing income less 1,000 of expenses.
+                mgr.SetData("T2124P1", "VQ", 18, 9000.0);
+                mgr.SetData("T2124P1", "IB", 18, 1000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(8000, mgr.GetValue("UserIncome", "Line143"), 2);
+                Assert.Equal(25000, mgr.GetValue("UserIncome", "Line135"), 2);
+
+                // A T5013 slip's business income (box 35) adds to line 135.
+                mgr.SetData("T5013", "Line35", 0, 700.0);
+                mgr.RefreshReturn();
+                Assert.Equal(25700, mgr.GetValue("UserIncome", "Line135"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
+
+        [Fact]
+        public void FarmingIncomeReachesLine141()
+        {
+            TaxEngineManager mgr = NewReturn(600000003);
+            try
+            {
+                // T1163: 20,000 of sales less 5,000 of expenses.
+                mgr.SetData("T1163P2", "L9600", 0, 20000.0);
+                mgr.SetData("T1163P3", "L9760", 0, 5000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(15000, mgr.GetValue("T1163P1", "L9946"), 2);
+                Assert.Equal(15000, mgr.GetValue("UserIncome", "Line141"), 2);
+                Assert.Equal(20000, mgr.GetValue("UserIncome", "Line168"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
+    }
+}
