@@ -100,5 +100,36 @@ namespace Engine.Tests
                 Close(mgr);
             }
         }
+
+        [Fact]
+        public void QuebecStatementsReachScheduleLAndTheTP1()
+        {
+            TaxEngineManager mgr;
+            TaxReturnTests.NewReturn("QC", 600000004, out mgr);
+            try
+            {
+                TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
+                TaxQCDataRep qc = (TaxQCDataRep)mgr.VM;
+                // TP-80 from the federal business statement: gross 30,000 (Schedule L line 12),
+                // less the 5,000 expense the column map carries: net 25,000 (line 22).
+                mgr.SetData("T2124P1", "VQ", 0, 30000.0);
+                mgr.SetData("T2124P1", "GB", 0, 5000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(30000, mgr.GetValue(qc.TP_L, "Line12"), 2);
+                Assert.Equal(25000, mgr.GetValue(qc.TP_L, "Line22"), 2);
+
+                // TP-128 from the federal rental statement: 12,000 of rents less 4,000 of expenses
+                // (the metadata's first line), net 8,000, which the TP-128 total carries to the TP-1 data (TP_D.L28).
+                mgr.SetData("T776P1", "Gross1", 0, 12000.0);
+                mgr.SetData("T776P1", "L8521", 0, 4000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(8000, mgr.GetValue(qc.TP128, "L378"), 2);
+                Assert.Equal(8000, mgr.GetValue(qc.TP_D, "L28"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
     }
 }

@@ -432,7 +432,7 @@ namespace ZenleRex.TaxEngine2014
                 }
             }
             #endregion CCA classes
-            DataTable oTable = qcData.TP128;
+            DataTable oTable = engMgr.FindTable("TPT4007CALC");
             #region QC CCA section
             // Per row: L1380 = L1210 + L1220 - L1360. The half-year amount L1390 is half of
             // Sub(L1220, L1360) when Is50PercentApply allows it. The maximum claim Y175 = (L1380 -
