@@ -49,6 +49,7 @@ namespace ZenleRex.TaxEngine2014.MRQXML
     }
 
     [Serializable]
+    [XmlInclude(typeof(TP1DDeclarationFormulaire_TP1DFederales)), XmlInclude(typeof(TP1DDeclarationFormulaire_TP1DTP_80)), XmlInclude(typeof(TP1DDeclarationFormulaire_TP1DTP_128))]
     public class TP1DDeclarationFormulaire_TP1D
     {
         [XmlElement] public object[] Donnees_Financieres_Choisies;

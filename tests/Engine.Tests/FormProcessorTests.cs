@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 using ZenleRex.TaxEngine2014;
 
@@ -129,6 +131,46 @@ namespace Engine.Tests
             finally
             {
                 Close(mgr);
+            }
+        }
+
+        private sealed class Progress : NetfileProgress
+        {
+            public void NewStep() { }
+        }
+
+        [Fact]
+        public void QuebecNetfileFileCarriesTheStatementsAskedForByTheirOtherNames()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "engine-test-" + Guid.NewGuid().ToString("N") + ".xml");
+            TaxEngineManager mgr;
+            TaxReturnTests.NewReturn("QC", TaxReturnTests.ValidSin, out mgr);
+            try
+            {
+                TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
+                TaxQCDataRep qc = (TaxQCDataRep)mgr.VM;
+                mgr.SetData("T2124P1", "VQ", 0, 30000.0);
+                mgr.SetData(qc.TP80P1, "L28", 0, "20140101");
+                mgr.SetData(qc.TP80P1, "L30", 0, "20141231");
+                mgr.SetData("T776P1", "Gross1", 0, 12000.0);
+                mgr.SetData("T776P1", "from", 0, "20140101");
+                mgr.SetData("T776P1", "to", 0, "20141231");
+                mgr.RefreshReturn();
+                // The Quebec file asks for the statements under the twin's names (FI.M 40 and 20955):
+                // one TP-80 and one TP-128 block, and none for the 17 empty TP-80 slots.
+                NetfileEfileHandlerInterface handler = mgr.NetfileEfileHandler;
+                handler.ProcessNetfileOnlyLines();
+                handler.GenQCNetFile(file, new Progress(), false);
+                handler.PostProcessNetfile();
+                string text = File.ReadAllText(file);
+                Assert.Single(Regex.Matches(text, "type=\"TP1DDeclarationFormulaire_TP1DTP_80\""));
+                Assert.Single(Regex.Matches(text, "type=\"TP1DDeclarationFormulaire_TP1DTP_128\""));
+                Assert.Contains("<Z8>2014-01-01</Z8>", text);
+            }
+            finally
+            {
+                Close(mgr);
+                File.Delete(file);
             }
         }
     }
