@@ -965,8 +965,9 @@ namespace ZenleRex.TaxEngine2014
             string key = tableName.ToUpperInvariant() + "#" + row.ToString(CultureInfo.InvariantCulture);
             TaxFormProcessor processor;
             if (processors.TryGetValue(key, out processor)) return processor;
-            // Events are off while a processor is built (twin RMR.HR), so its constructor's writes start no recalculation.
-            bool suspended = disableNotification;
+            // Events are off while a processor is built (twin RMR.HR), so its constructor's writes (its rows, their
+            // index) start no recalculation and leave the return's saved state as it was.
+            bool suspended = disableNotification, saved = dataSaved;
             disableNotification = true;
             try
             {
@@ -975,6 +976,7 @@ namespace ZenleRex.TaxEngine2014
             finally
             {
                 disableNotification = suspended;
+                dataSaved = saved;
             }
             if (processor != null) processors[key] = processor;
             return processor;
