@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZenleRex.TaxEngine2014;
@@ -171,6 +172,28 @@ namespace Engine.Tests
             {
                 Close(mgr);
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void NetfileCheckListsTheErrorsOfTheStatementsItAsksForByName()
+        {
+            TaxEngineManager mgr = NewReturn(600000005);
+            try
+            {
+                // The check asks for the T2124 as "T4Data" and the T776 as "T776Data": a business and a
+                // rental statement without their fiscal period are each refused.
+                mgr.SetData("T2124P1", "VQ", 0, 30000.0);
+                mgr.SetData("T776P1", "Gross1", 0, 12000.0);
+                mgr.RefreshReturn();
+                var errors = mgr.NetfileEfileHandler.ValidateForNetfile();
+                string business = A.FI.M(1289168) + "1" + A.FI.M(5285);
+                Assert.Contains(TaxEngineNLS.ErrorMessage1(MSGID.FiscalYearStartError, business), errors.Cast<string>());
+                Assert.Contains(TaxEngineNLS.ErrorMessage1(MSGID.FiscalYearStartError, TaxFormProcessor.PART1 + 1 + TaxFormProcessor.PART3), errors.Cast<string>());
+            }
+            finally
+            {
+                Close(mgr);
             }
         }
     }
