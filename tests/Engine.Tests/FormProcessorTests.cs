@@ -8,9 +8,9 @@ using ZenleRex.TaxEngine2014;
 namespace Engine.Tests
 {
     /// <summary>
-    /// Forms whose result feeds a T1 line: each is entered through the manager on a fresh Ontario
-    /// return (T4 of 50,000), the return is refreshed, and the T1 line is checked against the
-    /// form's own rules worked out by hand.
+    /// Forms whose result feeds a T1 line (a TP-1 line for the Quebec forms): each is entered through
+    /// the manager on a fresh Ontario or Quebec return (T4 of 50,000), the return is refreshed, and
+    /// the line is checked against the form's own rules worked out by hand.
     /// </summary>
     public class FormProcessorTests
     {
