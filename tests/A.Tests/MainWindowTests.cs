@@ -11,12 +11,13 @@ namespace A.Tests {
    /// The main window as A.a.Main builds it: the invariant number format aside, the same steps
    /// (visual styles, OBY.S, new a(args)), run on an STA thread with its own message loop.
    /// </summary>
+   [Collection("main window")]
    public class MainWindowTests {
-      private static T Field<T>(object owner, string name) {
+      internal static T Field<T>(object owner, string name) {
          return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
       }
 
-      private static void OnUiThread(Action action) {
+      internal static void OnUiThread(Action action) {
          Exception failure = null;
          Thread thread = new Thread(delegate () {
             try { action(); } catch (Exception ex) { failure = ex; }
@@ -27,7 +28,7 @@ namespace A.Tests {
          if (failure != null) throw new Exception("on the UI thread", failure);
       }
 
-      private static a Start() {
+      internal static a Start() {
          Application.EnableVisualStyles();
          OBY.S();
          a form = new a(new string[0]);

@@ -1,7 +1,8 @@
-// Stand-in for HLM, which the program uses but the first commit does not hold (part of the
-// missing tax engine and its screens): only the members the callers use; properties keep
-// what is set, methods do nothing and give empty results (see 003_A in the README).
 namespace A {
+   /// <summary>
+   /// An entry of a return store (DLM.SE): C is the number the return is stored under; the
+   /// other members stay as set.
+   /// </summary>
    public partial class HLM {
       public object D { get; set; }
       public object V { get; set; }

@@ -9,9 +9,10 @@ namespace A {
    /// one column per field. Every reader takes a form (table) and field (column) name and an
    /// optional row; a field that was never written reads as empty. The (int, int) forms take
    /// string-table numbers and read the same fields under DO.M of those numbers.
-   /// The tax engine that computes a return (and its load, save and check steps, the members
+   /// The tax engine that computes a return (and its check steps, the undocumented members
    /// after TY below) is not part of the first commit: those are a plain stand-in that does
-   /// nothing, so returns keep what is entered and nothing is computed (see the README).
+   /// nothing, so returns keep what is entered and nothing is computed (see the README). A
+   /// return is saved into a store (DLM) and read back from it (JRM.ZY), closed and coupled.
    /// </summary>
    public partial class HRM {
       /// <summary>Product year shown in titles.</summary>
@@ -159,6 +160,7 @@ namespace A {
       public void HP(string form, string field, int row, object value) {
          DataRow r = Row(form, field, row, true);
          r[field] = value ?? DBNull.Value;
+         BE = false;
       }
 
       public void HP(int form, int field, object value) {
@@ -213,37 +215,70 @@ namespace A {
       public bool EP(int enteredId) {
          return default(bool);
       }
-      public void DM(A.GLM storage) {
-      }
+      /// <summary>Writes a copy of the return into another store (an export); the return stays with its own.</summary>
       public void QM(A.GLM storage) {
+         storage.Write(GE, data);
       }
+      /// <summary>Marks the return saved (HX then asks nothing on close).</summary>
       public void RM() {
+         BE = true;
       }
+      /// <summary>Puts the file the return was saved to or opened from first in the recent files (JRM.KY).</summary>
       public void UY(string m) {
+         JRM.KY.RemoveAll(entry => entry.EndsWith(DO.M(20287) + m));
+         JRM.KY.Insert(0, HA(DO.M(26), DO.M(43)) + DO.M(62) + HA(DO.M(26), DO.M(65)) + DO.M(20287) + m);
+         JRM.SaveRecentFiles();
       }
       public void IS(A.RBY a, A.DBY p1, string p2) {
       }
+      /// <summary>Writes every field of the return into a store under its number; the return then belongs to it (ZE).</summary>
       public void DM(A.DLM currentDriver) {
+         ZE = currentDriver;
+         currentDriver.Write(GE, data);
       }
+      /// <summary>Releases the store the return belongs to (the file is closed).</summary>
       public void LM() {
+         if (ZE != null) {
+            ZE.AE();
+            ZE = null;
+         }
       }
+      /// <summary>Set while the return holds nothing unsaved.</summary>
       public bool BE { get; set; }
       public void DP(int p0) {
       }
+      /// <summary>Uncouples the return and its coupled return.</summary>
       public void EM() {
+         HRM other = FY;
+         if (other != null && other.BY == HE) {
+            other.TY = false;
+            other.BY = -1;
+         }
+         TY = false;
+         BY = -1;
       }
       public void GP() {
       }
       public bool YP { get; set; }
       public object ZA { get; set; }
       public bool IP { get; set; }
+      /// <summary>Couples the return with the open return of this number.</summary>
       public void UM(int gE) {
+         HRM other = JRM.GY(gE);
+         BY = other == null ? -1 : other.HE;
+         TY = true;
       }
       public A.OO TE { get; set; }
       public void EY() {
       }
+      /// <summary>
+      /// Makes the open return with this return number active (JRM.IY) and gives its index in
+      /// JRM; -1 when no open return has the number.
+      /// </summary>
       public int FM(int previousYear) {
-         return default(int);
+         int index = JRM.OY(previousYear);
+         JRM.QY(index);
+         return index;
       }
       public int HY(string firstName, string lastName) {
          return default(int);
@@ -251,13 +286,16 @@ namespace A {
       public string XM(string str5) {
          return "";
       }
+      /// <summary>Closes the return: it leaves the open returns (JRM).</summary>
       public void ZM() {
+         JRM.Close(this);
       }
       public int BM() {
          return default(int);
       }
       public bool DY { get; set; }
-      public bool WY { get; set; }
+      /// <summary>Set when the return names a return it is packaged (coupled) with.</summary>
+      public bool WY { get { return OA("NamesInformation", "PackageTaxReturn") != 0; } }
       public void VS(A.RBY w, A.DBY v) {
       }
       public double QA(string p0) {
@@ -267,7 +305,11 @@ namespace A {
       }
       public void LP() {
       }
+      /// <summary>Saves the return into the store it belongs to.</summary>
       public void GM() {
+         if (ZE != null) {
+            DM(ZE);
+         }
       }
       public void DP(string s) {
       }

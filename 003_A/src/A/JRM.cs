@@ -20,10 +20,28 @@ namespace A {
 
       /// <summary>Licence level (and language build) the program runs as.</summary>
       public static BLM C { get; set; }
-      /// <summary>The active return.</summary>
-      public static HRM IY { get; set; } = new HRM();
-      /// <summary>Entries of the recent-files menu, newest first.</summary>
-      public static List<string> KY { get; } = new List<string>();
+      /// <summary>The active return (an empty one, with nothing to save, while none is open).</summary>
+      public static HRM IY { get; set; } = new HRM { BE = true };
+      private static List<string> recentFiles;
+
+      /// <summary>
+      /// Entries of the recent-files menu, newest first: the return's title, DO.M(20287) and the
+      /// file's path. Kept in the settings (RecentFiles, one entry a line).
+      /// </summary>
+      public static List<string> KY {
+         get {
+            if (recentFiles == null) {
+               string stored = ZenleRex.TaxEngine.ApplicationStorage.Z("RecentFiles");
+               recentFiles = new List<string>(string.IsNullOrEmpty(stored) ? new string[0] : stored.Split('\n'));
+            }
+            return recentFiles;
+         }
+      }
+
+      /// <summary>Stores the recent files in the settings.</summary>
+      internal static void SaveRecentFiles() {
+         ZenleRex.TaxEngine.ApplicationStorage.B("RecentFiles", string.Join("\n", KY));
+      }
       /// <summary>The signed-in user (preparer); null when nobody is signed in.</summary>
       public static URM V { get; set; }
       /// <summary>Preparer id sent with authorisation requests.</summary>
@@ -65,18 +83,22 @@ namespace A {
 
       /// <summary>The open return with this return number (SIN), or null.</summary>
       public static HRM GY(int returnNumber) {
-         int index = OY(returnNumber);
-         return index == -1 ? null : returns[index];
-      }
-
-      /// <summary>Index of the open return with this return number (SIN), or -1.</summary>
-      public static int OY(int returnNumber) {
-         for (int i = 0; i < returns.Count; i++) {
-            if (returns[i] != null && returns[i].GE == returnNumber) {
-               return i;
+         foreach (HRM taxReturn in returns) {
+            if (taxReturn != null && taxReturn.GE == returnNumber) {
+               return taxReturn;
             }
          }
-         return -1;
+         return null;
+      }
+
+      /// <summary>Makes the open return with this return number (SIN) active and gives its index, or -1.</summary>
+      public static int OY(int returnNumber) {
+         HRM taxReturn = GY(returnNumber);
+         if (taxReturn == null) {
+            return -1;
+         }
+         IY = taxReturn;
+         return taxReturn.HE;
       }
 
       /// <summary>
@@ -84,32 +106,39 @@ namespace A {
       /// it is already open) and gives its index.
       /// </summary>
       public static int ZY(DLM store, HLM entry) {
-         int index = OY(entry.C);
-         if (index != -1) {
-            return index;
+         HRM open = GY(entry.C);
+         if (open != null) {
+            return open.HE;
          }
          HRM taxReturn = CY(false);
          taxReturn.GE = entry.C;
          taxReturn.ZE = store;
-         taxReturn.DM(store);
+         store.Read(entry.C, taxReturn);
+         taxReturn.RM();
          return taxReturn.HE;
       }
 
-      /// <summary>Closes a return: its slot is emptied.</summary>
+      /// <summary>Tells the main form that a return was recalculated or written (it refreshes).</summary>
       public static void BY(HRM taxReturn) {
-         if (taxReturn != null && taxReturn.HE >= 0 && taxReturn.HE < returns.Count) {
-            returns[taxReturn.HE] = null;
-            taxReturn.HE = -1;
-         }
-         if (IY == taxReturn) {
-            IY = new HRM();
+         if (EE != null) {
+            EE(taxReturn);
          }
       }
 
-      /// <summary>Closes every return.</summary>
+      /// <summary>Every return may have changed: the views are refreshed.</summary>
       public static void BY() {
-         returns.Clear();
-         IY = new HRM();
+         BY(IY);
+      }
+
+      /// <summary>Takes a closed return out of the open returns: its slot is emptied.</summary>
+      internal static void Close(HRM taxReturn) {
+         if (taxReturn.HE >= 0 && taxReturn.HE < returns.Count && returns[taxReturn.HE] == taxReturn) {
+            returns[taxReturn.HE] = null;
+         }
+         taxReturn.HE = -1;
+         if (IY == taxReturn) {
+            IY = new HRM { BE = true };
+         }
       }
 
       /// <summary>

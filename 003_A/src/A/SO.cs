@@ -68,9 +68,11 @@ namespace A {
          links.Controls.Clear();
          AddLink(DO.M(19731), delegate { if (JE != null) JE(this, false); });
          AddLink(DO.M(19792), delegate { if (CE != null) CE(this); });
-         foreach (string file in JRM.KY) {
-            string path = file;
-            AddLink(Path.GetFileName(path), delegate { if (VE != null) VE(this, path); });
+         foreach (string entry in JRM.KY) {
+            // An entry is the return's title, DO.M(20287) and the file's path.
+            int separator = entry.IndexOf(DO.M(20287));
+            string path = entry.Substring(separator + DO.M(20287).Length);
+            AddLink(entry.Substring(0, separator), delegate { if (VE != null) VE(this, path); });
          }
          links.ResumeLayout();
       }
