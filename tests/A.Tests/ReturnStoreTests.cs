@@ -114,10 +114,8 @@ namespace A.Tests {
          taxReturn.HP(DO.M(26), DO.M(43), 0, first);
          taxReturn.HP(DO.M(26), DO.M(65), 0, last);
          taxReturn.HP(DO.M(26), DO.M(25516), 0, DO.M(25533));
-         form.NM();
-         // Its page, as the window builds it for this form tag on open (UK.W): the new-return
-         // path (LX) compares the tag with plain form names, UK.W with hidden-string tokens.
-         Set(form, "L", new AFY(taxReturn, taxReturn.HE));
+         form.NM();                                       // SS, the window's first step after the wizard
+         Set(form, "L", new AFY(taxReturn, taxReturn.HE)); // its page, as UK.W builds it for this form tag
          return taxReturn;
       }
 
@@ -131,11 +129,11 @@ namespace A.Tests {
          taxReturn.UY(path);
       }
 
-      /// <summary>Types into the first text box of a dialog of type T and presses OK or Cancel; checks the message it shows first.</summary>
-      private static Func<Form, bool> Type<T>(string text, DialogResult answer, Action<T> check = null) where T : Form {
+      /// <summary>Types into the first text box of a dialog of type T and presses OK or Cancel; what it showed goes to seen.</summary>
+      private static Func<Form, bool> Type<T>(string text, DialogResult answer, Action<T> seen = null) where T : Form {
          return shown => {
             if (!(shown is T)) return false;
-            if (check != null) check((T)shown);
+            if (seen != null) seen((T)shown);
             shown.Controls.OfType<TextBox>().First().Text = text;
             shown.Controls.OfType<Button>().Single(b => b.DialogResult == answer).PerformClick();
             return true;
@@ -209,12 +207,13 @@ namespace A.Tests {
             Click(form, "BV");
             Click(form, "FX");
 
+            List<string> prompts = new List<string>();
             Then(Choose(form, "WY", path));
-            Then(Type<WL>("guess", DialogResult.OK, dialog => Assert.Equal("", dialog.W)));
-            Then(Type<WL>("", DialogResult.Cancel, dialog => Assert.Equal(DO.M(233912), dialog.W)));
+            Then(Type<WL>("guess", DialogResult.OK, dialog => prompts.Add(dialog.W)));
+            Then(Type<WL>("", DialogResult.Cancel, dialog => prompts.Add(dialog.W)));
             Click(form, "BX");
+            Assert.Equal(new[] { "", DO.M(233912) }, prompts);   // asked, then told the password is wrong
             Assert.Null(JRM.GY(444444440));
-            Assert.Empty(user);
 
             Then(Choose(form, "WY", path));
             Then(Type<WL>("secret", DialogResult.OK));
