@@ -12,14 +12,19 @@ namespace A {
    /// </summary>
    public partial class DLM {
       private SqliteConnection connection;
+      private string connectionString;
 
       public string UE { get; set; } = "";
 
-      /// <summary>The open connection; the store must have been opened (GLM.HE or YE).</summary>
+      /// <summary>
+      /// The open connection; the store must have been opened once (GLM.HE or YE). A store closed
+      /// since (AE) is opened again, as a coupled return that shares it still writes to it.
+      /// </summary>
       internal SqliteConnection Connection() {
-         if (connection == null) {
+         if (connectionString == null) {
             throw new InvalidOperationException("The return store is not open.");
          }
+         Open(connectionString);
          return connection;
       }
 
@@ -28,6 +33,7 @@ namespace A {
          if (connection == null) {
             connection = new SqliteConnection(connectionString);
             connection.Open();
+            this.connectionString = connectionString;
          }
       }
 
