@@ -2,7 +2,7 @@
 // missing tax engine and its screens): only the members the callers use; properties keep
 // what is set, methods do nothing and give empty results (see 003_A in the README).
 namespace A {
-   public partial class EFY : TO {
+   public partial class EFY : HO {
       public EFY(A.HRM gA, int m) {
       }
    }

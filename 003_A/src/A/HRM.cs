@@ -242,8 +242,14 @@ namespace A {
       public A.OO TE { get; set; }
       public void EY() {
       }
+      /// <summary>
+      /// Makes the open return with this return number active (JRM.IY) and gives its index in
+      /// JRM; -1 when no open return has the number.
+      /// </summary>
       public int FM(int previousYear) {
-         return default(int);
+         int index = JRM.OY(previousYear);
+         JRM.QY(index);
+         return index;
       }
       public int HY(string firstName, string lastName) {
          return default(int);
@@ -253,8 +259,9 @@ namespace A {
       }
       public void ZM() {
       }
+      /// <summary>Number of open returns.</summary>
       public int BM() {
-         return default(int);
+         return JRM.BM();
       }
       public bool DY { get; set; }
       public bool WY { get; set; }

@@ -43,6 +43,8 @@ namespace A {
       public static HRM CY(bool activate) {
          HRM taxReturn = new HRM();
          taxReturn.HE = returns.Count;
+         // A new return has no number yet: its identification field reads 0 until one is given.
+         taxReturn.HP(DO.M(26), DO.M(19147), 0);
          returns.Add(taxReturn);
          if (activate) {
             IY = taxReturn;
@@ -95,15 +97,16 @@ namespace A {
          return taxReturn.HE;
       }
 
-      /// <summary>Closes a return: its slot is emptied.</summary>
+      /// <summary>Tells the main form that a return was recalculated or written (it refreshes).</summary>
       public static void BY(HRM taxReturn) {
-         if (taxReturn != null && taxReturn.HE >= 0 && taxReturn.HE < returns.Count) {
-            returns[taxReturn.HE] = null;
-            taxReturn.HE = -1;
+         if (EE != null) {
+            EE(taxReturn);
          }
-         if (IY == taxReturn) {
-            IY = new HRM();
-         }
+      }
+
+      /// <summary>Number of open returns.</summary>
+      public static int BM() {
+         return returns.FindAll(delegate(HRM taxReturn) { return taxReturn != null; }).Count;
       }
 
       /// <summary>Closes every return.</summary>

@@ -2,7 +2,7 @@
 // missing tax engine and its screens): only the members the callers use; properties keep
 // what is set, methods do nothing and give empty results (see 003_A in the README).
 namespace A {
-   public partial class LLM : TO {
+   public partial class LLM : HO {
       public LLM(A.HRM gA, int m) {
       }
    }

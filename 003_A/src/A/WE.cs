@@ -1,9 +1,7 @@
-// Stand-in for WE, which the program uses but the first commit does not hold (part of the
-// missing tax engine and its screens): only the members the callers use; properties keep
-// what is set, methods do nothing and give empty results (see 003_A in the README).
+// The form set of one kind of return: its pages are those of B (see B.cs).
 namespace A {
    public partial class WE : B {
-      public WE(A.HRM gA, A.VL layout, int o, int z) {
+      public WE(A.HRM gA, A.VL layout, int o, int z) : base(gA, layout, o, z) {
       }
    
       public static int GY { get; set; }

@@ -1,3 +1,6 @@
+using System;
+using System.Windows.Forms;
+
 namespace A {
    public partial class WK {
       /// <summary>
@@ -42,9 +45,9 @@ namespace A {
 
       /// <summary>
       /// The designer part of this wizard is not in the first commit. This creates its controls
-      /// and puts the pages into the wizard in the order they are declared, without their
-      /// layout; the page handlers that only the designer wired stay unwired, except the
-      /// wizard's own page, next and back events.
+      /// and puts the pages into the wizard in the order they are declared (UK first); the pages the return
+      /// is made on get their controls and the handlers the designer wired (the others stay
+      /// empty).
       /// </summary>
       private void MD() {
          this.R = new Crownwood.Magic.Controls.WizardControl();
@@ -407,9 +410,11 @@ namespace A {
          this.IL = new Crownwood.Magic.Controls.WizardPage();
          this.WL = new System.Windows.Forms.Panel();
          this.QL = new System.Windows.Forms.Panel();
+         // UK opens the wizard: Next from it goes to the page at index 1 (see QD), the identification page D.
+         this.R.WizardPages.Add(this.UK);
          foreach (System.Reflection.FieldInfo field in typeof(WK).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)) {
             Crownwood.Magic.Controls.WizardPage page = field.GetValue(this) as Crownwood.Magic.Controls.WizardPage;
-            if (page != null) {
+            if (page != null && page != this.UK) {
                this.R.WizardPages.Add(page);
             }
          }
@@ -418,6 +423,74 @@ namespace A {
          this.R.NextClick += new System.ComponentModel.CancelEventHandler(this.QD);
          this.R.BackClick += new System.ComponentModel.CancelEventHandler(this.RD);
          this.Controls.Add(this.R);
+
+         // The pages the return is made on, in their plainest layout: identification (D), payer
+         // and form (NY), the form's questions (IS) and the return options (ZC).
+         Place(D, XE, KE, TE, BE, FE, WE, KX, RE, TA, BA, EC, ES, OA, SL);
+         Place(NY, QY, RY, GY, JN, CN, MS, NJ, SC, FM, UP, YP, TM, MP, EP, BM, PP, QN, ZM, BY, UM, YW, EW, AW, PW);
+         Place(IS, LS, RS, PX);
+         Place(ZC, PI, MI, EI, UI, YI, FC);
+         for (int day = 1; day <= 31; day++) {
+            RE.Items.Add(day.ToString());
+         }
+         GY.Items.AddRange(new object[] { "AB", "BC", "MB", "NB", "NL", "NS", "NT", "NU", "ON", "PE", "QC", "SK", "YT" });
+         // A page's Enter and Leave handlers run as its focus would run them: on leaving a page for
+         // another, and on Finish for the page shown.
+         pageHandlers[D] = new EventHandler[] { ZD, BD };
+         pageHandlers[NY] = new EventHandler[] { YG, FD };
+         pageHandlers[IS] = new EventHandler[] { XZ, VZ };
+         pageHandlers[ZC] = new EventHandler[] { DG, OG };
+         this.R.WizardPageEnter += new Crownwood.Magic.Controls.WizardControl.WizardPageHandler(this.OnPageChanged);
+         this.Load += new EventHandler(this.IZ);
+         this.Load += delegate { OnPageChanged(shownPage = (Crownwood.Magic.Controls.WizardPage)R.TabControl.SelectedTab, R); };
+         this.R.FinishClick += delegate { LeavePage(); };
+         this.R.FinishClick += new EventHandler(this.WD);
+         this.R.CancelClick += new EventHandler(this.DD);
+         this.TA.CheckedChanged += new EventHandler(this.CH);
+         this.BA.CheckedChanged += new EventHandler(this.IH);
+         this.EC.CheckedChanged += new EventHandler(this.CH);
+         this.KX.SelectedIndexChanged += new EventHandler(this.AZ);
+         this.RE.SelectedIndexChanged += new EventHandler(this.SZ);
+         this.WE.KeyPress += new KeyPressEventHandler(this.ND);
+         this.RY.TextChanged += new EventHandler(this.VH);
+         this.GY.SelectedIndexChanged += new EventHandler(this.JH);
+         this.FM.TextChanged += new EventHandler(this.QH);
+         this.UP.TextChanged += new EventHandler(this.QH);
+         this.FM.KeyPress += new KeyPressEventHandler(this.XH);
+         this.UP.KeyPress += new KeyPressEventHandler(this.KH);
+         this.ZM.SelectedIndexChanged += new EventHandler(this.RH);
+         this.LS.CheckedChanged += new EventHandler(this.JZ);
+         this.RS.CheckedChanged += new EventHandler(this.CZ);
+      }
+
+      private readonly System.Collections.Generic.Dictionary<Crownwood.Magic.Controls.WizardPage, EventHandler[]> pageHandlers =
+         new System.Collections.Generic.Dictionary<Crownwood.Magic.Controls.WizardPage, EventHandler[]>();
+      private Crownwood.Magic.Controls.WizardPage shownPage;
+
+      private static void Place(Crownwood.Magic.Controls.WizardPage page, params Control[] controls) {
+         FlowLayoutPanel panel = new FlowLayoutPanel();
+         panel.Dock = DockStyle.Fill;
+         panel.AutoScroll = true;
+         panel.Controls.AddRange(controls);
+         page.Controls.Add(panel);
+      }
+
+      private void LeavePage() {
+         EventHandler[] handlers;
+         if (shownPage != null && pageHandlers.TryGetValue(shownPage, out handlers)) {
+            handlers[1](shownPage, EventArgs.Empty);
+         }
+      }
+
+      private void OnPageChanged(Crownwood.Magic.Controls.WizardPage page, Crownwood.Magic.Controls.WizardControl control) {
+         if (page != shownPage) {
+            LeavePage();
+         }
+         shownPage = page;
+         EventHandler[] handlers;
+         if (page != null && pageHandlers.TryGetValue(page, out handlers)) {
+            handlers[0](page, EventArgs.Empty);
+         }
       }
 
       /// <summary>

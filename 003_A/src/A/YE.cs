@@ -1,9 +1,11 @@
-// Stand-in for YE, which the program uses but the first commit does not hold (part of the
-// missing tax engine and its screens): only the members the callers use; properties keep
-// what is set, methods do nothing and give empty results (see 003_A in the README).
 namespace A {
+   /// <summary>
+   /// The statement form set: the return's four main pages, which VX puts into VP (slots 0 to
+   /// 3) with their tabs.
+   /// </summary>
    public partial class YE : Z {
-      public YE(A.HRM gA, A.VL layout, int o, int z) {
+      public YE(A.HRM gA, A.VL layout, int o, int z) : base(gA, layout, o, z) {
+         VP = new U[4];
       }
    }
 }

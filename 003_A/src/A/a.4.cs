@@ -44,82 +44,23 @@ namespace A
             string formTag = GA.HA(26, 25516).ToString();
 			VL layout = new VL(JY.RootSequence[0] as Crownwood.Magic.Controls.TabGroupLeaf);
 			JY.LayoutLock = true;
-            switch (formTag)
+            // The tags are compared as UK.W compares them (the form tags the wizard writes).
+            if (formTag == DO.M(25533)) { DE = new CE(GA, layout, O, Z); SY.ImageIndex = 5; }
+            else if (formTag == DO.M(25548)) { DE = new UE(GA, layout, O, Z); SY.ImageIndex = 13; }
+            else if (formTag == DO.M(25563) || formTag == DO.M(25596)) { DE = new EE(GA, layout, O, Z); SY.ImageIndex = 14; }
+            else if (formTag == DO.M(25637) || formTag == DO.M(25688)) { DE = new XE(GA, layout, O, Z); SY.ImageIndex = 0x11; }
+            else if (formTag == DO.M(25735) || formTag == DO.M(231973)) { DE = new IE(GA, layout, O, Z); SY.ImageIndex = 0x15; }
+            else if (formTag == DO.M(25819) || formTag == DO.M(232012)) { DE = new KE(GA, layout, O, Z); SY.ImageIndex = 0x12; }
+            else if (formTag == DO.M(25873) || formTag == DO.M(25900)) { DE = new SE(GA, layout, O, Z); SY.ImageIndex = 0x10; }
+            else if (formTag == DO.M(232041)) { DE = new WE(GA, layout, O, Z); SY.ImageIndex = 0x16; }
+            else if (formTag == DO.M(25948)) { DE = new AE(GA, layout, O, Z); SY.ImageIndex = 15; }
+            else if (formTag == DO.M(25965)) { DE = new QE(GA, layout, O, Z); SY.ImageIndex = 0x17; }
+            else if (formTag == DO.M(25990) || formTag == DO.M(26033)) { DE = new JE(GA, layout, O, Z); SY.ImageIndex = 0x13; }
+            else if (formTag == DO.M(26084)) { DE = new RE(GA, layout, O, Z); SY.ImageIndex = 0x18; }
+            else if (formTag == DO.M(26095)) { DE = new VE(GA, layout, O, Z); SY.ImageIndex = 20; }
+            else
             {
-                case "1120":
-					DE = new CE(GA, layout, O, Z);
-                    SY.ImageIndex = 5;
-                    break;
-
-                case "1120S":
-					DE = new UE(GA, layout, O, Z);
-                    SY.ImageIndex = 13;
-                    break;
-
-                case "1120H":
-                case "1120PC":
-					DE = new EE(GA, layout, O, Z);
-                    SY.ImageIndex = 14;
-                    break;
-
-                case "2290":
-                case "2290Trans":
-					DE = new XE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x11;
-                    break;
-
-                case "720":
-                case "720Sched":
-					DE = new IE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x15;
-                    break;
-
-                case "940":
-                case "940Sched":
-					DE = new KE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x12;
-                    break;
-
-                case "941":
-                case "941Sched":
-					DE = new SE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x10;
-                    break;
-
-                case "990":
-					DE = new WE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x16;
-                    break;
-
-                case "940PR":
-					DE = new AE(GA, layout, O, Z);
-                    SY.ImageIndex = 15;
-                    break;
-
-                case "941PR":
-					DE = new QE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x17;
-                    break;
-
-                case "720CA":
-                case "720CASched":
-					DE = new JE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x13;
-                    break;
-
-                case "990EZ":
-					DE = new RE(GA, layout, O, Z);
-                    SY.ImageIndex = 0x18;
-                    break;
-
-                case "720CO":
-					DE = new VE(GA, layout, O, Z);
-                    SY.ImageIndex = 20;
-                    break;
-
-                default:
-                    JM(this, "Failed to create Page based on FormTag " + formTag + ".", "Failed to create Temporary Page based on FormTag " + formTag + ".", (RBY)2);
-                    break;
+                JM(this, "Failed to create Page based on FormTag " + formTag + ".", "Failed to create Temporary Page based on FormTag " + formTag + ".", (RBY)2);
             }
             // XA and AP run only when DE is set.
             if (DE != null)
@@ -242,70 +183,24 @@ namespace A
             string formTag = GA.HA(M, 26, 25516).ToString();
             GA.YP = true;
 			TO page = null;
-            switch (formTag)
+            // The tags are compared as UK.W compares them (the form tags the wizard writes).
+            if (formTag == DO.M(25533)) { page = new AFY(GA, M); }
+            else if (formTag == DO.M(25548)) { page = new TBY(GA, M); }
+            else if (formTag == DO.M(25563) || formTag == DO.M(25596)) { page = new BBY(GA, M); }
+            else if (formTag == DO.M(25637) || formTag == DO.M(25688)) { page = new EFY(GA, M); }
+            else if (formTag == DO.M(25735) || formTag == DO.M(231973)) { page = new SFY(GA, M); }
+            else if (formTag == DO.M(25819) || formTag == DO.M(232012)) { page = new YFY(GA, M); }
+            else if (formTag == DO.M(25873) || formTag == DO.M(25900)) { page = new UFY(GA, M); }
+            else if (formTag == DO.M(232041)) { page = new YH(GA, M, U); }
+            else if (formTag == DO.M(25948)) { page = new FBY(GA, M); }
+            else if (formTag == DO.M(25965)) { page = new LLM(GA, M); }
+            else if (formTag == DO.M(25990) || formTag == DO.M(26033)) { page = new PFY(GA, M); }
+            else if (formTag == DO.M(26084)) { page = new RLM(GA, M); }
+            else if (formTag == DO.M(26095)) { page = new MFY(GA, M); }
+            // An unknown tag reports the error and leaves page null.
+            else
             {
-                case "1120":
-					page = new AFY(GA, M);
-                    break;
-
-                case "1120S":
-					page = new TBY(GA, M);
-                    break;
-
-                case "1120H":
-                case "1120PC":
-					page = new BBY(GA, M);
-                    break;
-
-                case "2290":
-                case "2290Trans":
-					page = new EFY(GA, M);
-                    break;
-
-                case "720":
-                case "720Sched":
-					page = new SFY(GA, M);
-                    break;
-
-                case "940":
-                case "940Sched":
-					page = new YFY(GA, M);
-                    break;
-
-                case "941":
-                case "941Sched":
-					page = new UFY(GA, M);
-                    break;
-
-                case "990":
-					page = new YH(GA, M, U);
-                    break;
-
-                case "940PR":
-					page = new FBY(GA, M);
-                    break;
-
-                case "941PR":
-					page = new LLM(GA, M);
-                    break;
-
-                case "720CA":
-                case "720CASched":
-					page = new PFY(GA, M);
-                    break;
-
-                case "990EZ":
-					page = new RLM(GA, M);
-                    break;
-
-                case "720CO":
-					page = new MFY(GA, M);
-                    break;
-
-                // An unknown tag reports the error and leaves page null.
-                default:
-                    JM(this, "Failed to create Page based on FormTag " + formTag + ".", "Failed to create Temporary Page based on FormTag " + formTag + ".", (RBY)2);
-                    break;
+                JM(this, "Failed to create Page based on FormTag " + formTag + ".", "Failed to create Temporary Page based on FormTag " + formTag + ".", (RBY)2);
             }
             if (A)
             {
@@ -376,7 +271,7 @@ namespace A
             if (GA.BM() != 0)
             {
                 previousReturn = YE;
-                previousCompany = Convert.ToInt32(GA.HA(26, 1477));
+                previousCompany = Convert.ToInt32(GA.HA(26, 19147));
             }
             YE = JRM.CY(true).HE;
             WK wizard = new WK(true);
@@ -406,7 +301,7 @@ namespace A
             System.Collections.Specialized.StringCollection formsToRecalc = wizard.HG;
             wizard.Dispose();
             GC.Collect();
-            int companyId = Convert.ToInt32(GA.HA(26, 1477));
+            int companyId = Convert.ToInt32(GA.HA(26, 19147));
             // An empty field 43 or 65, or a company id of 0, ends the method with nothing loaded.
             if ((GA.HA(26, 43).ToString().Length == 0) || (GA.HA(26, 65).ToString().Length == 0) || (companyId == 0))
             {
@@ -425,7 +320,7 @@ namespace A
                     if (sibling != -1)
                     {
                         string siblingName = GA.HA(sibling, 26, 43) + "-" + GA.HA(sibling, 26, 65);
-                        int siblingCompany = Convert.ToInt32(GA.HA(sibling, 26, 1477));
+                        int siblingCompany = Convert.ToInt32(GA.HA(sibling, 26, 19147));
                         int siblingLoaded = GA.FM(siblingCompany);
                         int parentId = Convert.ToInt32(GA.HA(26, 1904));
                         // Field 1904 is set to the new company only when it is 0, so an existing

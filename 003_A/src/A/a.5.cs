@@ -1064,8 +1064,16 @@ namespace A
 			licenseDialog.JE = EE;
 			DialogResult dialogResult = licenseDialog.ShowDialog(this);
 			// The licence is reloaded whatever the dialog returned, because the dialog may have
-			// changed the stored licence.
-			JE = ApplicationStorage.EE(EE);
+			// changed the stored licence. A licence that does not start is handled as at start-up.
+			try
+			{
+				JE = ApplicationStorage.EE(EE);
+			}
+			catch (Exception)
+			{
+				JE = null;
+				CE = false;
+			}
 			licenseDialog.Dispose();
 		}
 

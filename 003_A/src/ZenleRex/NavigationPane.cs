@@ -109,7 +109,7 @@ using BLM = A.BLM;
             //---------------------------------------------------------------------------
             //-- Add states to Forms - State Node //
             TreeNode stateNode = m_FormsTree.Nodes[0].Nodes[2].Nodes[0];
-            m_FormsTree.Nodes[0].Nodes[2].Nodes[0].Nodes.Remove(stateNode);
+            m_FormsTree.Nodes[0].Nodes[2].Nodes.Remove(stateNode);
 
             string[] stateArray = { "AL", 
 			"AR", "AS", "CA", "CO", "CT", "DE", "FL", "GA", 
