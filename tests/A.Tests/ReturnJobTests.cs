@@ -75,7 +75,10 @@ namespace A.Tests {
                Form window = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && next.Key(f));
                if (window == null) return;
                answers.Dequeue();
-               try { next.Value(window); } catch (Exception ex) { Failure = Failure ?? ex; window.Dispose(); }
+               // Played after this tick returns, so a window the answer opens is answered too.
+               window.BeginInvoke((MethodInvoker)delegate {
+                  try { next.Value(window); } catch (Exception ex) { Failure = Failure ?? ex; window.Dispose(); }
+               });
             };
             timer.Start();
          }
@@ -191,6 +194,107 @@ namespace A.Tests {
             Assert.IsType<AFY>(Get(form, "L"));
             Assert.IsType<CE>(Get(form, "DE"));
             Assert.Equal(1, taxReturn.BM());
+            form.Dispose();
+         });
+      }
+      [Fact]
+      public void ReturnSettingsReopenTheWizardOnTheReturn() {
+         OnUiThread(delegate {
+            a form = Start();
+            User user = new User();
+            NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
+            string shownName = null;
+            user.In<WK>(wizard => {
+               WizardControl control = Get<WizardControl>(wizard, "R");
+               control.NextButton.PerformClick();
+               shownName = Get<TextBox>(wizard, "XE").Text;
+               Type(wizard, "KE", "Marie");
+               control.FinishButton.PerformClick();
+            });
+            Call(form, "GV", null, EventArgs.Empty);
+            user.Done();
+            Assert.Equal("Roy", shownName);
+            Assert.Equal("Marie", JRM.IY.HA(DO.M(26), DO.M(65)));
+            Assert.Equal("Roy", JRM.IY.HA(DO.M(26), DO.M(43)));
+            form.Dispose();
+         });
+      }
+
+      [Fact]
+      public void FormsTreeListsTheReturnsPagesAndSelectsOne() {
+         OnUiThread(delegate {
+            a form = Start();
+            User user = new User();
+            NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
+            user.Done();
+            ZenleRex.NavigationPane pane = Get<ZenleRex.NavigationPane>(form, "NE");
+            Assert.Equal("Roy-Anne", pane.treeViewRootMenu.Nodes[0].Nodes[0].Text);
+            TreeNode pages = pane.m_FormsTree.Nodes[0].Nodes[0];
+            Assert.Equal(4, pages.Nodes.Count);
+            // the forms tree keeps its states node last, after the state entries
+            TreeNode states = pane.m_FormsTree.Nodes[0].Nodes[2];
+            Assert.Equal(18, states.Nodes.Count);
+            Assert.Equal(1, states.Nodes[17].Nodes.Count);
+            var main = Get<Crownwood.Magic.Controls.TabControl>(form, "MY");
+            var formsView = Get<Crownwood.Magic.Controls.TabPage>(form, "AY");
+            main.SelectedTab = Get<Crownwood.Magic.Controls.TabPage>(form, "SY");
+            pane.m_FormsTree.SelectedNode = pages.Nodes[1];
+            Assert.Same(formsView, main.SelectedTab);
+            Assert.Equal(DO.M(25533) + ".2", pages.Nodes[1].Tag);
+            form.Dispose();
+         });
+      }
+
+      [Fact]
+      public void AddAndRemoveFormsChangesTheReturnsForms() {
+         OnUiThread(delegate {
+            a form = Start();
+            User user = new User();
+            NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
+            ListView available = null;
+            user.In<FD>(dialog => {
+               available = Get<ListView>(dialog, "listRightAvailable");
+               Assert.Equal(2, available.Items.Count);
+               available.Items[0].Selected = true;
+               Get<Button>(dialog, "buttonAddRight").PerformClick();
+               Get<Button>(Get(dialog, "enterExitPanel"), "bt_ok").PerformClick();
+            });
+            Call(form, "VK", null, EventArgs.Empty);
+            ZenleRex.NavigationPane pane = Get<ZenleRex.NavigationPane>(form, "NE");
+            B forms = Get<B>(form, "DE");
+            Assert.Equal(new[] { true, false }, forms.VP.Select(p => p.NE));
+            Assert.Equal(1, pane.m_FormsTree.Nodes[0].Nodes[1].Nodes.Count);
+            Assert.Equal(forms.OP, pane.m_FormsTree.Nodes[0].Nodes[1].Nodes[0].Tag);
+            user.In<FD>(dialog => {
+               ListView selected = Get<ListView>(dialog, "listRightSelected");
+               Assert.Single(selected.Items.Cast<ListViewItem>());
+               selected.Items[0].Selected = true;
+               Get<Button>(dialog, "buttonRemoveRight").PerformClick();
+               Get<Button>(Get(dialog, "enterExitPanel"), "bt_ok").PerformClick();
+            });
+            Call(form, "VK", null, EventArgs.Empty);
+            user.Done();
+            Assert.Equal(new[] { false, false }, forms.VP.Select(p => p.NE));
+            Assert.Empty(pane.m_FormsTree.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>());
+            form.Dispose();
+         });
+      }
+
+      [Fact]
+      public void LicenceDialogRefusesASerialWithTheProgramsNotice() {
+         OnUiThread(delegate {
+            a form = Start();
+            User user = new User();
+            user.In<LW>(dialog => {
+               dialog.Controls.OfType<TextBox>().Single().Text = "1234-5678-9012";
+               dialog.AcceptButton.PerformClick();
+            });
+            user.Message(DialogResult.OK);
+            user.In<LW>(dialog => dialog.CancelButton.PerformClick());
+            Call(form, "FK", null, EventArgs.Empty);
+            user.Done();
+            Assert.Contains(DO.M(33388), user.Messages.Single());
+            Assert.True(ZenleRex.TaxEngine.ApplicationStorage.UE(), "the licence must stay refused");
             form.Dispose();
          });
       }
