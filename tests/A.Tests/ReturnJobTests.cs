@@ -83,6 +83,10 @@ namespace A.Tests {
             timer.Start();
          }
 
+         public void Answer(Func<Form, bool> window, Action<Form> answer) {
+            answers.Enqueue(new KeyValuePair<Func<Form, bool>, Action<Form>>(window, answer));
+         }
+
          public void In<T>(Action<T> answer) where T : Form {
             answers.Enqueue(new KeyValuePair<Func<Form, bool>, Action<Form>>(f => f is T, f => answer((T)f)));
          }
@@ -109,6 +113,8 @@ namespace A.Tests {
          }
          ((System.Collections.IList)typeof(JRM).GetField("returns", Any).GetValue(null)).Clear();
          JRM.IY = new HRM();
+         // as Main: fonts for the PDF output, visual styles, strings, the window
+         if (PdfSharp.Fonts.GlobalFontSettings.FontResolver == null) PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
          Application.EnableVisualStyles();
          OBY.S();
          a form = new a(new string[0]);
@@ -208,7 +214,10 @@ namespace A.Tests {
                WizardControl control = Get<WizardControl>(wizard, "R");
                control.NextButton.PerformClick();
                shownName = Get<TextBox>(wizard, "XE").Text;
-               Type(wizard, "KE", "Marie");
+               TextBox firstName = Get<TextBox>(wizard, "KE");
+               firstName.Focus();
+               firstName.Text = "Marie";
+               control.FinishButton.Focus();
                control.FinishButton.PerformClick();
             });
             Call(form, "GV", null, EventArgs.Empty);
@@ -295,6 +304,43 @@ namespace A.Tests {
             user.Done();
             Assert.Contains(DO.M(33388), user.Messages.Single());
             Assert.True(ZenleRex.TaxEngine.ApplicationStorage.UE(), "the licence must stay refused");
+            form.Dispose();
+         });
+      }
+      [Fact]
+      public void SaveAsPdfWritesTheReturnsPages() {
+         OnUiThread(delegate {
+            a form = Start();
+            User user = new User();
+            NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
+            // the return was saved (saving is a job of its own)
+            JRM.IY.BE = true;
+            string pdf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "return-" + Guid.NewGuid().ToString("N") + ".pdf");
+            user.In<UV>(dialog => {
+               WizardControl control = Get<WizardControl>(dialog, "wizard");
+               for (int i = 0; i < 30 && control.NextButton.Enabled && control.NextButton.Visible; i++) control.NextButton.PerformClick();
+               Assert.True(control.FinishButton.Enabled, "the output did not end");
+               control.FinishButton.PerformClick();
+            });
+            // the save dialog: the file name, then Save
+            user.Answer(f => f.GetType().Name == "DialogForm", f => {
+               f.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text.Length > 0).Text = pdf;
+               (f.AcceptButton as Button ?? f.Controls.OfType<Button>().First(b => b.Text == "Save")).PerformClick();
+            });
+            // ShowReturnSelectionDialog (save only) behind the licence check UE(): its next steps
+            Assert.Equal(DialogResult.Yes, Call(form, "HX"));
+            Assert.False((bool)Get(form, "S"));
+            UV output = new UV(JRM.IY, Get<TO>(form, "L"), Get<Z>(form, "GE"), Get<B>(form, "DE"), false, true);
+            output.ShowDialog(form);
+            output.Dispose();
+            user.Done();
+            Assert.True(System.IO.File.Exists(pdf), "no PDF written");
+            byte[] bytes = System.IO.File.ReadAllBytes(pdf);
+            Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
+            int pages = PdfSharp.Pdf.IO.PdfReader.Open(pdf, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import).PageCount;
+            // the form's pages it prints (LP, OP, GP; no generated pages) and the four statement pages
+            Assert.Equal(3 + 4, pages);
+            System.IO.File.Delete(pdf);
             form.Dispose();
          });
       }

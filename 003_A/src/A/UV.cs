@@ -206,10 +206,18 @@ namespace A
 			}
 			// Zero margins make MarginBounds cover the full page, so BS starts from the page
 			// rectangle and adds its own inset.
+			// With no printer installed the page settings cannot be read; saving to a file needs
+			// none, and printing reports its own error.
+			try
+			{
 			this.printDocument.DefaultPageSettings.Margins.Bottom = 0;
 			this.printDocument.DefaultPageSettings.Margins.Top = 0;
 			this.printDocument.DefaultPageSettings.Margins.Left = 0;
 			this.printDocument.DefaultPageSettings.Margins.Right = 0;
+			}
+			catch (InvalidPrinterException)
+			{
+			}
 			if (JRM.C == BLM.French)
 			{
 				this.printDocument.DocumentName = DO.M(421917) + this.taxReturn.GA(DO.M(26), DO.M(43)) + DO.M(62) + this.taxReturn.GA(DO.M(26), DO.M(65)) + DO.M(421940) + HRM.A;
@@ -3636,7 +3644,15 @@ namespace A
 						fileName = fileName.Replace(DO.M(62), DO.M(10009));
 						fileName = fileName.Replace(DO.M(10012), DO.M(10009));
 						fileName = fileName.ToUpper() + DO.M(10009) + HRM.A + (this.rbElectronicFiling.Checked ? DO.M(419020) : "") + DO.M(17802);
-						saveFileDialog.Filter = DO.M(8073);
+						// The filter is a hidden string; its token is no filter pattern, and then the
+						// dialog lists every file.
+						try
+						{
+							saveFileDialog.Filter = DO.M(8073);
+						}
+						catch (ArgumentException)
+						{
+						}
 						saveFileDialog.FileName = fileName;
 						saveFileDialog.InitialDirectory = ZenleRex.TaxEngine.ApplicationStorage.NetFileSaveDir;
 						if (saveFileDialog.ShowDialog(this) == DialogResult.Cancel)

@@ -434,16 +434,15 @@ namespace A {
             RE.Items.Add(day.ToString());
          }
          GY.Items.AddRange(new object[] { "AB", "BC", "MB", "NB", "NL", "NS", "NT", "NU", "ON", "PE", "QC", "SK", "YT" });
-         // A page's Enter and Leave handlers run as its focus would run them: on leaving a page for
-         // another, and on Finish for the page shown.
-         pageHandlers[D] = new EventHandler[] { ZD, BD };
-         pageHandlers[NY] = new EventHandler[] { YG, FD };
-         pageHandlers[IS] = new EventHandler[] { XZ, VZ };
-         pageHandlers[ZC] = new EventHandler[] { DG, OG };
-         this.R.WizardPageEnter += new Crownwood.Magic.Controls.WizardControl.WizardPageHandler(this.OnPageChanged);
+         this.D.Enter += new EventHandler(this.ZD);
+         this.D.Leave += new EventHandler(this.BD);
+         this.NY.Enter += new EventHandler(this.YG);
+         this.NY.Leave += new EventHandler(this.FD);
+         this.IS.Enter += new EventHandler(this.XZ);
+         this.IS.Leave += new EventHandler(this.VZ);
+         this.ZC.Enter += new EventHandler(this.DG);
+         this.ZC.Leave += new EventHandler(this.OG);
          this.Load += new EventHandler(this.IZ);
-         this.Load += delegate { OnPageChanged(shownPage = (Crownwood.Magic.Controls.WizardPage)R.TabControl.SelectedTab, R); };
-         this.R.FinishClick += delegate { LeavePage(); };
          this.R.FinishClick += new EventHandler(this.WD);
          this.R.CancelClick += new EventHandler(this.DD);
          this.TA.CheckedChanged += new EventHandler(this.CH);
@@ -463,34 +462,12 @@ namespace A {
          this.RS.CheckedChanged += new EventHandler(this.CZ);
       }
 
-      private readonly System.Collections.Generic.Dictionary<Crownwood.Magic.Controls.WizardPage, EventHandler[]> pageHandlers =
-         new System.Collections.Generic.Dictionary<Crownwood.Magic.Controls.WizardPage, EventHandler[]>();
-      private Crownwood.Magic.Controls.WizardPage shownPage;
-
       private static void Place(Crownwood.Magic.Controls.WizardPage page, params Control[] controls) {
          FlowLayoutPanel panel = new FlowLayoutPanel();
          panel.Dock = DockStyle.Fill;
          panel.AutoScroll = true;
          panel.Controls.AddRange(controls);
          page.Controls.Add(panel);
-      }
-
-      private void LeavePage() {
-         EventHandler[] handlers;
-         if (shownPage != null && pageHandlers.TryGetValue(shownPage, out handlers)) {
-            handlers[1](shownPage, EventArgs.Empty);
-         }
-      }
-
-      private void OnPageChanged(Crownwood.Magic.Controls.WizardPage page, Crownwood.Magic.Controls.WizardControl control) {
-         if (page != shownPage) {
-            LeavePage();
-         }
-         shownPage = page;
-         EventHandler[] handlers;
-         if (page != null && pageHandlers.TryGetValue(page, out handlers)) {
-            handlers[0](page, EventArgs.Empty);
-         }
       }
 
       /// <summary>
