@@ -16,7 +16,7 @@ namespace A.Tests {
          return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
       }
 
-      private static void OnUiThread(Action action) {
+      internal static void OnUiThread(Action action) {
          Exception failure = null;
          Thread thread = new Thread(delegate () {
             try { action(); } catch (Exception ex) { failure = ex; }
@@ -27,7 +27,7 @@ namespace A.Tests {
          if (failure != null) throw new Exception("on the UI thread", failure);
       }
 
-      private static a Start() {
+      internal static a Start() {
          Application.EnableVisualStyles();
          OBY.S();
          a form = new a(new string[0]);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Crownwood.Magic.Controls;
 using Xunit;
@@ -47,17 +46,6 @@ namespace A.Tests {
       private class Assignable : IEqualityComparer<Type> {
          public bool Equals(Type parameter, Type argument) { return parameter.IsAssignableFrom(argument) || argument == typeof(object); }
          public int GetHashCode(Type type) { return 0; }
-      }
-
-      private static void OnUiThread(Action action) {
-         Exception failure = null;
-         Thread thread = new Thread(delegate () {
-            try { action(); } catch (Exception ex) { failure = ex; }
-         });
-         thread.SetApartmentState(ApartmentState.STA);
-         thread.Start();
-         Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the window did not finish");
-         if (failure != null) throw new Exception("on the UI thread", failure);
       }
 
       /// <summary>The user: each answer waits for the modal window it is meant for.</summary>
@@ -113,14 +101,9 @@ namespace A.Tests {
          }
          ((System.Collections.IList)typeof(JRM).GetField("returns", Any).GetValue(null)).Clear();
          JRM.IY = new HRM();
-         // as Main: fonts for the PDF output, visual styles, strings, the window
+         // Main also sets the fonts of the PDF output
          if (PdfSharp.Fonts.GlobalFontSettings.FontResolver == null) PdfSharp.Fonts.GlobalFontSettings.FontResolver = new PdfSharp.Snippets.Font.FailsafeFontResolver();
-         Application.EnableVisualStyles();
-         OBY.S();
-         a form = new a(new string[0]);
-         form.Show();
-         Application.DoEvents();
-         return form;
+         return MainWindowTests.Start();
       }
 
       private static void Type(object owner, string name, string text) {
@@ -184,7 +167,7 @@ namespace A.Tests {
 
       [Fact]
       public void NewReturnThroughTheWizardKeepsItsNameNumberAndForm() {
-         OnUiThread(delegate {
+         MainWindowTests.OnUiThread(delegate {
             a form = Start();
             User user = new User();
             NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
@@ -205,7 +188,7 @@ namespace A.Tests {
       }
       [Fact]
       public void ReturnSettingsReopenTheWizardOnTheReturn() {
-         OnUiThread(delegate {
+         MainWindowTests.OnUiThread(delegate {
             a form = Start();
             User user = new User();
             NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
@@ -231,7 +214,7 @@ namespace A.Tests {
 
       [Fact]
       public void FormsTreeListsTheReturnsPagesAndSelectsOne() {
-         OnUiThread(delegate {
+         MainWindowTests.OnUiThread(delegate {
             a form = Start();
             User user = new User();
             NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
@@ -256,7 +239,7 @@ namespace A.Tests {
 
       [Fact]
       public void AddAndRemoveFormsChangesTheReturnsForms() {
-         OnUiThread(delegate {
+         MainWindowTests.OnUiThread(delegate {
             a form = Start();
             User user = new User();
             NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
@@ -291,7 +274,7 @@ namespace A.Tests {
 
       [Fact]
       public void LicenceDialogRefusesASerialWithTheProgramsNotice() {
-         OnUiThread(delegate {
+         MainWindowTests.OnUiThread(delegate {
             a form = Start();
             User user = new User();
             user.In<LW>(dialog => {
@@ -309,7 +292,7 @@ namespace A.Tests {
       }
       [Fact]
       public void SaveAsPdfWritesTheReturnsPages() {
-         OnUiThread(delegate {
+         MainWindowTests.OnUiThread(delegate {
             a form = Start();
             User user = new User();
             NewReturn(form, user, "Roy", "Anne", "046454286", DO.M(25533));
