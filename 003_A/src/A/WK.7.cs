@@ -45,9 +45,9 @@ namespace A {
 
       /// <summary>
       /// The designer part of this wizard is not in the first commit. This creates its controls
-      /// and puts the pages into the wizard in the order they are declared (UK first); the pages the return
-      /// is made on get their controls and the handlers the designer wired (the others stay
-      /// empty).
+      /// and puts the pages into the wizard in the order they are declared (UK first); the pages
+      /// a return is made on get their controls and the handlers the designer wired (the other
+      /// pages stay empty).
       /// </summary>
       private void MD() {
          this.R = new Crownwood.Magic.Controls.WizardControl();
@@ -426,10 +426,12 @@ namespace A {
 
          // The pages the return is made on, in their plainest layout: identification (D), payer
          // and form (NY), the form's questions (IS) and the return options (ZC).
-         Place(D, XE, KE, TE, BE, FE, WE, KX, RE, TA, BA, EC, ES, OA, SL);
+         Place(D, XE, KE, TE, BE, FE, WE, KX, RE, TA, BA, EC, ES, OA);
          Place(NY, QY, RY, GY, JN, CN, MS, NJ, SC, FM, UP, YP, TM, MP, EP, BM, PP, QN, ZM, BY, UM, YW, EW, AW, PW);
          Place(IS, LS, RS, PX);
          Place(ZC, PI, MI, EI, UI, YI, FC);
+         // The designer's lists: the days of a month and the payer's province (GY; the postal code
+         // FM/UP takes the Canadian form).
          for (int day = 1; day <= 31; day++) {
             RE.Items.Add(day.ToString());
          }
