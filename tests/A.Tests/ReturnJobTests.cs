@@ -124,7 +124,7 @@ namespace A.Tests {
          Type(wizard, "BE", number.Substring(3, 3));
          Type(wizard, "FE", number.Substring(6, 3));
          Assert.True(control.NextButton.Enabled, "identification accepted");
-         while (!control.TabControl.SelectedTab.Equals(Get(wizard, "NY"))) control.NextButton.PerformClick();
+         for (int i = 0; i < 20 && !control.TabControl.SelectedTab.Equals(Get(wizard, "NY")); i++) control.NextButton.PerformClick();
          Type(wizard, "RY", "1 Main Street");
          Get<ComboBox>(wizard, "GY").SelectedIndex = 8;
          Type(wizard, "FM", "K1A");
@@ -132,7 +132,8 @@ namespace A.Tests {
          Get<ComboBox>(wizard, "ZM").SelectedItem = formTag;
          Assert.True(control.NextButton.Enabled, "payer accepted");
          for (int i = 0; i < 100 && !control.FinishButton.Enabled && control.NextButton.Enabled; i++) control.NextButton.PerformClick();
-         Assert.True(control.FinishButton.Enabled, "the wizard cannot finish"); control.FinishButton.PerformClick();
+         Assert.True(control.FinishButton.Enabled, "the wizard cannot finish");
+         control.FinishButton.PerformClick();
       }
 
       /// <summary>
@@ -186,6 +187,7 @@ namespace A.Tests {
             form.Dispose();
          });
       }
+
       [Fact]
       public void ReturnSettingsReopenTheWizardOnTheReturn() {
          MainWindowTests.OnUiThread(delegate {
@@ -290,6 +292,7 @@ namespace A.Tests {
             form.Dispose();
          });
       }
+
       [Fact]
       public void SaveAsPdfWritesTheReturnsPages() {
          MainWindowTests.OnUiThread(delegate {
