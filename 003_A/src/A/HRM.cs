@@ -300,8 +300,9 @@ namespace A {
       public void ZM() {
          JRM.Close(this);
       }
+      /// <summary>Number of open returns.</summary>
       public int BM() {
-         return default(int);
+         return JRM.BM();
       }
       public bool DY { get; set; }
       /// <summary>Set when the return names a return it is packaged (coupled) with.</summary>

@@ -61,6 +61,8 @@ namespace A {
       public static HRM CY(bool activate) {
          HRM taxReturn = new HRM();
          taxReturn.HE = returns.Count;
+         // A new return has no number yet: its identification field reads 0 until one is given.
+         taxReturn.HP(DO.M(26), DO.M(19147), 0);
          returns.Add(taxReturn);
          if (activate) {
             IY = taxReturn;
@@ -123,6 +125,11 @@ namespace A {
          if (EE != null) {
             EE(taxReturn);
          }
+      }
+
+      /// <summary>Number of open returns.</summary>
+      public static int BM() {
+         return returns.FindAll(delegate(HRM taxReturn) { return taxReturn != null; }).Count;
       }
 
       /// <summary>Every return may have changed: the views are refreshed.</summary>
