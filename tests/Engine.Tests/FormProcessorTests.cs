@@ -16,16 +16,12 @@ namespace Engine.Tests
     {
         private static TaxEngineManager NewReturn(int sin)
         {
-            TaxEngineManager mgr;
-            TaxReturnTests.NewReturn("ON", sin, out mgr);
-            TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
-            return mgr;
+            return TaxReturnTests.NewOntarioReturn(sin);
         }
 
         private static void Close(TaxEngineManager mgr)
         {
-            mgr.CloseDb();
-            mgr.Close();
+            TaxReturnTests.Close(mgr);
         }
 
         [Fact]
@@ -135,11 +131,6 @@ namespace Engine.Tests
             }
         }
 
-        private sealed class Progress : NetfileProgress
-        {
-            public void NewStep() { }
-        }
-
         [Fact]
         public void QuebecNetfileFileCarriesTheStatementsAskedForByTheirOtherNames()
         {
@@ -161,7 +152,7 @@ namespace Engine.Tests
                 // one TP-80 and one TP-128 block, and none for the 17 empty TP-80 slots.
                 NetfileEfileHandlerInterface handler = mgr.NetfileEfileHandler;
                 handler.ProcessNetfileOnlyLines();
-                handler.GenQCNetFile(file, new Progress(), false);
+                handler.GenQCNetFile(file, new TaxReturnTests.Progress(), false);
                 handler.PostProcessNetfile();
                 string text = File.ReadAllText(file);
                 Assert.Single(Regex.Matches(text, "type=\"TP1DDeclarationFormulaire_TP1DTP_80\""));

@@ -19,16 +19,12 @@ namespace Engine.Tests
 
         private static TaxEngineManager NewReturn(int sin)
         {
-            TaxEngineManager mgr;
-            TaxReturnTests.NewReturn("ON", sin, out mgr);
-            TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
-            return mgr;
+            return TaxReturnTests.NewOntarioReturn(sin);
         }
 
         private static void Close(TaxEngineManager mgr)
         {
-            mgr.CloseDb();
-            mgr.Close();
+            TaxReturnTests.Close(mgr);
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace Engine.Tests
     {
         internal const int ValidSin = 46454286;
 
-        private sealed class Progress : NetfileProgress
+        internal sealed class Progress : NetfileProgress
         {
             public int Steps;
             public void NewStep() { Steps++; }
@@ -59,10 +59,19 @@ namespace Engine.Tests
             mgr.RefreshReturn();
         }
 
-        private static void Close(TaxEngineManager mgr)
+        internal static void Close(TaxEngineManager mgr)
         {
             mgr.CloseDb();
             mgr.Close();
+        }
+
+        /// <summary>An Ontario return with a T4 of 50,000, refreshed.</summary>
+        internal static TaxEngineManager NewOntarioReturn(int sin)
+        {
+            TaxEngineManager mgr;
+            NewReturn("ON", sin, out mgr);
+            EnterEmploymentIncome(mgr, 50000);
+            return mgr;
         }
 
         [Fact]
