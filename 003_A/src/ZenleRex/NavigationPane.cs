@@ -751,13 +751,14 @@ using BLM = A.BLM;
 
 			string groupFormNode = groupNode.Tag as string;
 			// Deleting a form inside a group removes the whole group, including the other form.
+			// The node is taken out of the list that holds it (Mono's Nodes.Remove only looks in its own list).
 			if(groupFormNode != null && groupFormNode.Equals(DO.M(598836)))
 			{
-				this.treeViewRootMenu.Nodes.Remove(groupNode);
+				groupNode.Remove();
 			}
 			else
 			{
-				this.treeViewRootMenu.Nodes.Remove(this.treeViewRootMenu.SelectedNode);
+				this.treeViewRootMenu.SelectedNode.Remove();
 			}
 			this.m_bIsFormLoading = false;
 		}
