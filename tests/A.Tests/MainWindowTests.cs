@@ -1,42 +1,12 @@
 using System;
-using System.Globalization;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static A.Tests.WindowDriver;
 
 namespace A.Tests {
-   /// <summary>
-   /// The main window as A.a.Main builds it: the invariant number format aside, the same steps
-   /// (visual styles, OBY.S, new a(args)), run on an STA thread with its own message loop.
-   /// </summary>
-   [Collection("main window")]
+   /// <summary>The main window as A.a.Main builds it: visual styles, OBY.S, new a(args), its own message loop.</summary>
    public class MainWindowTests {
-      internal static T Field<T>(object owner, string name) {
-         return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-      }
-
-      internal static void OnUiThread(Action action) {
-         Exception failure = null;
-         Thread thread = new Thread(delegate () {
-            try { action(); } catch (Exception ex) { failure = ex; }
-         });
-         thread.SetApartmentState(ApartmentState.STA);
-         thread.Start();
-         Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the window did not finish");
-         if (failure != null) throw new Exception("on the UI thread", failure);
-      }
-
-      internal static a Start() {
-         Application.EnableVisualStyles();
-         OBY.S();
-         a form = new a(new string[0]);
-         form.Show();
-         Application.DoEvents();
-         return form;
-      }
-
       private static ToolStripMenuItem Find(ToolStripItemCollection items, string text) {
          foreach (ToolStripItem item in items) {
             ToolStripMenuItem menuItem = item as ToolStripMenuItem;
@@ -50,46 +20,33 @@ namespace A.Tests {
 
       /// <summary>File > Exit: its text is one of its two language labels once the menus are relabelled.</summary>
       private static ToolStripMenuItem Exit(a form) {
-         ToolStripItemCollection items = Field<MenuStrip>(form, "HE").Items;
+         ToolStripItemCollection items = Get<MenuStrip>(form, "HE").Items;
          return Find(items, DO.M(20247)) ?? Find(items, DO.M(20264)) ?? Find(items, DO.M(19925));
-      }
-
-      /// <summary>Answers the not-licensed question asked on closing, once it shows.</summary>
-      private static void Answer(DialogResult answer) {
-         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-         timer.Interval = 100;
-         timer.Tick += delegate {
-            Form question = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is EV);
-            if (question != null) question.DialogResult = answer;
-         };
-         timer.Start();
       }
 
       [Fact]
       public void MainWindowBuildsMenusToolbarAndStartPage() {
-         OnUiThread(delegate {
-            a form = Start();
-            MenuStrip menu = Field<MenuStrip>(form, "HE");
+         OnWindow((form, user) => {
+            MenuStrip menu = Get<MenuStrip>(form, "HE");
             Assert.Same(menu, form.MainMenuStrip ?? menu);
             Assert.True(menu.Items.Count >= 4, "menus: " + menu.Items.Count);
             ToolStripMenuItem file = (ToolStripMenuItem)menu.Items[0];
             Assert.NotEmpty(file.DropDownItems);
             Assert.NotNull(Exit(form));
-            Control toolbar = Field<Control>(form, "LY");
+            Control toolbar = Get<Control>(form, "LY");
             Assert.True(toolbar.Controls.OfType<GL>().Count() >= 2, "toolbar buttons");
             Assert.True(toolbar.Controls.OfType<GL>().All(b => b.Image != null));
-            Control startTab = Field<Control>(form, "DY");
+            Control startTab = Get<Control>(form, "DY");
             Assert.Single(startTab.Controls.OfType<SO>());
-            form.Dispose();
          });
       }
 
       [Fact]
       public void FileExitClosesTheWindowOnceTheLicenceNoticeIsAccepted() {
-         OnUiThread(delegate {
-            a form = Start();
+         OnWindow((form, user) => {
             Assert.True(ZenleRex.TaxEngine.ApplicationStorage.UE(), "the licence must be refused");
-            Answer(DialogResult.OK);
+            user.In<EV>(question => question.DialogResult = DialogResult.OK);  // asked by Exit, then
+            user.In<EV>(question => question.DialogResult = DialogResult.OK);  // again as the window closes
             ToolStripMenuItem exit = Exit(form);
             Assert.NotNull(exit);
             form.BeginInvoke((Action)delegate { exit.PerformClick(); });
@@ -100,14 +57,12 @@ namespace A.Tests {
 
       [Fact]
       public void CancellingTheLicenceNoticeKeepsTheWindowOpen() {
-         OnUiThread(delegate {
-            a form = Start();
-            Answer(DialogResult.Cancel);
+         OnWindow((form, user) => {
+            user.In<EV>(question => question.DialogResult = DialogResult.Cancel);
             form.Close();
             Application.DoEvents();
             Assert.True(form.Visible);
             Assert.False(form.IsDisposed);
-            form.Dispose();
          });
       }
    }
