@@ -785,13 +785,14 @@ using BLM = A.BLM;
 				TreeNode groupNode = selectedSummaryNode.Parent;
 				
 				string groupFormNode = groupNode.Tag as string;
+				// The node is taken out of the list that holds it (Mono's Nodes.Remove only looks in its own list).
 				if(groupFormNode != null && groupFormNode.Equals(DO.M(598836)))
 				{
-					this.treeViewRootMenu.Nodes.Remove(groupNode);
+					groupNode.Remove();
 				}
 				else
 				{
-					this.treeViewRootMenu.Nodes.Remove(selectedSummaryNode);
+					selectedSummaryNode.Remove();
 				}
 				this.m_bIsFormLoading = false;
 			}
