@@ -19,7 +19,6 @@ namespace ElbeNor.Tests
 	public sealed class MacApp : IDisposable
 	{
 		public readonly string Home;
-		public readonly MainWindow Window;
 		public readonly List<string> Alerts = new List<string>();
 		private readonly Queue<Action<NSObject>> _steps = new Queue<Action<NSObject>>();
 
@@ -34,8 +33,19 @@ namespace ElbeNor.Tests
 			ApplicationStorage.TaxFileSaveDir = Home;
 			ApplicationStorage.NetFileSaveDir = Home;
 			NSApplication.SharedApplication.ModalSessionStarted += OnModal;
+			Start();
+		}
+
+		/// <summary>The program's start (after a quit: its next start).</summary>
+		public void Start()
+		{
 			typeof(MainWindow).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
-			Window = ((AppDelegate)NSApplication.SharedApplication.Delegate).MainWindowController.Window;
+		}
+
+		/// <summary>The main window of the last start.</summary>
+		public MainWindow Window
+		{
+			get { return ((AppDelegate)NSApplication.SharedApplication.Delegate).MainWindowController.Window; }
 		}
 
 		public TaxEngineManager Engine

@@ -78,5 +78,26 @@ namespace ElbeNor.Tests
 			Assert.Equal("Dubois", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderLastName));
 			Assert.Equal(42000.0, _app.Engine.GetValue("UserIncome", "Line101"));
 		}
+
+		[Fact]
+		public void RecentReturn_OpensFromTheStartWindowAndTheFileMenu()
+		{
+			_app.NewReturn("Dina", "Gagnon", "123456774", TaxFormMacAppStrings.ON);
+			_app.EnterEmploymentIncome(38000.0);
+			_app.SaveAs("dina.sti");
+			// Quit and start again: the saved return is first on the start window and in the File menu.
+			NSApplication.SharedApplication.Terminate(null);
+			_app.Start();
+
+			MacApp.Outlet<NSButton>(_app.Window, "_return1Bnt").PerformClick(null);
+			Assert.Equal("Gagnon", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderLastName));
+			Assert.Equal(38000.0, _app.Engine.GetValue("UserIncome", "Line101"));
+
+			_app.Window.CloseReturn();
+			MacApp.Outlet<NSMenuItem>(NSApplication.SharedApplication.Delegate, "_recent1").PerformClick(null);
+			Assert.Equal(1, _app.Window.TaxFileExplorer.ReturnsCount);
+			Assert.Equal("Gagnon", _app.Engine.GetString(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderLastName));
+			Assert.Equal(38000.0, _app.Engine.GetValue("UserIncome", "Line101"));
+		}
 	}
 }

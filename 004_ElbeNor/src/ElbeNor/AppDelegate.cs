@@ -1,6 +1,7 @@
 using System;
 using MonoMac.Foundation;
 using MonoMac.AppKit;
+using MonoMac.ObjCRuntime;
 
 namespace ElbeNor
 {
@@ -115,6 +116,13 @@ namespace ElbeNor
 			_mainWindowController.Window.CloseUnusedForms();
 		}
 
+		/// <summary>A recent item opens the recent return of its number (1 to 4).</summary>
+		[Action("OpenRecentReturn:")]
+		void OpenRecentReturn(NSObject sender)
+		{
+			_mainWindowController.Window.OpenRecentReturn(Array.IndexOf(RecentItems, sender) + 1);
+		}
+
 		private NSMenuItem[] ReturnItems
 		{
 			get { return new[] { _saveMenuItem, _saveAsMenuItem, _closeMenuItem, _printMenuItem }; }
@@ -158,6 +166,8 @@ namespace ElbeNor
 			{
 				item.Title = name;
 				item.Hidden = false;
+				item.Action = new Selector("OpenRecentReturn:");
+				item.Target = this;
 			}
 		}
 	}
