@@ -101,6 +101,41 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void SharesAndTheT5008SlipReachLine127()
+        {
+            TaxEngineManager mgr = NewReturn(600000006);
+            try
+            {
+                // Schedule 3's shares line: proceeds 10,000, cost 6,000; a T5008 slip of the same sale.
+                mgr.SetData("UserCapitalGain", "Line1311", 0, 10000.0);
+                mgr.SetData("UserCapitalGain", "Line1411", 0, 6000.0);
+                mgr.SetData("t5008data", "Line131", 0, 10000.0);
+                mgr.SetData("t5008data", "Amount25", 0, 6000.0);
+                mgr.SetData("t5008data", "Amount26", 0, 0.0);
+                mgr.SetData("t5008data", "Amount34On5008", 0, 10000.0);
+                mgr.SetData("t5008data", "Amount32", 0, 6000.0);
+                mgr.SetData("t5008data", "Amount30", 0, 0.0);
+                mgr.RefreshReturn();
+                // Gain 10,000 - 6,000 = 4,000 (line 132, line H, line 197); half of it is taxable.
+                Assert.Equal(4000, mgr.GetValue("UserCapitalGain", "Line132"), 2);
+                Assert.Equal(4000, mgr.GetValue("UserSchedule3", "LineH"), 2);
+                Assert.Equal(4000, mgr.GetValue("UserSchedule3", "Line197"), 2);
+                Assert.Equal(2000, mgr.GetValue("UserIncome", "Line127"), 2);
+                Assert.Equal(52000, mgr.GetValue("UserNetIncome", "Line236"), 2);   // net income rises by 2,000
+                // The slip totals, on the lines the processor writes them to: proceeds 10,000, cost 6,000, net 4,000.
+                Assert.Equal(10000, mgr.GetValue("UserCapitalGain", "5008Line22"), 2);
+                Assert.Equal(4000, mgr.GetValue("UserCapitalGain", "5008Line26"), 2);
+                Assert.Equal(10000, mgr.GetValue("UserCapitalGain", "5008Line18"), 2);
+                Assert.Equal(4000, mgr.GetValue("UserCapitalGain", "5008Line19"), 2);
+                Assert.Equal(6000, mgr.GetValue("UserCapitalGain", "5008Line20"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
+
+        [Fact]
         public void QuebecStatementsReachScheduleLAndTheTP1()
         {
             TaxEngineManager mgr;

@@ -210,8 +210,9 @@ namespace ZenleRex.TaxEngine2014
                 return new TaxFormT777Processor(mgr, row);
             }
             if (form.StartsWith("T1163", StringComparison.Ordinal) || "|T4PS|S14|".Contains(key)) return new TaxFormT1163Processor(mgr);
-            // T1252F: Schedule 3 under the name the twin registers its processor by (RMR.HR: 1252, EMR).
-            if (form.Equals("S3") || form.Equals("USERSCHEDULE3") || form.Equals("T1252F")) return new TaxFormS3Processor(mgr);
+            // T1252F: Schedule 3 under the name the twin registers its processor by (RMR.HR: 1252, EMR). A change in its
+            // shares lines (UserCapitalGain) or T5008 slips runs it in full, as a change in UserSchedule3 does.
+            if (form.Equals("S3") || form.Equals("USERSCHEDULE3") || form.Equals("T1252F") || form.Equals("USERCAPITALGAIN") || form.Equals("T5008DATA")) return new TaxFormS3Processor(mgr);
             // The T691 form is named by its hidden string (TaxFormKey.FORMT691; twin RMR.HR: NMR).
             if (tableName.Equals(global::A.FI.M(4630)) || form.Equals("T691")) return new TaxFormT691Processor(mgr);
             return null;

@@ -28,8 +28,8 @@ namespace ZenleRex.TaxEngine2014
 			// remain.
 			if (t5008Table == null)
 			{
-				SetValue("info", "5008Line18", fromBox3);
-				SetValue("info", "5008Line19", result);
+				SetValue("UserCapitalGain", "5008Line18", fromBox3);
+				SetValue("UserCapitalGain", "5008Line19", result);
 				return;
 			}
 
@@ -61,10 +61,10 @@ namespace ZenleRex.TaxEngine2014
 				}
 			}
 
-			SetValue("info", "5008Line20", fromBox25);
-			SetValue("info", "5008Line21", fromBox26);
-			SetValue("info", "5008Line18", fromBox3);
-			SetValue("info", "5008Line19", result);
+			SetValue("UserCapitalGain", "5008Line20", fromBox25);
+			SetValue("UserCapitalGain", "5008Line21", fromBox26);
+			SetValue("UserCapitalGain", "5008Line18", fromBox3);
+			SetValue("UserCapitalGain", "5008Line19", result);
 		}
 
 		private double FRM()
@@ -116,8 +116,8 @@ namespace ZenleRex.TaxEngine2014
 				}
 			}
 
-			SetValue("info", "5008Line22", totalOfT5008Box3);
-			SetValue("info", "5008Line26", totalOfT5008Box19);
+			SetValue("UserCapitalGain", "5008Line22", totalOfT5008Box3);
+			SetValue("UserCapitalGain", "5008Line26", totalOfT5008Box19);
 
 			//process T5008 data
 			GetT5008Amounts();
@@ -213,7 +213,7 @@ namespace ZenleRex.TaxEngine2014
 			if (s3Row.Line159 < 0) s3Row.Line159 = 0;
 
 			//process Line H
-			s3Row.LineH = GetValue("info", "Line132") + s3Row.Line138 + s3Row.Line153 + s3Row.Line155 + s3Row.Line158 + s3Row.Line159;
+			s3Row.LineH = GetValue("UserCapitalGain", "Line132") + s3Row.Line138 + s3Row.Line153 + s3Row.Line155 + s3Row.Line158 + s3Row.Line159;
 		}
 
 		public override string ProcessForm()
@@ -238,7 +238,7 @@ namespace ZenleRex.TaxEngine2014
 			}
 			else
 			{
-				line26 = GetValue("info", "Line132");
+				line26 = GetValue("UserCapitalGain", "Line132");
 			}
 
 			s3Row.LineJ = s3Row.LineG + s3Row.LineH;
