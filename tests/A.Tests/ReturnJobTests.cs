@@ -45,6 +45,8 @@ namespace A.Tests {
                control.FinishButton.PerformClick();
             });
             Click(form, "GV");
+            // after the new return's wizard and this one the window's menus and toolbar answer again
+            Assert.True(Get<MenuStrip>(form, "HE").Enabled && Get<Control>(form, "LY").Enabled, "the main window stays disabled");
             Assert.Equal("Roy", shownName);
             Assert.Equal("Marie", JRM.IY.HA(DO.M(26), DO.M(65)));
             Assert.Equal("Roy", JRM.IY.HA(DO.M(26), DO.M(43)));
@@ -138,6 +140,7 @@ namespace A.Tests {
             UV output = new UV(JRM.IY, Get<TO>(form, "L"), Get<Z>(form, "GE"), Get<B>(form, "DE"), false, true);
             output.ShowDialog(form);
             output.Dispose();
+            Assert.True(Get<MenuStrip>(form, "HE").Enabled && Get<Control>(form, "LY").Enabled, "the main window stays disabled");
             Assert.True(System.IO.File.Exists(pdf), "no PDF written");
             byte[] bytes = System.IO.File.ReadAllBytes(pdf);
             Assert.Equal("%PDF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using static A.Tests.WindowDriver;
@@ -114,16 +115,39 @@ namespace A.Tests {
             Click(form, "BX");
             HRM first = JRM.GY(111111118), second = JRM.GY(222222226);
             Assert.Same(second, JRM.IY);
+            ZenleRex.NavigationPane pane = Get<ZenleRex.NavigationPane>(form, "NE");
+            TreeNodeCollection list = pane.treeViewRootMenu.Nodes[0].Nodes;
+            pane.treeViewRootMenu.SelectedNode = list[1];        // pick the opened return in the list: it keeps its file
+            Assert.Same(second, JRM.IY);
+            Assert.Equal(secondPath, Get(form, "KE"));
+            second.HP(DO.M(26), DO.M(65), "Marc-Andre");
+            Click(form, "CK");                                  // Save writes its file without asking
+            Assert.True(second.BE, "saved");
+            pane.treeViewRootMenu.SelectedNode = list[0];        // the new return has no file
+            Assert.Same(first, JRM.IY);
+            Assert.Equal("", Get(form, "KE"));
 
             Click(form, "QK");                                  // couple the active return with the one it names
             Assert.True(first.TY && second.TY, "coupled");
             Assert.Same(first, second.FY);
             Assert.Same(second, first.FY);
+            Assert.Equal(secondPath, Assert.Single(list.Cast<TreeNode>()).Text);  // the pair's node is named by the file
 
             Click(form, "WK");                                  // uncouple
             Assert.False(first.TY || second.TY, "uncoupled");
             Assert.Null(first.FY);
             Assert.Null(second.FY);
+            Assert.Equal(2, list.Count);
+
+            user.In<EV>(notice => notice.DialogResult = DialogResult.OK);   // File > Exit: the licence notice,
+            user.Message(DialogResult.No);                                  // the new return is not saved,
+            user.In<EV>(notice => notice.DialogResult = DialogResult.OK);   // the notice again as the window closes
+            form.BeginInvoke((Action)delegate { Click(form, "TK"); });
+            Application.Run(form);
+            Assert.True(form.IsDisposed, "the window is still open");
+            GLM file = new GLM(secondPath);                     // the opened return's file holds what Save wrote
+            file.YE();
+            Assert.Equal("Marc-Andre", JRM.DY(JRM.ZY(file, file.SE(null)[0])).HA(DO.M(26), DO.M(65)));
          });
       }
    }

@@ -14,6 +14,7 @@ namespace A {
       private SqliteConnection connection;
       private string connectionString;
 
+      /// <summary>The store's name: a return file's path (GLM).</summary>
       public string UE { get; set; } = "";
 
       /// <summary>

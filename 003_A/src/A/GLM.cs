@@ -12,6 +12,7 @@ namespace A {
 
       public GLM(string kE, string vM) {
          path = kE;
+         UE = kE;
          password = vM ?? "";
       }
 

@@ -31,8 +31,8 @@ namespace A {
       public int GE { get; set; }
       /// <summary>Index in JRM of the coupled (spouse) return; -1 when there is none.</summary>
       public int BY { get; set; } = -1;
-      /// <summary>Return title shown in the navigation pane.</summary>
-      public string YY { get; set; } = "";
+      /// <summary>The file the return was opened from or saved to (its store's name); empty while it has none.</summary>
+      public string YY { get { return ZE == null ? "" : ZE.UE; } }
       /// <summary>Return status/type code.</summary>
       public string AM { get; set; } = "";
       /// <summary>Password of the file the return was read from.</summary>
@@ -213,8 +213,9 @@ namespace A {
       }
       public void EA(object p0) {
       }
+      /// <summary>The path of a return file as the window keeps and saves it (its file KE); empty for none.</summary>
       public string SY(string fileName) {
-         return "";
+         return fileName.Length == 0 ? "" : System.IO.Path.GetFullPath(fileName);
       }
       public void NM() {
       }

@@ -3715,6 +3715,7 @@ namespace A
 			{
 				ERS.U -= new ERS.URS(this.DrawWatermark);
 			}
+			this.DialogResult = DialogResult.Cancel; // as Hide() gives it; under Mono it also gives the owner back
 			this.Hide();
 		}
 
@@ -3769,6 +3770,7 @@ namespace A
 			{
 				ERS.U -= new ERS.URS(this.DrawWatermark);
 			}
+			this.DialogResult = DialogResult.Cancel; // as Hide() gives it; under Mono it also gives the owner back
 			this.Hide();
 		}
 
@@ -3849,6 +3851,7 @@ namespace A
 			{
 				ERS.U -= new ERS.URS(this.DrawWatermark);
 			}
+			this.DialogResult = DialogResult.Cancel; // as Hide() gives it; under Mono it also gives the owner back
 			this.Hide();
 			taxReturn.XS(this, key);
 		}

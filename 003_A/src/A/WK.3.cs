@@ -189,6 +189,8 @@ namespace A
 		{
 			NR = true;
 			Hide();
+			// Mono gives the owner back only to a dialog closed with a result (NR vetoes this close).
+			Owner.Enabled = true;
 		}
 		
 		/// <summary>
@@ -251,6 +253,7 @@ namespace A
 			// confirms.
 			VY = true;
 			Hide();
+			Owner.Enabled = true;
 		}
 		
 		private bool GD()

@@ -702,7 +702,8 @@ using BLM = A.BLM;
 				if(groupFormNode.Equals(DO.M(598836))) 
 				{
 					//Removing the group node and adding the closed folder nodes
-					this.treeViewRootMenu.Nodes.Remove(groupNode);
+					// The node is taken out of the list that holds it (Mono's Nodes.Remove only looks in its own list).
+					groupNode.Remove();
 					// This unwraps the group back into two top-level nodes in their group order,
 					// then reselects the form node.
 					int idx = this.treeViewRootMenu.Nodes[0].Nodes.Add(groupNode.Nodes[0]);
