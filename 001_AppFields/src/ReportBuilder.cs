@@ -451,11 +451,11 @@ namespace App.Fields
 					}
 					else
 					{
-						// A band whose value is within 0.001 of zero is dropped unless its field
+						// A band whose value is within 0.001 of zero is dropped unless its schedule
 						// name is one of the schedules that must always print.
 						if (IsZero(formHost.WA(tB.GK, tB.AI)) &&
 						    !IsJurisdictionSchedule(
-							    tB.AI))
+							    tB.GK))
 						{
 							continue;
 						}
@@ -1038,9 +1038,10 @@ namespace App.Fields
 				}
 
 				currentPage.Add(tmpKMain);
-				// Rows advance by 30 here, and there is no page break check, so every entry lands
-				// on the same page whatever the count.
+				// Rows advance by 30 here, and a new page is started when the cursor reaches the
+				// page limit.
 				currentY += 30;
+				StartNewPageIfNeeded(currentY);
 			}
 		}
 
