@@ -229,10 +229,10 @@ namespace ZenleRex.Forms
                 int ctr = 0;
                 for (int i = 0; i < HI.Length; i++)
                 {
-                    // The matching form is skipped only while QC_MAX_PUB_FORMID is still -1. Once
-                    // the value is set, including by an earlier call in another edition, the form
-                    // is copied like any other.
-                    if (QC_MAX_PUB_FORMID == -1)
+                    // The matching form is skipped while QC_MAX_PUB_FORMID is still -1, and also
+                    // once the value is set, including by an earlier call in another edition, at
+                    // the position it records.
+                    if (QC_MAX_PUB_FORMID == -1 || QC_MAX_PUB_FORMID == i + 1)
                     {
                         if (HI[i].name.Equals(A.Q.M(48990)))
                         {
