@@ -192,6 +192,8 @@ namespace A
 			{
 				federalAdjustmentTextBox.ReadOnly = true;
 				provincialAdjustmentTextBox.ReadOnly = true;
+				federalAdjustmentOverrideCheckBox.Enabled = false;
+				provincialAdjustmentOverrideCheckBox.Enabled = false;
 			}
 		}
 
