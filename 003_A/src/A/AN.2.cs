@@ -130,7 +130,7 @@ namespace A
 
                 XmlNodeList listProcessedFiles = xDoc.GetElementsByTagName("FT:FichiersTraites");
 
-                String xInnerXML = listProcessedFiles[0].InnerXml;
+                String xInnerXML = (listProcessedFiles.Count > 0) ? listProcessedFiles[0].InnerXml : "";
 
                 if (listProcessedFiles.Count == 1 && listProcessedFiles[0].ChildNodes.Count == 2)
                 {
@@ -725,16 +725,22 @@ namespace A
 
         private static async void CheckIfFileExistOnServer()
         {
-            await Task.Delay(5000);
+            try
+            {
+                await Task.Delay(5000);
 
-            Storage.RemoveEfilesSentFiles();
+                Storage.RemoveEfilesSentFiles();
 
-            string txkey = "YOUR_AUTHZ_TOKEN";
-            var client = new HttpClient();
-            client.DefaultRequestHeaders.Add("AuthzToken", txkey);
-            var cancellationTokenSource = new CancellationTokenSource();
+                string txkey = "YOUR_AUTHZ_TOKEN";
+                var client = new HttpClient();
+                client.DefaultRequestHeaders.Add("AuthzToken", txkey);
+                var cancellationTokenSource = new CancellationTokenSource();
 
-            var result = await client.GetAsync("https://efile-monitoring.example/api/RemoveEfilesSentClientFiles", cancellationTokenSource.Token);
+                var result = await client.GetAsync("https://efile-monitoring.example/api/RemoveEfilesSentClientFiles", cancellationTokenSource.Token);
+            }
+            catch (System.Exception)
+            {
+            }
         }
 
         // Efile through the preparer web service
@@ -788,9 +794,19 @@ namespace A
 
                 Cursor = Cursors.Default;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
                 Cursor = Cursors.Default;
+                string failureText = "Envoi échoué: " + ex.Message;
+                if (JRM.C == BLM.S)
+                {
+                    failureText = "Efile failed: " + ex.Message;
+                }
+                TK.DocumentText = WE + HtmlText(failureText) + QE;
+                DE.ShowCancelButton = Crownwood.Magic.Controls.WizardControl.Status.Default;
+                DE.ShowNextButton = Crownwood.Magic.Controls.WizardControl.Status.Default;
+                DE.ShowBackButton = Crownwood.Magic.Controls.WizardControl.Status.Default;
+                TA.Enabled = true;
             }
         }
 
@@ -967,8 +983,10 @@ namespace A
                 }
                 Cursor = Cursors.Default;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                errors += ex.ToString();
+                UV.Text = ex.Message;
                 if (0 < errors.Length)
                 {
                     try
