@@ -86,7 +86,7 @@ namespace A
                 return true;
             }
             string prefix = global::A.PW.GY.S;
-            string fileName = prefix + nameNode.InnerText + DO.M(534927);
+            string fileName = prefix + Path.GetFileName(nameNode.InnerText) + DO.M(534927);
             string filePath = this.QS.Text + DO.M(513564) + fileName;
             // FileMode.Create overwrites an earlier file with the same name in the chosen folder.
             FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
