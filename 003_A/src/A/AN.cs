@@ -649,7 +649,13 @@ namespace A {
         }
         private void OnWebPageEnter(object sender, EventArgs e) {
             bool codesEntered = this.EnsureAccessCodes();
+            if (!codesEntered) {
+                return;
+            }
             bool prepared = this.UC();
+            if (!prepared) {
+                return;
+            }
             this.webBrowser.Navigate(global::A.PW.GY.D);
         }
         /// <summary>
