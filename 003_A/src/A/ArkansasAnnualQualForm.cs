@@ -47,6 +47,8 @@ namespace A
         /// </summary>
         private void OkClicked(object sender, System.EventArgs e)
         {
+            if (!IsValid)
+                return;
             HRM taxReturn = JRM.IY;
             taxReturn.HP(DO.M(17), DO.M(523917), (yesRadioButton.Checked ? DO.M(6381) : DO.M(19347)));
             // The three reason fields are zeroed first, so a reason saved earlier is dropped when
