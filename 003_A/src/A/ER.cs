@@ -259,6 +259,7 @@ namespace A
         {
             // Both buttons write the same first three arguments and differ only in the last, so
             // they overwrite one stored choice. The model is updated before W is raised.
+            if (!this.rbOptInDataExc.Checked) return;
             this.documentModel.HP(DO.M(26), DO.M(219388), 0, DO.M(230794));
             if (this.W != null)
             {
@@ -272,6 +273,7 @@ namespace A
         /// <param name="e"></param>
         private void radOptInCreditUnion_CheckedChanged(object sender, System.EventArgs e)
         {
+            if (!this.radOptInCreditUnion.Checked) return;
             this.documentModel.HP(DO.M(26), DO.M(219388), 0, DO.M(615342));
             if (this.W != null)
             {
@@ -304,8 +306,8 @@ namespace A
         }
 
         /// <summary>
-        /// Clearing a checked button raises its CheckedChanged. Its handler then runs, writing to
-        /// the model, raising W and, for the credit-union button, showing the message.
+        /// Clearing a checked button raises its CheckedChanged. Its handler then returns without
+        /// writing to the model, raising W or showing the message.
         /// </summary>
         public void B()
         {
