@@ -63,8 +63,7 @@ namespace A
 			}
 			for(int i=0;i<leftPacket.VP.Length;i++)
 			{
-				// Null entries are skipped here, but the Add and Remove handlers read VP[i].V
-				// without this check.
+				// Null entries are skipped here and in the Add and Remove handlers.
 				if(leftPacket.VP[i]!=null)
 				{
 					if(leftPacket.VP[i].V)
@@ -347,7 +346,7 @@ namespace A
 				String[] row={"",""};
 				for(int i=0;i<leftPacket.VP.Length;i++)
 				{
-					if(leftPacket.VP[i].V)
+					if(leftPacket.VP[i]!=null && leftPacket.VP[i].V)
 					{
 						if (ItemMatches(listLeftAvailable.Items[index],leftPacket.VP[i]))
 						{
@@ -418,7 +417,7 @@ namespace A
 				String[] row={"",""};
 				for(int i=0;i<leftPacket.VP.Length;i++)
 				{
-					if(leftPacket.VP[i].V)
+					if(leftPacket.VP[i]!=null && leftPacket.VP[i].V)
 					{
 						if (ItemMatches(listLeftSelected.Items[index],leftPacket.VP[i]))
 						{
