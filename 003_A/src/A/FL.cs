@@ -286,8 +286,10 @@ namespace A
         }
         private void homeButton_Click(object sender, System.EventArgs e)
         {
-            // No navigation happens here. It happens in AfterSelect, which this assignment raises.
-            treeView1.SelectedNode = treeView1.Nodes[0];
+            // Navigation happens in AfterSelect, which this assignment raises unless the home node
+            // is already selected; in that case the home Tag is navigated to here.
+            if (treeView1.SelectedNode == treeView1.Nodes[0]) this.webBrowser1.Navigate((string)treeView1.Nodes[0].Tag);
+            else treeView1.SelectedNode = treeView1.Nodes[0];
         }
 
         /// <summary>
