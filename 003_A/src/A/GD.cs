@@ -120,6 +120,7 @@ namespace A
 					}
 				}
 			}catch(Exception E){
+				throw;
 			}
 			finally{
 				this.Store.RP();
