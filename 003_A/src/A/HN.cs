@@ -726,10 +726,10 @@ namespace A
 			XmlNodeList elementsByTagName = xmlDocument.GetElementsByTagName(DO.M(562604));
 			string confirmationNumber = "";
 			string statusCode = DO.M(562653);
-			if (elementsByTagName != null && elementsByTagName[0].InnerText.Equals(DO.M(5562)))
+			if (elementsByTagName != null && elementsByTagName.Count > 0 && elementsByTagName[0].InnerText.Equals(DO.M(5562)))
 			{
 				elementsByTagName = xmlDocument.GetElementsByTagName(DO.M(562662));
-				if (elementsByTagName != null)
+				if (elementsByTagName != null && elementsByTagName.Count > 0)
 				{
 					confirmationNumber = elementsByTagName[0].InnerText;
 					this.confirmationTextBox.Text = confirmationNumber;
