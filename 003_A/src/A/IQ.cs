@@ -96,7 +96,7 @@ namespace A {
                     if (j == th - 1)
                         g.FillPolygon(s, pArr);
                     else
-                        g.FillPolygon(new HatchBrush(HatchStyle.Percent50, s.Color), pArr);
+                        using (HatchBrush hb = new HatchBrush(HatchStyle.Percent50, s.Color)) g.FillPolygon(hb, pArr);
 
                     for (int x = 0; x < pArr.Length; x++)
                         pArr[x].Y = pArr[x].Y - 1;
