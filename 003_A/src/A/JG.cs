@@ -163,7 +163,25 @@ namespace A
             XmlDocument document = new XmlDocument();
             // With no resolver, loading the file fetches no external resources it references.
             document.XmlResolver = null;
-            document.Load(path);
+            try
+            {
+                document.Load(path);
+            }
+            catch (XmlException)
+            {
+                ClearDetailFields();
+                return;
+            }
+            catch (IOException)
+            {
+                ClearDetailFields();
+                return;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                ClearDetailFields();
+                return;
+            }
             XmlNamespaceManager namespaces = new XmlNamespaceManager(document.NameTable);
             namespaces.AddNamespace(DO.M(649680), DO.M(649689));
             namespaces.AddNamespace(DO.M(533510), DO.M(456500));
