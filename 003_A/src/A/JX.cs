@@ -159,6 +159,7 @@ namespace A
         {
             if (this.m_view != null) this.m_parent.Controls.Remove(this.m_view);
             this.m_view = null;
+            this.m_reloadButton.Visible = false;
         }
 
         /// <summary>
