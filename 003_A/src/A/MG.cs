@@ -128,6 +128,8 @@ namespace A{
 			otherAmountTextBox.Text = DO.M(300);
 			otherAmountTextBox.TextAlign = HorizontalAlignment.Right;			
 			otherAmountTextBox.TextChanged += new System.EventHandler(OnAmountChanged);
+			otherAmountTextBox.KeyPress += new KeyPressEventHandler(OnAmountKeyPress);
+			otherAmountTextBox.Leave += new System.EventHandler(OnAmountLeave);
 						
 			eligibleGroupBox.Controls.Add(eligibleTaxableTextBox);
 			eligibleGroupBox.Controls.Add(emptyLabel);
