@@ -111,10 +111,11 @@ namespace A
 		 	bool signalled=resetEvent.WaitOne(500,true);
 			// 21 steps from 100 to 0 by 5, 100 ms apart, give about 2.1 s of fading.
 			for(double z=100;z>=0;z-=5){
-				Opacity=z/100;
+				double o=z/100;
+				Invoke(new MethodInvoker(delegate { Opacity=o; }));
 				System.Threading.Thread.Sleep(100);
 			}
-			Close();
+			Invoke(new MethodInvoker(Close));
 		}
 		private void OnFormLoad(Object sender, System.EventArgs e)
 		{
