@@ -521,6 +521,7 @@ namespace A
             this.secondAmountTextBox.TabIndex = 5;
             this.secondAmountTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.secondAmountTextBox.TextChanged += new System.EventHandler(this.SecondAmountTextChanged);
+            this.secondAmountTextBox.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.AmountKeyPress);
             // 
             // firstAmountTextBox
             // 
@@ -1359,7 +1360,7 @@ namespace A
                             if (this.dependants[index].DE[expense].U != 0.0 && expenseIndex <= 29)
                             {
                                 this.SetValue(DO.M(306774), DO.M(231064), expenseIndex, this.dependants[index].A);
-                                this.SetValue(DO.M(306774), DO.M(231096), expenseIndex, this.dependants[index].A);
+                                this.SetValue(DO.M(306774), DO.M(231096), expenseIndex, this.dependants[index].S);
                                 this.SetValue(DO.M(306774), DO.M(306793), expenseIndex, this.dependants[index].DE[expense].U);
                                 this.SetValue(DO.M(306774), DO.M(306800), expenseIndex, this.dependants[index].DE[expense].M);
                                 this.SetValue(DO.M(306774), DO.M(306813), expenseIndex, this.dependants[index].DE[expense].A);
@@ -1519,7 +1520,7 @@ namespace A
                 // K is expected as eight digits, year then two-digit month then two-digit day. For
                 // example "20100307" gives year "2010", month index 2 and day index 6. Non-digit
                 // characters make Convert.ToInt32 throw.
-                if (this.dependants[index].K.Length == 8)
+                if (this.dependants[index].K.Length == 8 && this.dependants[index].A.Length != 0 && this.dependants[index].S.Length != 0)
                 {
                     int month = Convert.ToInt32(this.dependants[index].K.Substring(4, 2)) - 1;
                     int day = Convert.ToInt32(this.dependants[index].K.Substring(6, 2)) - 1;
@@ -1529,7 +1530,10 @@ namespace A
                     this.dayComboBox.SelectedIndex = day;
                 }
 
-                this.claimCheckBox.Checked = this.dependants[index].B;
+                if (this.dependants[index].A.Length != 0 && this.dependants[index].S.Length != 0)
+                {
+                    this.claimCheckBox.Checked = this.dependants[index].B;
+                }
                 // Expenses are cleared here and rebuilt from the expense table below, so loading
                 // twice does not duplicate them.
                 this.dependants[index].DE.Clear();
@@ -1539,7 +1543,7 @@ namespace A
 
             this.SetValue(DO.M(230737), DO.M(306971), expenseCount);
 
-            for (int row = 0; row <= expenseCount; ++row)
+            for (int row = 0; row < expenseCount; ++row)
             {
                 string firstName = CurrentReturn.HA(DO.M(306774), DO.M(231064), row).ToString();
 
@@ -2592,8 +2596,8 @@ namespace A
         }
 
         /// <summary>
-        /// AM decides which expense dialog edits the dependant's DE list. modified takes the
-        /// dialog's own flag.
+        /// AM decides which expense dialog edits the dependant's DE list. modified is also set when
+        /// the dialog's own flag is set.
         /// </summary>
         private void ExpensesButtonClick(object sender, System.EventArgs e)
         {
@@ -2609,7 +2613,7 @@ namespace A
                 HQ provincialDialog = new HQ(this.dependants[n]);
 
                 System.Windows.Forms.DialogResult dialogResult = provincialDialog.ShowDialog(this);
-                this.modified = provincialDialog.O;
+                this.modified = this.modified || provincialDialog.O;
 
                 provincialDialog.Dispose();
             }
@@ -2618,7 +2622,7 @@ namespace A
                 OQ dialog = new OQ(this.dependants[n]);
                 System.Windows.Forms.DialogResult dialogResult = dialog.ShowDialog(this);
 
-                this.modified = dialog.D;
+                this.modified = this.modified || dialog.D;
                 dialog.Dispose();
             } 
 
