@@ -91,6 +91,7 @@ namespace A
                 if (null != driver)
                 {
                     TreeNode node = new TreeNode(driver.UE, 1, 1);
+                    node.Name = driver.UE;
                     node.Tag = driver;
                     int index = root.Nodes.Add(node);
                     if (null == firstDriver) firstDriver = node;
@@ -292,6 +293,7 @@ namespace A
             }
 
             TreeNode newNode = new TreeNode(driver.UE, 2, 2);
+            newNode.Name = driver.UE;
             newNode.Tag = driver;
 
             int index = root.Nodes.Add(newNode);
