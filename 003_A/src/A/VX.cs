@@ -135,7 +135,7 @@ namespace A
             }
 
             //If we reach the maxlength of textbox then set e.handle to true
-            if (_txt_box.Text.Length >= format.Length)
+            if (_txt_box.Text.Length - _txt_box.SelectionLength >= format.Length && !Char.IsControl(_e.KeyChar))
             {
                 _e.Handled = true;
                 return;
