@@ -567,9 +567,13 @@ namespace A
 			}
 
 			uint flags = (uint)this.UD.WA(global::A.DO.M(26), global::A.DO.M(369547));
-			// Bits are only ever ORed into the stored set here, so unticking an item does not
-			// clear a bit already saved. The set is kept as a double; every uint value converts to
+			// This page's bits are cleared first and then set from the ticked items, so unticking
+			// an item clears its saved bit. The set is kept as a double; every uint value converts to
 			// a double exactly.
+			flags &= ~(uint)(WK.CK.U | WK.CK.M | WK.CK.A | WK.CK.S | WK.CK.K | WK.CK.V | WK.CK.C | WK.CK.N |
+				WK.CK.W | WK.CK.Q | WK.CK.L | WK.CK.R | WK.CK.D | WK.CK.O | WK.CK.Z | WK.CK.RE |
+				WK.CK.SE | WK.CK.XE | WK.CK.KE | WK.CK.VE | WK.CK.JE | WK.CK.CE | WK.CK.IE | WK.CK.NE |
+				WK.CK.WE | WK.CK.QE);
 			flags |= (uint)(this.NV.GetItemChecked(0) ? WK.CK.U : 0);
 			flags |= (uint)(this.NV.GetItemChecked(1) ? WK.CK.M : 0);
 			flags |= (uint)(this.NV.GetItemChecked(2) ? WK.CK.A : 0);
@@ -634,8 +638,9 @@ namespace A
 				return;
 			}
 
-			// The same add-only rule as GG applies to the flags set on this page.
+			// As in GG, this page's bits are cleared first and then set from the ticked boxes.
 			uint flags = (uint)this.UD.WA(global::A.DO.M(26), global::A.DO.M(369547));
+			flags &= ~(uint)(WK.CK.B | WK.CK.EE | WK.CK.UE | WK.CK.YE | WK.CK.ME | WK.CK.AE);
 			flags |= (uint)(this.PI.Checked ? WK.CK.B : 0);
 			flags |= (uint)(this.EI.Checked ? WK.CK.EE : 0);
 			flags |= (uint)(this.MI.Checked ? WK.CK.UE : 0);
