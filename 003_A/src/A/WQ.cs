@@ -130,6 +130,9 @@ namespace A
 		/// </summary>
 		private void UpdateTotals()
 		{
+			if (null == taxReturn)
+				return;
+
 			double tv = 0;
 
 			double amt = taxPayment1.SE;
