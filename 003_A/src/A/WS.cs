@@ -144,7 +144,7 @@ namespace A
                 html += "<td align=\"center\">&nbsp;</td></tr>";
                 html += "<th align=\"left\"> Otros Impuestos &nbsp;</th><th></th>";
             }
-            string str = "<tr bgcolor=\"#ffffff\"><td colspan=\"2\" align=\"left\" valign=\"middle\">{0}<td align=\"right\"colspan=\"2\" ><b>{1}</b></td></tr>";
+            string str = "<tr bgcolor=\"#ffffff\"><td colspan=\"2\" align=\"left\" valign=\"middle\">{0} {1}<td align=\"right\"colspan=\"2\" ><b>{2}</b></td></tr>";
             // C is always rendered, zero included. Unlike the payment formatters, there is no flag
             // or positive-amount check.
             html += string.Format(str, "[94]", english ? "Health Care Penalty Tax - Balance from Schedule E, line 15" : "Sobre 100%. Contribución Contributiva al Fondo del Seguro del Estado  - Saldo de Planilla Informativa (Schedule E), línea 15", SG.N(penalty.C));
@@ -410,7 +410,7 @@ namespace A
             {
                 html += "<th align=\"left\"> En Dólares </th><th></th>";
             }
-            string str = "<tr bgcolor=\"#ffffff\"><td align=\"left\">{0}</td> <td align=\"right\" ><b>{1}</b></td></tr>";
+            string str = "<tr bgcolor=\"#ffffff\"><td align=\"left\">{0} {1}</td> <td align=\"right\" ><b>{2}</b></td></tr>";
             // A heading that starts with "No" suppresses the leading row read from the
             // DO.M(129519) column. For every other layout, that column must hold a string; a
             // DBNull there throws InvalidCastException on the cast.
