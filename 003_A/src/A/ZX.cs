@@ -71,7 +71,7 @@ namespace A {
                     } while (false);
                 }
                 target.K = source.K;
-                target.C = source.N;
+                target.C = source.C;
             }
             catch (Exception) {
             }
