@@ -121,17 +121,18 @@ namespace A
         {
             System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Empty);
             int red, green, blue, alpha;
-            // A Height of zero or less draws nothing. Any other Height must be at least 2, because
-            // the divisor is Height - 1.
+            int span = System.Math.Max(bounds.Height - 1, 1);
+            // A Height of zero or less draws nothing. The divisor is Height - 1, but never less
+            // than 1, so a Height of 1 draws a single row.
             for (int row = 0; row < bounds.Height; row = row + 1)
             {
                 // Integer interpolation truncates toward zero, and each channel stays between its
                 // two endpoints, so FromArgb always gets 0..255. Example: Height 11, start R 200,
                 // end R 100 gives row 0 = 200, row 5 = 150, row 10 = 100.
-                alpha = endColor.A + ((bounds.Height - 1 - row) * (startColor.A - endColor.A) / (bounds.Height - 1));
-                red = endColor.R + ((bounds.Height - 1 - row) * (startColor.R - endColor.R) / (bounds.Height - 1));
-                green = endColor.G + ((bounds.Height - 1 - row) * (startColor.G - endColor.G) / (bounds.Height - 1));
-                blue = endColor.B + ((bounds.Height - 1 - row) * (startColor.B - endColor.B) / (bounds.Height - 1));
+                alpha = endColor.A + ((bounds.Height - 1 - row) * (startColor.A - endColor.A) / span);
+                red = endColor.R + ((bounds.Height - 1 - row) * (startColor.R - endColor.R) / span);
+                green = endColor.G + ((bounds.Height - 1 - row) * (startColor.G - endColor.G) / span);
+                blue = endColor.B + ((bounds.Height - 1 - row) * (startColor.B - endColor.B) / span);
                 pen.Color = System.Drawing.Color.FromArgb(alpha, red, green, blue);
                 graphics.DrawLine(pen, bounds.Left, bounds.Top + row, bounds.Right - 1, bounds.Top + row);
             }
