@@ -277,6 +277,17 @@ namespace A
             WK wizard = new WK(true);
             if (U && !wizard.MT())
             {
+                JRM.QY(YE);
+                if ((previousCompany != 0) && (previousReturn != -1))
+                {
+                    int reloaded = GA.FM(previousCompany);
+                    YE = previousReturn;
+                    if ((GA.BM() != 0) && ((NE != null) && (NE.VerifiedFormCount > 0)))
+                    {
+                        NE.SelectLastVerifiedForm(0);
+                    }
+                }
+                wizard.Dispose();
                 return;
             }
             DialogResult result = wizard.ShowDialog(this);
