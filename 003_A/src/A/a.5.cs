@@ -613,15 +613,17 @@ namespace A
 
 		/// <summary>
 		/// Rewrites KE in place. The old file is first copied to KE + ".luc". On failure the copy
-		/// is put back, but only if KE is gone. The backup is always removed at the end.
+		/// is put back if it was made, and the error is passed on. The backup is always removed at the end.
 		/// </summary>
 		private void NK()
 		{
 			string backupPath = KE + ".luc";
+			bool backedUp = false;
 			try
 			{
 				GA.LM();
 				File.Copy(KE, backupPath, true);
+				backedUp = true;
 				File.Delete(KE);
 				GLM storage = new GLM(KE, GA.VM);
 				storage.HE();
@@ -637,10 +639,11 @@ namespace A
 			}
 			catch (Exception)
 			{
-				if (!File.Exists(KE) && File.Exists(backupPath))
+				if (backedUp && File.Exists(backupPath))
 				{
 					File.Copy(backupPath, KE, true);
 				}
+				throw;
 			}
 			finally
 			{
@@ -739,7 +742,7 @@ namespace A
 				// become underscores, so "Ann Lee" with "Smith" gives "Ann_LeeSmith.luc".
 				if (taxFileSaveDir != null && Directory.Exists(taxFileSaveDir))
 				{
-					path = taxFileSaveDir + name;
+					path = Path.Combine(taxFileSaveDir, name);
 				}
 				return path;
 			}
