@@ -182,6 +182,7 @@ namespace A
         private void BV(object sender, EventArgs args)
         {
             string backupPath = this.KE + DO.M(30505);
+            bool restoreBackup = false;
             try
             {
                 string oldPassword = GA.VM;
@@ -224,6 +225,7 @@ namespace A
                             // which the catch block copies back.
                             File.Copy(this.KE, backupPath, true);
                             File.Delete(this.KE);
+                            restoreBackup = true;
                             GLM storage = new GLM(this.KE, GA.VM);
                             storage.HE();
                             GA.DM(storage);
@@ -241,6 +243,7 @@ namespace A
                                     coupledStorage.VM = dialog.Z;
                                 }
                             }
+                            restoreBackup = false;
                         }
                     }
                 }
@@ -248,9 +251,9 @@ namespace A
             }
             catch (Exception)
             {
-                // The backup is restored only when the original path no longer exists, so a file
-                // already rewritten is not overwritten. The exception itself is not reported.
-                if ((false == File.Exists(this.KE)) && (true == File.Exists(backupPath)))
+                // The backup is restored only when the original was deleted and the new storage
+                // was not fully written. The exception itself is not reported.
+                if ((true == restoreBackup) && (true == File.Exists(backupPath)))
                     File.Copy(backupPath, this.KE, true);
             }
             finally
