@@ -255,6 +255,7 @@ namespace AnnualReturns
 
                 if (invalid)
                 {
+                    TypeOfReturn_WI.EnableNextButton = WizardControl.Status.No;
                     this.hsTxBox.Text = this.partTxBox.Text = this.templateTxBox.Text = "";
                     this.hsTxBox.Focus();
                     return;
