@@ -33,8 +33,8 @@ using BLMLangid = A.BLM;
         }
      
         /// <summary>
-        /// Wired to radioButton2's CheckedChanged. radioButton2 and radioButton3 share groupBox3,
-        /// so selecting either one changes radioButton2 and runs this. That is why it reads
+        /// Wired to the CheckedChanged of both radioButton2 and radioButton3, which share groupBox3,
+        /// so selecting either one runs this. That is why it reads
         /// radioButton3 rather than the sender.
         /// </summary>
         private void radioButton3_CheckedChanged(object sender, System.EventArgs e)
@@ -173,6 +173,7 @@ using BLMLangid = A.BLM;
             this.radioButton3.TabStop = true;
             this.radioButton3.Text = "Yes";
             this.radioButton3.UseVisualStyleBackColor = false;
+            this.radioButton3.CheckedChanged += new System.EventHandler(this.radioButton3_CheckedChanged);
             // 
             // groupBox4
             // 
