@@ -430,8 +430,11 @@ using BLMLangid = A.BLM;
                     GetLofising.DP(s);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Windows.Forms.MessageBox.Show(this, ex.Message, Text,
+                    MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return ;
             }
             finally
             {
@@ -439,7 +442,7 @@ using BLMLangid = A.BLM;
                 // an exception.
                 GetLofising.WP();
             }
-            // Reached after an exception too, but not after the negative-value return.
+            // Not reached after an exception or the negative-value return.
             Hide();
         }
         private void ShowErrorMessage(DBY errorCode)
