@@ -311,7 +311,8 @@ namespace Lib
         {
             get
             {
-                return this.tbMChargesPaid.Text.Length == 0 ? 0 : Convert.ToInt32(this.tbMChargesPaid.Text);
+                int months;
+                return int.TryParse(this.tbMChargesPaid.Text, out months) ? months : 0;
             }
         }
 
