@@ -147,9 +147,9 @@ public HQ(BP taxData) {
             return;
         }
         entriesGroup.Text = "";
-        this.deleteButton.Text = "Add";
+        this.deleteButton.Text = "Delete";
         this.modifyButton.Text = "Modify";
-        this.addButton.Text = "Delete";
+        this.addButton.Text = "Add";
         amountColumn.Text = "";
         sourceColumn.Text = "Source";
         dateColumn.Text = "Date";
