@@ -144,9 +144,9 @@ public OQ(BP taxData) {
         if(JRM.C == BLM.EU) {
             return;
         }
-        this.deleteButton.Text = "Add";
+        this.deleteButton.Text = "Delete";
         this.modifyButton.Text = "Modify";
-        this.addButton.Text = "Delete";
+        this.addButton.Text = "Add";
         amountColumn.Text = "";
         sourceColumn.Text = "Source";
         dateColumn.Text = "Date";
