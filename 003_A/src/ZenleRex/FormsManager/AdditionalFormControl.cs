@@ -515,7 +515,7 @@ namespace ZenleRex.FormsManager
                 // the current one, are dropped, so the list keeps only checked returns.
                 if (this.m_worker.CancellationPending)
                 {
-                    RemoveReturnsFrom(index);
+                    this.Invoke(new MethodInvoker(delegate { RemoveReturnsFrom(index); }));
                     return;
                 }
 
@@ -818,8 +818,10 @@ namespace ZenleRex.FormsManager
 
         private void SavePage_Enter(object sender, EventArgs e)
         {
-            ValidateSettings();
-            RunSave();
+            if (ValidateSettings())
+            {
+                RunSave();
+            }
             browser.Navigate(AppSettings.Current.HelpUrl);
         }
 
@@ -908,6 +910,7 @@ namespace ZenleRex.FormsManager
             try
             {
                 AppState.IsWorkerRunning = true;
+                this.m_workerErrors = "";
                 if (e.Argument == null)
                 {
                     CheckReturns(sender as BackgroundWorker);
