@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Runtime.InteropServices;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
@@ -45,6 +46,7 @@ namespace ZenleRex.FormsManager
         private static FormType formType;
         [DllImport("gdi32.dll", EntryPoint = "AddFontMemResourceEx")]
         static extern IntPtr AddFontMemResourceEx(IntPtr pbFont, uint cbFont, IntPtr pdv, [System.Runtime.InteropServices.In] ref uint pcFonts);
+        private static IntPtr ocrFontPtr = IntPtr.Zero;
         #endregion // Data
 
         public StudioFEDPrintDialog()
@@ -189,10 +191,10 @@ namespace ZenleRex.FormsManager
                     str2 = "1" + str2;
                 string str3 = Convert.ToString(GetCheckDigit("1" + str2));
                 double num = aphrm.WA("MOREMONEYRIC", "132");
-                // The amount is formatted with the current culture and only "." is removed, so
-                // 123.45 becomes "0000000012345". The result must be digits apart from "-", which
-                // is stripped before the final check digit, or GetCheckDigit throws.
-                string str4 = String.Format("{0}", num);
+                // The amount is formatted with two decimals in the invariant culture and only "."
+                // is removed, so 123.45 becomes "0000000012345". The result must be digits apart
+                // from "-", which is stripped before the final check digit, or GetCheckDigit throws.
+                string str4 = String.Format(CultureInfo.InvariantCulture, "{0:0.00}", num);
                 string str5 = str4.Replace(".", "");
                 string str6 = str5.PadLeft(13, '0');
                 string str7 = String.Format(str1, str2 + str3, ReturnManager.SoftwareId, str6);
@@ -270,7 +272,7 @@ namespace ZenleRex.FormsManager
             uint dummy = 0;
             IntPtr retPtr = AddFontMemResourceEx(fontPtr, (uint)fontDataArray.Length, System.IntPtr.Zero, ref dummy);
             aPrivateFontCollection.AddMemoryFont(fontPtr, fontDataArray.Length);
-            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(fontPtr);
+            ocrFontPtr = fontPtr;
         }
 
         private static byte[] LoadFontFileData(Assembly assembly, String resourceName)
@@ -328,8 +330,16 @@ namespace ZenleRex.FormsManager
             // Positions are on the 850 x 1100 form grid. This only works because it is drawn
             // before the transform is reset.
             e.Graphics.DrawString(EFN1100, font, brush, new PointF(187f, 820f));
+            font.Dispose();
             font = new Font(new FontFamily("Arial"), 10f, FontStyle.Bold, GraphicsUnit.Point, 204);
             e.Graphics.DrawString(NSNumber, font, brush, new PointF(613f, 875f));
+            ocrFamily.Dispose();
+            pfc.Dispose();
+            if (ocrFontPtr != IntPtr.Zero)
+            {
+                System.Runtime.InteropServices.Marshal.FreeCoTaskMem(ocrFontPtr);
+                ocrFontPtr = IntPtr.Zero;
+            }
         }
 
         // Print event handler that prints the Form by rendering it to the Graphics object passed in via the event args.
