@@ -443,7 +443,7 @@ using BLM = A.BLM;
                     // gives no.
                     dl.HP(DO.M(17849), DO.M(370618), (UseTaxDatePicker.Value > new DateTime(HRM.M, 6, 30) ? DO.M(6381) : DO.M(19347)));
 
-                    bool isUsingTemporaryFix = true;
+                    bool isUsingTemporaryFix = dl.ZY(DO.M(17849), DO.M(370648));
                     dl.HP(DO.M(17849), DO.M(370648), (isUsingTemporaryFix ? DO.M(6381) : DO.M(19347)));
 
                     // Month and day below 10 get the DO.M(2461) prefix so the string keeps the
