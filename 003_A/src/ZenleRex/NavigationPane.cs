@@ -943,7 +943,7 @@ using BLM = A.BLM;
 			// The image goes on the second category node of m_FormsTree, not on the verification
 			// node.
 			this.m_FormsTree.Nodes[0].Nodes[1].ImageIndex = imageIndex;
-			this.ChangeTaxExhibitImageIcon(((HO)p_processor).AG);
+			this.ChangeTaxExhibitImageIcon(formType ?? "");
 
 		}
 
