@@ -309,6 +309,10 @@ namespace ZenleRex
                                 value = Convert.ToString(row[table[j, 3]]);
                                 grid.Rows[num3].Cells[table[j, 3]].Value = IX.RE(value);
                                 break;
+                            case "YesNo":
+                                value = Convert.ToString(row[table[j, 3]]);
+                                grid.Rows[num3].Cells[table[j, 3]].Value = value;
+                                break;
                             case "Date":
                                 value = Convert.ToString(row[table[j, 3]]);
                                 grid.Rows[num3].Cells[table[j, 3]].Value = IX.RE(value);
@@ -800,7 +804,7 @@ namespace ZenleRex
         private void grid_CellClick(object sender, DataGridViewCellEventArgs e)
         {
             // Only columns marked "Overlay" in descriptor slot 6 react to clicks.
-            if (!table[e.ColumnIndex, 6].Equals("Overlay"))
+            if (e.ColumnIndex < 0 || !table[e.ColumnIndex, 6].Equals("Overlay"))
             {
                 return;
             }
