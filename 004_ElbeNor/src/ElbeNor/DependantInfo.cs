@@ -301,7 +301,7 @@ namespace ElbeNor
 			int nChildCareExpRows = _tm.RowCount(TaxCst.TaxFormXMLList.DEPENDANT_INFO_EXP);
 			_setData(TaxCst.TaxFormXMLList.FEEDBACK,TaxCst.FeedBackID.CLAIM_CHILDREN_CARE,nChildCareExpRows);
 			int m1;
-			for(m1=0;m1<=nChildCareExpRows;m1++)	{
+			for(m1=0;m1<nChildCareExpRows;m1++)	{
 				string str = ((string)_tm.GetData(TaxCst.TaxFormXMLList.DEPENDANT_INFO_EXP,TaxCst.TaxFormXMLElements.CHILD_ELE_FNAME,m1)).ToString();
 				int k;
 				for(k=0;k<_dependents.Count;k++)
@@ -628,7 +628,7 @@ namespace ElbeNor
 			
 			// The checkbox is phrased negatively: Off means the dependant lives with the taxpayer.
 			_dependents[curIndex].withTP =  _notLivingWithTP.State ==NSCellStateValue.Off;
-			this._address.Enabled = _dependents[curIndex].withTP;
+			this._address.Enabled = !_dependents[curIndex].withTP;
 		}
 		[Action("FedTuisTransferCheck:")]
 		private void _onCheckFedTuisTransfer(NSObject sender)
