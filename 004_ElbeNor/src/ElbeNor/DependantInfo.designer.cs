@@ -746,9 +746,10 @@ namespace ElbeNor
 				return;
 			
 			ZenleRex.DependTrsfer dt = _dependents[index].transfer;
-			if(this._dobYear.StringValue.Length == 4)
+			_hideDisabilityTransferLine2 = false;
+			int y;
+			if(this._dobYear.StringValue.Length == 4 && Int32.TryParse(this._dobYear.StringValue, out y))
 			{
-				int y = Convert.ToInt32(this._dobYear.StringValue);
 				if((TaxEngineManager.TAX_YEAR - y) < 18)
 				{
 					_hideDisabilityTransferLine2 = true;
@@ -1423,7 +1424,7 @@ namespace ElbeNor
 				
 				this._notLivingWithTP.State = _dependents[i].withTP?NSCellStateValue.Off:NSCellStateValue.On;
 				this._address.StringValue = _dependents[i].address;
-				this._address.Enabled = _dependents[i].withTP;
+				this._address.Enabled = !_dependents[i].withTP;
 				
 				this._tuisProvClaim.State = (!_dependents[i].tuitionTrsf_P_claim)?NSCellStateValue.Off:NSCellStateValue.On;
 				this._tuisFedClaim.State = (!_dependents[i].tuitionTrsf_claim)?NSCellStateValue.Off:NSCellStateValue.On;
