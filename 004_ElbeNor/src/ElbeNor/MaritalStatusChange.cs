@@ -242,7 +242,7 @@ namespace ElbeNor
 					// "1" only for a death after June 30 of TAX_YEAR. A death on June 30 itself
 					// gives "0".
 					TM.SetData(T_801.MyTable,T_801.SurvivingSpouseWasBy6302009_MyCol,
-					           Dt > new DateTime(TaxEngineManager.TAX_YEAR, 6, 30) ? "1" :"0");
+					           Dt.Date > new DateTime(TaxEngineManager.TAX_YEAR, 6, 30) ? "1" :"0");
 					bool SharedCusty = true;
 					// S_MyCol is always set to "1" whenever the widow box is on.
 					TM.SetData(T_801.MyTable,T_801.S_MyCol,SharedCusty ? "1" :"0");
@@ -254,6 +254,7 @@ namespace ElbeNor
 				else
 				{
 					TM.SetData(T_801.MyTable,T_801.SurvivingSpouseWasBy6302009_MyCol,"0");
+					TM.SetData(T_778.MyTable,T_778.IsQSurvingSpouseParentWithDepen_MyCol,"0");
 					// An empty date fails the length check on reload, so the picker is left as it
 					// is.
 					TM.SetData(L_1759.MyTable,L_1759.DeceasedDate_MyCol,0,string.Empty);
