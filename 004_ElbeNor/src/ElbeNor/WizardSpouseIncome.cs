@@ -226,7 +226,11 @@ namespace ElbeNor
 		{
 			double fData = 0;
 			if (_incomeTxt.StringValue.Length > 0) {
-				fData = AdditionInfo.ConvertToDouble (_incomeTxt.StringValue);
+				try {
+					fData = AdditionInfo.ConvertToDouble (_incomeTxt.StringValue);
+				} catch (Exception) {
+					fData = 0;
+				}
 			}
 
 			// Next requires income of at least 1 or a ticked no-income box. For example an income
