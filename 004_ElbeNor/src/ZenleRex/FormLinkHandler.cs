@@ -403,7 +403,7 @@ namespace ZenleRex {
                         if(EngineManager.IsLinkedReturns) {
                             // Both the CG0301 check and a strictly positive BG are needed. A BG of
                             // exactly zero shows MSG_1100292.
-                            if(EngineManager.IsChecked(TaxForm.PensionIncomeSplittingLink, T1A.CG0301) &&  EngineManager.GetValue(TaxForm.PensionIncomeSplittingLink, T1A.BG) > 0) {
+                            if(EngineManager.IsChecked(TaxForm.FORM_T1A_TABLE, T1A.CG0301) &&  EngineManager.GetValue(TaxForm.FORM_T1A_TABLE, T1A.BG) > 0) {
                                 _driver.ShowPensionOptimizer(false);
                             }else{
                                 _driver.ShowError(TaxEngineNLS.ErrorMessage(MSGID.MSG_1100292));
