@@ -80,7 +80,8 @@ namespace ZenleRex
 		{
 
 			taxProcessor = CreateTaxProcessor(isNew, CurrentReturnId, GenerateInterfaceLog);
-			this.engineManager.PrintMappingTable = ((TaxFormProcessor)taxProcessor).GetProvNetFileTable();
+			if (taxProcessor != null)
+				this.engineManager.PrintMappingTable = ((TaxFormProcessor)taxProcessor).GetProvNetFileTable();
 		}
 
 
@@ -181,7 +182,7 @@ namespace ZenleRex
 			if (ret == null)
 				returnsMgrInt.ReportError("Unrecognized tax form '" + strTaxFormL + "' can not process returns", "unknown tax form '" + strTaxFormL + "'", TaxEngineSeverity.ERROR);
 
-			if (ClearInputFields)
+			if (ClearInputFields && ret != null)
 				ret.ClearInputFields();
 
 			TaxApplication.InitListOfdependants (engineManager);
@@ -388,7 +389,7 @@ namespace ZenleRex
 
 							// If a spouse selected, load it, too
 							string m = engineManager.GetString(TaxEngineManager.RETURN_ID, "depSel");
-							if (m.Equals("1")) {
+							if (!String.IsNullOrEmpty(m) && !m.Equals("0")) {
 								// The spouse must be a user in the same file. If no SIN matches,
 								// depSel is cleared and the link is dropped instead of failing the
 								// open.
