@@ -167,7 +167,7 @@ namespace A
             if (TJ(formRow.L))
                 percentage = formRow.L / 100;
 
-            if (percentage > 0 && percentage <= 100)
+            if (percentage > 0 && percentage <= 1)
             {
                 foreach (DataRow row in table.Rows)
                 {
@@ -220,7 +220,7 @@ namespace A
                         if (TJ(formRow.L))
                             percentage = formRow.L / 100;
 
-                        if (percentage > 0 && percentage <= 100)
+                        if (percentage > 0 && percentage <= 1)
                         {
                             int digit = 0;
 
@@ -238,7 +238,7 @@ namespace A
                     {
                         // A change to this target field rescales every mapped target field and
                         // leaves the loop at once.
-                        ApplyPercentage();
+                        InitializeFields();
                         break;
                     }
                     break;
@@ -546,7 +546,7 @@ namespace A
             {
                 contributionRow.GQ = contributionRow.PK + contributionRow.CZ + contributionRow.EZ + contributionRow.JZ + contributionRow.RB + contributionRow.SB + contributionRow.ZQ + contributionRow.WQ;
             }
-            if (contributionRowA != null)
+            if (contributionRowA != null && contributionRow != null)
             {
                 // This line adds the A-form amounts onto contributionRow.GQ, which is why it must
                 // follow the assignment of GQ above.
@@ -767,7 +767,7 @@ namespace A
                 }
             }
 
-            if (contributionRowA != null)
+            if (contributionRowA != null && contributionRow != null)
             {
 
                 // This block tests contributionRow.GQ, so it reads contributionRow even though it
