@@ -559,12 +559,12 @@ namespace A
         /// <summary>
         /// Formats an amount as a digit string in cents, with no decimal point, by string handling
         /// rather than arithmetic. For example 12.5 becomes "1250" and 12.345 becomes "1234",
-        /// because extra digits are cut off, not rounded. The string comes from Convert.ToString,
-        /// so the separator it finds depends on the current culture.
+        /// because extra digits are cut off, not rounded. The string comes from Convert.ToString
+        /// with the invariant culture, so the separator it finds does not depend on the current culture.
         /// </summary>
         protected static string ZXK(double amount)
         {
-            string text = Convert.ToString(amount);
+            string text = Convert.ToString(amount, System.Globalization.CultureInfo.InvariantCulture);
             if (text.IndexOf(DER.Z(7804)) == -1)
             {
                 text += DER.Z(569);
@@ -905,13 +905,12 @@ namespace A
 
         /// <summary>
         /// Sets the text of the element found at the built path, or appends a new child to the root
-        /// if none is found. The new element's name goes through OXK, but the lookup path uses the
-        /// raw name.
+        /// if none is found. The new element's name and the lookup path both go through OXK.
         /// </summary>
         protected void WXK(XmlDocument document, string name, string value)
         {
             XmlElement documentElement = document.DocumentElement;
-            XmlNode xmlNode = documentElement.SelectSingleNode(DER.Z(8829) + documentElement.Name + DER.Z(8829) + name);
+            XmlNode xmlNode = documentElement.SelectSingleNode(DER.Z(8829) + documentElement.Name + DER.Z(8829) + OXK(name));
             if (xmlNode != null)
             {
                 xmlNode.InnerText = value;
