@@ -232,11 +232,11 @@ namespace A
 
                 if (!NJ(ZK.DK))
                 {
-                    // The date is assumed to be yyyyMMdd here without any length check; a shorter
-                    // value throws from Substring.
+                    // The date is assumed to be yyyyMMdd here; a value of any other length is read
+                    // as month 0 and so is reported.
                     dateString = QK.MK;
-                    int month = Convert.ToInt32(dateString.Substring(4, 2));
-                    int day = Convert.ToInt32(dateString.Substring(6, 2));
+                    int month = dateString.Length == 8 ? Convert.ToInt32(dateString.Substring(4, 2)) : 0;
+                    int day = dateString.Length == 8 ? Convert.ToInt32(dateString.Substring(6, 2)) : 0;
 
                     // Passes only when the month is after June, or when the date is exactly June
                     // 30.
