@@ -15,8 +15,8 @@ namespace A
         public void TL(String K, FMR Z)
         {
             TaxDataRep.BVB efileInfo = null;
-            // efileInfo stays null when NGR.HK is the default value. Only the alternate-address
-            // step below checks it for null before use.
+            // efileInfo stays null when NGR.HK is the default value. The steps below check it
+            // for null before use.
             if (NGR.HK != default(OGR)) efileInfo = L.RQ.EfileInfo.Rows[0] as TaxDataRep.BVB;
             QJ();
             XmlDocument craDocument;
@@ -53,7 +53,7 @@ namespace A
             }
             else
             {
-                if (NGR.HK == OGR.Z || NGR.HK == OGR.B)
+                if (efile == null)
                 {
                     efile = new CRAXML.EfileType();
                     efile.T1Return = t1Return;
@@ -64,7 +64,7 @@ namespace A
                 efileData.DocumentControlNumber.TaxPreparerEfilerNumber = efilerNumber;
                 // The preparer's own control number is used only when it is exactly 8 characters
                 // long. When it is blank or any other length, NGR.UK is used instead.
-                if (!efileInfo.EK())
+                if (efileInfo != null && !efileInfo.EK())
                 {
                     if (efileInfo.B.Length == 8) efileData.DocumentControlNumber.TaxPreparerReturnControlNumber = efileInfo.B;
                     else efileData.DocumentControlNumber.TaxPreparerReturnControlNumber = NGR.UK;
@@ -73,7 +73,7 @@ namespace A
                 // S == 0 or a blank value leaves both authorization elements unspecified, so they
                 // are left out of the XML. Any nonzero S sets the indicator. Only S == 1 also adds
                 // an expiry date, and only when that date has 8 characters.
-                if (!efileInfo.YZ())
+                if (efileInfo != null && !efileInfo.YZ())
                 {
                     if (efileInfo.S != 0)
                     {
@@ -104,7 +104,7 @@ namespace A
                 // character, or "0". A single character outside 1–3 matches no case, so the
                 // property keeps its enum default.
                 String preAssessmentCode = "3";
-                if (!efileInfo.JZ())
+                if (efileInfo != null && !efileInfo.JZ())
                 {
                     if (efileInfo.ZK.Length == 1)
                     {
@@ -125,7 +125,7 @@ namespace A
                 }
                 // The same rules as the pre-assessment code apply here.
                 String postAssessmentCode = "3";
-                if (!efileInfo.VZ())
+                if (efileInfo != null && !efileInfo.VZ())
                 {
                     if (efileInfo.BK.Length == 1)
                     {
@@ -644,10 +644,10 @@ namespace A
             }
             try
             {
-                // Only the Z and B preparer types serialize the efile envelope. Every other case
-                // serializes netfile. Both envelopes hold the same t1Return instance, so
+                // Netfile mode serializes the netfile envelope. Every other case serializes
+                // efile. Both envelopes hold the same t1Return instance, so
                 // everything filled in below shows up in whichever one is written.
-                Object document = (NGR.HK != OGR.Z && NGR.HK != OGR.B) ? (Object)netfile : efile;
+                Object document = NGR.AK ? (Object)netfile : efile;
                 String xmlText = AXK(document, System.Text.Encoding.GetEncoding(DSB.Z));
                 // The text is parsed into a document and handed to JL before the file is opened.
                 // If either step throws, no file is created or truncated. The file receives
