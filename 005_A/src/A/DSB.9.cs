@@ -41,7 +41,8 @@ namespace A
 
             for (j = 0; j < i; j++)
             {
-                digits[j] = Convert.ToInt32(padded.Substring(j, 1));
+                if (!Int32.TryParse(padded.Substring(j, 1), out digits[j]))
+                    return false;
             }
 
             j = i - 1;
