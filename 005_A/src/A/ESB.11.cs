@@ -626,9 +626,9 @@ namespace A
 							creditRow.IK = 40;
 						}
 						// The combined credit is split between TK and PK by their share of the
-						// total. If both are zero, combined is zero and the division gives NaN.
-						creditRow.NK = this.LU(creditRow.IK, (creditRow.TK / combined));
-						creditRow.JK = this.LU(creditRow.IK, (creditRow.PK / combined));
+						// total. If both are zero, combined is zero and both shares are set to 0.
+						creditRow.NK = ((combined == 0) ? 0 : this.LU(creditRow.IK, (creditRow.TK / combined)));
+						creditRow.JK = ((combined == 0) ? 0 : this.LU(creditRow.IK, (creditRow.PK / combined)));
 					}
 					else
 					{
@@ -905,7 +905,7 @@ namespace A
 			}
 			else
 			{
-				this.OD.IZ = (this.OD.PZ = (this.FD.UD = 0));
+				this.OD.IZ = (this.OD.PZ = (this.OD.NZ = (this.FD.UD = 0)));
 			}
 		}
 		
