@@ -371,10 +371,10 @@ namespace A
                             var amount = ORK(dependant.R, true);
                             if (birthDate.Length != 0 && TJ(amount))
                             {
-                                // Convert.ToInt32 throws on a non-numeric year. The surrounding
-                                // catch then stops the whole loop, so the counts keep whatever
-                                // they had reached up to that row.
-                                var birthYear = Convert.ToInt32(birthDate.Substring(0, 4));
+                                // A row whose year is not numeric is skipped, and the loop goes
+                                // on with the next row.
+                                var birthYear = 0;
+                                if (!int.TryParse(birthDate.Substring(0, 4), out birthYear)) continue;
                                 var age = RMR.Z - birthYear;
                                 if (age < 18) minorCount += 1;
                                 // A dependant counted as special goes through `continue`, which
