@@ -992,6 +992,11 @@ namespace A
                 }
                 SD.TQ = YG;
             }
+            else
+            {
+                SD.EQ = 0.0;
+                SD.TQ = 0.0;
+            }
             if (includeSecond == true)
             {
                 SD.HQ = SD.QQ;
