@@ -537,11 +537,11 @@ public partial class ESB : MSB
         string format = DER.Z(19860);
         if (NGR.D == YGR.Z)
             format = DER.Z(20016);
-        if (!row.YR() && row.RZ.Length > 1 && !row.RZ.Substring(0, 4).Equals(RMR.B))
+        if (!row.YR() && row.RZ.Length > 1 && !row.RZ.Substring(0, Math.Min(4, row.RZ.Length)).Equals(RMR.B))
             K.Add(string.Format(format, (object) row.RZ, (object) RMR.B));
-        if (!row.MR() && row.FZ.Length > 1 && !row.FZ.Substring(0, 4).Equals(RMR.B))
+        if (!row.MR() && row.FZ.Length > 1 && !row.FZ.Substring(0, Math.Min(4, row.FZ.Length)).Equals(RMR.B))
             K.Add(string.Format(format, (object) row.FZ, (object) RMR.B));
-        if (row.WR() || row.DZ.Length <= 1 || row.DZ.Substring(0, 4).Equals(RMR.B))
+        if (row.WR() || row.DZ.Length <= 1 || row.DZ.Substring(0, Math.Min(4, row.DZ.Length)).Equals(RMR.B))
             return;
         K.Add(string.Format(format, (object) row.DZ, (object) RMR.B));
     }
@@ -663,7 +663,7 @@ public partial class ESB : MSB
         row2.HK = this.PU(row2.ZK, row2.AK);
         row2.IK = this.KK.HK;
         row2.NK = this.FD.KR;
-        row2.VK = row2.TK + row2.TK + row2.PK + row2.NK + row2.JK + row2.UK;
+        row2.VK = row2.TK + row2.PK + row2.NK + row2.JK + row2.UK;
         row2.XZ = this.PU(row2.IK, row2.VK);
         // The TJ(KK) check guards the division by KK, and NZ below uses the same guard.
         if (this.TJ(row2.KK))
