@@ -178,7 +178,7 @@ namespace A {
                     }
                 }
                 if (!row.GZ()) {
-                    if ((row.KK.Equals(DER.Z(390)) || row.KK.Equals(DER.Z(467))) && (row.FZ() || row.V.Length != 0 || row.V.Equals(DER.Z(12938)) || row.OZ() || row.XK.Length != 0 || row.XK.Equals(DER.Z(12938)))) return WPC.W(YPC.FI);
+                    if ((row.KK.Equals(DER.Z(390)) || row.KK.Equals(DER.Z(467))) && (row.FZ() || row.V.Length == 0 || row.V.Equals(DER.Z(12938)) || row.OZ() || row.XK.Length == 0 || row.XK.Equals(DER.Z(12938)))) return WPC.W(YPC.FI);
                 }
                 return string.Empty;
             }
