@@ -175,7 +175,7 @@ namespace A
             {
                 worksheet.CQ = WL;
             }
-            else
+            else if (worksheet.XG() || !XV(worksheet.RQ))
             {
                 worksheet.CQ = WL;
             }
