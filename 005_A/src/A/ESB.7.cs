@@ -59,11 +59,10 @@ namespace A
 							{
 								if (dateText.StartsWith("1") || dateText.StartsWith("8"))
 								{
-									// An eight-digit date beginning with 1 or 8 is sent as the
-									// date repeated after a zero, so 19800101 becomes "019800101"
-									// + "19800101"; other eight-digit values and other lengths
+									// An eight-digit date beginning with 1 or 8 is formatted
+									// through FXK; other eight-digit values and other lengths
 									// pass through unchanged.
-									dateText = dateText + "0" + dateText;
+									dateText = this.FXK(dateText);
 								}
 							}
 							entry.TP224 = dateText;
