@@ -40,7 +40,7 @@ namespace A
 				i = 0;
 				while (i < this.CF.Rows.Count)
 				{
-					string[] array2 = new string[] { DER.Z(23373), DER.Z(23386), DER.Z(23399), DER.Z(23412), DER.Z(23425), DER.Z(23438), DER.Z(23451), DER.Z(23464), DER.Z(23477), DER.Z(23490) };
+					string[] array2 = new string[] { DER.Z(23373), DER.Z(23386), DER.Z(23399), DER.Z(23412), DER.Z(23425), DER.Z(23438), DER.Z(23451), DER.Z(23464), DER.Z(23477), DER.Z(23490), DER.Z(23512) };
 					foreach (string key2 in array2)
 					{
 						if (this.CF.Columns[key2] != null && !this.CF.Rows[i].IsNull(this.CF.Columns[key2]))
