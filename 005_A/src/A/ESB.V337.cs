@@ -294,8 +294,8 @@ namespace A {
       /// <summary>
       /// The getter returns the stored number plus an offset taken from the two-digit prefix with a
       /// suffix appended. When the offset cannot be parsed, 11000000 is added instead. The first
-      /// read with nothing stored persists 111111 plus that offset, so later reads add the offset a
-      /// second time.
+      /// read with nothing stored persists 111111 without the offset, so later reads add the offset
+      /// only once.
       /// </summary>
       public int BWK {
          get {
@@ -304,12 +304,12 @@ namespace A {
             int offset;
             if (stored == null || stored.Equals(string.Empty)) {
                number = 111111;
+               ApplicationStorage.V(DER.Z(22657), System.Convert.ToString(number));
                offset = 0;
                if (int.TryParse(ZWK + DER.Z(103), out offset))
                {
                   number += offset;
                }
-               ApplicationStorage.V(DER.Z(22657), System.Convert.ToString(number));
                return number;
             }
             int parsed;
@@ -641,7 +641,7 @@ namespace A {
          for (int child = 0; child < childCount; child++) {
             string childName = L.UC(DER.Z(21324), DER.Z(21341), child);
             if (childName.Length != 0) {
-               if (RWK(SJ(DER.Z(21324), DER.Z(17300))).Length == 0) {
+               if (RWK(L.UC(DER.Z(21324), DER.Z(17300), child)).Length == 0) {
                   messages.Add(WPC.W(YPC.IS));
                   break;
                }
