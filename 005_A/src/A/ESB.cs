@@ -547,8 +547,7 @@ namespace A
         taxpayerRow.WK = this.PU(taxpayerRow.FK, taxpayerRow.YK);
         taxpayerRow.GK = this.PU(taxpayerRow.DK, taxpayerRow.WK);
         taxpayerRow.MK = this.LU(taxpayerRow.GK, 0.2);
-        // The taxpayer adds AK and HK here, while the spouse branch below passes them through PU
-        // instead, so the two can differ for the same input.
+        // The taxpayer adds AK and HK here, and the spouse branch below does the same.
         taxpayerRow.IK = taxpayerRow.AK + taxpayerRow.HK;
         taxpayerRow.TK = this.PU(taxpayerRow.EK, taxpayerRow.IK);
         taxpayerRow.PK = taxpayerRow.MK;
@@ -578,7 +577,7 @@ namespace A
         spouseRow.WK = this.PU(spouseRow.FK, spouseRow.YK);
         spouseRow.GK = this.PU(spouseRow.DK, spouseRow.WK);
         spouseRow.MK = this.LU(spouseRow.GK, 0.2);
-        spouseRow.IK = this.PU(spouseRow.AK, spouseRow.HK);
+        spouseRow.IK = spouseRow.AK + spouseRow.HK;
         spouseRow.TK = this.PU(spouseRow.EK, spouseRow.IK);
         spouseRow.PK = spouseRow.MK;
         if (spouseRow.PK > spouseRow.TK)
