@@ -443,7 +443,7 @@ namespace A
                 double maximumAllowance = GetAmount("T1061/350", "BU" + i) * GetAmount("T1061/350", "M" + i) / 100D;
                 if ((allowanceTable != null) && (maximumAllowance < GetAmount("T1061/350", "W" + i)))
                 {
-                    allowanceTable.Rows[0]["W" + i] = maximumAllowance;
+                    allowanceTable.Rows[rowIndex]["W" + i] = maximumAllowance;
                 }
                 // The amount carried forward is the balance less the claim, after any reduction
                 // above.
@@ -1280,8 +1280,8 @@ namespace A
                         if ((!page4.IsNull(lastNameField)) && (page4[lastNameField].ToString().Length != 0))
                         {
                             partner.PartnerName = new IndividualNameType();
-                            partner.PartnerName.GivenName = new GivenName1();
-                            partner.PartnerName.GivenName.Value = TV(page4[lastNameField].ToString(), 30);
+                            partner.PartnerName.FamilyName = new FamilyName1();
+                            partner.PartnerName.FamilyName.Value = TV(page4[lastNameField].ToString(), 30);
                         }
 
                         if ((!page4.IsNull(firstNameField)))
@@ -1292,8 +1292,8 @@ namespace A
                                 {
                                     partner.PartnerName = new IndividualNameType();
                                 }
-                                partner.PartnerName.FamilyName = new FamilyName1();
-                                partner.PartnerName.FamilyName.Value = TV(page4[firstNameField].ToString(), 30);
+                                partner.PartnerName.GivenName = new GivenName1();
+                                partner.PartnerName.GivenName.Value = TV(page4[firstNameField].ToString(), 30);
                             }
                         }
                         partner.PartnerBusinessOwnershipPercent = sharePercent;
