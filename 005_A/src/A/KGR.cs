@@ -718,7 +718,7 @@ namespace A
             // credits.BK feeds ZK.R right after.
             PKQ credits = L.RQ.SK479A.Rows[U] as PKQ;
             HP();
-            ZK.R = PU(form.OD, credits.BK);
+            ZK.R = PU(form.OD, credits != null ? credits.BK : 0);
             form.RD = form.BD;
             form.WD = PU(form.YD, form.RD);
             // When the sum of GD, MD and ED is more than WD, the excess is taken away in order:
