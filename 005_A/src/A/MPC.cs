@@ -576,6 +576,7 @@ namespace A {
                 try {
                     table_written = ReadRowIntoTransientStorage(row, table_written, last_table.TableName, true, GPC.Added);
                 } catch (Exception) {
+                    return false;
                 }
             }
             // The caller decides whether to accept changes. If they are not accepted, the same
@@ -687,25 +688,28 @@ namespace A {
         /// rows of each table are sent.
         /// </summary>
         public bool SaveToTfhViaTransient() {
+            if (bgrTaxCalc == null || !mZenleRexDB.HasChanges()) return true;
+            if (isDatabaseReadOnly) return false;
+            bool saved = true;
             try {
-                if (bgrTaxCalc == null || !mZenleRexDB.HasChanges()) return true;
-                if (isDatabaseReadOnly) return false;
                 if (mint32UserInventory_GroupID_OnUpdateComplete == -1) {
-                    return SaveToDatabase(true);
+                    return saved = SaveToDatabase(true);
                 } else if (mint32UserInventory_GroupID_OnUpdateComplete != mint32UserInventory_GroupID) {
                     ChangeUserGroup(mint32UserInventory_GroupID_OnUpdateComplete);
-                    return SaveToDatabase(true);
+                    return saved = SaveToDatabase(true);
                 } else {
                     foreach (DataTable dt in mZenleRexDB.Tables) {
                         if (!dt.TableName.Equals(DER.Z(81682))) SaveTransientChangesToDataBase(dt);
                     }
                 }
             } finally {
-                try {
-                    SaveTransientChangesToDataBase(mZenleRexDB.Tables[DER.Z(81682)]);
-                } catch (Exception) {
+                if (saved) {
+                    try {
+                        SaveTransientChangesToDataBase(mZenleRexDB.Tables[DER.Z(81682)]);
+                    } catch (Exception) {
+                    }
+                    mint32UserInventory_GroupID_OnUpdateComplete = mint32UserInventory_GroupID;
                 }
-                mint32UserInventory_GroupID_OnUpdateComplete = mint32UserInventory_GroupID;
             }
             return true;
         }
@@ -723,6 +727,7 @@ namespace A {
                     if (row.RowState != DataRowState.Unchanged) {
                         switch (row.RowState) {
                             case DataRowState.Deleted:
+                                row.RejectChanges();
                                 table_written = ReadRowIntoTransientStorage(row, table_written, parse_stripname, table_accessable, GPC.Deleted);
                                 break;
                         }
@@ -730,6 +735,9 @@ namespace A {
 
                     }
 
+                }
+                foreach (DataRow row in dt.Select(null, null, DataViewRowState.Deleted)) {
+                    row.AcceptChanges();
                 }
             }
             foreach (DataRow row in dt.Rows) {
