@@ -930,18 +930,18 @@ public static class NGR
 							{
 								ZQQ Z1 = Q.RQ.T778List.Rows[AX] as ZQQ;
 								Z1.Q = k.Q;
-                                Z1.C = ST2;
+                                Z1.C = R > 1E-3 ? ST2 : "";
                                 if (k.WZ() == false)
                                 {
                                     Z1.R = k.C;
                                 }
                                 if (k.BB() == false)
                                 {
-                                    Z1.D = k.L;
+                                    Z1.D = R > 1E-3 ? k.L : "";
                                 }
                                 if (k.KQ() == false)
                                 {
-                                    Z1.O = k.DK;
+                                    Z1.O = R > 1E-3 ? k.DK : 0.0;
                                 }
 							}
 							AX++;
