@@ -148,13 +148,16 @@ namespace A
             {
                 form.FK = form.BK + form.QK + form.RK + form.DK;
                 form.YK = form.ZK - form.FK;
-                // 30% of the excess. In both branches MK takes WK, and only the non-positive
-                // branch caps it at GK.
+                // 30% of the excess. In both branches MK takes WK, capped at GK.
                 form.WK = form.YK * 0.3;
                 form.GK = CK.RK;
                 if(form.YK > 0)
                 {
                     form.MK = form.WK;
+                    if(form.MK > form.GK)
+                    {
+                        form.MK = form.GK;
+                    }
                 }
                 else
                 {
@@ -250,6 +253,7 @@ namespace A
                 form.MQ = form.TB;
             }
             form.EQ = form.CB;
+            CalculateReduction(form);
             form.AQ = form.MQ;
             form.HQ = PU(form.EQ, form.AQ);
             form.SQ = form.BQ;
