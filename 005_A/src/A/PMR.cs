@@ -18,7 +18,7 @@ namespace A
         public override string ZI()
         {
             PQQ schedule;
-            // The schedule row is not null-checked, and it is read below.
+            // The schedule row is null-checked with the part rows, and it is read below.
             schedule = (L.RQ.UserSchedule3.Rows[U] as PQQ);
             NBQ part1;
             part1 = (L.RQ.T657P1.Rows[U] as NBQ);
@@ -26,7 +26,7 @@ namespace A
             part2 = (L.RQ.T657P2.Rows[U] as LBQ);
             JBQ part3;
             part3 = (L.RQ.T657P3.Rows[U] as JBQ);
-            if(part1 == null || part2 ==
+            if(schedule == null || part1 == null || part2 ==
             null || part3 == null)
             {
                 return DER.Z(5666);
