@@ -127,7 +127,7 @@ namespace A
 						userText = DSB.ZJ + "UserID" + System.Convert.ToString(3);
 					}
 					string versionText = "\"" + RMR.B + "\"";
-					string commandText = string.Format("insert into DTINFO \r\n                      (CreationDate, XType, UserID, CustomName, VersionAdded, MinEngVersion) \r\n                       values \r\n                      (\"{0}\", {1}, {2}, {3}, {4})", new object[]
+					string commandText = string.Format("insert into DTINFO \r\n                      (CreationDate, XType, UserID, CustomName, VersionAdded) \r\n                       values \r\n                      (\"{0}\", {1}, {2}, {3}, {4})", new object[]
 					{
 						System.DateTime.Now.ToShortDateString(),
 						userText,
@@ -191,7 +191,7 @@ namespace A
 				// -1 for the ids.
 				if (!creating)
 				{
-					string commandText = "SELECT CreationDate, XType, UserID, CustomName, VersionAdded FROM DTINFO";
+					string commandText = "SELECT CreationDate, XType, UserID, TaxTableIndex, CustomName, VersionAdded FROM DTINFO";
 					FZ command = new FZ(commandText, this.connection);
 					UZ reader = command.BK();
 					if (reader == null || !reader.HasRows)
@@ -417,6 +417,10 @@ namespace A
 				{
 					text += "DOUBLE DEFAULT 0.0,\r\n";
 				}
+				else
+				{
+					text += ",\r\n";
+				}
 			}
 			// A table with a UserID column gets a plain TaxIndex primary key. Any other table gets
 			// an autoincrementing one. Every table passed in must therefore have a TaxIndex
@@ -498,7 +502,7 @@ namespace A
 				{
 					return;
 				}
-				string cmdText = "UPDATE " + tableName + " SET ColumnName = @ColumnName, ColType=@ColType, ColInt = @ColInt,\r\n                         ColDouble=@ColDouble, ColString=@ColString WHERE TaxIndex=@TaxIndex";
+				string cmdText = "UPDATE " + tableName + " SET ColumnName = @ColumnName, ColType=@ColType, ColInt = @ColInt,\r\n                         ColDouble=@ColDouble, ColString=@ColString WHERE TaxIndex=@TaxIndex AND ColumnName=@ColumnName";
 				FZ command = this.connection.FK();
 				command.CommandText = cmdText;
 				OB taxIndexParam = new OB(System.Data.DbType.Int32, 0, "TaxIndex");
@@ -880,7 +884,7 @@ namespace A
 				{
 					return;
 				}
-				string cmdText = "UPDATE " + tableName + " SET ColumnName = @ColumnName, ColType=@ColType, ColInt = @ColInt,\r\n                         ColDouble=@ColDouble, ColString=@ColString WHERE TaxIndex=@TaxIndex";
+				string cmdText = "UPDATE " + tableName + " SET ColumnName = @ColumnName, ColType=@ColType, ColInt = @ColInt,\r\n                         ColDouble=@ColDouble, ColString=@ColString WHERE TaxIndex=@TaxIndex AND ColumnName=@ColumnName";
 				FZ updateCommand = this.connection.FK();
 				OB taxIndexParam = new OB(System.Data.DbType.Int32, 0, "TaxIndex");
 				taxIndexParam.Value = (int)row["TaxIndex"];
@@ -974,11 +978,11 @@ namespace A
 								updateCommand.XK.Q(userIdParam);
 								int result = updateCommand.ExecuteNonQuery();
 								// When no row changed, the same parameter objects are bound again
-								// in a different order and the update is retried. A second miss
+								// and the value is inserted as a new row. A failed insert
 								// throws.
 								if (result != 1)
 								{
-									updateCommand.CommandText = "UPDATE " + tableName + " SET ColumnName = @ColumnName, ColType=@ColType, ColInt = @ColInt,\r\n                         ColDouble=@ColDouble, ColString=@ColString WHERE TaxIndex=@TaxIndex";
+									updateCommand.CommandText = "INSERT INTO " + tableName + " (TaxIndex, ColumnName, ColType, ColInt, ColDouble, ColString) VALUES (@TaxIndex, @ColumnName, @ColType, @ColInt, @ColDouble, @ColString)";
 									updateCommand.XK.Clear();
 									updateCommand.XK.Q(taxIndexParam);
 									updateCommand.XK.Q(columnNameParam);
