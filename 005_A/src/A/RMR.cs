@@ -777,6 +777,7 @@ namespace A
         /// </summary>
         public int QB(string tableName) {
             DataTable table = this.YQ(tableName);
+            bool suspended = this.eventsSuspended;
             this.eventsSuspended = true;
             DataRow newRow = table.NewRow();
             int index = table.Rows.Count;
@@ -791,7 +792,7 @@ namespace A
             newRow[DER.Z(7019)] = year;
             newRow[DER.Z(5275)] = index; // the index value for this table is the new row index count
             table.Rows.Add(newRow);
-            this.eventsSuspended = false;
+            this.eventsSuspended = suspended;
             return index;
         }
 
@@ -1136,7 +1137,7 @@ namespace A
                     int fileIndex = this.VC(DER.Z(799), DER.Z(73609));
                     NGR.AZ(fileIndex);
                 }
-                NGR.AZ(M);
+                NGR.AZ(A);
                 M = -1;
                 A = -1;
                 data.Rep.SF = null;
@@ -1216,19 +1217,19 @@ namespace A
         /// <summary>
         /// Handles tables without the row-index column, so the change always reports row -1. While
         /// events are suspended or a file action is active, nothing is raised unless calcOnChange
-        /// is true; when the tracked table is the one that changed, only the trackedTableChanged
-        /// flag is recorded.
+        /// is true; while suspended, a change to the tracked table also sets the
+        /// trackedTableChanged flag.
         /// </summary>
         private void OnColumnChanged(object sender, DataColumnChangeEventArgs args) {
             if (this.eventsSuspended == true || this.fileActionActive == true) {
-                if (this.calcOnChange == false) {
-                    if (this.eventsSuspended == true) {
-                        if (String.IsNullOrEmpty(this.trackedTable) == false) {
-                            if (this.trackedTable.Equals(args.Row.Table.TableName) == true) {
-                                this.trackedTableChanged = true;
-                            }
+                if (this.eventsSuspended == true) {
+                    if (String.IsNullOrEmpty(this.trackedTable) == false) {
+                        if (this.trackedTable.Equals(args.Row.Table.TableName) == true) {
+                            this.trackedTableChanged = true;
                         }
                     }
+                }
+                if (this.calcOnChange == false) {
                     return;
                 }
             }
