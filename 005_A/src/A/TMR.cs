@@ -437,8 +437,8 @@ namespace A
             if(firstMonths != ( - 1)
             && secondMonths != ( - 1))
             {
-                if(firstStart > secondStart && firstStart < secondEnd ||
-                secondStart > firstStart && secondStart < firstEnd)
+                if(firstStart >= secondStart && firstStart < secondEnd ||
+                secondStart >= firstStart && secondStart < firstEnd)
                 {
                     firstDays = 0;
                     secondDays = 0;
