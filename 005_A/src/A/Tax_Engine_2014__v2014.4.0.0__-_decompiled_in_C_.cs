@@ -625,7 +625,7 @@ namespace A
 
 		private void HKK()
 		{
-			var row = L.RQ.GSTC1.Rows[U] as ZenleRex.TaxEngine2014.TaxDataRep.HVB;
+			var row = L.RQ.GSTC3.Rows[U] as ZenleRex.TaxEngine2014.TaxDataRep.IVB;
 
 			if (row == null)
 			{
@@ -638,7 +638,7 @@ namespace A
 			row.A = 0.0;
 			row.S = 0.0;
 			row.L = 0.0;
-			row.U = 0.0;
+			row.XK = 0.0;
 			row.V = 0.0;
 		}
 
