@@ -372,7 +372,7 @@ namespace A
             {
                 schedule.GQ = schedule.PK + schedule.CZ + schedule.EZ + schedule.JZ + schedule.RB + schedule.SB + schedule.ZQ + schedule.WQ;
             }
-            if (scheduleA != null)
+            if (scheduleA != null && schedule != null)
             {
                 // The schedule A amounts add onto the schedule total computed just above. That
                 // total has to be set first for this addition to be correct.
@@ -1384,7 +1384,7 @@ namespace A
                 }
 
             }
-            if (scheduleA != null)
+            if (scheduleA != null && schedule != null)
             {
                 if (TJ(schedule.GQ))
                 {
@@ -1676,7 +1676,7 @@ namespace A
                         model.JQ(data.KEY80, column.ColumnName, index, 0.0);
                     }
 
-                    if (column.DataType == typeof(int))
+                    else if (column.DataType == typeof(int))
                     {
                         model.JQ(data.KEY80, column.ColumnName, index, 0);
                     }
@@ -1807,7 +1807,7 @@ namespace A
                                         L.JQ(dataRep.KEY80, column.ColumnName, K, 0d);
                                     }
 
-                                    if (column.DataType == typeof(int))
+                                    else if (column.DataType == typeof(int))
                                     {
                                         L.JQ(dataRep.KEY80, column.ColumnName, K, 0);
                                     }
