@@ -165,7 +165,7 @@ namespace A
                             string fullName = dependant.NZ() ? "1" : dependant.M;
                             // Names over 25 characters are split at the first hyphen found at or
                             // after index 20. The hyphen starts the second part.
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 int splitIndex = fullName.IndexOf("-", 20, fullName.Length - 20);
                                 row.S = fullName.Substring(0, splitIndex);
