@@ -524,7 +524,7 @@ namespace A
             }
             AK.XQ = yourCPP65Year; AK.KQ = yourOAS65Year;
             int canHomeRequired = yourCPP65Year;
-            if (age >= 70 && !POnly) canHomeRequired = yourCPP65Year;
+            if (age >= 70 && !POnly) canHomeRequired = yourOAS65Year;
             if (canHomeRequired != 0)
             {
                double RifTotal = EU(L.RQ.UserT4AP, "RRSP") + EU(L.RQ.UserT4AP, "P_FP");
@@ -759,7 +759,7 @@ namespace A
             if (TJ(t)) withConsolidatedRif = v;
             thisRifAmount = Convert.ToDouble(x["RIF_In"]);
             pRifInCalculation65M =
-               (pRifInCalculation65M == false && thisRifAmount > 1) == true;
+               (pRifInCalculation65M == true || thisRifAmount > 1) == true;
             if (NJ(thisRifAmount) && !v)
                thisRifAmount += t;
             if (v) thisRifAmount = 0;
