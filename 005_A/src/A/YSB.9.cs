@@ -228,9 +228,8 @@ public abstract partial class YSB : FSB
                 AK.B = (AK.ZK = (AK.KK = 0.0));
                 foreach (DataRow row in L.RQ.Dependant.Rows)
                 {
-                    // The whole loop sits inside one try. A birth date that does not parse ends
-                    // the loop, and the counts and totals already gathered for earlier dependants
-                    // are kept.
+                    // A dependant whose birth date does not parse is skipped, and the loop goes on
+                    // with the remaining dependants.
                     if (!(row is ZenleRex.TaxEngine2014.TaxDataRep.KVB dependant) || dependant.WZ() || dependant.MZ())
                     {
                         continue;
@@ -243,7 +242,10 @@ public abstract partial class YSB : FSB
                     {
                         continue;
                     }
-                    int birthYear = Convert.ToInt32(birthDate.Substring(0, 4));
+                    if (birthDate.Length < 4 || !int.TryParse(birthDate.Substring(0, 4), out int birthYear))
+                    {
+                        continue;
+                    }
                     int age = RMR.Z - birthYear;
                     // The first branch takes dependants whose status matches DER.Z(369), even if
                     // they are older. Those that are not BB and fail WRK are dropped instead of
@@ -342,6 +344,10 @@ public abstract partial class YSB : FSB
             {
                 ZenleRex.TaxEngine2014.TaxDataRep.ACQ spouseT778 = L.XB.RQ.UserT778.Rows[U] as ZenleRex.TaxEngine2014.TaxDataRep.ACQ;
                 t778.QK = ((XV(spouseT778, DER.Z(16184)) || XV(spouseT778, DER.Z(16189)) || XV(spouseT778, DER.Z(16194)) || XV(spouseT778, DER.Z(16199)) || XV(spouseT778, DER.Z(16204)) || XV(spouseT778, DER.Z(16209))) ? KZK.SC(KZK.RQ.UserNetIncome, DER.Z(5636)) : 0.0);
+            }
+            else
+            {
+                t778.QK = 0.0;
             }
             limit = t778.BK - t778.QK;
             // The deduction never goes below zero after the spouse amount is subtracted.
