@@ -660,9 +660,8 @@ namespace TaxEngine2014.Schedules
 
         private void AV(TP1DDeclarationFormulaire_TP1D declaration, FMR tracker)
         {
-            // Holds at most 10 blocks; more enabled records than that across all four loops would
-            // overflow it.
-            object[] blocks = new object[10];
+            // Sized to the total slot count of the four loops, so every enabled record fits.
+            object[] blocks = new object[6 + 6 + 18 + YRR.JA];
             int count = 0;
             // Numbering is shared across all the loops and starts at 1, so the order of the loops
             // sets each block's number; a byte wraps back to 0 after 255.
