@@ -298,7 +298,6 @@ namespace ZenleRex.TaxEngine2014
             return (spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line14") +
                     spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line42") +
                     spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line36") +
-                    spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line36") +
                     spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line5608") +
                     spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line22") +
                     spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserFederalTax, "Line317") +
