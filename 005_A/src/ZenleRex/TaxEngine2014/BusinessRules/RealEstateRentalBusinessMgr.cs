@@ -43,7 +43,7 @@ namespace ZenleRex.TaxEngine2014.BusinessRules
             { NameOf.T776_LINE15, NameOf.T776_FIELD15, AppConstants.YES },
             { NameOf.T776_LINE16, NameOf.T776_FIELD16, AppConstants.YES },
             { NameOf.T776_LINE17, NameOf.T776_FIELD17, AppConstants.YES },
-            { AppConstants.T2SCH1_ZERO_LINE, NameOf.T776_FIELD18, AppConstants.YES },
+            { NameOf.T776_LINE18, NameOf.T776_FIELD18, AppConstants.YES },
             { NameOf.T776_LINE19, NameOf.T776_FIELD19, AppConstants.YES },
             { NameOf.T776_LINE20, NameOf.T776_FIELD20, AppConstants.YES },
             { NameOf.T776_LINE21, NameOf.T776_FIELD21, AppConstants.YES },
@@ -611,6 +611,7 @@ namespace ZenleRex.TaxEngine2014.BusinessRules
                         {
                             tFormMgr.LogWarning(CategoryType.Calculate, EventNumber.NR10, Convert.ToString(rType));
                             SetDoubleField(NameOf.XQQ,  NameOf.RENTALType  + cnt, 0.0);
+                            SetDoubleField(NameOf.XQQ, NameOf.TTAX + cnt, 0.0);
                             break;
                         }
                     }
