@@ -181,14 +181,14 @@ namespace ZenleRex.TaxEngine2014
 
         public override void  WriteValue(decimal  value)
         {
-            // The "F2" format uses the current culture, so the decimal separator follows the
-            // thread's culture settings.
-            base.WriteValue(string.Format("{0:F2}", value));
+            // The "F2" format uses the invariant culture, so the decimal separator is always a
+            // period.
+            base.WriteValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:F2}", value));
         }
 
         public override void  WriteValue(double  value)
         {
-            base.WriteValue(string.Format("{0:F2}", value));
+            base.WriteValue(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:F2}", value));
         }
 
         public override void  WriteValue(string  value)
