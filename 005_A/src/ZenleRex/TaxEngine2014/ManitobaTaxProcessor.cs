@@ -288,7 +288,7 @@ namespace ZenleRex.TaxEngine2014
             double spouseTax330 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserTaxableIncome,
                 UserTaxableIncomeCol.Line260);
             if (spouseTax330 > P428.Line3_3)
-                return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, P428Col.Line17), 9.25925925925926);
+                return DolMultiply(spouseEngMgr.GetValue(spouseEngMgr.DataCache.P428, "Line37"), 9.25925925925926);
             return spouseTax330;
         }
 
