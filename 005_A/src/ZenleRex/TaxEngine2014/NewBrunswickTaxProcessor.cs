@@ -272,7 +272,7 @@ namespace ZenleRex.TaxEngine2014
                 {
                     if (IsChecked(P428, "LowTax"))
                     {
-                        if (spouseEngMgr.IsChecked("RC269", "LowTax"))
+                        if (spouseEngMgr.IsChecked(spouseEngMgr.DataCache.P428, "LowTax"))
                         {
                             sc.Add(TaxEngineNLS.ErrorMessage(MSGID.NBLowIncomeCredit));
                         }
