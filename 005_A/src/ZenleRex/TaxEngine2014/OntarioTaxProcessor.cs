@@ -1308,12 +1308,14 @@ namespace ZenleRex.TaxEngine2014 {
       TaxDataRep.PWSRow m_PWS = engMgr.DataCache.PWS.Rows[rowId] as TaxDataRep.PWSRow;
       if (m_PWS == null)
         return;
-      // Rows 1-5, columns 1-6 of the band breakdown are zeroed first so only the band that applies
+      // Bands 1-5 of the Line20 breakdown are zeroed first so only the band that applies
       // below is left filled in; without this a value from an earlier band would stay on the
       // worksheet after income moves.
       for (int i = 1; i < 6; i++) {
-        for (int j = 1; j < 7; j++) {
-          m_PWS["Line" + i + "_" + j] = 0;
+        for (int j = 1; j < 5; j++) {
+          if (i > 1 || j < 4) {
+            m_PWS["Line20_" + i + "_" + j] = 0;
+          }
         }
       }
 
