@@ -475,7 +475,7 @@ namespace ZenleRex.TaxEngine2014
             code = SelectLineCode(code, rowD250.L12, 12, 77);
             code = SelectLineCode(code, rowD250.L14, 14, 77);
             code = SelectLineCode(code, rowD250.L15, 15, 77);
-            code = SelectLineCode(code, rowD250.L16, 17, 77);
+            code = SelectLineCode(code, rowD250.L16, 16, 77);
             return code;
         }
 
