@@ -665,8 +665,8 @@ namespace ZenleRex.TaxEngine2014
                     if (dr462.L28 > 40) {
                         dr462.L28 = 40;
                     }
-                    dr462.L28_1N = DolMultiply(dr462.L28, dr462.L28_1 / adoptExpTatal);
-                    dr462.L28_2N = DolMultiply(dr462.L28, dr462.L28_2 / adoptExpTatal);
+                    dr462.L28_1N = Zero(adoptExpTatal) ? 0 : DolMultiply(dr462.L28, dr462.L28_1 / adoptExpTatal);
+                    dr462.L28_2N = Zero(adoptExpTatal) ? 0 : DolMultiply(dr462.L28, dr462.L28_2 / adoptExpTatal);
                 }
                 else {
                     dr462.L28 = 0;
