@@ -502,6 +502,7 @@ namespace ZenleRex.TaxEngine2014 {
                 TaxQCDataRep.TP_D250Row tP_D250Row = (TaxQCDataRep.TP_D250Row)VP.TP_D250.Rows[0];
                 TaxQCDataRep.TP_D297Row tP_D297Row = (TaxQCDataRep.TP_D297Row)VP.TP_D297.Rows[0];
                 TP.Line1_1 = YP.Line122 + YP.Line123;
+                TP.Line1_3 = YP.Line293;
                 TP.Line1_4 = tP_D297Row.Line9 + tP_D297Row.Line12 + tP_D297Row.Line18;
                 TP.Line1_5 = YP.Line245;
                 TP.Line1_6 = TP.Line1_2 + TP.Line1_3 + TP.Line1_4 + TP.Line1_5;
