@@ -118,9 +118,9 @@ namespace ZenleRex.TaxEngine2014
             if (TP_C.L85 > TP_C.L50)
                 TP_C.L85 = TP_C.L50;
             int len = XJ.GetLength(0);
-            // XJ is read as rows of [income bound, rate %], in ascending order. Below the first
-            // bound the rate is 75, at or above the last it is 26.
-            if (TP_C.L80 < XJ[0, 0]) //если L80 < min, то L92 = max%
+            // XJ is read as rows of [income bound, rate %], in ascending order. At or below the
+            // first bound the rate is 75, at or above the last it is 26.
+            if (TP_C.L80 <= XJ[0, 0]) //если L80 <= min, то L92 = max%
             {
                 TP_C.L92 = 75;
             }
