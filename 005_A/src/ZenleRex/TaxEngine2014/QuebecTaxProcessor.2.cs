@@ -564,7 +564,7 @@ namespace ZenleRex.TaxEngine2014 {
                         string s2 = s.Substring(1);
                         int iS;
                         if (!Int32.TryParse(s2, out iS))
-                            return false;
+                            break;
                         return true;
                     }
             }
