@@ -23,7 +23,7 @@ namespace ZenleRex.TaxEngine2014 {
                                         if (Zero(tpV.Line12)) {
                                             if (Zero(tpV.Line17)) {
                                                 if (Zero(tpV.Line21)) {
-                                                    if (Zero(tpV.Line22)) {
+                                                    if (Zero(tpV.Line22) && Zero(tpV.Line23)) {
                                                         if (Zero(tpV.Line25)) {
                                                             if (Zero(tpV.Line27) && Zero(tpV.Line29) && Zero(tpV.Line41)) {
                                                                 if (Zero(tpV.Line43)) {
@@ -613,20 +613,20 @@ namespace ZenleRex.TaxEngine2014 {
             if (!tp75.IsDtNull()) {
                 if (tp75.Dt.Length > 1) {
                     // Only the first four characters are compared with the tax year; a value of 2
-                    // or 3 characters would make Substring throw.
-                    if (!tp75.Dt.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST)) {
+                    // or 3 characters is reported as not matching.
+                    if (!tp75.Dt.StartsWith(TaxEngineManager.TAX_YEARST, StringComparison.Ordinal)) {
                         ocol.Add(string.Format(str, tp75.Dt, TaxEngineManager.TAX_YEARST));
                     }
                 }
             }
             if (!tp75.IsDToNull() && tp75.DTo.Length > 1) {
-                if (!tp75.DTo.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST)) {
+                if (!tp75.DTo.StartsWith(TaxEngineManager.TAX_YEARST, StringComparison.Ordinal)) {
                     ocol.Add(string.Format(str, tp75.DTo, TaxEngineManager.TAX_YEARST));
                 }
             }
             if (!tp75.IsDFromNull()) {
                 if (tp75.DFrom.Length > 1) {
-                    if (!tp75.DFrom.Substring(0, 4).Equals(TaxEngineManager.TAX_YEARST)) {
+                    if (!tp75.DFrom.StartsWith(TaxEngineManager.TAX_YEARST, StringComparison.Ordinal)) {
                         ocol.Add(string.Format(str, tp75.DFrom, TaxEngineManager.TAX_YEARST));
                     }
                 }
