@@ -391,17 +391,13 @@ namespace ZenleRex.TaxEngine2014
         }
         else
         {
-          // The value read back has ComputerId plus "00" added again on every read, and the read
-          // does not write the sum back to storage.
+          // A value stored with the ComputerId and "00" prefix is read back as its last six
+          // digits, and a plain stored number is returned as it is.
           int n2;
+          if (myPropVal.Length > 8)
+            myPropVal = myPropVal.Substring(myPropVal.Length - 6);
           if (int.TryParse(myPropVal, out n2))
           {
-            int n3;
-            n3=0;
-            if (int.TryParse(ComputerId + "00", out n3))
-              n2=n2+n3;
-            else 
-              n2=n2+11000000;
             return n2;
           }
           else
