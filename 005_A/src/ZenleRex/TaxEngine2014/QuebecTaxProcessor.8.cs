@@ -433,7 +433,7 @@ namespace ZenleRex.TaxEngine2014
 			}
 			for(int i = 0; i < this.SQ.Rows.Count; i++)
 			{
-				string [] cols = {FastInfo.M(22015), FastInfo.M(22028), FastInfo.M(22041), FastInfo.M(22054), FastInfo.M(22067), FastInfo.M(22080), FastInfo.M(22093), FastInfo.M(22106), FastInfo.M(22119), FastInfo.M(22132)};
+				string [] cols = {FastInfo.M(22015), FastInfo.M(22154), FastInfo.M(22028), FastInfo.M(22041), FastInfo.M(22054), FastInfo.M(22067), FastInfo.M(22080), FastInfo.M(22093), FastInfo.M(22106), FastInfo.M(22119), FastInfo.M(22132)};
 				foreach (string col in cols)
 					if (this.SQ.Columns[col] != null)
 						if (!this.SQ.Rows[i].IsNull(this.SQ.Columns[col]))
