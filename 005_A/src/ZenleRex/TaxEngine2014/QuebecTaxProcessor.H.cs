@@ -31,6 +31,7 @@ namespace ZenleRex.TaxEngine2014
 							if (row.L30.Length < 20)
 							{
 								row.L30_1 = row.L30;
+								row.L30_2 = string.Empty;
 							}
 							else
 							{
@@ -53,6 +54,7 @@ namespace ZenleRex.TaxEngine2014
 							if (row.L41.Length < 20)
 							{
 								row.L41_1 = row.L41;
+								row.L41_2 = string.Empty;
 							}
 							else
 							{
