@@ -409,8 +409,8 @@ namespace ZenleRex.TaxEngine2014
       {
 
         case 1: //rental
-          buff += row.Line26;
-          buff += row.Line23;
+          buff += row.IsNull("Line26") ? 0 : row.Line26;
+          buff += row.IsNull("Line23") ? 0 : row.Line23;
           break;
         case 2:
           buff += row.Line35;  //business
@@ -484,7 +484,7 @@ namespace ZenleRex.TaxEngine2014
 
       // The ownership percent is sent as hundredths padded to 4 digits. For example, 12.5 gives
       // 1250 and 5 gives "0500". A value of 100 or more becomes 5 digits and the line is left out.
-      if (Nzero(row.Line10))
+      if ((false == row.IsLine10Null()) && Nzero(row.Line10))
       {
         // The cast truncates toward zero, so 33.335 becomes 3333 and not 3334.
         int temp = (int)(row.Line10 * 100);  //beside the total, these all integers
@@ -576,8 +576,8 @@ namespace ZenleRex.TaxEngine2014
       switch (SFDType)
       {
         case 1: //rental
-          entireReturnLineAmnt += row.Line26;
-          entireReturnLineAmnt += row.Line23;
+          entireReturnLineAmnt += row.IsNull("Line26") ? 0 : row.Line26;
+          entireReturnLineAmnt += row.IsNull("Line23") ? 0 : row.Line23;
           selectedFinancialData.Item = XmlRental(row, entireReturnLineAmnt);
 
           selectedFinancialData.ItemElementName = ItemChoiceType.RealEstateRentalData;
@@ -762,7 +762,7 @@ namespace ZenleRex.TaxEngine2014
       {
         if (Nzero(row.Line166))
         {//may be negative
-          buff = row.Line166;
+          buff = ((false == row.IsNull("Line162")) && Nzero(row.Line162)) ? row.Line162 + row.Line166 : row.Line166;
         }
       }
 
@@ -1041,8 +1041,8 @@ namespace ZenleRex.TaxEngine2014
       switch (SFDType)
       {
         case 1: //rental
-          lineBuff += row.Line26;
-          lineBuff += row.Line23;
+          lineBuff += row.IsNull("Line26") ? 0 : row.Line26;
+          lineBuff += row.IsNull("Line23") ? 0 : row.Line23;
           break;
         case 2:  //business
           lineBuff += row.Line35;
@@ -1492,7 +1492,7 @@ namespace ZenleRex.TaxEngine2014
         // DidLine34 is reset for each row, so this runs once per slip that has rental amounts.
         if (FoundData && false == DidLine34)
         {
-          RL2 += row.Line34;  // only do this once per TaxDataTable
+          RL2 += row.IsNull("Line34") ? 0 : row.Line34;  // only do this once per TaxDataTable
           DidLine34 = true;
         }
 
