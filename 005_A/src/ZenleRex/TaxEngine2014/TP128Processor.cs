@@ -80,7 +80,7 @@ namespace ZenleRex.TaxEngine2014
         private static string[] expenseKeys = new string[] {"K1", "K3",
 			"K4"};
 
-        private static string[] otherKeys = new string[] {"K2", "K2",
+        private static string[] otherKeys = new string[] {"M1", "K2",
 			"M2"};
 
         /// <summary>
@@ -575,7 +575,7 @@ namespace ZenleRex.TaxEngine2014
                 tp1086Row.Amt_T = tp1086Row.Amt_1 + tp1086Row.Amt_2 + tp1086Row.Amt_3 + tp1086Row.Amt_4 + tp1086Row.Amt_5 +
                     tp1086Row.Amt_6 + tp1086Row.Amt_7 + tp1086Row.Amt_8;
             // The TP1086 total includes lines 3 to 7 of the A row when that row exists.
-            if (tp1086ARow != null)
+            if (tp1086ARow != null && tp1086Row != null)
                 tp1086Row.Amt_T += (tp1086ARow.Amt_3 + tp1086ARow.Amt_4 + tp1086ARow.Amt_5 +
                     tp1086ARow.Amt_6 + tp1086ARow.Amt_7);
             #endregion HC86 HC91 
@@ -765,7 +765,7 @@ namespace ZenleRex.TaxEngine2014
                         }
                 }
             }
-            if (tp1086ARow != null)
+            if (tp1086ARow != null && tp1086Row != null)
             {
                 // The A row is gated on the main row's total, which already includes the A
                 // amounts.
