@@ -1448,7 +1448,7 @@ namespace ZenleRex.TaxEngine2014
 
         /// <summary>
         /// Returns true only when a row with that Seq exists and its total differs from zero by at
-        /// least 0.0001. The scan keeps the last row when no row matches.
+        /// least 0.0001. When no row matches, false is returned.
         /// </summary>
         public static bool HasTP1086_23_12(int idx)
         {
@@ -1456,9 +1456,12 @@ namespace ZenleRex.TaxEngine2014
             TaxQCDataRep.TP1086_23_12_pRow rObj = null;
             foreach (DataRow r in vm.TP1086_23_12_p.Rows)
             {
-                rObj = r as TaxQCDataRep.TP1086_23_12_pRow;
-                if (rObj.Seq == idx)
+                TaxQCDataRep.TP1086_23_12_pRow cand = r as TaxQCDataRep.TP1086_23_12_pRow;
+                if (cand.Seq == idx)
+                {
+                    rObj = cand;
                     break;
+                }
             }
 
             return ((rObj != null) && !(rObj.Amt_T > -0.0001 && rObj.Amt_T < 0.0001));
