@@ -277,9 +277,11 @@ namespace ZenleRex.TaxEngine2014
                     coll.Add(TaxEngineNLS.ErrorMessage(MSGID.DeceasedNoDD));
                 if (!Zero(userTaxResult.Line453))
                 {
-                    // The date of death is read without a length or null check, unlike the date of
-                    // birth; a value shorter than eight characters makes Substring throw.
+                    // Like the date of birth, a date of death that is empty or shorter than eight
+                    // characters skips the month and day check.
                     data = userInfo.DateOfDeath;
+                    if (!string.IsNullOrEmpty(data) && data.Length >= 8)
+                    {
                     Int32 val = Convert.ToInt32(data.Substring(4, 2));
                     Int32 val2 = Convert.ToInt32(data.Substring(6, 2));
                     // Line 453 is allowed only when death falls on June 30 or in a later month.
@@ -288,6 +290,7 @@ namespace ZenleRex.TaxEngine2014
                     if (val < 6 || (val == 6 && val2 != 30))
                     {
                         coll.Add(TaxEngineNLS.ErrorMessage(MSGID.DeceasedNo453));
+                    }
                     }
                 }
             }
