@@ -447,10 +447,10 @@ namespace ZenleRex.TaxEngine2014
             if (ProvSymbol.Equals("YT"))
             {
                 string tmp = GetString(userInfo, "49FNS");
-                if (tmp.Length == 5)
+                if (tmp.Length > 0)
                 {
                     // Specified is raised first and cleared again by the default case, so an
-                    // unmapped five-character value writes no settlement number.
+                    // unmapped value writes no settlement number.
                     txrDataType.TaxpayerResidenceData.YukonFirstNationsSettlementNumberSpecified = true;
                     switch (tmp)
                     {
