@@ -83,9 +83,9 @@ namespace ZenleRex.TaxEngine2014
 			//validate t5008 data
 			if (t5008DataTable != null)
 			{
-				try
+				for (i = 0; i < t5008DataTable.Rows.Count; i++)
 				{
-					for (i = 0; i < t5008DataTable.Rows.Count; i++)
+					try
 					{
 						//if box 3 is not null
 						if (!t5008DataTable.Rows[i].IsNull(t5008DataTable.Columns["Line131"]))
@@ -109,11 +109,11 @@ namespace ZenleRex.TaxEngine2014
 								}
 							}
 						}
-					} //end for
-				}
-				catch (Exception)
-				{
-				}
+					}
+					catch (Exception)
+					{
+					}
+				} //end for
 			}
 
 			SetValue("UserCapitalGain", "5008Line22", totalOfT5008Box3);
