@@ -141,9 +141,9 @@ namespace ZenleRex.TaxEngine2014
                 spouseEngMgr.SetData(DbConstant.TP776P1, DbConstant.PART + pName + DbConstant.PARTERSHIP_S6, row_id, row1.SIN);  //Spouse SIN
 
                 spouseEngMgr.SetData(DbConstant.TP776P1, DbConstant.PART + pName + DbConstant.PARTERSHIP_N6, row_id, row1.Perc);
-                // The spouse's own ownership percentage is taken from the partner slot just
-                // written, so the two values always match.
-                spouseEngMgr.SetData(DbConstant.TP776P1, DbConstant.PARTERSHIP_N6, row_id, spouseEngMgr.GetValue(DbConstant.TP776P1, DbConstant.PART + pName + DbConstant.PARTERSHIP_N6, row_id));
+                // The spouse's own ownership percentage is taken from the spouse's partner slot
+                // on the filer's statement.
+                spouseEngMgr.SetData(DbConstant.TP776P1, DbConstant.PARTERSHIP_N6, row_id, engMgr.GetValue(DbConstant.TP776P1, DbConstant.PART + pName + DbConstant.PARTERSHIP_N6, row_id));
             }
             catch (Exception)
             {
