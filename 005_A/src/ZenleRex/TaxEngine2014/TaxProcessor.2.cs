@@ -379,7 +379,7 @@ namespace ZenleRex.TaxEngine2014
                             {
                                 // A dependant whose first and last names both equal the filer's is
                                 // skipped.
-                                if (!dependantrow.fname.Equals(userFName) || !dependantrow.lname.Equals(userLName))
+                                if (dependantrow.IsfnameNull() || dependantrow.IslnameNull() || !dependantrow.fname.Equals(userFName) || !dependantrow.lname.Equals(userLName))
                                     cnt++;
                             }
                         }
