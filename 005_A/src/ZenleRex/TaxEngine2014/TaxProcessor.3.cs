@@ -18,7 +18,7 @@ namespace ZenleRex.TaxEngine2014 {
             
             ProcessMaritalStatus();
             
-            // Clears the bracket grid Line3_x_y for rows 2 through 8 in every bracket column 1 to
+            // Clears the bracket grid Linex_y for rows 2 through 8 in every bracket column 1 to
             // 4, skipping row 5. Row 5 is never cleared here, so any value it holds survives a
             // recalculation.
             for (int xIdx = 2; xIdx < 9; xIdx++)
@@ -27,7 +27,7 @@ namespace ZenleRex.TaxEngine2014 {
                 {
                     if (xIdx != 5)
                     {
-                        drUserFederalTax["Line3_" + xIdx + "_" + i] = 0;
+                        drUserFederalTax["Line" + xIdx + "_" + i] = 0;
                     }
                 }
             }
