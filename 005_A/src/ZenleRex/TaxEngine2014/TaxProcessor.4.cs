@@ -653,6 +653,7 @@ namespace ZenleRex.TaxEngine2014
             Netfile.L9919 += Sub(
                 GetMultiValue(engMgr.DataCache.T5, "L87200")
                 + GetMultiValue(engMgr.DataCache.T5, "L55280")
+                + GetMultiValue(engMgr.DataCache.T5, "L85500")
                 + GetMultiValue(engMgr.DataCache.T5, "L90500"), result);
 
             schedule4.Line121_1 = result
