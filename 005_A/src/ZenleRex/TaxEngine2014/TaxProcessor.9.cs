@@ -979,7 +979,7 @@ namespace ZenleRex.TaxEngine2014
                                         if (row.L5883 > row.L5882)
                                         {
                                             row.L5883 =
-                                                Sub(row.L5882, row.L5883);
+                                                row.L5882;
                                         }
 
                                         row.L5897 = Sub(row.L5882, row.L5883);
