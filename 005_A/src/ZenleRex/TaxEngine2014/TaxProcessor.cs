@@ -358,9 +358,8 @@ namespace ZenleRex.TaxEngine2014
             summeryRow.Line236_11 = GetValue(this.engMgr.DataCache.ProfileNetIncY1, FI.M(10802), 0) + GetValue(this.engMgr.DataCache.ProfileNetIncY1, FI.M(5651), 0);
             summeryRow.Line236_12 = GetValue(this.engMgr.DataCache.ProfileNetIncY1, FI.M(10802), 1) + GetValue(this.engMgr.DataCache.ProfileNetIncY1, FI.M(5651), 1);
 			// The average rate is tax divided by taxable income, times 100. Tax of 9000 on 45000
-			// gives 20. With zero taxable income this double division gives infinity or NaN and
-			// does not throw.
-			userTaxResult.AvrRate = userTaxResult.Line435 / userTaxableIncome.Line260 * 100d;
+			// gives 20. With zero taxable income the rate is set to zero.
+			userTaxResult.AvrRate = Zero(userTaxableIncome.Line260) ? 0 : userTaxResult.Line435 / userTaxableIncome.Line260 * 100d;
 			userTaxResult.MrgRate = MarginalRate(userTaxableIncome.Line260);
 			if (isLinkedReturns)
             {
@@ -553,9 +552,8 @@ namespace ZenleRex.TaxEngine2014
 
         private void ClearGSTC3()
         {
-            // This reads the first worksheet's table and row type, so it clears the same row as
-            // the method that clears the first worksheet.
-            var GSTC3Row = engMgr.DataCache.GSTC1.Rows[rowId] as TaxDataRep.GSTC1Row;
+            // This reads the third worksheet's table and row type.
+            var GSTC3Row = engMgr.DataCache.GSTC3.Rows[rowId] as TaxDataRep.GSTC3Row;
             if (GSTC3Row == null) return;
             GSTC3Row.Line3 = 0;
             GSTC3Row.Line5 = 0;
@@ -564,8 +562,8 @@ namespace ZenleRex.TaxEngine2014
             GSTC3Row.Line8 = 0;
             GSTC3Row.Line9 = 0;
             GSTC3Row.Line11 = 0;
-            GSTC3Row.Line12 = 0;
             GSTC3Row.Line13 = 0;
+            GSTC3Row.Line14 = 0;
         }
 
         /// <summary>
