@@ -71,6 +71,58 @@ namespace Forms.Tests
 			Assert.DoesNotContain(items.OfType<LabelBlock>(), l => l.HJ == StringTable.M(1792));
 		}
 
+		[Fact]
+		public void SummaryRowsLongerThanAPageContinueOnASecondPage()
+		{
+			ReportBuilder builder = new ReportBuilder(new FormHost(new DataSet()));
+			EntryList entries = new EntryList();
+			for (int i = 0; i < 60; i++)
+			{
+				entries.Add(new Entry { Source = StringTable.M(3167), Summary = "Schedule X", Body = "a" + i, Year = 1, Id = "Row " + i, Title = "Row " + i, Author = "" });
+			}
+
+			builder.RenderRowsWithSummary("", "", "Summary", entries);
+			ArrayList pages = builder.Pages;
+
+			// the title takes 55 and each row 30 of the page's 1500: 49 rows fit, the other 11
+			// start again at the top of a second page
+			Assert.Equal(2, pages.Count);
+			Assert.Equal(49, ((IBlockList)pages[0]).Cast<ReportItem>().OfType<BandBlock>().Count());
+			var second = ((IBlockList)pages[1]).Cast<ReportItem>().ToList();
+			Assert.Equal(11, second.OfType<BandBlock>().Count());
+			Bounds location = new Bounds(), size = new Bounds();
+			second.OfType<FieldItem>().First().EK(ref location, ref size);
+			Assert.True(location.M < 100);
+		}
+
+		[Fact]
+		public void ScheduleThatMustPrintKeepsItsZeroBand()
+		{
+			DataSet data = new DataSet();
+			data.Tables.Add("Form 1120S-L Continuation").Columns.Add("L1", typeof(double));
+			data.Tables["Form 1120S-L Continuation"].Rows.Add(0.0);
+			data.Tables.Add("Schedule X").Columns.Add("a1", typeof(double));
+			data.Tables["Schedule X"].Rows.Add(0.0);
+			string file = System.IO.Path.GetTempFileName();
+			System.IO.File.WriteAllLines(file, new[]
+			{
+				"page|true|1275|1650",
+				"band|50|200|600|25|Form 1120S-L Continuation|L1",
+				"label|60|202|300|20|Single|Continuation line",
+				"band|50|300|600|25|Schedule X|a1",
+				"label|60|302|300|20|Single|Schedule X line",
+			});
+			ReportBuilder builder = new ReportBuilder(new FormHost(data));
+
+			builder.Paginate(file);
+			System.IO.File.Delete(file);
+
+			// both bands are zero: the schedule that must always print keeps its band, the other drops
+			var labels = ((IBlockList)builder.Pages[0]).Cast<ReportItem>().OfType<LabelBlock>().Select(l => l.HJ).ToList();
+			Assert.Contains("Continuation line", labels);
+			Assert.DoesNotContain("Schedule X line", labels);
+		}
+
 		private static DataTable Section(string name, params double[] values)
 		{
 			DataTable table = new DataTable(name);
