@@ -111,6 +111,47 @@ namespace ElbeNor.Tests
 		}
 
 		[Fact]
+		public void Dependants_AddressIsOpenForOneLivingElsewhere()
+		{
+			_app.NewReturn("Ned", "Hart", "123456972", TaxFormMacAppStrings.ON);
+			_app.Then(w =>
+			{
+				GenericDialog dialog = (GenericDialog)MacApp.ControllerOf(w);
+				DependantInfo info = MacApp.Outlet<DependantInfo>(dialog, "_client");
+				_app.Then(panel =>
+				{
+					MacApp.Type(MacApp.Outlet<NSTextField>(info, "_depFirstName"), "Ola");
+					MacApp.Type(MacApp.Outlet<NSTextField>(info, "_depLastName"), "Hart");
+					MacApp.Click(info, "DepOKBnt:");
+				});
+				MacApp.Click(info, "AddBnt:");
+				MacApp.Outlet<NSArrayController>(info, "_depArrayControler").SelectionIndex = 0;
+				MacApp.Click(info, "NameListSelection:");
+				// The dependant does not live with the taxpayer: the address is asked for.
+				MacApp.Outlet<NSButton>(info, "_notLivingWithTP").State = NSCellStateValue.On;
+				MacApp.Click(info, "NotLivingTPCheck:");
+				Assert.True(MacApp.Outlet<NSTextField>(info, "_address").Enabled);
+				MacApp.Type(MacApp.Outlet<NSTextField>(info, "_address"), "5 Elm St");
+				MacApp.Click(dialog, "okClicked:");
+			});
+			MacApp.Click(_app.Window, "ToolBarDependants:");
+			Assert.Equal("5 Elm St", _app.Engine.GetString(TaxCst.TaxFormXMLList.DEPENDANT_INFO, TaxCst.TaxFormXMLElements.CHILD_ADDRESS, 0));
+
+			bool enabled = false;
+			_app.Then(w =>
+			{
+				GenericDialog dialog = (GenericDialog)MacApp.ControllerOf(w);
+				DependantInfo info = MacApp.Outlet<DependantInfo>(dialog, "_client");
+				MacApp.Outlet<NSArrayController>(info, "_depArrayControler").SelectionIndex = 0;
+				MacApp.Click(info, "NameListSelection:");
+				enabled = MacApp.Outlet<NSTextField>(info, "_address").Enabled;
+				MacApp.Click(dialog, "okClicked:");
+			});
+			MacApp.Click(_app.Window, "ToolBarDependants:");
+			Assert.True(enabled);
+		}
+
+		[Fact]
 		public void MaritalStatus_WidowedRecordsTheDateOfDeath()
 		{
 			_app.NewReturn("Fay", "Ng", "123456824", TaxFormMacAppStrings.ON);
