@@ -171,6 +171,47 @@ namespace ElbeNor.Tests
 		}
 
 		[Fact]
+		public void MaritalStatus_DeathOnJune30IsNotAfterIt()
+		{
+			_app.NewReturn("Pia", "Wong", "123456964", TaxFormMacAppStrings.ON);
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderMaritalStatus, 0, TaxFormCommon.MarryWidowed);
+			_app.Then(w =>
+			{
+				MaritalStatusChange sheet = (MaritalStatusChange)MacApp.ControllerOf(w);
+				MacApp.Outlet<NSButton>(sheet, "checkBoxWidow").State = NSCellStateValue.On;
+				// the picker's value carries the time of day it was picked at
+				MacApp.Outlet<NSDatePicker>(sheet, "dateOfDeath").DateValue = (NSDate)new DateTime(2014, 6, 30, 15, 20, 0);
+				MacApp.Click(sheet, "okClicked:");
+			});
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.MaritalStatus);
+
+			Assert.Equal("0", _app.Engine.GetString(FormsManager.T_801.MyTable, FormsManager.T_801.SurvivingSpouseWasBy6302009_MyCol));
+			Assert.Equal("20140630", _app.Engine.GetString(FormsManager.L_1759.MyTable, FormsManager.L_1759.DeceasedDate_MyCol));
+		}
+
+		[Fact]
+		public void MaritalStatus_NoLongerWidowedDropsTheChildCareClaim()
+		{
+			_app.NewReturn("Rae", "Wong", "123456980", TaxFormMacAppStrings.ON);
+			_app.Engine.SetData(TaxFormCommon.HeaderTable, TaxFormCommon.HeaderMaritalStatus, 0, TaxFormCommon.MarryWidowed);
+			// widowed on August 5, the surviving parent's child-care claim ticked earlier
+			_app.Engine.SetData(FormsManager.T_801.MyTable, FormsManager.T_801.W_MyCol, "1");
+			_app.Engine.SetData(FormsManager.L_1759.MyTable, FormsManager.L_1759.DeceasedDate_MyCol, 0, "20140805");
+			_app.Engine.SetData(FormsManager.T_778.MyTable, FormsManager.T_778.IsQSurvingSpouseParentWithDepen_MyCol, "1");
+			_app.Then(w =>
+			{
+				MaritalStatusChange sheet = (MaritalStatusChange)MacApp.ControllerOf(w);
+				MacApp.Outlet<NSButton>(sheet, "checkBoxWidow").State = NSCellStateValue.Off;
+				MacApp.Click(sheet, "CheckWidowed:");
+				MacApp.Click(sheet, "okClicked:");
+			});
+			FormLinkHandler.GotoForm(_app.Window, null, TaxForm.MaritalStatus);
+
+			Assert.Equal("0", _app.Engine.GetString(FormsManager.T_801.MyTable, FormsManager.T_801.W_MyCol));
+			Assert.Equal("0", _app.Engine.GetString(FormsManager.T_778.MyTable, FormsManager.T_778.IsQSurvingSpouseParentWithDepen_MyCol));
+		}
+
+		[Fact]
 		public void T1135_PrintListsItsPages()
 		{
 			_app.NewReturn("Gil", "Ortiz", "123456832", TaxFormMacAppStrings.ON);
