@@ -719,6 +719,10 @@ namespace A
                 }
 
                 TK.DocumentText = WE + HtmlText(failureText) + "<br/>" + HtmlText(result) + QE;
+                DE.ShowCancelButton = Crownwood.Magic.Controls.WizardControl.Status.Default;
+                DE.ShowNextButton = Crownwood.Magic.Controls.WizardControl.Status.Default;
+                DE.ShowBackButton = Crownwood.Magic.Controls.WizardControl.Status.Default;
+                TA.Enabled = true;
 
             }
         }
