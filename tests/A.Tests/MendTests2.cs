@@ -50,5 +50,33 @@ namespace A.Tests {
             Assert.Equal(500.0, taxReturn.WA(DO.M(306774), DO.M(306793), 0));
          });
       }
+
+      [Fact]
+      public void ARemovedDependantLeavesTheReturnAfterTheExpensesDialogIsLeftUnchanged() {
+         OnWindow((form, user) => {
+            NewReturn(form, user, "Roy", "Anne", "046454286");
+            user.In<GQ>(estimator => {
+               PK panel = Get<PK>(estimator, "estimatorPanel");
+               AddDependant(user, panel, "Marc", "Tremblay");
+               AddDependant(user, panel, "Julie", "Tremblay");
+               Ok(estimator, "header");
+            });
+            Click(form, "QJ");
+            Assert.Equal("Julie", JRM.IY.HA(DO.M(30514), DO.M(231064), 1));
+            user.In<GQ>(estimator => {
+               PK panel = Get<PK>(estimator, "estimatorPanel");
+               Get<ListBox>(panel, "dependantsListBox").SelectedIndex = 0;
+               Get<Button>(panel, "removeButton").PerformClick();
+               // the expenses dialog left with no change
+               user.In<OQ>(expenses => Get<Button>(Get(expenses, "header"), "bt_continue").PerformClick());
+               Get<Button>(panel, "expensesButton").PerformClick();
+               Ok(estimator, "header");
+            });
+            Click(form, "QJ");
+            HRM taxReturn = JRM.IY;
+            Assert.Equal("Julie", taxReturn.HA(DO.M(30514), DO.M(231064), 0));
+            Assert.Equal("", taxReturn.HA(DO.M(30514), DO.M(231064), 1));
+         });
+      }
    }
 }
