@@ -518,7 +518,7 @@ namespace A
                                     // the new D is computed from the updated R.
                                     if (entry.R > entry.C)
                                     {
-                                        entry.R = PU(entry.C, entry.R);
+                                        entry.R = entry.C;
                                     }
                                     entry.D = PU(entry.C, entry.R);
                                     // A is re-summed so that it stays equal to R + D after the
