@@ -441,7 +441,7 @@ namespace A
 			AK.V = PU(EU(L.RQ.UserT3, DER.Z(3597)), AK.A);
 			double amount = AJ(DER.Z(4672)) + AJ(DER.Z(4422)) + AJ(DER.Z(4474)) + AJ(DER.Z(3645));
 			GXQ info = AK;
-			info.V += PU(EU(L.RQ.T5, DER.Z(4672)) + EU(L.RQ.T5, DER.Z(4422)) + EU(L.RQ.T5, DER.Z(3645)), amount);
+			info.V += PU(EU(L.RQ.T5, DER.Z(4672)) + EU(L.RQ.T5, DER.Z(4422)) + EU(L.RQ.T5, DER.Z(4474)) + EU(L.RQ.T5, DER.Z(3645)), amount);
 			schedule.XK = amount + AK.A + GJ(DER.Z(3628)) + EU(L.RQ.T5013, DER.Z(5225)) + EU(L.RQ.T5013, DER.Z(3711)) + EU(L.RQ.T5013, DER.Z(14720)) + KQK();
 			// The extra amount is added only when QBK() is false.
 			if (!QBK())
