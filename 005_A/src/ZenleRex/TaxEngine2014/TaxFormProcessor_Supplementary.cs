@@ -87,7 +87,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else
             {
-                if (TaxApplication.ProductVersion == ProductVersionType.EFILE || TaxApplication.ProductVersion == ProductVersionType.EFILE_PLUS)
+                if (cType == null)
                 {
                     cType = new EfileType();
                     cType.T1Return = eType;
@@ -933,9 +933,9 @@ namespace ZenleRex.TaxEngine2014
             try
             {
                 object obj;
-                // The root object matches the wrapper built earlier: cType for EFILE and
-                // EFILE_PLUS, and nType otherwise.
-                if (TaxApplication.ProductVersion == ProductVersionType.EFILE || TaxApplication.ProductVersion == ProductVersionType.EFILE_PLUS)
+                // The root object matches the wrapper built earlier: nType for NETFILE, and
+                // cType otherwise.
+                if (!TaxApplication.IsProductVersionNetfile)
                 {
                     obj = cType;
                 }
