@@ -1038,7 +1038,7 @@ namespace ZenleRex.TaxEngine2014
 
         protected static string ToDolCents(double amount)
         {
-            string text = Convert.ToString(amount);
+            string text = Convert.ToString(amount, System.Globalization.CultureInfo.InvariantCulture);
             if (text.IndexOf(global::A.FI.M(7804)) == -1)
             {
                 text += global::A.FI.M(569);
