@@ -24,13 +24,13 @@ namespace ZenleRex.TaxEngine2014
 
         /// <summary>
         /// Sets the text of the element found at the built path, or appends a new child to the root
-        /// if none is found. The new element's name goes through XmlElementName, but the lookup path
-        /// uses the raw name.
+        /// if none is found. The new element's name and the lookup path both go through
+        /// XmlElementName.
         /// </summary>
         protected void AddNode(XmlDocument document, string name, string value)
         {
             XmlElement documentElement = document.DocumentElement;
-            XmlNode xmlNode = documentElement.SelectSingleNode("/" + documentElement.Name + "/" + name);
+            XmlNode xmlNode = documentElement.SelectSingleNode("/" + documentElement.Name + "/" + XmlElementName(name));
             if (xmlNode != null)
             {
                 xmlNode.InnerText = value;
