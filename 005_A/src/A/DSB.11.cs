@@ -649,7 +649,7 @@ namespace A
                     {
                         continue;
                     }
-                    string text2 = Convert.ToString(Math.Abs(num3));
+                    string text2 = Convert.ToString(Math.Abs(num3), System.Globalization.CultureInfo.InvariantCulture);
                     if (text2.IndexOf(DER.Z(7804)) == -1)
                     {
                         text2 += DER.Z(569);
