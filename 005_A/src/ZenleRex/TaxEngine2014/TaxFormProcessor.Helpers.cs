@@ -526,7 +526,8 @@ namespace ZenleRex.TaxEngine2014
             int[] weights = new int[i];
             int[] products = new int[i];
             for (j = 0; j < i; j++)
-                digits[j] = Convert.ToInt32(padded.Substring(j, 1));
+                if (!Int32.TryParse(padded.Substring(j, 1), out digits[j]))
+                    return false;
             int counter = 0;
             for (j = i - 1; j >= 0; j--)
                 weights[j] = counter++ % 2 + 1;
