@@ -319,7 +319,7 @@ namespace A
                             listRow.M = (dependant.BB() ? "1" : dependant.L);
                             listRow.W = ((birthDate.Length > 4) ? birthDate.Substring(0, 4) : "");
                             string fullName = dependant.NZ() ? "1" : dependant.M;
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 // Same split as on the main row: the first part up to the hyphen,
                                 // then the rest.
@@ -421,7 +421,7 @@ namespace A
                             listRow.BK = ((birthDate.Length > 4) ? birthDate.Substring(0, 4) : "");
                             listRow.QK = L.UC(L.RQ.Dependant, "qlfyctodpnddclnamt", dependantIndex);
                             string fullName = L.UC(L.RQ.Dependant, "fnstnamemidinit", dependantIndex);
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 // Same 25-character split, applied to the name read from the
                                 // dependant table.
