@@ -575,7 +575,7 @@ namespace ZenleRex.TaxEngine2014
                             string fullName = dependant.IsMNull() ? "1" : dependant.M;
                             // Names over 25 characters are split at the first hyphen found at or
                             // after index 20. The hyphen starts the second part.
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 int splitIndex = fullName.IndexOf("-", 20, fullName.Length - 20);
                                 row.S = fullName.Substring(0, splitIndex);
@@ -729,7 +729,7 @@ namespace ZenleRex.TaxEngine2014
                             listRow.M = (dependant.IsrelatNull() ? "1" : dependant.relat);
                             listRow.W = ((birthDate.Length > 4) ? birthDate.Substring(0, 4) : "");
                             string fullName = dependant.IsMNull() ? "1" : dependant.M;
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 // Same split as on the main row: the first part up to the hyphen,
                                 // then the rest.
@@ -831,7 +831,7 @@ namespace ZenleRex.TaxEngine2014
                             listRow.BK = ((birthDate.Length > 4) ? birthDate.Substring(0, 4) : "");
                             listRow.QK = engMgr.GetString(engMgr.DataCache.Dependant, "qlfyctodpnddclnamt", dependantIndex);
                             string fullName = engMgr.GetString(engMgr.DataCache.Dependant, "fnstnamemidinit", dependantIndex);
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 // Same 25-character split, applied to the name read from the
                                 // dependant table.
