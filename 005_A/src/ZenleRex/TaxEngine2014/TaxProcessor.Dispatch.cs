@@ -3149,10 +3149,9 @@ namespace ZenleRex.TaxEngine2014
             userNetIncome.Line208 = colRow.KK;
 
             //Line 17 (line 11 minus line 15)
-            colRow.ZK = (colRow.L - colRow.KK) - (vAmount);
+            colRow.ZK = (colRow.L - colRow.KK);
 
-            // Line 17 removes vAmount a second time after line 15 already added it to KK, so it
-            // can go negative; it is floored at zero here.
+            // Line 17 can go negative when line 15 exceeds line 11; it is floored at zero here.
             if (colRow.ZK < 0)
             {
                 colRow.ZK = 0;
