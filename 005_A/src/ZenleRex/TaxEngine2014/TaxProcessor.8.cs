@@ -119,7 +119,10 @@ namespace ZenleRex.TaxEngine2014
                             // The dob string starts with a four-digit year. Age is the tax year
                             // minus the birth year, and the month is ignored. For example, 2008 in
                             // 2014 gives 6, which counts under the under-7 bucket.
-                            int dobY = Convert.ToInt32(dob.Substring(0, 4));
+                            if (dob.Length < 4 || !int.TryParse(dob.Substring(0, 4), out int dobY))
+                            {
+                                continue;
+                            }
                             int age = TaxEngineManager.TAX_YEAR - dobY;
 
                             // An infirm dependant born on or before the tax year is counted only
@@ -225,8 +228,8 @@ namespace ZenleRex.TaxEngine2014
 
                 rowT778.LineB7 = targetVal;
 
-                // LineB8 is changed only for the higher-income side of linked returns. In every
-                // other case it keeps whatever value it already had.
+                // LineB8 is taken from the spouse only for the higher-income side of linked
+                // returns. In every other case it is 0.
                 if (engMgr.IsLinkedReturns && !theSpouceLower)
                 {
                     TaxDataRep.UserT778Row spouceRowT778 = engMgr.SpouseEngineMgr.DataCache.UserT778.Rows[rowId] as TaxDataRep.UserT778Row;
@@ -242,6 +245,10 @@ namespace ZenleRex.TaxEngine2014
                         rowT778.LineB8 = spouseEngMgr.GetValue(spouseEngMgr.DataCache.UserNetIncome, TaxDataRep.UserNetIncome.Line236_2Column.ColumnName);
                     else
                         rowT778.LineB8 = 0;
+                }
+                else
+                {
+                    rowT778.LineB8 = 0;
                 }
 
                 targetVal = rowT778.LineB7 - rowT778.LineB8;
