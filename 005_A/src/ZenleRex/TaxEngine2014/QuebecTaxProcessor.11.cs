@@ -556,7 +556,7 @@ namespace ZenleRex.TaxEngine2014
                 YP.Line400 = XP.L401C_8 = XP.L401C_7 + XP.L401C_6;
             }
             // The additional amount is 1.75% of income above 100970. For example, 110970 gives
-            // 10000 * 0.0175 = 175. At or below the threshold, lines 1, 3 and 400_1 are zeroed.
+            // 10000 * 0.0175 = 175. At or below the threshold, lines 1, 3, 5 and 400_1 are zeroed.
             XP.L4001_2 = 100970d;
             if (YP.Line299 > 100970d)
             {
@@ -566,7 +566,7 @@ namespace ZenleRex.TaxEngine2014
             }
             else
             {
-                YP.Line400_1 = (XP.L4001_3 = (XP.L4001_1 = 0d));
+                YP.Line400_1 = (XP.L4001_3 = (XP.L4001_1 = (XP.L4001_5 = 0d)));
             }
         }
 
