@@ -37,9 +37,10 @@ namespace ZenleRex.TaxEngine2014
                     if (dob.Length != 0 && Nzero(exp))
                     {
                         // The first four characters of dob are read as the birth year; a shorter
-                        // or non-numeric value throws and the empty catch ends the whole loop,
-                        // keeping the counts gathered so far.
-                        int year = Convert.ToInt32(dob.Substring(0, 4)); //год рождения
+                        // value throws and the empty catch ends the whole loop, while a row whose
+                        // year is not numeric is skipped and the loop goes on with the next row.
+                        int year;
+                        if (!int.TryParse(dob.Substring(0, 4), out year)) continue; //год рождения
                         int age = TaxEngineManager.TAX_YEAR - year; //сколько лет
                         // num is counted before the group tests, so a child can be in num and also
                         // in p, k or q.
