@@ -687,6 +687,9 @@ private void OMM() {
             ZP.Line90 = ZP.Line86;
 
         ZP.Line94 = FS;
+    } else {
+        ZP.Line90 = 0;
+        ZP.Line94 = 0;
     }
 
     if (flag) {
