@@ -1036,7 +1036,7 @@ namespace ZenleRex.TaxEngine2014
         row2.HK = Sub(row2.ZK, row2.AK);
         row2.IK = userNetFederalTax.HK;
         row2.NK = YP.Line292;
-        row2.VK = row2.TK + row2.TK + row2.PK + row2.NK + row2.JK + row2.UK;
+        row2.VK = row2.TK + row2.PK + row2.NK + row2.JK + row2.UK;
         row2.XZ = Sub(row2.IK, row2.VK);
         // The TJ(KK) check guards the division by KK, and NZ below uses the same guard.
         if (Nzero(row2.KK))
