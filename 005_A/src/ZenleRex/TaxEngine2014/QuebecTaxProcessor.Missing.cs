@@ -660,7 +660,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                 }
                 if (!row.IsKKNull()) {
-                    if ((row.KK.Equals(global::A.FI.M(390)) || row.KK.Equals(global::A.FI.M(467))) && (row.IsVNull() || row.V.Length != 0 || row.V.Equals(global::A.FI.M(11651)) || row.IsXKNull() || row.XK.Length != 0 || row.XK.Equals(global::A.FI.M(11651)))) return TaxEngineNLS.ErrorMessage(MSGID.ANN_D_L62_L61_L60);
+                    if ((row.KK.Equals(global::A.FI.M(390)) || row.KK.Equals(global::A.FI.M(467))) && (row.IsVNull() || row.V.Length == 0 || row.V.Equals(global::A.FI.M(11651)) || row.IsXKNull() || row.XK.Length == 0 || row.XK.Equals(global::A.FI.M(11651)))) return TaxEngineNLS.ErrorMessage(MSGID.ANN_D_L62_L61_L60);
                 }
                 return string.Empty;
             }
