@@ -1548,11 +1548,10 @@ namespace ZenleRex.TaxEngine2014
 							{
 								if (dateText.StartsWith("1") || dateText.StartsWith("8"))
 								{
-									// An eight-digit date beginning with 1 or 8 is sent as the
-									// date repeated after a zero, so 19800101 becomes "019800101"
-									// + "19800101"; other eight-digit values and other lengths
+									// An eight-digit date beginning with 1 or 8 is formatted
+									// through ToQCDate; other eight-digit values and other lengths
 									// pass through unchanged.
-									dateText = dateText + "0" + dateText;
+									dateText = ToQCDate(dateText);
 								}
 							}
 							entry.TP224 = dateText;
