@@ -1571,9 +1571,8 @@ namespace ZenleRex.TaxEngine2014
 
         private void FL(TP1DDeclarationFormulaire_TP1D declaration, NetfileProgress tracker)
         {
-            // Holds at most 10 blocks; more enabled records than that across all four loops would
-            // overflow it.
-            object[] blocks = new object[10];
+            // Sized to the total slot count of the three loops, so every enabled record fits.
+            object[] blocks = new object[6 + 18 + TaxFormT776Processor.T776COUNT];
             int count = 0;
             // Numbering is shared across all the loops and starts at 1, so the order of the loops
             // sets each block's number; a byte wraps back to 0 after 255.
