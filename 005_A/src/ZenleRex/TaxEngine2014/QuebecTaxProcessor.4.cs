@@ -521,13 +521,13 @@ namespace ZenleRex.TaxEngine2014
                 tmp = row.Line63;
             }
 
-            // Both branches store tmp, so Line65 always ends up equal to tmp whether or not
-            // Line65_1 is checked.
+            // With Line65_1 checked, an entered Line65 is only capped at tmp; otherwise Line65
+            // takes tmp.
             if (!row.IsLine65_1Null() && IsChecked(row.Line65_1) && row.Line65 > tmp)
             {
                 row.Line65 = tmp;
             }
-            else
+            else if (row.IsLine65_1Null() || !IsChecked(row.Line65_1))
             {
                 row.Line65 = tmp;
             }
