@@ -378,7 +378,7 @@ namespace ZenleRex.TaxEngine2014
                 dependantName = engMgr.GetString(global::A.FI.M(19959), global::A.FI.M(19976), dependantRow);
                 if (dependantName.Length > 0)
                 {
-                    if (MapQCProvisonalCode(GetString(global::A.FI.M(19959), global::A.FI.M(19991))).Length == 0)
+                    if (MapQCProvisonalCode(engMgr.GetString(global::A.FI.M(19959), global::A.FI.M(19991), dependantRow)).Length == 0)
                     {
                         transMessages.Add(TaxEngineNLS.ErrorMessage(MSGID.QCT778List));
                         break;
