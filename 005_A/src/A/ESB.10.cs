@@ -437,7 +437,7 @@ namespace A
       if (TJ(row.V)) code = code == 0 ? 12 : 77;
       if (TJ(row.XK)) code = code == 0 ? 14 : 77;
       if (TJ(row.KK)) code = code == 0 ? 15 : 77;
-      if (TJ(row.QK)) code = code == 0 ? 17 : 77;
+      if (TJ(row.QK)) code = code == 0 ? 16 : 77;
       return code;
     }
 
