@@ -188,6 +188,7 @@ namespace A
             {
                 var d297 = CD.TP_D297.Rows[0] as TaxQCDataRep.OXR;
                 AD.GZ = FD.IZ + FD.TZ;
+                AD.AZ = FD.ZR;
                 AD.HZ = d297.U + d297.V + d297.CK;
                 AD.SZ = FD.AQ;
                 AD.IZ = AD.MZ + AD.AZ + AD.HZ + AD.SZ;
