@@ -425,10 +425,10 @@ namespace A
             if (credit.FK > credit.QK) credit.FK = credit.QK;
             var rateCount = MO.GetLength(0);
             // MO is read as a table of [income threshold, rate] rows sorted by ascending
-            // threshold. Income below the first threshold gets 75 and income at or above the last
-            // threshold gets 26. Otherwise the rate comes from the first row whose threshold is at
+            // threshold. Income at or below the first threshold gets 75 and income at or above the
+            // last threshold gets 26. Otherwise the rate comes from the first row whose threshold is at
             // or above the income, scanning from row 1.
-            if (credit.DK < MO[0, 0]) credit.YK = 75;
+            if (credit.DK <= MO[0, 0]) credit.YK = 75;
             else if (credit.DK >= MO[rateCount - 1, 0]) credit.YK = 26;
             else
             {
