@@ -17,7 +17,7 @@ public partial class ESB : MSB
         double num = this.PU(row1.B + row1.NK, this.FD.ED);
         // The first branch runs only when the XV flag is off and every listed field passes NJ. It
         // zeroes this row's totals and fills OD instead.
-        if (!this.XV((DataRow) row, DER.Z(19745)) && this.NJ(row1.O) && this.NJ(row1.M) && this.NJ(row.D) && this.NJ(row.W) && this.NJ(row.A) && this.NJ(row.N) && this.NJ(row.U) && this.NJ(row.BK) && this.NJ(row.FK) && this.NJ(row.YK) && this.NJ(row.GK) && this.NJ(row.EK) && this.NJ(row.HK) && this.NJ(row.DZ) && this.NJ(row.OZ) && this.NJ(row.TZ))
+        if (!this.XV((DataRow) row, DER.Z(19745)) && this.NJ(row1.O) && this.NJ(row1.M) && this.NJ(row.D) && this.NJ(row.W) && this.NJ(row.A) && this.NJ(row.N) && this.NJ(row.U) && this.NJ(row.BK) && this.NJ(row.FK) && this.NJ(row.YK) && this.NJ(row.WK) && this.NJ(row.GK) && this.NJ(row.EK) && this.NJ(row.HK) && this.NJ(row.DZ) && this.NJ(row.OZ) && this.NJ(row.TZ))
         {
             row.C = 0.0;
             row.NK = row.JK = row.YB = 0.0;
