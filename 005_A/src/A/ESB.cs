@@ -416,9 +416,10 @@ namespace A
       if (prefix == DER.Z(307) || prefix == DER.Z(18859) || prefix == DER.Z(6691))
       {
         int result;
-        // The part after the prefix must parse as an integer, so a lone one-letter prefix with
-        // nothing after it fails, since int.TryParse rejects an empty string.
-        return int.TryParse(code.Substring(1), out result);
+        // The part after the prefix must parse as an integer; otherwise the code is checked
+        // against the three word codes below.
+        if (int.TryParse(code.Substring(1), out result))
+          return true;
       }
       if (code == DER.Z(18862) || code == DER.Z(18865) || code == DER.Z(18868))
         return true;
