@@ -605,6 +605,7 @@ namespace A
               if (expenseRow.D.Length < 20)
               {
                 expenseRow.O = expenseRow.D;
+                expenseRow.W = string.Empty;
               }
               else
               {
@@ -623,6 +624,7 @@ namespace A
             if (expenseRow.RK.Length < 20)
             {
               expenseRow.DK = expenseRow.RK;
+              expenseRow.FK = string.Empty;
             }
             else
             {
