@@ -344,8 +344,8 @@ namespace A
             {
                 case 1:
                     {
-                        total += slip.MK;
-                        total += slip.YK;
+                        total += slip.IsNull(DER.Z(5981)) ? 0 : slip.MK;
+                        total += slip.IsNull(DER.Z(4435)) ? 0 : slip.YK;
                         break;
                     }
                 case 2:
@@ -444,7 +444,7 @@ namespace A
             // BK is scaled by 100, truncated and left-padded to 4 digits. For example, 12.5 gives
             // "1250" and 5 gives "0500"; 33.339 gives "3333". A value of 100 or more gives 5
             // digits, and the record is omitted.
-            if (TJ(slip.BK))
+            if (!slip.XC() && TJ(slip.BK))
             {
                 int percent = (int)(slip.BK * 100.0);
                 string percentText = Convert.ToString(percent);
@@ -482,8 +482,7 @@ namespace A
                         value = Convert.ToString((int)total);
                         break;
                     }
-                // For type 2 both EZ and HZ are rounded and added. The XML builder instead keeps
-                // only one of them.
+                // For type 2 both EZ and HZ are rounded and added, as in the XML builder.
                 case 2:
                     {
                         total = Math.Round(slip.EZ, 2);
@@ -542,8 +541,8 @@ namespace A
             {
                 case 1:
                     {
-                        total += slip.MK;
-                        total += slip.YK;
+                        total += slip.IsNull(DER.Z(5981)) ? 0 : slip.MK;
+                        total += slip.IsNull(DER.Z(4435)) ? 0 : slip.YK;
                         data.Item = this.BuildRentalData(slip, total);
                         data.ItemElementName = ItemChoiceType.RealEstateRentalData;
                         return;
@@ -718,13 +717,12 @@ namespace A
                     netIncome = slip.EZ;
                 }
             }
-            // When both are present and pass TJ, HZ overwrites EZ, so only one of them is
-            // reported.
+            // When both are present and pass TJ, HZ is added to EZ.
             if (!slip.IsNull(DER.Z(11753)))
             {
                 if (TJ(slip.HZ))
                 {
-                    netIncome = slip.HZ;
+                    netIncome = (!slip.IsNull(DER.Z(11738)) && TJ(slip.EZ)) ? slip.EZ + slip.HZ : slip.HZ;
                 }
             }
             data.ReturnLine = new GenericReturnLineType[]
@@ -993,8 +991,8 @@ namespace A
             {
                 case 1:
                     {
-                        total += slip.MK;
-                        total += slip.YK;
+                        total += slip.IsNull(DER.Z(5981)) ? 0 : slip.MK;
+                        total += slip.IsNull(DER.Z(4435)) ? 0 : slip.YK;
                         break;
                     }
                 case 2:
@@ -1512,7 +1510,7 @@ namespace A
                 // gross fields was counted.
                 if (found && !netAdded)
                 {
-                    rentalNet += slip.AK;
+                    rentalNet += slip.IsNull(DER.Z(3610)) ? 0 : slip.AK;
                     netAdded = true;
                 }
                 found = false;
