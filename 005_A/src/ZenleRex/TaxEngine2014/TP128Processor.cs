@@ -205,7 +205,7 @@ namespace ZenleRex.TaxEngine2014
             if (Nzero(tp128Row.L38))
                 val = (tp128Row.L38) / 100.0;
             // When L38 is zero or null, val stays 0 and nothing is scaled.
-            if (val > 0.0 && val <= 100.00)
+            if (val > 0.0 && val <= 1.0)
                 foreach (DataRow rw in pDt.Rows)
                 {
                     toKey = (string)rw["to_key"];
@@ -254,7 +254,7 @@ namespace ZenleRex.TaxEngine2014
                             double val = 0.0;
                             if (Nzero(tp128Row.L38))
                                 val = (tp128Row.L38) / 100.0;
-                            if (val > 0.0 && val <= 100.00)
+                            if (val > 0.0 && val <= 1.0)
                             {
                                 int iKey = 0;
                                 if (int.TryParse(toKey.Substring(1, 1), out iKey))
@@ -265,7 +265,7 @@ namespace ZenleRex.TaxEngine2014
                         }
                         else if (toKey.Equals("L38"))
                         {
-                            ApplyOwnershipShare();
+                            AggregateKeyBox();
                         }
                         break;
                     }
