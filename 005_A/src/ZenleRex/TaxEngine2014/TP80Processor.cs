@@ -1475,9 +1475,12 @@ namespace ZenleRex.TaxEngine2014
             TaxQCDataRep.TP1086_23_12A_pRow rObj = null;
             foreach (DataRow r in vm.TP1086_23_12A_p.Rows)
             {
-                rObj = r as TaxQCDataRep.TP1086_23_12A_pRow;
-                if (rObj.Seq == idx)
+                TaxQCDataRep.TP1086_23_12A_pRow cand = r as TaxQCDataRep.TP1086_23_12A_pRow;
+                if (cand.Seq == idx)
+                {
+                    rObj = cand;
                     break;
+                }
             }
             double totAmt = 0;
             if (rObj != null)
