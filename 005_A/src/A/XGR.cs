@@ -1690,8 +1690,8 @@ namespace A
         }
 
         /// <summary>
-        /// Tells whether the schedule row for K has a total outside ±0.0001. If no row matches, the
-        /// last row is tested.
+        /// Tells whether the schedule row for K has a total outside ±0.0001. If no row matches,
+        /// false is returned.
         /// </summary>
         public static bool DSK(int K)
         {
@@ -1701,9 +1701,9 @@ namespace A
             foreach (DataRow row in data.TP1086_23_12_p.Rows)
             {
                 current = row;
-                found = current as TaxQCDataRep.GKR;
-                if (found.B == K)
+                if ((current as TaxQCDataRep.GKR).B == K)
                 {
+                    found = current as TaxQCDataRep.GKR;
                     break;
                 }
 
@@ -1731,9 +1731,9 @@ namespace A
             foreach (DataRow row in data.TP1086_23_12A_p.Rows)
             {
                 current = row;
-                found = current as TaxQCDataRep.EKR;
-                if (found.B == K)
+                if ((current as TaxQCDataRep.EKR).B == K)
                 {
+                    found = current as TaxQCDataRep.EKR;
                     break;
                 }
 
