@@ -330,7 +330,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // The A schedule's amounts are added onto the main schedule's total, so this step
             // relies on the main row being present whenever the A row is.
-            if (tp1086A != null)
+            if (tp1086A != null && tp1086 != null)
             {
                 tp1086.Amt_T += tp1086A.Amt_3 + tp1086A.Amt_4 + tp1086A.Amt_5 + tp1086A.Amt_6 + tp1086A.Amt_7;
             }
@@ -1166,7 +1166,7 @@ namespace ZenleRex.TaxEngine2014
                 }
             }
 
-            if (tp1086A != null)
+            if (tp1086A != null && tp1086 != null)
             {
                 // This check reads the total from the main schedule, so it needs that row to exist
                 // as well.
