@@ -1,0 +1,38 @@
+using Xunit;
+using ZenleRex.TaxEngine2014;
+
+namespace Engine.Tests
+{
+    /// <summary>
+    /// Provincial and Quebec lines a recalculation or check must follow from the input: each
+    /// return is made and refreshed as the front end does (TaxReturnTests).
+    /// </summary>
+    public class ProvincialMendTests
+    {
+        static ProvincialMendTests()
+        {
+            TaxEngineNLS.InitAllMessages();
+        }
+
+        [Fact]
+        public void TP128CarriesTheRentalLineM1()
+        {
+            TaxEngineManager mgr;
+            TaxReturnTests.NewReturn("QC", 700000002, out mgr);
+            try
+            {
+                TaxReturnTests.EnterEmploymentIncome(mgr, 50000);
+                // The rental statement's line M1 is carried to the TP-128 work line 4017 as entered.
+                mgr.SetData("T776P1", "Gross1", 0, 12000.0);
+                mgr.SetData("T776P1", "M1", 0, 1500.0);
+                mgr.RefreshReturn();
+                Assert.Equal(1500, mgr.GetValue("TPT4007CALC", "L4017"), 2);
+            }
+            finally
+            {
+                TaxReturnTests.Close(mgr);
+            }
+        }
+
+    }
+}
