@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using ZenleRex.TaxEngine2014;
 
@@ -34,5 +35,29 @@ namespace Engine.Tests
             }
         }
 
+        [Fact]
+        public void NewBrunswickLowIncomeCreditClaimedByBothSpousesIsRefused()
+        {
+            TaxEngineManager mgr, spouse;
+            TaxReturnTests.NewReturn("NB", 700000004, out spouse);
+            TaxReturnTests.NewReturn("NB", 700000003, out mgr);
+            try
+            {
+                mgr.LinkReturns(spouse.SIN);
+                spouse.LinkReturns(mgr.SIN);
+                mgr.SetData(TaxEngineManager.RETURN_ID, "PostalCode", "E1A0A1");   // a New Brunswick postal code
+                TaxReturnTests.EnterEmploymentIncome(mgr, 20000);
+                // Both spouses check the low-income credit box (a box counts as checked when it holds its column name).
+                mgr.SetData("P428", "LowTax", "LowTax");
+                spouse.SetData("P428", "LowTax", "LowTax");
+                mgr.RefreshReturn();
+                Assert.Contains(TaxEngineNLS.ErrorMessage(MSGID.NBLowIncomeCredit), mgr.NetfileEfileHandler.ValidateForNetfile().Cast<string>());
+            }
+            finally
+            {
+                TaxReturnTests.Close(mgr);
+                TaxReturnTests.Close(spouse);
+            }
+        }
     }
 }
