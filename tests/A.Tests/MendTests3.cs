@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using static A.Tests.WindowDriver;
+
+namespace A.Tests {
+   /// <summary>
+   /// Save As and the dependant's expense lists on the running main window, as a
+   /// user meets them.
+   /// </summary>
+   public class MendTests3 {
+      private static IEnumerable<Control> All(Control parent) {
+         foreach (Control child in parent.Controls) {
+            yield return child;
+            foreach (Control inner in All(child)) yield return inner;
+         }
+      }
+
+      [Fact]
+      public void SaveAsOffersTheReturnsNameInTheSaveFolder() {
+         OnWindow((form, user) => {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string saved = Path.Combine(folder, "first.luc"), target = Path.Combine(folder, "second.luc");
+            HRM taxReturn = NewReturn(form, user, "Roy", "Anne", "046454286");
+            taxReturn.HP("NamesInformation", "FirstName", "Anne");
+            taxReturn.HP("NamesInformation", "LastName", "Roy");
+            // saved once (the first save is counted against the use limit: its steps behind the check)
+            GLM storage = new GLM(saved, taxReturn.VM);
+            storage.HE();
+            taxReturn.DM(storage);
+            Set(form, "KE", saved);
+            // the folder is remembered as a file dialog gives it: no trailing separator
+            string remembered = ZenleRex.TaxEngine.ApplicationStorage.TaxFileSaveDir;
+            ZenleRex.TaxEngine.ApplicationStorage.TaxFileSaveDir = folder;
+            string offered = null;
+            user.Answer(f => f.GetType().Name == "DialogForm" && Get(f, "owner") is FileDialog, f => {
+               offered = Get<FileDialog>(f, "owner").FileName;
+               Get<ComboBox>(Get(f, "owner"), "fileNameComboBox").Text = target;
+               Get<Button>(Get(f, "owner"), "openSaveButton").PerformClick();
+            });
+            Click(form, "GK");
+            ZenleRex.TaxEngine.ApplicationStorage.TaxFileSaveDir = remembered;
+            Assert.Equal(folder + Path.DirectorySeparatorChar + "AnneRoy.luc", offered);
+            Assert.True(File.Exists(target), "Save As wrote nothing");
+         });
+      }
+   }
+}
