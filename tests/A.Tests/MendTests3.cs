@@ -48,5 +48,26 @@ namespace A.Tests {
             Assert.True(File.Exists(target), "Save As wrote nothing");
          });
       }
+
+      [Fact]
+      public void TheDependantsExpenseListsAddWithTheButtonCaptionedAdd() {
+         OnWindow((form, user) => {
+            foreach (bool provincial in new[] { true, false }) {
+               BP dependant = new BP("Marc", "Roy");
+               bool adding = false;
+               user.Answer(f => f is STUDIO32.HQ || f is STUDIO32.OQ, f => {
+                  All(f).OfType<Button>().Single(b => b.Text == "Add").PerformClick();
+                  f.DialogResult = DialogResult.Cancel;
+               });
+               user.Answer(f => f is JK || f is XK, entry => { adding = true; entry.DialogResult = DialogResult.Cancel; });
+               // the expenses dialog as the dependants page opens it (PK, ExpensesButtonClick)
+               Form dialog = provincial ? (Form)new STUDIO32.HQ(dependant) : new STUDIO32.OQ(dependant);
+               dialog.ShowDialog(form);
+               dialog.Dispose();
+               Assert.True(adding, (provincial ? "HQ" : "OQ") + ": the button captioned Add opened no entry");
+               Assert.Empty(Enumerable.Range(0, dependant.DE.Count));
+            }
+         });
+      }
    }
 }
