@@ -107,7 +107,7 @@ namespace App.Fields
 					return null;
 				}
 
-				//#6094
+				// Where a flag field of the return is 1, the lines below print as labels without a value.
 				if (tableName.Equals("Schedule 1"))
 				{
 					if (AppSettings.IY.WA(@"221/105", @"A2") == 1.0)
