@@ -82,7 +82,7 @@ namespace App.Fields
 				generalDataSet = new DataSet();
 				generalDataSet.ReadXml(resName);
 
-				return (DataSet)generalDataSet;
+				return generalDataSet;
 			}
 		}
 
@@ -100,7 +100,7 @@ namespace App.Fields
 				DataTable tmpTable = tmpDataSet.Tables[tableName];
 				if (tmpTable != null)
 				{
-					resultReport = ((DataTable)tmpDataSet.Tables[tableName]).Copy();
+					resultReport = tmpDataSet.Tables[tableName].Copy();
 				}
 				if (resultReport == null)
 				{
