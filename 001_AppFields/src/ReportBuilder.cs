@@ -406,10 +406,10 @@ namespace App.Fields
 				BandBlock tmpKMain = currShape.BX() as BandBlock;
 				foreach (ReportItem tmpV in tmpKMain.PI)
 				{
-					int nAdd = tmpContentForNewSchedul.Add(tmpV);
+					tmpContentForNewSchedul.Add(tmpV);
 				}
 
-				int nAddX = tmpContentForNewSchedul.Add(tmpKMain);
+				tmpContentForNewSchedul.Add(tmpKMain);
 				// The children of the original band are removed, not those of the clone, so the
 				// parser shrinks on each pass and the loop ends.
 				foreach (ReportItem tmpV in currShape.PI)
@@ -445,7 +445,7 @@ namespace App.Fields
 							currentPage.Add(kVar);
 						}
 
-						int nAdd = currentPage.Add(tB);
+						currentPage.Add(tB);
 						tB.EK(ref tmpLocation, ref tmpSize);
 						currentY = tmpLocation.M + 25;
 					}
@@ -482,7 +482,7 @@ namespace App.Fields
 								tmpR.OX(this.currentY - tmpLocation.M);
 							}
 
-							int nAdd = currentPage.Add(tmpR);
+							currentPage.Add(tmpR);
 							if (tmpR is ChildItem)
 							{
 								(tmpR as ChildItem).DN = true;
@@ -490,10 +490,10 @@ namespace App.Fields
 						}
 
 						currentY = currentY + 25;
-						int nAddX = currentPage.Add(tmpKMain);
+						currentPage.Add(tmpKMain);
 						// The return value is not used; a page change only resets currentY to 50
 						// for the next band.
-						bool tmpRetPlaceNextSched = StartNewPageIfNeeded(currentY);
+						StartNewPageIfNeeded(currentY);
 					}
 				}
 			}
