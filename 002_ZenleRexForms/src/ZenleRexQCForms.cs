@@ -288,27 +288,23 @@ namespace ZenleRex.Forms
             get
             {
                 BarCodeSpace[] spaces = new BarCodeSpace[5];
-                BarCodeSpace herBarCodeSpace;
                 // Coordinates are start and end points of a rectangle in page units. The first
                 // area has no accepted-row value and uses the constructor's default.
                 STPoint barCodeStartPt = new STPoint(42, 28);
                 STPoint barCodeEndPt = new STPoint(796, 162);
 
 
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt);
-                spaces[0] = herBarCodeSpace;
+                spaces[0] = new BarCodeSpace(barCodeStartPt, barCodeEndPt);
 
                 barCodeStartPt = new STPoint(37, 1098);
                 barCodeEndPt = new STPoint(1256, 1609);
                 int acceptedRow = 25;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[1] = herBarCodeSpace;
+                spaces[1] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 barCodeStartPt = new STPoint(32, 1053);
                 barCodeEndPt = new STPoint(398, 1112);
                 acceptedRow = 25;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[2] = herBarCodeSpace;
+                spaces[2] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 // these will make the detecting section bigger because some barcode lines are not automatically detected
                 barCodeStartPt = new STPoint(42, 178);
@@ -317,14 +313,12 @@ namespace ZenleRex.Forms
                 // overlap the narrower ones above them, so the same lines can be tested twice
                 // under different settings.
                 acceptedRow = -100;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[3] = herBarCodeSpace;
+                spaces[3] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 barCodeStartPt = new STPoint(32, 1078);
                 barCodeEndPt = new STPoint(1260, 1614);
                 acceptedRow = -75;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[4] = herBarCodeSpace;
+                spaces[4] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 return spaces;
             }
