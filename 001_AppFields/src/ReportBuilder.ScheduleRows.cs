@@ -12,7 +12,7 @@ namespace App.Fields
 		/// label alone (band template 0). width, when it is a number, is the width of the row label.
 		/// Rows go down the current page 25 apart and continue on a new page at the page limit.
 		/// </summary>
-		public void FE(DataTable table, string taxField, string width)
+		public void AddScheduleRows(DataTable table, string taxField, string width)
 		{
 			if (currentPage == null)
 			{

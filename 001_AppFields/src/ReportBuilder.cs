@@ -555,7 +555,7 @@ namespace App.Fields
 
 		public void AddTableRows(string tableName, string taxField, string width)
 		{
-			this.FE(LoadTable(tableName), taxField, width);
+			this.AddScheduleRows(LoadTable(tableName), taxField, width);
 		}
 
 		/// <summary>

@@ -24,7 +24,7 @@ namespace Forms.Tests
 				builder.AddLabelRow(layout, "Line " + i, "a" + i, "x", i % 2 == 0 ? StringTable.M(1116) : StringTable.M(1126));
 			}
 
-			builder.FE(layout, "Schedule X", "600");
+			builder.AddScheduleRows(layout, "Schedule X", "600");
 			ArrayList pages = builder.Pages;
 
 			Assert.Equal(2, pages.Count);
