@@ -62,7 +62,7 @@ namespace ZenleRex.Forms
             // Each form gets its id from the static nextFormId counter, which starts at 500 and is never
             // reset. The first instance therefore uses ids 500 to 619, and each further instance
             // continues past the previous one.
-            ZenleRexForm[] a = new ZenleRexForm[120] {
+            ZenleRexForm[] registry = new ZenleRexForm[120] {
                 new ZenleRexForm(nextFormId++, A.Q.M(49351), -1, QW, A.Q.M(50821), A.Q.M(50876), false),
                 new ZenleRexForm(nextFormId++, A.Q.M(49360), A.Q.M(50937), A.Q.M(50976), A.Q.M(51015), A.Q.M(51185)),
                 new ZenleRexForm(nextFormId++, A.Q.M(49417), A.Q.M(51361), A.Q.M(51400), A.Q.M(51439), A.Q.M(51502)),
@@ -186,7 +186,7 @@ namespace ZenleRex.Forms
             };
             // The array was declared with exactly 120 elements, so adding or removing an entry
             // without changing the size will not compile.
-            this.HI = a;
+            this.HI = registry;
         }
 
         /// <summary>
