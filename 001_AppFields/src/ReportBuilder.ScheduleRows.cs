@@ -44,8 +44,8 @@ namespace App.Fields
 					}
 				}
 
-				BandBlock tmpKMain = template.BX() as BandBlock;
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				BandBlock bandCopy = template.BX() as BandBlock;
+				foreach (ReportItem tmpV in bandCopy.PI)
 				{
 					if (tmpV is ChildItem)
 					{
@@ -68,13 +68,13 @@ namespace App.Fields
 					}
 				}
 
-				tmpKMain.EK(ref tmpLocation, ref tmpSize);
+				bandCopy.EK(ref tmpLocation, ref tmpSize);
 				if (currentY == -1)
 				{
 					currentY = tmpLocation.M;
 				}
 
-				foreach (ReportItem tmpX in tmpKMain.PI)
+				foreach (ReportItem tmpX in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
@@ -88,7 +88,7 @@ namespace App.Fields
 					currentPage.Add(tmpX);
 				}
 
-				currentPage.Add(tmpKMain);
+				currentPage.Add(bandCopy);
 				currentY += 25;
 				StartNewPageIfNeeded(currentY);
 			}

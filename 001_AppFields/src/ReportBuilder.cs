@@ -403,13 +403,13 @@ namespace App.Fields
 					break;
 				}
 
-				BandBlock tmpKMain = currShape.BX() as BandBlock;
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				BandBlock bandCopy = currShape.BX() as BandBlock;
+				foreach (ReportItem tmpV in bandCopy.PI)
 				{
 					tmpContentForNewSchedul.Add(tmpV);
 				}
 
-				tmpContentForNewSchedul.Add(tmpKMain);
+				tmpContentForNewSchedul.Add(bandCopy);
 				// The children of the original band are removed, not those of the clone, so the
 				// parser shrinks on each pass and the loop ends.
 				foreach (ReportItem tmpV in currShape.PI)
@@ -466,8 +466,8 @@ namespace App.Fields
 							currentY = tmpLocation.M;
 						}
 
-						BandBlock tmpKMain = tB.BX() as BandBlock;
-						foreach (ReportItem tmpR in tmpKMain.PI)
+						BandBlock bandCopy = tB.BX() as BandBlock;
+						foreach (ReportItem tmpR in bandCopy.PI)
 						{
 							// Shifts each child by the gap between its template Y and the cursor:
 							// with a template Y of 300 and currentY 120 the child moves by 180,
@@ -490,7 +490,7 @@ namespace App.Fields
 						}
 
 						currentY = currentY + 25;
-						currentPage.Add(tmpKMain);
+						currentPage.Add(bandCopy);
 						// The return value is not used; a page change only resets currentY to 50
 						// for the next band.
 						StartNewPageIfNeeded(currentY);
@@ -639,8 +639,8 @@ namespace App.Fields
 					{
 						// Every row is rendered from the same template band, cloned once per row,
 						// so rows differ only in the field binding and the label text set below.
-						BandBlock tmpKMain = bandTemplate14.BX() as BandBlock;
-						foreach (ReportItem tmpV in tmpKMain.PI)
+						BandBlock bandCopy = bandTemplate14.BX() as BandBlock;
+						foreach (ReportItem tmpV in bandCopy.PI)
 						{
 							if (tmpV is ChildItem)
 							{
@@ -666,13 +666,13 @@ namespace App.Fields
 							}
 						}
 
-						tmpKMain.EK(ref tmpLocation, ref tmpSize);
+						bandCopy.EK(ref tmpLocation, ref tmpSize);
 						if (currentY == -1)
 						{
 							currentY = tmpLocation.M;
 						}
 
-						foreach (ReportItem tmpX in tmpKMain.PI)
+						foreach (ReportItem tmpX in bandCopy.PI)
 						{
 							if (tmpLocation.M > this.currentY)
 							{
@@ -686,7 +686,7 @@ namespace App.Fields
 							currentPage.Add(tmpX);
 						}
 
-						currentPage.Add(tmpKMain);
+						currentPage.Add(bandCopy);
 						currentY += 25;
 						StartNewPageIfNeeded(currentY);
 					}
@@ -850,32 +850,32 @@ namespace App.Fields
 			AddSectionTitle(title);
 			foreach (Entry entry in entries)
 			{
-				BandBlock tmpKMain = null;
+				BandBlock bandCopy = null;
 				string source = entry.Source;
 				if (source == StringTable.M(3167))
 				{
-					tmpKMain = bandTemplate7.BX() as BandBlock;
+					bandCopy = bandTemplate7.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3170))
 				{
-					tmpKMain = bandTemplate7.BX() as BandBlock;
+					bandCopy = bandTemplate7.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3173))
 				{
-					tmpKMain = bandTemplate9.BX() as BandBlock;
+					bandCopy = bandTemplate9.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3176))
 				{
-					tmpKMain = bandTemplate8.BX() as BandBlock;
+					bandCopy = bandTemplate8.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3179))
 				{
-					tmpKMain = bandTemplate12.BX() as BandBlock;
+					bandCopy = bandTemplate12.BX() as BandBlock;
 				}
 
-				// An unmatched source leaves tmpKMain null, and this line then throws.
+				// An unmatched source leaves bandCopy null, and this line then throws.
 				// RenderRowsWithSummary stops at such an entry instead.
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				foreach (ReportItem tmpV in bandCopy.PI)
 				{
 					if (tmpV is FieldItem)
 					{
@@ -898,8 +898,8 @@ namespace App.Fields
 					}
 				}
 
-				tmpKMain.EK(ref tmpLocation, ref tmpSize);
-				foreach (ReportItem tmpX in tmpKMain.PI)
+				bandCopy.EK(ref tmpLocation, ref tmpSize);
+				foreach (ReportItem tmpX in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
@@ -913,7 +913,7 @@ namespace App.Fields
 					currentPage.Add(tmpX);
 				}
 
-				currentPage.Add(tmpKMain);
+				currentPage.Add(bandCopy);
 				currentY += 25;
 				StartNewPageIfNeeded(currentY);
 			}
@@ -948,36 +948,36 @@ namespace App.Fields
 			currentY += 55;
 			foreach (Entry entry in entries)
 			{
-				BandBlock tmpKMain = null;
+				BandBlock bandCopy = null;
 				string source = entry.Source;
 				if (source == StringTable.M(3167))
 				{
-					tmpKMain = bandTemplate7.BX() as BandBlock;
+					bandCopy = bandTemplate7.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3179))
 				{
-					tmpKMain = bandTemplate12.BX() as BandBlock;
+					bandCopy = bandTemplate12.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3170) || source == StringTable.M(3191) || source == StringTable.M(3176))
 				{
-					tmpKMain = bandTemplate8.BX() as BandBlock;
+					bandCopy = bandTemplate8.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3194))
 				{
-					tmpKMain = bandTemplate13.BX() as BandBlock;
+					bandCopy = bandTemplate13.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3199) || source == StringTable.M(3204) || source == StringTable.M(3209) || source == StringTable.M(3173))
 				{
-					tmpKMain = bandTemplate11.BX() as BandBlock;
+					bandCopy = bandTemplate11.BX() as BandBlock;
 				}
 
 				// Stops at the first entry with an unknown source; no later entries are rendered.
-				if (tmpKMain == null)
+				if (bandCopy == null)
 				{
 					break;
 				}
 
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				foreach (ReportItem tmpV in bandCopy.PI)
 				{
 					if (tmpV is FieldItem)
 					{
@@ -1022,8 +1022,8 @@ namespace App.Fields
 					}
 				}
 
-				tmpKMain.EK(ref tmpLocation, ref tmpSize);
-				foreach (ReportItem tmpX in tmpKMain.PI)
+				bandCopy.EK(ref tmpLocation, ref tmpSize);
+				foreach (ReportItem tmpX in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
@@ -1037,7 +1037,7 @@ namespace App.Fields
 					currentPage.Add(tmpX);
 				}
 
-				currentPage.Add(tmpKMain);
+				currentPage.Add(bandCopy);
 				// Rows advance by 30 here, and a new page is started when the cursor reaches the
 				// page limit.
 				currentY += 30;
