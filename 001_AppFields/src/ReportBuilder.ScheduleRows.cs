@@ -49,10 +49,10 @@ namespace App.Fields
 				{
 					if (tmpV is ChildItem)
 					{
-						ChildItem tmpS0 = tmpV as ChildItem;
-						tmpS0.GK = taxField;
-						tmpS0.HK = field;
-						tmpS0.FV = 0;
+						ChildItem child = tmpV as ChildItem;
+						child.GK = taxField;
+						child.HK = field;
+						child.FV = 0;
 					}
 					else if (tmpV is LabelBlock)
 					{

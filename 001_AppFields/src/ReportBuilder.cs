@@ -644,10 +644,10 @@ namespace App.Fields
 						{
 							if (tmpV is ChildItem)
 							{
-								ChildItem tmpS0 = tmpV as ChildItem;
-								tmpS0.GK = tableName;
-								tmpS0.HK = StringTable.M(1512);
-								tmpS0.FV = (int)row[StringTable.M(1546)];
+								ChildItem child = tmpV as ChildItem;
+								child.GK = tableName;
+								child.HK = StringTable.M(1512);
+								child.FV = (int)row[StringTable.M(1546)];
 							}
 							else if (tmpV is LabelBlock)
 							{
@@ -879,10 +879,10 @@ namespace App.Fields
 				{
 					if (tmpV is FieldItem)
 					{
-						FieldItem tmpS0 = tmpV as FieldItem;
-						tmpS0.GK = entry.Summary;
-						tmpS0.HK = entry.Body;
-						tmpS0.FV = entry.Year;
+						FieldItem child = tmpV as FieldItem;
+						child.GK = entry.Summary;
+						child.HK = entry.Body;
+						child.FV = entry.Year;
 					}
 					else if (tmpV is LabelBlock)
 					{
@@ -981,10 +981,10 @@ namespace App.Fields
 				{
 					if (tmpV is FieldItem)
 					{
-						FieldItem tmpS0 = tmpV as FieldItem;
-						tmpS0.GK = entry.Summary;
-						tmpS0.HK = entry.Body;
-						tmpS0.FV = entry.Year;
+						FieldItem child = tmpV as FieldItem;
+						child.GK = entry.Summary;
+						child.HK = entry.Body;
+						child.FV = entry.Year;
 						if (tmpV is SummaryItem)
 						{
 							string suffix = "";
@@ -1005,7 +1005,7 @@ namespace App.Fields
 								suffix = StringTable.M(3232);
 							}
 
-							tmpS0.ZK = StringTable.M(3237) + suffix;
+							child.ZK = StringTable.M(3237) + suffix;
 						}
 					}
 					else if (tmpV is LabelBlock)
