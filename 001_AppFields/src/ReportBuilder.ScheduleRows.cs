@@ -56,13 +56,13 @@ namespace App.Fields
 					}
 					else if (tmpV is LabelBlock)
 					{
-						LabelBlock tmpR0 = tmpV as LabelBlock;
-						if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+						LabelBlock label = tmpV as LabelBlock;
+						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
-							tmpR0.HJ = row["Line"].ToString();
+							label.HJ = row["Line"].ToString();
 							if (setWidth)
 							{
-								tmpR0.W = labelWidth;
+								label.W = labelWidth;
 							}
 						}
 					}

@@ -651,15 +651,15 @@ namespace App.Fields
 							}
 							else if (tmpV is LabelBlock)
 							{
-								LabelBlock tmpR0 = tmpV as LabelBlock;
-								if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+								LabelBlock label = tmpV as LabelBlock;
+								if (label.HJ.StartsWith(StringTable.M(1553)))
 								{
-									tmpR0.HJ = !row.IsNull(StringTable.M(1562)) ? row[StringTable.M(1562)].ToString() : "";
+									label.HJ = !row.IsNull(StringTable.M(1562)) ? row[StringTable.M(1562)].ToString() : "";
 									if (withDetail)
 									{
 										if (!row.IsNull(StringTable.M(1571)))
 										{
-											tmpR0.HJ = tmpR0.HJ + StringTable.M(1576) + row[StringTable.M(1571)].ToString() + StringTable.M(1581);
+											label.HJ = label.HJ + StringTable.M(1576) + row[StringTable.M(1571)].ToString() + StringTable.M(1581);
 										}
 									}
 								}
@@ -886,14 +886,14 @@ namespace App.Fields
 					}
 					else if (tmpV is LabelBlock)
 					{
-						LabelBlock tmpR0 = tmpV as LabelBlock;
-						if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+						LabelBlock label = tmpV as LabelBlock;
+						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
-							tmpR0.HJ = tmpR0.IV == FilingStatus.Single ? entry.Id : entry.Title;
+							label.HJ = label.IV == FilingStatus.Single ? entry.Id : entry.Title;
 						}
-						else if (tmpR0.HJ.StartsWith(StringTable.M(3182)))
+						else if (label.HJ.StartsWith(StringTable.M(3182)))
 						{
-							tmpR0.HJ = entry.Author;
+							label.HJ = entry.Author;
 						}
 					}
 				}
@@ -1010,14 +1010,14 @@ namespace App.Fields
 					}
 					else if (tmpV is LabelBlock)
 					{
-						LabelBlock tmpR0 = tmpV as LabelBlock;
-						if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+						LabelBlock label = tmpV as LabelBlock;
+						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
-							tmpR0.HJ = tmpR0.IV == FilingStatus.Single ? entry.Id : entry.Title;
+							label.HJ = label.IV == FilingStatus.Single ? entry.Id : entry.Title;
 						}
-						else if (tmpR0.HJ.StartsWith(StringTable.M(3182)))
+						else if (label.HJ.StartsWith(StringTable.M(3182)))
 						{
-							tmpR0.HJ = StringTable.M(3246) + entry.Author;
+							label.HJ = StringTable.M(3246) + entry.Author;
 						}
 					}
 				}
