@@ -45,18 +45,18 @@ namespace App.Fields
 				}
 
 				BandBlock bandCopy = template.BX() as BandBlock;
-				foreach (ReportItem tmpV in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					if (tmpV is ChildItem)
+					if (item is ChildItem)
 					{
-						ChildItem child = tmpV as ChildItem;
+						ChildItem child = item as ChildItem;
 						child.GK = taxField;
 						child.HK = field;
 						child.FV = 0;
 					}
-					else if (tmpV is LabelBlock)
+					else if (item is LabelBlock)
 					{
-						LabelBlock label = tmpV as LabelBlock;
+						LabelBlock label = item as LabelBlock;
 						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
 							label.HJ = row["Line"].ToString();
@@ -74,18 +74,18 @@ namespace App.Fields
 					currentY = tmpLocation.M;
 				}
 
-				foreach (ReportItem tmpX in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
-						tmpX.HX(tmpLocation.M - this.currentY);
+						item.HX(tmpLocation.M - this.currentY);
 					}
 					else
 					{
-						tmpX.OX(this.currentY - tmpLocation.M);
+						item.OX(this.currentY - tmpLocation.M);
 					}
 
-					currentPage.Add(tmpX);
+					currentPage.Add(item);
 				}
 
 				currentPage.Add(bandCopy);

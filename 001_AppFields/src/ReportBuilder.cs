@@ -217,9 +217,9 @@ namespace App.Fields
 
 			// Picks out the named band templates and the header and title labels by their text.
 			// Any template that is not found stays null, and methods that clone it will throw.
-			foreach (ReportItem tmpV in templateList)
+			foreach (ReportItem item in templateList)
 			{
-				if (tmpV is BandBlock tmpB)
+				if (item is BandBlock tmpB)
 				{
 					string formName = tmpB.GK;
 					if (formName == StringTable.M(771))
@@ -283,7 +283,7 @@ namespace App.Fields
 						bandTemplate14 = tmpB;
 					}
 				}
-				else if (tmpV is LabelBlock tmpR)
+				else if (item is LabelBlock tmpR)
 				{
 					if (tmpR.IV == FilingStatus.Single)
 					{
@@ -313,9 +313,9 @@ namespace App.Fields
 						pageHeaderBlocks.Add(tmpR);
 					}
 				}
-				else if (tmpV.TX(new Bounds(0, 0), new Bounds(1300, 130)))
+				else if (item.TX(new Bounds(0, 0), new Bounds(1300, 130)))
 				{
-					pageHeaderBlocks.Add(tmpV);
+					pageHeaderBlocks.Add(item);
 				}
 			}
 		}
@@ -383,11 +383,11 @@ namespace App.Fields
 				tmpSize = new Bounds();
 				BandBlock currShape = null;
 
-				foreach (ReportItem tmpV in tmpParser)
+				foreach (ReportItem item in tmpParser)
 				{
-					if (tmpV is BandBlock)
+					if (item is BandBlock)
 					{
-						BandBlock tB = tmpV as BandBlock;
+						BandBlock tB = item as BandBlock;
 						searchInProgress = true;
 						tB.EK(ref tmpLocation, ref tmpSize);
 						if (closestLocation > tmpLocation.M)
@@ -404,17 +404,17 @@ namespace App.Fields
 				}
 
 				BandBlock bandCopy = currShape.BX() as BandBlock;
-				foreach (ReportItem tmpV in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					tmpContentForNewSchedul.Add(tmpV);
+					tmpContentForNewSchedul.Add(item);
 				}
 
 				tmpContentForNewSchedul.Add(bandCopy);
 				// The children of the original band are removed, not those of the clone, so the
 				// parser shrinks on each pass and the loop ends.
-				foreach (ReportItem tmpV in currShape.PI)
+				foreach (ReportItem item in currShape.PI)
 				{
-					tmpParser.Remove(tmpV);
+					tmpParser.Remove(item);
 				}
 
 				tmpParser.Remove(currShape);
@@ -432,11 +432,11 @@ namespace App.Fields
 			// currentY - current Y value of our last added shape
 			tmpLocation = new Bounds();
 			tmpSize = new Bounds();
-			foreach (ReportItem tmpV in tmpContentForNewSchedul)
+			foreach (ReportItem item in tmpContentForNewSchedul)
 			{
-				if (tmpV is BandBlock)
+				if (item is BandBlock)
 				{
-					BandBlock tB = tmpV as BandBlock;
+					BandBlock tB = item as BandBlock;
 					// chane Y value for every object to
 					if (string.IsNullOrEmpty(tB.GK) || String.IsNullOrEmpty(tB.AI))
 					{
@@ -640,18 +640,18 @@ namespace App.Fields
 						// Every row is rendered from the same template band, cloned once per row,
 						// so rows differ only in the field binding and the label text set below.
 						BandBlock bandCopy = bandTemplate14.BX() as BandBlock;
-						foreach (ReportItem tmpV in bandCopy.PI)
+						foreach (ReportItem item in bandCopy.PI)
 						{
-							if (tmpV is ChildItem)
+							if (item is ChildItem)
 							{
-								ChildItem child = tmpV as ChildItem;
+								ChildItem child = item as ChildItem;
 								child.GK = tableName;
 								child.HK = StringTable.M(1512);
 								child.FV = (int)row[StringTable.M(1546)];
 							}
-							else if (tmpV is LabelBlock)
+							else if (item is LabelBlock)
 							{
-								LabelBlock label = tmpV as LabelBlock;
+								LabelBlock label = item as LabelBlock;
 								if (label.HJ.StartsWith(StringTable.M(1553)))
 								{
 									label.HJ = !row.IsNull(StringTable.M(1562)) ? row[StringTable.M(1562)].ToString() : "";
@@ -672,18 +672,18 @@ namespace App.Fields
 							currentY = tmpLocation.M;
 						}
 
-						foreach (ReportItem tmpX in bandCopy.PI)
+						foreach (ReportItem item in bandCopy.PI)
 						{
 							if (tmpLocation.M > this.currentY)
 							{
-								tmpX.HX(tmpLocation.M - this.currentY);
+								item.HX(tmpLocation.M - this.currentY);
 							}
 							else
 							{
-								tmpX.OX(this.currentY - tmpLocation.M);
+								item.OX(this.currentY - tmpLocation.M);
 							}
 
-							currentPage.Add(tmpX);
+							currentPage.Add(item);
 						}
 
 						currentPage.Add(bandCopy);
@@ -875,18 +875,18 @@ namespace App.Fields
 
 				// An unmatched source leaves bandCopy null, and this line then throws.
 				// RenderRowsWithSummary stops at such an entry instead.
-				foreach (ReportItem tmpV in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					if (tmpV is FieldItem)
+					if (item is FieldItem)
 					{
-						FieldItem child = tmpV as FieldItem;
+						FieldItem child = item as FieldItem;
 						child.GK = entry.Summary;
 						child.HK = entry.Body;
 						child.FV = entry.Year;
 					}
-					else if (tmpV is LabelBlock)
+					else if (item is LabelBlock)
 					{
-						LabelBlock label = tmpV as LabelBlock;
+						LabelBlock label = item as LabelBlock;
 						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
 							label.HJ = label.IV == FilingStatus.Single ? entry.Id : entry.Title;
@@ -899,18 +899,18 @@ namespace App.Fields
 				}
 
 				bandCopy.EK(ref tmpLocation, ref tmpSize);
-				foreach (ReportItem tmpX in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
-						tmpX.HX(tmpLocation.M - this.currentY);
+						item.HX(tmpLocation.M - this.currentY);
 					}
 					else
 					{
-						tmpX.OX(this.currentY - tmpLocation.M);
+						item.OX(this.currentY - tmpLocation.M);
 					}
 
-					currentPage.Add(tmpX);
+					currentPage.Add(item);
 				}
 
 				currentPage.Add(bandCopy);
@@ -932,9 +932,9 @@ namespace App.Fields
 				mlist.Add(currentPage);
 			}
 
-			foreach (ReportItem tmpV in pageHeaderBlocks)
+			foreach (ReportItem item in pageHeaderBlocks)
 			{
-				currentPage.Add(tmpV);
+				currentPage.Add(item);
 			}
 
 			if (leftHeader.Length != 0)
@@ -977,15 +977,15 @@ namespace App.Fields
 					break;
 				}
 
-				foreach (ReportItem tmpV in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					if (tmpV is FieldItem)
+					if (item is FieldItem)
 					{
-						FieldItem child = tmpV as FieldItem;
+						FieldItem child = item as FieldItem;
 						child.GK = entry.Summary;
 						child.HK = entry.Body;
 						child.FV = entry.Year;
-						if (tmpV is SummaryItem)
+						if (item is SummaryItem)
 						{
 							string suffix = "";
 							if (source == StringTable.M(3199))
@@ -1008,9 +1008,9 @@ namespace App.Fields
 							child.ZK = StringTable.M(3237) + suffix;
 						}
 					}
-					else if (tmpV is LabelBlock)
+					else if (item is LabelBlock)
 					{
-						LabelBlock label = tmpV as LabelBlock;
+						LabelBlock label = item as LabelBlock;
 						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
 							label.HJ = label.IV == FilingStatus.Single ? entry.Id : entry.Title;
@@ -1023,18 +1023,18 @@ namespace App.Fields
 				}
 
 				bandCopy.EK(ref tmpLocation, ref tmpSize);
-				foreach (ReportItem tmpX in bandCopy.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
-						tmpX.HX(tmpLocation.M - this.currentY);
+						item.HX(tmpLocation.M - this.currentY);
 					}
 					else
 					{
-						tmpX.OX(this.currentY - tmpLocation.M);
+						item.OX(this.currentY - tmpLocation.M);
 					}
 
-					currentPage.Add(tmpX);
+					currentPage.Add(item);
 				}
 
 				currentPage.Add(bandCopy);
