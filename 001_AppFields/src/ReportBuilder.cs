@@ -219,68 +219,68 @@ namespace App.Fields
 			// Any template that is not found stays null, and methods that clone it will throw.
 			foreach (ReportItem item in templateList)
 			{
-				if (item is BandBlock tmpB)
+				if (item is BandBlock band)
 				{
-					string formName = tmpB.GK;
+					string formName = band.GK;
 					if (formName == StringTable.M(771))
 					{
-						bandTemplate0 = tmpB;
+						bandTemplate0 = band;
 					}
 					else if (formName == StringTable.M(782))
 					{
-						bandTemplate1 = tmpB;
+						bandTemplate1 = band;
 					}
 					else if (formName == StringTable.M(791))
 					{
-						bandTemplate2 = tmpB;
+						bandTemplate2 = band;
 					}
 					else if (formName == StringTable.M(808))
 					{
-						bandTemplate3 = tmpB;
+						bandTemplate3 = band;
 					}
 					else if (formName == StringTable.M(823))
 					{
-						bandTemplate4 = tmpB;
+						bandTemplate4 = band;
 					}
 					else if (formName == StringTable.M(832))
 					{
-						bandTemplate5 = tmpB;
+						bandTemplate5 = band;
 					}
 					else if (formName == StringTable.M(849))
 					{
-						bandTemplate6 = tmpB;
+						bandTemplate6 = band;
 					}
 					else if (formName == StringTable.M(864))
 					{
-						bandTemplate7 = tmpB;
+						bandTemplate7 = band;
 					}
 					else if (formName == StringTable.M(875))
 					{
-						bandTemplate8 = tmpB;
+						bandTemplate8 = band;
 					}
 					else if (formName == StringTable.M(890))
 					{
-						bandTemplate9 = tmpB;
+						bandTemplate9 = band;
 					}
 					else if (formName == StringTable.M(905))
 					{
-						bandTemplate10 = tmpB;
+						bandTemplate10 = band;
 					}
 					else if (formName == StringTable.M(922))
 					{
-						bandTemplate11 = tmpB;
+						bandTemplate11 = band;
 					}
 					else if (formName == StringTable.M(941))
 					{
-						bandTemplate12 = tmpB;
+						bandTemplate12 = band;
 					}
 					else if (formName == StringTable.M(960))
 					{
-						bandTemplate13 = tmpB;
+						bandTemplate13 = band;
 					}
 					else if (formName == StringTable.M(977))
 					{
-						bandTemplate14 = tmpB;
+						bandTemplate14 = band;
 					}
 				}
 				else if (item is LabelBlock tmpR)
