@@ -12,16 +12,16 @@ namespace ZenleRex.Forms
 		/// Holds "s_" plus the constructor's idx, so the form name and its file name share one
 		/// suffix.
 		/// </summary>
-		private string Current;
+		private string suffix;
 		public ZenleRexT1135AttachForm(int index, string idx) :
 			base(index, "t1135" + "s_", "Foreign Income Verification",
 				"True - Fri Apr 25 16:44:11 EDT 2014", "T1135 informatiion",
 				true)
 		{
 			// With idx "2", name becomes "t1135s_2" and the form file "t1135s_2.xml".
-			Current = "s_" + idx;
-			name = "t1135" + this.Current;
-			formFiles = new string[] { "t1135" +this.Current + ".xml" };
+			suffix = "s_" + idx;
+			name = "t1135" + this.suffix;
+			formFiles = new string[] { "t1135" +this.suffix + ".xml" };
 		}
 		public override int[] AddPrintForms (StringCollection col)
 		{
