@@ -452,7 +452,7 @@ namespace ElbeNor
             }
             // The GST/HST page is included only when this check passes, and its text is filled in
             // before the page is added.
-            if (global::A.JW.R(tEngine))
+            if (global::A.GstCredit.HasCredits(tEngine))
             {
                 UpdateGSTand2TaxRow();
                 m_PageList.Add(_gstIncHighPage);
@@ -1452,7 +1452,7 @@ namespace ElbeNor
             string gstAnswer = "This year, I increased my net income and my tax payable by receiving the GST/HST credit. \r\n"
                 + "Use the following values (specific to each spouse): Spouse 1, ";
             // 0 gives "$0", 1 gives "1 credit" and 3 gives "3 credits".
-            int eq = global::A.JW.W(tEngine);
+            int eq = global::A.GstCredit.CreditCount(tEngine);
 
             if (eq == 0)
                 gstAnswer += "$0";
