@@ -659,7 +659,7 @@ namespace ElbeNor
 					{
 						if (this.engineManager.GetData("T1", "l98200").ToString().Length != 0)
 						{
-							extraPostalCode = " " + ((object) this.engineManager.GetData("T1","l98200")).ToString();
+							extraPostalCode = " " + this.engineManager.GetData("T1","l98200").ToString();
 						}
 					}
 					catch (Exception)
@@ -669,13 +669,13 @@ namespace ElbeNor
 					if (this.PrintProvOnly)
 					{
 						printPoint = new System.Drawing.PointF(40, autoReferencePageNumberStartingPositionY);
-						sinStr = sinStr + ((object) this.engineManager.GetData("T1", "senderName")).ToString().TrimEnd(new char[0]) + extraPostalCode + ' ' + ((object) this.engineManager.GetData("T1", "senderAddres")).ToString().TrimEnd(new char[0]);
+						sinStr = sinStr + this.engineManager.GetData("T1", "senderName").ToString().TrimEnd(new char[0]) + extraPostalCode + ' ' + this.engineManager.GetData("T1", "senderAddres").ToString().TrimEnd(new char[0]);
 					}
 					else
 					{
-						sinStr = sinStr + ((object) this.engineManager.GetData("T1", "senderAddres")).ToString().TrimEnd(new char[0]) + extraPostalCode + ' ' + ((object) this.engineManager.GetData("T1", "senderName")).ToString().TrimEnd(new char[0]);
+						sinStr = sinStr + this.engineManager.GetData("T1", "senderAddres").ToString().TrimEnd(new char[0]) + extraPostalCode + ' ' + this.engineManager.GetData("T1", "senderName").ToString().TrimEnd(new char[0]);
 					}
-					String senderSIN = ((object) this.engineManager.GetData("T1", "senderSIN")).ToString();
+					String senderSIN = this.engineManager.GetData("T1", "senderSIN").ToString();
 					// A sender SIN shorter than nine characters gets leading zeros and is printed
 					// as three groups of three. For example "12345" becomes "000 012 345". Only
 					// the first nine characters of a longer value are printed.
@@ -693,7 +693,7 @@ namespace ElbeNor
 								// T12SLI pages move the header 14 points along Y.
 								autoReferencePageNumberStartingPositionY += 14;
 							}
-							sinStr = sinStr + (!this.enCOmode ? " - Page " : " - Page ") + ((object) this.engineManager.GetData("source", "pageCount")).ToString().TrimEnd(new char[0]);
+							sinStr = sinStr + (!this.enCOmode ? " - Page " : " - Page ") + this.engineManager.GetData("source", "pageCount").ToString().TrimEnd(new char[0]);
 						}
 						System.Drawing.Font font = new System.Drawing.Font(new FontFamily("Arial"), 9f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(204)));
 						System.Drawing.SizeF textSize=new System.Drawing.SizeF(1200f,9f);
@@ -845,7 +845,7 @@ namespace ElbeNor
 				foreach (object allReceiptsT1 in this._t1kfsWindowFormList)
 				{
 					this._formPageIndex[formCount] = -1;
-					int receiptStringCount2 = this._printFormList.Add(string.Concat((object) "T1KFS", t1kfsWindowFormCount));
+					int receiptStringCount2 = this._printFormList.Add(string.Concat("T1KFS", t1kfsWindowFormCount));
 					formCount++;
 					t1kfsWindowFormCount++;
 				}
@@ -926,7 +926,7 @@ namespace ElbeNor
 				foreach (object oneT1KFSFormField in this._t1kfsWindowFormList)
 				{
 					this._formPageIndex[formCount] = -1;
-					this._printFormList.Add(string.Concat((object) "T1KFS", t1kfsWindowFormCount));
+					this._printFormList.Add(string.Concat("T1KFS", t1kfsWindowFormCount));
 					formCount++;
 					t1kfsWindowFormCount++;
 				}
@@ -1018,7 +1018,7 @@ namespace ElbeNor
 				foreach (object oneT1KFSFormField in this._t1kfsWindowFormList)
 				{
 					this._formPageIndex[formCount] = -1;
-					int receiptStringCount2 = this._printFormList.Add(string.Concat((object) "T1KFS", t1kfsWindowFormCount));
+					int receiptStringCount2 = this._printFormList.Add(string.Concat("T1KFS", t1kfsWindowFormCount));
 					formCount++;
 					t1kfsWindowFormCount++;
 				}
