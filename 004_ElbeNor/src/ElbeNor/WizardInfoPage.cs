@@ -43,7 +43,7 @@ namespace ElbeNor
             // Parent window for the shared-number question. The other constructors leave it null.
             tpWindow = win;
         }
-        TaxEngineManager SH
+        TaxEngineManager EngineManager
         {
             get { return TaxApplication.CurrentEngineManager; }
         }
@@ -115,11 +115,11 @@ namespace ElbeNor
             if (EnableFinish != null)
                 EnableFinish(this, false);
 
-            this._firstName.StringValue = m_lastFirstName = SH.GetString(TaxForm.RECORD_T1, TaxForm.F1_cl_FirstName);
-            this._lastName.StringValue = m_lastLastName = SH.GetString(TaxForm.RECORD_T1, TaxForm.F1_cl_LastName);
-            this._initial.StringValue = SH.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_Initials); 
+            this._firstName.StringValue = m_lastFirstName = EngineManager.GetString(TaxForm.RECORD_T1, TaxForm.F1_cl_FirstName);
+            this._lastName.StringValue = m_lastLastName = EngineManager.GetString(TaxForm.RECORD_T1, TaxForm.F1_cl_LastName);
+            this._initial.StringValue = EngineManager.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_Initials); 
 
-            string title = SH.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_Title);
+            string title = EngineManager.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_Title);
 
             _radio1.State = _radio2.State = _radio3.State = MonoMac.AppKit.NSCellStateValue.Off;
 
@@ -132,7 +132,7 @@ namespace ElbeNor
             else if (title.Equals("Mr"))
                 _radio1.State = MonoMac.AppKit.NSCellStateValue.On;
 
-            title = SH.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_TitleOther);
+            title = EngineManager.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_TitleOther);
             if (!String.IsNullOrEmpty(title))
                 _titleList.SelectItem(title);
             else
@@ -140,8 +140,8 @@ namespace ElbeNor
 
 
 
-            m_lastSinFormModel = Convert.ToInt32( SH.GetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN) );
-            string curDate = SH.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_DateOfBirth);
+            m_lastSinFormModel = Convert.ToInt32( EngineManager.GetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN) );
+            string curDate = EngineManager.GetString(TaxForm.RECORD_T1, T1Constants.F1_cl_DateOfBirth);
 
             
             // These two stored values are shown as empty fields.
@@ -228,18 +228,18 @@ namespace ElbeNor
                 }
                 else
                 {
-                    int curSIN = Convert.ToInt32(SH.GetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN));
+                    int curSIN = Convert.ToInt32(EngineManager.GetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN));
                     // Look for a duplicate only when the number differs from the stored one, so
                     // the return's own number never counts as already used.
                     if (curSIN != num) {
-                        if (SH.SinExists(num))
+                        if (EngineManager.SinExists(num))
                         {
                             bool bErrorCase = true;
-                            int curSpouseR = Convert.ToInt32(SH.GetData(SH.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_SIN));
+                            int curSpouseR = Convert.ToInt32(EngineManager.GetData(EngineManager.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_SIN));
                             // A clash is allowed only when the number is the linked spouse's own.
                             // Answering Yes sets m_HANDLINGSPOUSEPARTS, which PageLeave reads to
                             // do the trade.
-                            if (curSpouseR == num && SH.IsLinkedReturns)
+                            if (curSpouseR == num && EngineManager.IsLinkedReturns)
                             {
                                 DialogResult rt = Utilities.ShowMessage(tpWindow, TaxEngineNLS.ErrorMessage(MSGID.SPOUSE_ABT_MSG), "SI " + TaxEngineManager.TAX_YEARST, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                                 m_HANDLINGSPOUSEPARTS = rt == DialogResult.Yes;
@@ -247,7 +247,7 @@ namespace ElbeNor
                             }
                             if (bErrorCase)
                             {
-                                SH.ReportError(TaxEngineSeverity.ERROR, MSGID.SIN_EXISTS);
+                                EngineManager.ReportError(TaxEngineSeverity.ERROR, MSGID.SIN_EXISTS);
                                 this._sin1.StringValue = this._sin2.StringValue = this._sin3.StringValue = String.Empty;
                                 if (this.EnableNext != null)
                                     this.EnableNext(this, false);
@@ -283,24 +283,24 @@ namespace ElbeNor
                         RequireRefresh(this);
 					int savedSin=m_lastSinFormModel;
 
-                    SH.SIN = num;
+                    EngineManager.SIN = num;
                     
-                    SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN, 0, num);
-					SH.SIN = num;
+                    EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN, 0, num);
+					EngineManager.SIN = num;
                     m_lastSinFormModel = num;
 
-                    if (SH.IsLinkedReturns)
+                    if (EngineManager.IsLinkedReturns)
                     {
-                        if (SH.SpouseReturnId != -1)
+                        if (EngineManager.SpouseReturnId != -1)
                         {
-                            TaxEngineManager spouseMgr = SH.SpouseEngineMgr;
+                            TaxEngineManager spouseMgr = EngineManager.SpouseEngineMgr;
                             // The spouse's return records this number as its spouse's number,
                             // whether or not a trade happens.
                             spouseMgr.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_SIN, 0, num);
 
 							if( m_HANDLINGSPOUSEPARTS )
 							{
-								SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_SIN, 0, savedSin );
+								EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_SIN, 0, savedSin );
 								spouseMgr.SIN = savedSin;
                                 spouseMgr.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_SIN, 0, savedSin);
 								spouseMgr.SIN = savedSin;
@@ -316,38 +316,38 @@ namespace ElbeNor
             // values read in PageEnter.
             if (!m_lastFirstName.Equals(_firstName.StringValue))
             {
-                SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_FirstName , 0, this._firstName.StringValue);
-                if (SH.IsLinkedReturns)
+                EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_FirstName , 0, this._firstName.StringValue);
+                if (EngineManager.IsLinkedReturns)
                 {
-                    if (SH.SpouseReturnId != -1)
-                        SH.SetData(SH.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_FirstName, 0, this._firstName.StringValue);
+                    if (EngineManager.SpouseReturnId != -1)
+                        EngineManager.SetData(EngineManager.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_FirstName, 0, this._firstName.StringValue);
                 }
             }
             if (!m_lastLastName.Equals(_lastName.StringValue))
             {
-                SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_LastName , 0, this._lastName.StringValue);
-                if (SH.IsLinkedReturns)
+                EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_LastName , 0, this._lastName.StringValue);
+                if (EngineManager.IsLinkedReturns)
                 {
-                    if (SH.SpouseReturnId != -1)
-                        SH.SetData(SH.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_LastName, 0, this._lastName.StringValue);
+                    if (EngineManager.SpouseReturnId != -1)
+                        EngineManager.SetData(EngineManager.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_LastName, 0, this._lastName.StringValue);
                 }
             }
-            SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Initials, 0, this._initial.StringValue);
+            EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Initials, 0, this._initial.StringValue);
 
 
             // Must match the radio-to-title mapping in PageEnter. With no radio selected, "Mr" is
             // saved.
             if (_radio2.State == MonoMac.AppKit.NSCellStateValue.On)
-                SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Title , 0, "Mrs");
+                EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Title , 0, "Mrs");
             else if (_radio3.State == MonoMac.AppKit.NSCellStateValue.On)
-                SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Title , 0, "Ms");
+                EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Title , 0, "Ms");
             else
-                SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Title , 0, "Mr");
+                EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_Title , 0, "Mr");
 
             // With no selection, any stored TitleOther value is left unchanged.
             if (_titleList.IndexOfSelectedItem != -1)
             {
-                SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_TitleOther , 0, _titleList.SelectedItem.Title);
+                EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_TitleOther , 0, _titleList.SelectedItem.Title);
             }
 
             if (this._dobYear.StringValue.Length == 4 && this._dobMonth.IndexOfSelectedItem != -1 && this._dobDay.IndexOfSelectedItem != -1)
@@ -360,19 +360,19 @@ namespace ElbeNor
                 String dobDay = _dobDay.IndexOfSelectedItem < 9 ? "0" : String.Empty;
                 dobDay += Convert.ToString(_dobDay.IndexOfSelectedItem + 1);
 
-                String curDate = SH.GetData(TaxForm.RECORD_T1, T1Constants.F1_cl_DateOfBirth).ToString();
+                String curDate = EngineManager.GetData(TaxForm.RECORD_T1, T1Constants.F1_cl_DateOfBirth).ToString();
                 String newDate = this._dobYear.StringValue + dobMonth + dobDay;
 
                 if (!newDate.Equals(curDate))
                 {
-                    SH.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_DateOfBirth, 0, newDate);
+                    EngineManager.SetData(TaxForm.RECORD_T1, T1Constants.F1_cl_DateOfBirth, 0, newDate);
                     if (RequireRefresh != null)
                         RequireRefresh(this);
 
-                    if (SH.IsLinkedReturns)
+                    if (EngineManager.IsLinkedReturns)
                     {
-                        if (SH.SpouseReturnId != -1)
-                            SH.SetData(SH.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_DateOfBirth, 0, newDate);
+                        if (EngineManager.SpouseReturnId != -1)
+                            EngineManager.SetData(EngineManager.SpouseReturnId, TaxForm.RECORD_T1, T1Constants.F1_cl_Spouse_DateOfBirth, 0, newDate);
                     }
                 }
             }
