@@ -51,7 +51,7 @@ namespace ElbeNor
 		public void ShowModal (NSWindow NewParent)
 		{
 			NSApplication.SharedApplication.BeginSheet(Window, NewParent);
-			int I = NSApplication.SharedApplication.RunModalForWindow(Window);
+			NSApplication.SharedApplication.RunModalForWindow(Window);
 		}
 		#endregion
 		
