@@ -3210,31 +3210,31 @@ namespace ElbeNor
 				// for Quebec, the spouse SIN is too. Otherwise the wizard opens with no
 				// confirmation.
 				if (isNotQuebec || spouseSin.Length > 4) {
-					string str1 = string.Empty;
-					string str2 = string.Empty;
+					string message = string.Empty;
+					string captionSuffix = string.Empty;
 					if (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) {
-						str2 = ZenleRex.Graphics.TaxFormMacAppStrings.MessageYourPerInfo;
+						captionSuffix = ZenleRex.Graphics.TaxFormMacAppStrings.MessageYourPerInfo;
 						if (isNotQuebec) {
-							str1 = str1 + ZenleRex.Graphics.TaxFormMacAppStrings.PreMiddleTwice
+							message = message + ZenleRex.Graphics.TaxFormMacAppStrings.PreMiddleTwice
 							+ postCode + ZenleRex.Graphics.TaxFormMacAppStrings.MiddleTwice + sin + ZenleRex.Graphics.TaxFormMacAppStrings.PostPlease;
 						} else {
-							str1 = str1 + ZenleRex.Graphics.TaxFormMacAppStrings.Pre
+							message = message + ZenleRex.Graphics.TaxFormMacAppStrings.Pre
 							+ postCode + ZenleRex.Graphics.TaxFormMacAppStrings.Mid1 + sin + ZenleRex.Graphics.TaxFormMacAppStrings.Mid2Middle + spousePostCode + ZenleRex.Graphics.TaxFormMacAppStrings.Mid3 + spouseSin + ZenleRex.Graphics.TaxFormMacAppStrings.PostPlease;
 						}
 					} else {
-						str2 = ZenleRex.Graphics.TaxFormMacAppStrings.MessageYourPerInfo;
+						captionSuffix = ZenleRex.Graphics.TaxFormMacAppStrings.MessageYourPerInfo;
 						if (isNotQuebec) {
-							str1 = str1 + ZenleRex.Graphics.TaxFormMacAppStrings.PreHelloDialogFootnote2
+							message = message + ZenleRex.Graphics.TaxFormMacAppStrings.PreHelloDialogFootnote2
 							+ postCode + ZenleRex.Graphics.TaxFormMacAppStrings.InsertPostalCodePrefix + sin;
 						} else {
-							str1 = str1 + ZenleRex.Graphics.TaxFormMacAppStrings.PreForFrenchPartFirst
+							message = message + ZenleRex.Graphics.TaxFormMacAppStrings.PreForFrenchPartFirst
 							+ postCode + ZenleRex.Graphics.TaxFormMacAppStrings.InsertPostalCodePrefix + sin + ZenleRex.Graphics.TaxFormMacAppStrings.MiddleHelloDialog + spousePostCode + ZenleRex.Graphics.TaxFormMacAppStrings.PostHelloDialog + spouseSin;
 						}
-						str1 += ZenleRex.Graphics.TaxFormMacAppStrings.DoYouWantReminder;
+						message += ZenleRex.Graphics.TaxFormMacAppStrings.DoYouWantReminder;
 					}
 					// Any answer but Yes cancels filing.
-					DialogResult res = Utilities.ShowMessage(CurrentWindow, str1, "ZenleRex " + TaxEngine.TaxEngineManager.TAX_YEARST 
-					                                         + str2, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+					DialogResult res = Utilities.ShowMessage(CurrentWindow, message, "ZenleRex " + TaxEngine.TaxEngineManager.TAX_YEARST 
+					                                         + captionSuffix, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 					if (res != DialogResult.Yes) {
 						return;
 					}
