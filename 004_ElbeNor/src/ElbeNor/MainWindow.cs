@@ -418,8 +418,7 @@ namespace ElbeNor
                 string bn = fName + lName + ".sti";
                 bn = bn.Replace(" ", "_");
                 bn = bn.Replace("--", "_");
-                string ret = bn;
-                return ret;
+                return bn;
             }
         }
 
