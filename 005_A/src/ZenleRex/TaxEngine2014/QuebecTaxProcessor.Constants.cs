@@ -4,7 +4,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// The names under which QuebecTaxProcessor.2-.16 read the rates, amounts, tables and state
+    /// The names under which the Quebec calculations read the rates, amounts, tables and state
     /// that QuebecTaxProcessor.cs declares under readable names (its statics amount01..., rate01...,
     /// the *DT tables, netfileData, stringList, childcareRateTable). Each name is matched to the
     /// declaration by the line of the form it feeds, e.g. KQ/BQ are the two bracket limits and

@@ -4,7 +4,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// The names under which QuebecTaxProcessor.2-.16 read the Quebec rows and tables that
+    /// The names under which the Quebec calculations read the Quebec rows and tables that
     /// QuebecTaxProcessor.cs declares as tp_*Row, indT, indTGI and the *DT tables.
     /// </summary>
     public partial class QuebecTaxProcessor

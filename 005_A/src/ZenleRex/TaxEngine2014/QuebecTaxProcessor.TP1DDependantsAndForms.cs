@@ -8,7 +8,7 @@ using ZenleRex.TaxEngine2014.MRQXML;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Members that QuebecTaxProcessor.2-.16 call and that no readable file declares, translated
+    /// Members that the Quebec calculations call and that no other readable file declares, translated
     /// from the obfuscated twin (A/ESB*.cs, JTY.cs) to the readable row and column names.
     /// </summary>
     public partial class QuebecTaxProcessor

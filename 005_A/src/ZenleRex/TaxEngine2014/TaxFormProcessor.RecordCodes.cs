@@ -2,7 +2,7 @@ namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
     /// Record prefixes, separators and table names the NETFILE/barcode writers of T5013ProcessorBase,
-    /// TaxFormT776Processor and TaxFormProcessor.3 use and no file declares. A numbered hidden string
+    /// TaxFormT776Processor and ValidateForNetfile use and no file declares. A numbered hidden string
     /// where the twin shows the number at the same place (FSB), else the value is the name.
     /// </summary>
     public abstract partial class TaxFormProcessor

@@ -4,7 +4,7 @@ namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
     /// State the twin DSB keeps in fields its decompiled copy never declares; names follow the
-    /// readable callers (TaxFormProcessor.2/.4, TaxFormProcessor_Supplementary).
+    /// readable callers (the T1135 records, GetNetfileWarnings, GenXMLNetFile).
     /// </summary>
     public abstract partial class TaxFormProcessor
     {

@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// State that TaxProcessor.2-.10 read and write: the cached proration inputs, the lazily built
+    /// State that the recalculation steps of TaxProcessor read and write: the cached proration inputs, the lazily built
     /// lookup sets and the batch flags of the change dispatcher.
     /// </summary>
     public abstract partial class TaxProcessor
@@ -40,7 +40,7 @@ namespace ZenleRex.TaxEngine2014
         private string ForeignTaxMessage = string.Empty;
 
         /// <summary>
-        /// Codes TaxProcessor.2 compares province and dependant fields with; numbered hidden strings
+        /// Codes the credit calculations compare province and dependant fields with; numbered hidden strings
         /// where the twin YSB shows the number, else the value is the name.
         /// </summary>
         protected static class FZ

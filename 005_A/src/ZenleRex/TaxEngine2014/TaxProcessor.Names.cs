@@ -1,7 +1,7 @@
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Table, column, form and message names TaxProcessor.2-.8 read from classes that neither copy
+    /// Table, column, form and message names the recalculation steps of TaxProcessor read from classes that neither copy
     /// declares. Each value is the numbered hidden string the twin YSB uses at the same place
     /// (token alignment of the paired methods); where the twin shows no number the value is the name.
     /// </summary>
