@@ -183,7 +183,7 @@ namespace Engine.Tests
                 mgr.SetData("T776P1", "from", 0, "20140101");
                 mgr.SetData("T776P1", "to", 0, "20141231");
                 mgr.RefreshReturn();
-                // The Quebec file asks for the statements under the twin's names (FI.M 40 and 20955):
+                // The Quebec file asks for the statements under the hidden names FI.M 40 and 20955:
                 // one TP-80 and one TP-128 block, and none for the 17 empty TP-80 slots.
                 NetfileEfileHandlerInterface handler = mgr.NetfileEfileHandler;
                 handler.ProcessNetfileOnlyLines();

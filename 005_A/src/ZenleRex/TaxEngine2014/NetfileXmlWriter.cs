@@ -3,7 +3,7 @@ namespace ZenleRex.TaxEngine2014
     /// <summary>
     /// Writes decimal and double values with exactly two decimals, so 12.5 becomes "12.50" and
     /// 3.456 becomes "3.46"; other types pass through unchanged. Used by the NETFILE XML
-    /// serializers (the twin's MMR, which GenericTaxForm.cs carries among obfuscated-copy classes).
+    /// serializers.
     /// </summary>
     public class NetfileXmlWriter : System.Xml.XmlTextWriter
     {

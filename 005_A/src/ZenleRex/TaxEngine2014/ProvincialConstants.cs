@@ -1,7 +1,7 @@
 namespace ZenleRex.TaxEngine2014
 {
-    // Table, column and option names the provincial processors read and write. A name with a
-    // number in the twins (A/HPC, LPC, APC ...) stands as the FI.M token of that number; the others
+    // Table, column and option names the provincial processors read and write. A name the engine
+    // reads as a numbered hidden string stands as the FI.M token of that number; the others
     // stand as their own name. They are const because the processors switch on them.
     public static class BCEfileProfile
     {

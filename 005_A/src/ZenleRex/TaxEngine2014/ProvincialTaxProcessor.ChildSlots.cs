@@ -7,7 +7,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Dependant slot helpers of the twin MSB that the moved provinces (PEI, Nova Scotia) call.
+    /// Dependant slot helpers that the PEI and Nova Scotia processors call.
     /// </summary>
     public abstract partial class ProvincialTaxProcessor
     {

@@ -36,7 +36,7 @@ namespace ZenleRex.TaxEngine2014
         protected static readonly string CheckedString = global::A.FI.M(3044);
         protected static readonly string NonString = global::A.FI.M(1213405);
 
-        /// <summary>BC's T1014-1 sections (twin APC).</summary>
+        /// <summary>BC's T1014-1 sections.</summary>
         protected const string sid1_up_96821 = "S26818";
         protected const string sid1_up_96840 = "S26837";
 

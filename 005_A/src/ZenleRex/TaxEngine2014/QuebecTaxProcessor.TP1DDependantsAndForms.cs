@@ -8,8 +8,7 @@ using ZenleRex.TaxEngine2014.MRQXML;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Members that the Quebec calculations call and that no other readable file declares, translated
-    /// from the obfuscated twin (A/ESB*.cs, JTY.cs) to the readable row and column names.
+    /// Members that the Quebec calculations call and that no other readable file declares.
     /// </summary>
     public partial class QuebecTaxProcessor
     {
@@ -1593,7 +1592,7 @@ namespace ZenleRex.TaxEngine2014
                     }
                 }
             }
-            // Slots 0 to 5 of the farm-income table (twin IMR) come next in the twin; the readable
+            // Slots 0 to 5 of the farm-income table would come next; the readable
             // engine has no farm-income processor and the manager builds none for that table, so
             // those slots add no block here.
             for (int slot = 0; slot < 18; slot++)

@@ -3,7 +3,7 @@ namespace ZenleRex.TaxEngine2014
     /// <summary>
     /// Hidden message strings of the TP-1029 dwelling checks (ValidateTP1029_LR), English (E...)
     /// and French (F...). Like the engine's other hidden strings they are read from the string
-    /// table through FI.M; the numbers are those the twin (A/ESB.cs) reads at the same places.
+    /// table through FI.M by number.
     /// </summary>
     internal static class Str
     {

@@ -184,21 +184,21 @@ namespace ZenleRex.TaxEngine2014
             bool quebec = mgr.VM != null;
             bool tp128 = form.StartsWith("TP128", StringComparison.Ordinal), tp80 = form.StartsWith("TP80", StringComparison.Ordinal);
             if ((tp128 || tp80) && !quebec) return null;
-            // Forms the code also asks for by other names: the twin's keys (RMR.HR: FI.M 70 and 20955 the T776/TP-128,
+            // Forms the code also asks for by other names: the keys (FI.M 70 and 20955 the T776/TP-128,
             // 40 the T2124/TP-80, 83 the T777, 14 the T1163), "exp0" (the T2124 by slot), the NETFILE error check's names
-            // (T4Data, T4PS, T5Data: the T2124, T1163 and T777, twin DSB.3), the barcode record count's hidden names (the 24-slot,
-            // T776COUNT-slot and 3-slot forms, twin DSB.10: T2124, T776, T777) and 002's keys (Q.M 49245, 4042).
+            // (T4Data, T4PS, T5Data: the T2124, T1163 and T777), the barcode record count's hidden names (the 24-slot,
+            // T776COUNT-slot and 3-slot forms: T2124, T776, T777) and 002's keys (Q.M 49245, 4042).
             string key = "|" + tableName + "|";
             if (tp128 || form.StartsWith("T776", StringComparison.Ordinal) || "|S70|S20955|S49245|VDc3Ng==|".Contains(key))
             {
-                // Each instance gets its rows before it is built, as the twin (RMR.HR) pads them for instances 1 to 11.
+                // Each instance gets its rows before it is built, padded for instances 1 to 11.
                 Pad(mgr, row, "T776P1", "T776P2", DbConstant.T776P3);
                 if (quebec) Pad(mgr, row, "TP128", "TP1086_23_12", "TP1086_23_12A", "TPT4007CALC");
                 return quebec ? new TP128Processor(mgr, row) : new TaxFormT776Processor(mgr, row);
             }
             if (tp80 || form.StartsWith("T2124", StringComparison.Ordinal) || "|exp0|T4Data|S40|S4042|UzU0MQ==|".Contains(key))
             {
-                // Each slot's rows carry its index in B, which the processor matches them by (twin RMR.HR stamps slots 1 to 23).
+                // Each slot's rows carry its index in B, which the processor matches them by.
                 foreach (string table in new string[] { "T2124P1", "T2124P2", "T2124P3", "T2124P4", "FCCA1972" })
                     for (int slot = 0; slot <= row; slot++) mgr.SetData(table, "B", slot, (double)slot);
                 if (quebec) Pad(mgr, row, "TP80P1", "TP80P2", "TP80P3", "TP80P4", "TP1086_23_12_p", "TP1086_23_12A_p");
@@ -210,10 +210,10 @@ namespace ZenleRex.TaxEngine2014
                 return new TaxFormT777Processor(mgr, row);
             }
             if (form.StartsWith("T1163", StringComparison.Ordinal) || "|T4PS|S14|".Contains(key)) return new TaxFormT1163Processor(mgr);
-            // T1252F: Schedule 3 under the name the twin registers its processor by (RMR.HR: 1252, EMR). A change in its
+            // Schedule 3 is also asked for as T1252F. A change in its
             // shares lines (UserCapitalGain) or T5008 slips runs it in full, as a change in UserSchedule3 does.
             if (form.Equals("S3") || form.Equals("USERSCHEDULE3") || form.Equals("T1252F") || form.Equals("USERCAPITALGAIN") || form.Equals("T5008DATA")) return new TaxFormS3Processor(mgr);
-            // The T691 form is named by its hidden string (TaxFormKey.FORMT691; twin RMR.HR: NMR).
+            // The T691 form is named by its hidden string (TaxFormKey.FORMT691).
             if (tableName.Equals(global::A.FI.M(4630)) || form.Equals("T691")) return new TaxFormT691Processor(mgr);
             return null;
         }

@@ -965,7 +965,7 @@ namespace ZenleRex.TaxEngine2014
             string key = tableName.ToUpperInvariant() + "#" + row.ToString(CultureInfo.InvariantCulture);
             TaxFormProcessor processor;
             if (processors.TryGetValue(key, out processor)) return processor;
-            // Events are off while a processor is built (twin RMR.HR), so its constructor's writes (its rows, their
+            // Events are off while a processor is built, so its constructor's writes (its rows, their
             // index) start no recalculation and leave the return's saved state as it was.
             bool suspended = disableNotification, saved = dataSaved;
             disableNotification = true;

@@ -4,9 +4,9 @@ namespace ZenleRex.TaxEngine2014
     {
         /// <summary>
         /// Table, column and option names the netfile warnings read. They are hidden strings of the
-        /// engine (twin: the DER.Z numbers of DSB.5), so each stands as the stable token FI.M gives for
+        /// engine, so each stands as the stable token FI.M gives for
         /// its number; they are const because GetNetfileWarnings switches on them. OPT_DEP_GC_18 has
-        /// no number in the twin and stands as its own name.
+        /// no number and stands as its own name.
         /// </summary>
         protected static class US
         {
@@ -179,9 +179,8 @@ namespace ZenleRex.TaxEngine2014
         }
 
         /// <summary>
-        /// Province codes and slip column names the netfile validation reads (twin: the DER.Z
-        /// numbers of DSB.3, which the names here do not always match; the values follow the
-        /// twin). Hidden strings, each standing as the FI.M token of its number.
+        /// Province codes and slip column names the netfile validation reads (the
+        /// names here do not always match the values). Hidden strings, each standing as the FI.M token of its number.
         /// </summary>
         protected static class M
         {
@@ -217,11 +216,11 @@ namespace ZenleRex.TaxEngine2014
         }
 
         /// <summary>
-        /// Form, table and line names of the T5013/T776 family (twin: the DER.Z numbers of FSB; each
-        /// stands as the FI.M token of its number). The T776 and T1163 names are the table and
+        /// Form, table and line names of the T5013/T776 family (each numbered
+        /// one stands as the FI.M token of its number). The T776 and T1163 names are the table and
         /// columns their readable processors write (T776P1 net L9946 and gross L8299; T1163P1 net
         /// after the farm-loss limit L9946_1 and gross L9959). The names below the numbered ones
-        /// have no twin (TaxFormT776Processor's twin is not in the source) and stand as their own names.
+        /// have no number and stand as their own names.
         /// </summary>
         public const string T1ROOT = "T1163P1";
         public const string T1546SFORM = "T776P1";

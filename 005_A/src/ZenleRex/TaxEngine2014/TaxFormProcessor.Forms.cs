@@ -34,7 +34,7 @@ namespace ZenleRex.TaxEngine2014
         }
 
         /// <summary>
-        /// The T1 bar code (the twin has no override of its own): the SIN, then each line of the
+        /// The T1 bar code: the SIN, then each line of the
         /// federal NETFILE map whose amount rounds to a whole non-zero value, as line code and amount
         /// in the blocks of the form processors' bar codes (TaxFormT777Processor.GetBarCode).
         /// </summary>

@@ -15,7 +15,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// NETFILE members of the twin DSB that the readable processors call: return lines, support-field sets, province codes, T1135 XML.
+    /// NETFILE members that the processors call: return lines, support-field sets, province codes, T1135 XML.
     /// </summary>
     public abstract partial class TaxFormProcessor
     {
@@ -1105,7 +1105,7 @@ namespace ZenleRex.TaxEngine2014
 
         protected static AddressProvinceCode XmlProvCode(string province)
         {
-            // The return holds the plain province code (ProvTerr "ON"), which is the enum member's name; the twin's
+            // The return holds the plain province code (ProvTerr "ON"), which is the enum member's name; the
             // hidden-string codes never equal it.
             if (Enum.IsDefined(typeof(AddressProvinceCode), province))
                 return (AddressProvinceCode) Enum.Parse(typeof(AddressProvinceCode), province);

@@ -3,7 +3,7 @@ namespace ZenleRex.TaxEngine2014
     /// <summary>
     /// Record prefixes, separators and table names the NETFILE/barcode writers of T5013ProcessorBase,
     /// TaxFormT776Processor and ValidateForNetfile use and no file declares. A numbered hidden string
-    /// where the twin shows the number at the same place (FSB), else the value is the name.
+    /// where the engine reads one at that place, else the value is the name.
     /// </summary>
     public abstract partial class TaxFormProcessor
     {
@@ -11,7 +11,7 @@ namespace ZenleRex.TaxEngine2014
         protected static readonly string NetFileNL = global::A.FI.M(1293230);
         protected static readonly string NG = global::A.FI.M(11996);
 
-        // Table and column names GenXMLNetFile reads; the twin DSB.TL writes the same names in plain text.
+        // Table and column names GenXMLNetFile reads, in plain text.
         protected const string TAG_MED19V = "ReturnPreparerSection";
         protected const string MPT = "L69";
         protected const string TAG_MED19_PPso = "L66";
@@ -27,8 +27,8 @@ namespace ZenleRex.TaxEngine2014
         protected const string TAG_BD16 = "TAG_BD16";
         protected const string TAG_BD16_S_BD18 = "TAG_BD16_S_BD18";
         /// <summary>
-        /// Software revision date of the CRA file, yyyymmdd as ToXmlDate takes it. Its value is in neither copy
-        /// (twin DSB.R is missing), so it is a fixed date of the engine's tax year.
+        /// Software revision date of the CRA file, yyyymmdd as ToXmlDate takes it. Its value is not in the
+        /// source, so it is a fixed date of the engine's tax year.
         /// </summary>
         protected static readonly string MSR = TaxEngineManager.TAX_YEARST + "1231";
 

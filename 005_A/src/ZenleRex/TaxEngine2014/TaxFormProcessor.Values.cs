@@ -3,18 +3,18 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Value helpers of the twin DSB that the translated recalculation steps use.
+    /// Value helpers that the recalculation steps use.
     /// </summary>
     public abstract partial class TaxFormProcessor
     {
-        /// <summary>Equal within 0.00001. Used to treat a zero share as "not given" (twin XU).</summary>
+        /// <summary>Equal within 0.00001. Used to treat a zero share as "not given".</summary>
         protected bool DblPercEqual(double value, double target)
         {
             return (value > (target - 1E-05)) && (value < (target + 1E-05));
         }
 
         /// <summary>
-        /// Sums the amount column of every row of a detail table (twin RMR.TC); a table that does
+        /// Sums the amount column of every row of a detail table; a table that does
         /// not exist gives 0.
         /// </summary>
         protected double SumDetailColumn(string tableName)

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Setting single elements of the NETFILE XML objects (twin DSB.11 OXK/WXK).
+    /// Setting single elements of the NETFILE XML objects.
     /// </summary>
     public abstract partial class TaxFormProcessor
     {

@@ -1,4 +1,4 @@
-// The T691 (minimum tax) form processor, translated from the obfuscated twin (A/NMR.cs); columns with no readable name keep the twin ordinals.
+// The T691 (minimum tax) form processor; columns with no readable name are read by ordinal.
 
 using System;
 

@@ -7,7 +7,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// The recalculation steps the change dispatcher (process) calls, with their helpers (twin YSB).
+    /// The recalculation steps the change dispatcher (process) calls, with their helpers.
     /// </summary>
     public abstract partial class TaxProcessor
     {

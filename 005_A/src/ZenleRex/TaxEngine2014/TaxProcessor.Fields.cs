@@ -36,12 +36,12 @@ namespace ZenleRex.TaxEngine2014
         /// <summary>True only during the ProcessQC1029With3BMain call of a change.</summary>
         private bool MR;
 
-        /// <summary>Names the last slip row that has foreign tax paid but no income (twin YSB.VK).</summary>
+        /// <summary>Names the last slip row that has foreign tax paid but no income.</summary>
         private string ForeignTaxMessage = string.Empty;
 
         /// <summary>
         /// Codes the credit calculations compare province and dependant fields with; numbered hidden strings
-        /// where the twin YSB shows the number, else the value is the name.
+        /// where the engine reads one, else the value is the name.
         /// </summary>
         protected static class FZ
         {

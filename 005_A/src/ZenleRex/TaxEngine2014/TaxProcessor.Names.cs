@@ -2,8 +2,8 @@ namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
     /// Table, column, form and message names the recalculation steps of TaxProcessor read from classes that neither copy
-    /// declares. Each value is the numbered hidden string the twin YSB uses at the same place
-    /// (token alignment of the paired methods); where the twin shows no number the value is the name.
+    /// declares. Each value is the numbered hidden string the engine reads at that place; where there is no
+    /// number the value is the name.
     /// </summary>
     public abstract partial class TaxProcessor
     {
@@ -104,7 +104,7 @@ namespace ZenleRex.TaxEngine2014
             Primary = 5
         }
 
-        /// <summary>Numbered hidden strings read by number (twin: DER.Z at the same place).</summary>
+        /// <summary>Numbered hidden strings read by number.</summary>
         private sealed class HiddenStrings
         {
             public string GetString(int n)

@@ -4,8 +4,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// Members of the federal processor that the provincial processors override or read (twin:
-    /// YSB).
+    /// Members of the federal processor that the provincial processors override or read.
     /// </summary>
     public abstract partial class TaxProcessor
     {
