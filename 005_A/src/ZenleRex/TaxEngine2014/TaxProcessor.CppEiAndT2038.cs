@@ -7,7 +7,7 @@ namespace ZenleRex.TaxEngine2014
     {
         #region "Tax calcualtion"
 
-        private void OB(bool isQuebec)
+        private void ProcessT2204(bool isQuebec)
         {
             TaxDataRep.UserT2204Row t2204 = engMgr.DataCache.UserT2204.Rows[rowId] as TaxDataRep.UserT2204Row;
             if (t2204 is null)
@@ -227,7 +227,7 @@ namespace ZenleRex.TaxEngine2014
             }
         }
 
-        private void YB(int age, int cppMonths, int qppMonths, out double cppAmount, out double qppAmount)
+        private void ComputeCppQppEarnings(int age, int cppMonths, int qppMonths, out double cppAmount, out double qppAmount)
         {
             double earnings = 0.0;
             double totalEarnings = 0.0;
@@ -433,7 +433,7 @@ namespace ZenleRex.TaxEngine2014
             return s / M;
         }
 
-        private void FB(bool isQuebec)
+        private void ProcessCppContributions(bool isQuebec)
         {
             TaxDataRep.RC381Row rc381 = engMgr.DataCache.RC381.Rows[rowId] as TaxDataRep.RC381Row;
             TaxDataRep.FS8Row fs8 = engMgr.DataCache.FS8.Rows[rowId] as TaxDataRep.FS8Row;
@@ -516,7 +516,7 @@ namespace ZenleRex.TaxEngine2014
             }
             double cppAmount = 0.0;
             double qppAmount = 0.0;
-            YB(age, rc381.LineA, rc381.LineB, out cppAmount, out qppAmount);
+            ComputeCppQppEarnings(age, rc381.LineA, rc381.LineB, out cppAmount, out qppAmount);
             rc381.Line1_3 = cppAmount;
             rc381.Line1_4 = qppAmount;
             if (qppEarnings > GST_BC_ONE_HIN_SHAREAMT)
@@ -772,7 +772,7 @@ namespace ZenleRex.TaxEngine2014
             }
         }
 
-        private void XB()
+        private void ProcessT2038()
         {
             double limit;
             TaxDataRep.T2038Row t2038 = engMgr.DataCache.T2038.Rows[rowId] as TaxDataRep.T2038Row;

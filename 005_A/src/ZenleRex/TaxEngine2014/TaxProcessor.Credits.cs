@@ -157,7 +157,7 @@ namespace ZenleRex.TaxEngine2014
                 CalculateLine410Worksheet();
 
             // Process Line 6415
-            XB();
+            ProcessT2038();
 
             // Line 416
             curRow.Line416 = curRow.Line410 + curRow.Line412 + curRow.Line414;

@@ -2015,7 +2015,7 @@ namespace ZenleRex.TaxEngine2014
             if (HasOntarioRifIncome)
             {
                 workFlag5 = true;
-                FB(provinceFlag);
+                ProcessCppContributions(provinceFlag);
 
                 ResetFS8();
                 return;
@@ -2132,7 +2132,7 @@ namespace ZenleRex.TaxEngine2014
 
             double vDisCons, vNonDisCons;
 
-            YB(vAge, colRow.QK, colRowQ.B, out vDisCons, out vNonDisCons);
+            ComputeCppQppEarnings(vAge, colRow.QK, colRowQ.B, out vDisCons, out vNonDisCons);
 
             colRow.RK = vDisCons;
             colRowQ.D = vNonDisCons;
@@ -5773,7 +5773,7 @@ namespace ZenleRex.TaxEngine2014
                 userTaxResult.D = 0;
 
                 colRow.D = colRow.O = Netfile.IZ = 0;
-                OB(vFWI);
+                ProcessT2204(vFWI);
 
                 return;
             }
@@ -5811,7 +5811,7 @@ namespace ZenleRex.TaxEngine2014
                 userFederalTax.Line317 = 0;
                 userTaxResult.D = 0;
 
-                OB(vFWI);
+                ProcessT2204(vFWI);
 
                 return;
             }
@@ -5842,7 +5842,7 @@ namespace ZenleRex.TaxEngine2014
 
             userTaxResult.D = colRow.U;
 
-            OB(vFWI);
+            ProcessT2204(vFWI);
         }
 
         private double WT()

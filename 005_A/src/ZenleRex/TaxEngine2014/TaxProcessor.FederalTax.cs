@@ -76,12 +76,12 @@ namespace ZenleRex.TaxEngine2014 {
             if (provinceFlag)
             {
                 this.ProcessSchedule10();
-                this.OB(true);
+                this.ProcessT2204(true);
             }
             else
             {
                 this.GK();
-                this.OB(false);
+                this.ProcessT2204(false);
             }
             
             // The amount is recalculated when the option box is unchecked or the return is not
