@@ -186,7 +186,7 @@ namespace A {
             // Any DPI other than 96 only produces a notification; layout still proceeds.
             if (96 != (int) graphics.DpiX) {
                JM(this, DO.M(40800), DO.M(41202), 
-                  (RBY) RBY.Notify
+                  RBY.Notify
                );
             }
          }
@@ -525,7 +525,7 @@ namespace A {
             // FM switches the active year; every GA read below refers to the new return.
             int currentYear = GA.FM(fileYear);
             if (GA.TY) {
-               GA.HP(DO.M(26), DO.M(19196), (object) jobTime);
+               GA.HP(DO.M(26), DO.M(19196), jobTime);
             }
             QX(true, false);
             String returnName = 
@@ -559,7 +559,7 @@ namespace A {
                double currentJobTime = GA.WA(DO.M(19154), 
                   DO.M(19181));
                GA.HP(GA.BY, DO.M(26), DO.M(19196), 
-                  (object) jobTime);
+                  jobTime);
                if (currentJobTime > jobTime) {
                   L.NG(true);
                }
@@ -620,7 +620,7 @@ namespace A {
                   record.UM(linkedRecord.GE); 
                } else { 
                   record.TY = false; 
-                  record.HP(DO.M(26), DO.M(19303), (object) DO.M(19347)); 
+                  record.HP(DO.M(26), DO.M(19303), DO.M(19347)); 
                } 
             } 
             int entryIndex = JRM.OY(entry.C);
@@ -644,7 +644,7 @@ namespace A {
                    // The stored link year is corrected to the current file year when they differ.
                    if (linkedYear != fileYear) {
                       GA.HP(DO.M(26), DO.M(19328),
-                         (object) fileYear);
+                         fileYear);
                    }
                    QX(false, false);
                    NE.AddVerfiedForm(previousName, previousFileYear, L);

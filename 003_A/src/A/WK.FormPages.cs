@@ -125,7 +125,7 @@ namespace A
 				return;
 			}
 			YR = true;
-			ND nD = ((Control)JM).Controls[0] as ND;
+			ND nD = JM.Controls[0] as ND;
 			if (nD != null)
 			{
 				nD.XY();
@@ -144,7 +144,7 @@ namespace A
 				return;
 			}
 			Cursor = Cursors.WaitCursor;
-			ND nD = ((Control)JM).Controls[0] as ND;
+			ND nD = JM.Controls[0] as ND;
 			if (nD != null)
 			{
 				nD.SY();
@@ -162,7 +162,7 @@ namespace A
 				return;
 			}
 			MR = true;
-			PK pK = ((Control)CM).Controls[0] as PK;
+			PK pK = CM.Controls[0] as PK;
 			if (pK != null)
 			{
 				pK.DM();
@@ -180,7 +180,7 @@ namespace A
 				return;
 			}
 			Cursor = Cursors.WaitCursor;
-			PK pK = ((Control)CM).Controls[0] as PK;
+			PK pK = CM.Controls[0] as PK;
 			if (pK != null)
 			{
 				pK.LM();

@@ -94,30 +94,30 @@ namespace A {
         // therefore stored as 0.
         if (LW.Text.Length != 0)
           double.TryParse(LW.Text, out amount);
-        UD.HP(global::A.DO.M(26274), global::A.DO.M(375017), 0, (object)amount);
+        UD.HP(global::A.DO.M(26274), global::A.DO.M(375017), 0, amount);
         UD.HP(global::A.DO.M(26274), global::A.DO.M(375028), 0, HQ.Checked ? global::A.DO.M(6381) : global::A.DO.M(19347));
 
         amount = 0;
         if (RW.Text.Length != 0)
           double.TryParse(RW.Text, out amount);
-        UD.HP(global::A.DO.M(26274), global::A.DO.M(375006), 0, (object)amount);
+        UD.HP(global::A.DO.M(26274), global::A.DO.M(375006), 0, amount);
         UD.HP(global::A.DO.M(26274), global::A.DO.M(375045), 0, TQ.Checked ? global::A.DO.M(6381) : global::A.DO.M(19347));
         if (FT) {
           amount = 0;
           if (SQ.Text.Length != 0)
             double.TryParse(SQ.Text, out amount);
           UD.HP(global::A.DO.M(26274), global::A.DO.M(375062), 0, EQ.Checked ? global::A.DO.M(6381) : global::A.DO.M(19347));
-          UD.HP(global::A.DO.M(26274), global::A.DO.M(369341), 0, (object)amount);
+          UD.HP(global::A.DO.M(26274), global::A.DO.M(369341), 0, amount);
 
           amount = 0;
           if (AQ.Text.Length != 0)
             double.TryParse(AQ.Text, out amount);
-          UD.HP(global::A.DO.M(26274), global::A.DO.M(369352), 0, (object)amount);
+          UD.HP(global::A.DO.M(26274), global::A.DO.M(369352), 0, amount);
 
           UD.HP(global::A.DO.M(26274), global::A.DO.M(375079), 0, BW.Checked ? global::A.DO.M(6381) : global::A.DO.M(19347));
         } else {
-          UD.HP(global::A.DO.M(26274), global::A.DO.M(369341), 0, (object)0d);
-          UD.HP(global::A.DO.M(26274), global::A.DO.M(369352), 0, (object)0d);
+          UD.HP(global::A.DO.M(26274), global::A.DO.M(369341), 0, 0d);
+          UD.HP(global::A.DO.M(26274), global::A.DO.M(369352), 0, 0d);
           UD.HP(global::A.DO.M(26274), global::A.DO.M(375062), 0, global::A.DO.M(19347));
           UD.HP(global::A.DO.M(26274), global::A.DO.M(375079), 0, global::A.DO.M(19347));
         }
@@ -125,10 +125,10 @@ namespace A {
         // With IJ unchecked, every key written in the checked branch is reset, and the last
         // working day becomes empty.
         UD.HP(global::A.DO.M(26), global::A.DO.M(374987), 0, "");
-        UD.HP(global::A.DO.M(26274), global::A.DO.M(375017), 0, (object)0d);
-        UD.HP(global::A.DO.M(26274), global::A.DO.M(375006), 0, (object)0d);
-        UD.HP(global::A.DO.M(26274), global::A.DO.M(369341), 0, (object)0d);
-        UD.HP(global::A.DO.M(26274), global::A.DO.M(369352), 0, (object)0d);
+        UD.HP(global::A.DO.M(26274), global::A.DO.M(375017), 0, 0d);
+        UD.HP(global::A.DO.M(26274), global::A.DO.M(375006), 0, 0d);
+        UD.HP(global::A.DO.M(26274), global::A.DO.M(369341), 0, 0d);
+        UD.HP(global::A.DO.M(26274), global::A.DO.M(369352), 0, 0d);
         UD.HP(global::A.DO.M(26274), global::A.DO.M(375028), 0, global::A.DO.M(19347));
         UD.HP(global::A.DO.M(26274), global::A.DO.M(375045), 0, global::A.DO.M(19347));
         UD.HP(global::A.DO.M(26274), global::A.DO.M(375062), 0, global::A.DO.M(19347));
@@ -329,14 +329,14 @@ namespace A {
         if (day.Length == 1)
           day = global::A.DO.M(2461) + day;
         UD.HP(global::A.DO.M(39298), global::A.DO.M(375172), year + month + day);
-        UD.HP(global::A.DO.M(39298), global::A.DO.M(375159), (object)1);
+        UD.HP(global::A.DO.M(39298), global::A.DO.M(375159), 1);
         UD.HP(global::A.DO.M(39298), global::A.DO.M(375215), global::A.DO.M(6381));
       } else if (FN.Checked) {
-        UD.HP(global::A.DO.M(39298), global::A.DO.M(375159), (object)2);
+        UD.HP(global::A.DO.M(39298), global::A.DO.M(375159), 2);
         UD.HP(global::A.DO.M(39298), global::A.DO.M(375215), global::A.DO.M(6381));
         UD.HP(global::A.DO.M(39298), global::A.DO.M(375172), Convert.ToString(System.DateTime.Now.Year) + global::A.DO.M(375226));
       } else {
-        UD.HP(global::A.DO.M(39298), global::A.DO.M(375159), (object)0);
+        UD.HP(global::A.DO.M(39298), global::A.DO.M(375159), 0);
         UD.HP(global::A.DO.M(39298), global::A.DO.M(375215), global::A.DO.M(19347));
         UD.HP(global::A.DO.M(39298), global::A.DO.M(375172), "");
       }
@@ -403,7 +403,7 @@ namespace A {
       if (dialog.ShowDialog(this) == System.Windows.Forms.DialogResult.OK) {
         QI.BackColor = dialog.Color;
         Crownwood.Magic.Controls.TabControl.ThemeColor = dialog.Color;
-        UD.HP(global::A.DO.M(26), global::A.DO.M(39266), 0, (object)dialog.Color.ToArgb());
+        UD.HP(global::A.DO.M(26), global::A.DO.M(39266), 0, dialog.Color.ToArgb());
         Refresh();
       }
       dialog.Dispose();
@@ -415,7 +415,7 @@ namespace A {
         int index = UD.BY;
         // The colour is stored only when UD.BY is not -1. WI changes colour regardless.
         if (index != -1)
-          UD.HP(index, global::A.DO.M(26), global::A.DO.M(39266), 0, (object)dialog.Color.ToArgb());
+          UD.HP(index, global::A.DO.M(26), global::A.DO.M(39266), 0, dialog.Color.ToArgb());
       }
       dialog.Dispose();
     }

@@ -570,36 +570,36 @@ namespace A
 			// This page's bits are cleared first and then set from the ticked items, so unticking
 			// an item clears its saved bit. The set is kept as a double; every uint value converts to
 			// a double exactly.
-			flags &= ~(uint)(WK.CK.U | WK.CK.M | WK.CK.A | WK.CK.S | WK.CK.K | WK.CK.V | WK.CK.C | WK.CK.N |
+			flags &= ~(WK.CK.U | WK.CK.M | WK.CK.A | WK.CK.S | WK.CK.K | WK.CK.V | WK.CK.C | WK.CK.N |
 				WK.CK.W | WK.CK.Q | WK.CK.L | WK.CK.R | WK.CK.D | WK.CK.O | WK.CK.Z | WK.CK.RE |
 				WK.CK.SE | WK.CK.XE | WK.CK.KE | WK.CK.VE | WK.CK.JE | WK.CK.CE | WK.CK.IE | WK.CK.NE |
 				WK.CK.WE | WK.CK.QE);
-			flags |= (uint)(this.NV.GetItemChecked(0) ? WK.CK.U : 0);
-			flags |= (uint)(this.NV.GetItemChecked(1) ? WK.CK.M : 0);
-			flags |= (uint)(this.NV.GetItemChecked(2) ? WK.CK.A : 0);
-			flags |= (uint)(this.NV.GetItemChecked(3) ? WK.CK.S : 0);
-			flags |= (uint)(this.NV.GetItemChecked(4) ? WK.CK.K : 0);
-			flags |= (uint)(this.NV.GetItemChecked(5) ? WK.CK.V : 0);
-			flags |= (uint)(this.NV.GetItemChecked(6) ? WK.CK.C : 0);
-			flags |= (uint)(this.NV.GetItemChecked(7) ? WK.CK.N : 0);
-			flags |= (uint)(this.NV.GetItemChecked(8) ? WK.CK.W : 0);
-			flags |= (uint)(this.NV.GetItemChecked(9) ? WK.CK.Q : 0);
-			flags |= (uint)(this.NV.GetItemChecked(10) ? WK.CK.L : 0);
-			flags |= (uint)(this.NV.GetItemChecked(11) ? WK.CK.R : 0);
-			flags |= (uint)(this.NV.GetItemChecked(12) ? WK.CK.D : 0);
-			flags |= (uint)(this.NV.GetItemChecked(13) ? WK.CK.O : 0);
-			flags |= (uint)(this.NV.GetItemChecked(15) ? WK.CK.Z : 0);
-			flags |= (uint)(this.NV.GetItemChecked(14) ? WK.CK.RE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(0) ? WK.CK.SE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(1) ? WK.CK.XE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(2) ? WK.CK.KE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(3) ? WK.CK.VE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(4) ? WK.CK.JE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(5) ? WK.CK.CE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(6) ? WK.CK.IE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(7) ? WK.CK.NE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(8) ? WK.CK.WE : 0);
-			flags |= (uint)(this.DV.GetItemChecked(9) ? WK.CK.QE : 0);
+			flags |= this.NV.GetItemChecked(0) ? WK.CK.U : 0;
+			flags |= this.NV.GetItemChecked(1) ? WK.CK.M : 0;
+			flags |= this.NV.GetItemChecked(2) ? WK.CK.A : 0;
+			flags |= this.NV.GetItemChecked(3) ? WK.CK.S : 0;
+			flags |= this.NV.GetItemChecked(4) ? WK.CK.K : 0;
+			flags |= this.NV.GetItemChecked(5) ? WK.CK.V : 0;
+			flags |= this.NV.GetItemChecked(6) ? WK.CK.C : 0;
+			flags |= this.NV.GetItemChecked(7) ? WK.CK.N : 0;
+			flags |= this.NV.GetItemChecked(8) ? WK.CK.W : 0;
+			flags |= this.NV.GetItemChecked(9) ? WK.CK.Q : 0;
+			flags |= this.NV.GetItemChecked(10) ? WK.CK.L : 0;
+			flags |= this.NV.GetItemChecked(11) ? WK.CK.R : 0;
+			flags |= this.NV.GetItemChecked(12) ? WK.CK.D : 0;
+			flags |= this.NV.GetItemChecked(13) ? WK.CK.O : 0;
+			flags |= this.NV.GetItemChecked(15) ? WK.CK.Z : 0;
+			flags |= this.NV.GetItemChecked(14) ? WK.CK.RE : 0;
+			flags |= this.DV.GetItemChecked(0) ? WK.CK.SE : 0;
+			flags |= this.DV.GetItemChecked(1) ? WK.CK.XE : 0;
+			flags |= this.DV.GetItemChecked(2) ? WK.CK.KE : 0;
+			flags |= this.DV.GetItemChecked(3) ? WK.CK.VE : 0;
+			flags |= this.DV.GetItemChecked(4) ? WK.CK.JE : 0;
+			flags |= this.DV.GetItemChecked(5) ? WK.CK.CE : 0;
+			flags |= this.DV.GetItemChecked(6) ? WK.CK.IE : 0;
+			flags |= this.DV.GetItemChecked(7) ? WK.CK.NE : 0;
+			flags |= this.DV.GetItemChecked(8) ? WK.CK.WE : 0;
+			flags |= this.DV.GetItemChecked(9) ? WK.CK.QE : 0;
 			this.UD.HP(global::A.DO.M(26), global::A.DO.M(369547), 0, (double)flags);
 			// Each page's Tag follows one bit of the saved set, written after the set is stored.
 			this.UE.Tag = (flags & WK.CK.A) != 0 ? global::A.DO.M(297) : global::A.DO.M(16794);
@@ -640,13 +640,13 @@ namespace A
 
 			// As in GG, this page's bits are cleared first and then set from the ticked boxes.
 			uint flags = (uint)this.UD.WA(global::A.DO.M(26), global::A.DO.M(369547));
-			flags &= ~(uint)(WK.CK.B | WK.CK.EE | WK.CK.UE | WK.CK.YE | WK.CK.ME | WK.CK.AE);
-			flags |= (uint)(this.PI.Checked ? WK.CK.B : 0);
-			flags |= (uint)(this.EI.Checked ? WK.CK.EE : 0);
-			flags |= (uint)(this.MI.Checked ? WK.CK.UE : 0);
-			flags |= (uint)(this.UI.Checked ? WK.CK.YE : 0);
-			flags |= (uint)(this.YI.Checked ? WK.CK.ME : 0);
-			flags |= (uint)(this.FC.Checked ? WK.CK.AE : 0);
+			flags &= ~(WK.CK.B | WK.CK.EE | WK.CK.UE | WK.CK.YE | WK.CK.ME | WK.CK.AE);
+			flags |= this.PI.Checked ? WK.CK.B : 0;
+			flags |= this.EI.Checked ? WK.CK.EE : 0;
+			flags |= this.MI.Checked ? WK.CK.UE : 0;
+			flags |= this.UI.Checked ? WK.CK.YE : 0;
+			flags |= this.YI.Checked ? WK.CK.ME : 0;
+			flags |= this.FC.Checked ? WK.CK.AE : 0;
 			this.UD.HP(global::A.DO.M(26), global::A.DO.M(369547), 0, (double)flags);
 			// CM follows EI and PA follows MI, matching the EE and UE bits above.
 			this.JM.Tag = this.PI.Checked ? global::A.DO.M(297) : global::A.DO.M(16794);

@@ -84,11 +84,11 @@ namespace A
             {
                 return;
             }
-            float zoom = ((float)DA) / 100f;
+            float zoom = DA / 100f;
             if (IE != zoom)
             {
-                int width = (int)(((float)O) * zoom);
-                int height = (int)(((float)Z) * zoom);
+                int width = (int)(O * zoom);
+                int height = (int)(Z * zoom);
                 IE = zoom;
                 foreach (Control control in panel.Controls)
                 {

@@ -255,18 +255,18 @@ namespace A
 						changed = true;
 					}
 				}
-				items = ((Z)DE).VP;
+				items = DE.VP;
 				foreach (U item in items)
 				{
 					if (item.S)
 					{
 						if (item.NE)
 						{
-							((Z)DE).IA(item.M);
+							DE.IA(item.M);
 						}
 						else
 						{
-							((Z)DE).JA(item.M);
+							DE.JA(item.M);
 						}
 						item.S = false;
 						changed = true;

@@ -721,7 +721,7 @@ namespace A
         {
             if (DE != null)
             {
-                ((Z)DE).DA();
+                DE.DA();
             }
 
             DE = null;
