@@ -75,9 +75,9 @@ namespace A
         /// 100, and panels are sized O x Z scaled by it. Example: DA 150 with O 612 gives width
         /// 918. IE caches the last zoom, so repeated paints at one zoom do no work.
         /// </summary>
-        private void IX(object U, PaintEventArgs M)
+        private void IX(object sender, PaintEventArgs e)
         {
-            Crownwood.Magic.Controls.TabPage tabPage = U as Crownwood.Magic.Controls.TabPage;
+            Crownwood.Magic.Controls.TabPage tabPage = sender as Crownwood.Magic.Controls.TabPage;
             Panel panel = null;
             panel = tabPage.Control as Panel;
             if (panel == null)
@@ -152,9 +152,9 @@ namespace A
         /// A recent-file menu item carries its path in Tag. The file is opened only if the save
         /// prompt is not cancelled.
         /// </summary>
-        protected void WX(object U, EventArgs M)
+        protected void WX(object sender, EventArgs e)
         {
-            ToolStripMenuItem item = U as ToolStripMenuItem;
+            ToolStripMenuItem item = sender as ToolStripMenuItem;
             string fileName = item.Tag as string;
             if (HX() == DialogResult.Cancel)
             {
@@ -220,7 +220,7 @@ namespace A
         /// <summary>
         /// SO.KY replaces the new-return wizard when SO.ZE is set.
         /// </summary>
-        protected void RX(object U, EventArgs M)
+        protected void RX(object sender, EventArgs e)
         {
 			if (SO.ZE)
 			{
@@ -232,7 +232,7 @@ namespace A
 			}
 		}
 
-        protected void DX(object U, EventArgs M)
+        protected void DX(object sender, EventArgs e)
         {
             GX(true);
         }
@@ -567,7 +567,7 @@ namespace A
         /// When SO.HE and SO.ZE are both set, SO.XY handles the open instead of the file dialog.
         /// With SO.HE only .tax files are offered.
         /// </summary>
-        protected void BX(object U, EventArgs M)
+        protected void BX(object sender, EventArgs e)
         {
             if (SO.HE)
             {
@@ -600,7 +600,7 @@ namespace A
             WY.Dispose();
         }
 
-        protected void FX(object U, EventArgs M)
+        protected void FX(object sender, EventArgs e)
         {
             UK();
         }
