@@ -456,7 +456,7 @@ namespace A
 				{
 					string message = DO.M(33293) + ex.Message + DO.M(33328) + ex.Source + DO.M(33363) + ex.StackTrace;
 					AG aG = new AG(message);
-					DialogResult dialogResult = aG.ShowDialog();
+					aG.ShowDialog();
 					aG.Dispose();
 				}
 			}
@@ -509,7 +509,7 @@ namespace A
 			else
 			{
 				UV uV = new UV(this.GA, this.L, this.GE, this.DE, a.S, option);
-				DialogResult dialogResult = uV.ShowDialog(this);
+				uV.ShowDialog(this);
 				// A non-empty AV wins over SV, and only AV is passed with true.
 				if (uV.AV != null && uV.AV.Count > 0)
 				{
@@ -528,7 +528,7 @@ namespace A
 		{
 			if (JRM.C == BLM.A)
 			{
-				DialogResult dialogResult = MessageBox.Show(this, DO.M(35086), DO.M(36062), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				MessageBox.Show(this, DO.M(35086), DO.M(36062), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 				return;
 			}
 			MessageBox.Show(this, DO.M(36109), DO.M(36903), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -609,8 +609,7 @@ namespace A
 			if (!JRM.CE)
 			{
 				WG wG = new WG();
-				DialogResult dialogResult = wG.ShowDialog(this);
-				DialogResult dialogResult2 = dialogResult;
+				wG.ShowDialog(this);
 				wG.Dispose();
 				return;
 			}
@@ -628,7 +627,7 @@ namespace A
 				{
 					if (gG.A())
 					{
-						DialogResult dialogResult = gG.ShowDialog(this);
+						gG.ShowDialog(this);
 						if (gG.C != null && gG.C.Count > 0)
 						{
 							this.HA(gG.C, true);

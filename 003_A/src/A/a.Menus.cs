@@ -439,21 +439,21 @@ namespace A
 		private void WS( object sender, EventArgs e )
 		{
 			KR dialog = new KR( this.GA );
-			DialogResult dialogResult = dialog.ShowDialog( this );
+			dialog.ShowDialog( this );
 			dialog.Dispose();
 		}
 		
 		private void QS( object sender, EventArgs e )
 		{
 			XG dialog = new XG();
-			DialogResult dialogResult = dialog.ShowDialog( this );
+			dialog.ShowDialog( this );
 			dialog.Dispose();
 		}
 		
 		private void LS( object sender, EventArgs e )
 		{
 			ZA dialog = new ZA();
-			DialogResult dialogResult = dialog.ShowDialog( this );
+			dialog.ShowDialog( this );
 			dialog.Dispose();
 		}
 		

@@ -512,7 +512,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                DialogResult result = MessageBox.Show(ex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
