@@ -82,7 +82,7 @@ namespace App.Fields
 				generalDataSet = new DataSet();
 				generalDataSet.ReadXml(resName);
 
-				return (DataSet)generalDataSet;
+				return generalDataSet;
 			}
 		}
 
@@ -100,14 +100,14 @@ namespace App.Fields
 				DataTable tmpTable = tmpDataSet.Tables[tableName];
 				if (tmpTable != null)
 				{
-					resultReport = ((DataTable)tmpDataSet.Tables[tableName]).Copy();
+					resultReport = tmpDataSet.Tables[tableName].Copy();
 				}
 				if (resultReport == null)
 				{
 					return null;
 				}
 
-				//#6094
+				// Where a flag field of the return is 1, the lines below print as labels without a value.
 				if (tableName.Equals("Schedule 1"))
 				{
 					if (AppSettings.IY.WA(@"221/105", @"A2") == 1.0)
@@ -217,73 +217,73 @@ namespace App.Fields
 
 			// Picks out the named band templates and the header and title labels by their text.
 			// Any template that is not found stays null, and methods that clone it will throw.
-			foreach (ReportItem tmpV in templateList)
+			foreach (ReportItem item in templateList)
 			{
-				if (tmpV is BandBlock tmpB)
+				if (item is BandBlock band)
 				{
-					string formName = tmpB.GK;
+					string formName = band.GK;
 					if (formName == StringTable.M(771))
 					{
-						bandTemplate0 = tmpB;
+						bandTemplate0 = band;
 					}
 					else if (formName == StringTable.M(782))
 					{
-						bandTemplate1 = tmpB;
+						bandTemplate1 = band;
 					}
 					else if (formName == StringTable.M(791))
 					{
-						bandTemplate2 = tmpB;
+						bandTemplate2 = band;
 					}
 					else if (formName == StringTable.M(808))
 					{
-						bandTemplate3 = tmpB;
+						bandTemplate3 = band;
 					}
 					else if (formName == StringTable.M(823))
 					{
-						bandTemplate4 = tmpB;
+						bandTemplate4 = band;
 					}
 					else if (formName == StringTable.M(832))
 					{
-						bandTemplate5 = tmpB;
+						bandTemplate5 = band;
 					}
 					else if (formName == StringTable.M(849))
 					{
-						bandTemplate6 = tmpB;
+						bandTemplate6 = band;
 					}
 					else if (formName == StringTable.M(864))
 					{
-						bandTemplate7 = tmpB;
+						bandTemplate7 = band;
 					}
 					else if (formName == StringTable.M(875))
 					{
-						bandTemplate8 = tmpB;
+						bandTemplate8 = band;
 					}
 					else if (formName == StringTable.M(890))
 					{
-						bandTemplate9 = tmpB;
+						bandTemplate9 = band;
 					}
 					else if (formName == StringTable.M(905))
 					{
-						bandTemplate10 = tmpB;
+						bandTemplate10 = band;
 					}
 					else if (formName == StringTable.M(922))
 					{
-						bandTemplate11 = tmpB;
+						bandTemplate11 = band;
 					}
 					else if (formName == StringTable.M(941))
 					{
-						bandTemplate12 = tmpB;
+						bandTemplate12 = band;
 					}
 					else if (formName == StringTable.M(960))
 					{
-						bandTemplate13 = tmpB;
+						bandTemplate13 = band;
 					}
 					else if (formName == StringTable.M(977))
 					{
-						bandTemplate14 = tmpB;
+						bandTemplate14 = band;
 					}
 				}
-				else if (tmpV is LabelBlock tmpR)
+				else if (item is LabelBlock tmpR)
 				{
 					if (tmpR.IV == FilingStatus.Single)
 					{
@@ -313,9 +313,9 @@ namespace App.Fields
 						pageHeaderBlocks.Add(tmpR);
 					}
 				}
-				else if (tmpV.TX(new Bounds(0, 0), new Bounds(1300, 130)))
+				else if (item.TX(new Bounds(0, 0), new Bounds(1300, 130)))
 				{
-					pageHeaderBlocks.Add(tmpV);
+					pageHeaderBlocks.Add(item);
 				}
 			}
 		}
@@ -383,11 +383,11 @@ namespace App.Fields
 				tmpSize = new Bounds();
 				BandBlock currShape = null;
 
-				foreach (ReportItem tmpV in tmpParser)
+				foreach (ReportItem item in tmpParser)
 				{
-					if (tmpV is BandBlock)
+					if (item is BandBlock)
 					{
-						BandBlock tB = tmpV as BandBlock;
+						BandBlock tB = item as BandBlock;
 						searchInProgress = true;
 						tB.EK(ref tmpLocation, ref tmpSize);
 						if (closestLocation > tmpLocation.M)
@@ -403,18 +403,18 @@ namespace App.Fields
 					break;
 				}
 
-				BandBlock tmpKMain = currShape.BX() as BandBlock;
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				BandBlock bandCopy = currShape.BX() as BandBlock;
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					int nAdd = tmpContentForNewSchedul.Add(tmpV);
+					tmpContentForNewSchedul.Add(item);
 				}
 
-				int nAddX = tmpContentForNewSchedul.Add(tmpKMain);
+				tmpContentForNewSchedul.Add(bandCopy);
 				// The children of the original band are removed, not those of the clone, so the
 				// parser shrinks on each pass and the loop ends.
-				foreach (ReportItem tmpV in currShape.PI)
+				foreach (ReportItem item in currShape.PI)
 				{
-					tmpParser.Remove(tmpV);
+					tmpParser.Remove(item);
 				}
 
 				tmpParser.Remove(currShape);
@@ -432,11 +432,11 @@ namespace App.Fields
 			// currentY - current Y value of our last added shape
 			tmpLocation = new Bounds();
 			tmpSize = new Bounds();
-			foreach (ReportItem tmpV in tmpContentForNewSchedul)
+			foreach (ReportItem item in tmpContentForNewSchedul)
 			{
-				if (tmpV is BandBlock)
+				if (item is BandBlock)
 				{
-					BandBlock tB = tmpV as BandBlock;
+					BandBlock tB = item as BandBlock;
 					// chane Y value for every object to
 					if (string.IsNullOrEmpty(tB.GK) || String.IsNullOrEmpty(tB.AI))
 					{
@@ -445,17 +445,17 @@ namespace App.Fields
 							currentPage.Add(kVar);
 						}
 
-						int nAdd = currentPage.Add(tB);
+						currentPage.Add(tB);
 						tB.EK(ref tmpLocation, ref tmpSize);
 						currentY = tmpLocation.M + 25;
 					}
 					else
 					{
-						// A band whose value is within 0.001 of zero is dropped unless its field
+						// A band whose value is within 0.001 of zero is dropped unless its schedule
 						// name is one of the schedules that must always print.
 						if (IsZero(formHost.WA(tB.GK, tB.AI)) &&
 						    !IsJurisdictionSchedule(
-							    tB.AI))
+							    tB.GK))
 						{
 							continue;
 						}
@@ -466,8 +466,8 @@ namespace App.Fields
 							currentY = tmpLocation.M;
 						}
 
-						BandBlock tmpKMain = tB.BX() as BandBlock;
-						foreach (ReportItem tmpR in tmpKMain.PI)
+						BandBlock bandCopy = tB.BX() as BandBlock;
+						foreach (ReportItem tmpR in bandCopy.PI)
 						{
 							// Shifts each child by the gap between its template Y and the cursor:
 							// with a template Y of 300 and currentY 120 the child moves by 180,
@@ -482,7 +482,7 @@ namespace App.Fields
 								tmpR.OX(this.currentY - tmpLocation.M);
 							}
 
-							int nAdd = currentPage.Add(tmpR);
+							currentPage.Add(tmpR);
 							if (tmpR is ChildItem)
 							{
 								(tmpR as ChildItem).DN = true;
@@ -490,10 +490,10 @@ namespace App.Fields
 						}
 
 						currentY = currentY + 25;
-						int nAddX = currentPage.Add(tmpKMain);
+						currentPage.Add(bandCopy);
 						// The return value is not used; a page change only resets currentY to 50
 						// for the next band.
-						bool tmpRetPlaceNextSched = StartNewPageIfNeeded(currentY);
+						StartNewPageIfNeeded(currentY);
 					}
 				}
 			}
@@ -555,7 +555,7 @@ namespace App.Fields
 
 		public void AddTableRows(string tableName, string taxField, string width)
 		{
-			this.FE(LoadTable(tableName), taxField, width);
+			this.AddScheduleRows(LoadTable(tableName), taxField, width);
 		}
 
 		/// <summary>
@@ -639,54 +639,54 @@ namespace App.Fields
 					{
 						// Every row is rendered from the same template band, cloned once per row,
 						// so rows differ only in the field binding and the label text set below.
-						BandBlock tmpKMain = bandTemplate14.BX() as BandBlock;
-						foreach (ReportItem tmpV in tmpKMain.PI)
+						BandBlock bandCopy = bandTemplate14.BX() as BandBlock;
+						foreach (ReportItem item in bandCopy.PI)
 						{
-							if (tmpV is ChildItem)
+							if (item is ChildItem)
 							{
-								ChildItem tmpS0 = tmpV as ChildItem;
-								tmpS0.GK = tableName;
-								tmpS0.HK = StringTable.M(1512);
-								tmpS0.FV = (int)row[StringTable.M(1546)];
+								ChildItem child = item as ChildItem;
+								child.GK = tableName;
+								child.HK = StringTable.M(1512);
+								child.FV = (int)row[StringTable.M(1546)];
 							}
-							else if (tmpV is LabelBlock)
+							else if (item is LabelBlock)
 							{
-								LabelBlock tmpR0 = tmpV as LabelBlock;
-								if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+								LabelBlock label = item as LabelBlock;
+								if (label.HJ.StartsWith(StringTable.M(1553)))
 								{
-									tmpR0.HJ = !row.IsNull(StringTable.M(1562)) ? row[StringTable.M(1562)].ToString() : "";
+									label.HJ = !row.IsNull(StringTable.M(1562)) ? row[StringTable.M(1562)].ToString() : "";
 									if (withDetail)
 									{
 										if (!row.IsNull(StringTable.M(1571)))
 										{
-											tmpR0.HJ = tmpR0.HJ + StringTable.M(1576) + row[StringTable.M(1571)].ToString() + StringTable.M(1581);
+											label.HJ = label.HJ + StringTable.M(1576) + row[StringTable.M(1571)].ToString() + StringTable.M(1581);
 										}
 									}
 								}
 							}
 						}
 
-						tmpKMain.EK(ref tmpLocation, ref tmpSize);
+						bandCopy.EK(ref tmpLocation, ref tmpSize);
 						if (currentY == -1)
 						{
 							currentY = tmpLocation.M;
 						}
 
-						foreach (ReportItem tmpX in tmpKMain.PI)
+						foreach (ReportItem item in bandCopy.PI)
 						{
 							if (tmpLocation.M > this.currentY)
 							{
-								tmpX.HX(tmpLocation.M - this.currentY);
+								item.HX(tmpLocation.M - this.currentY);
 							}
 							else
 							{
-								tmpX.OX(this.currentY - tmpLocation.M);
+								item.OX(this.currentY - tmpLocation.M);
 							}
 
-							currentPage.Add(tmpX);
+							currentPage.Add(item);
 						}
 
-						currentPage.Add(tmpKMain);
+						currentPage.Add(bandCopy);
 						currentY += 25;
 						StartNewPageIfNeeded(currentY);
 					}
@@ -850,70 +850,70 @@ namespace App.Fields
 			AddSectionTitle(title);
 			foreach (Entry entry in entries)
 			{
-				BandBlock tmpKMain = null;
+				BandBlock bandCopy = null;
 				string source = entry.Source;
 				if (source == StringTable.M(3167))
 				{
-					tmpKMain = bandTemplate7.BX() as BandBlock;
+					bandCopy = bandTemplate7.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3170))
 				{
-					tmpKMain = bandTemplate7.BX() as BandBlock;
+					bandCopy = bandTemplate7.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3173))
 				{
-					tmpKMain = bandTemplate9.BX() as BandBlock;
+					bandCopy = bandTemplate9.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3176))
 				{
-					tmpKMain = bandTemplate8.BX() as BandBlock;
+					bandCopy = bandTemplate8.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3179))
 				{
-					tmpKMain = bandTemplate12.BX() as BandBlock;
+					bandCopy = bandTemplate12.BX() as BandBlock;
 				}
 
-				// An unmatched source leaves tmpKMain null, and this line then throws.
+				// An unmatched source leaves bandCopy null, and this line then throws.
 				// RenderRowsWithSummary stops at such an entry instead.
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					if (tmpV is FieldItem)
+					if (item is FieldItem)
 					{
-						FieldItem tmpS0 = tmpV as FieldItem;
-						tmpS0.GK = entry.Summary;
-						tmpS0.HK = entry.Body;
-						tmpS0.FV = entry.Year;
+						FieldItem child = item as FieldItem;
+						child.GK = entry.Summary;
+						child.HK = entry.Body;
+						child.FV = entry.Year;
 					}
-					else if (tmpV is LabelBlock)
+					else if (item is LabelBlock)
 					{
-						LabelBlock tmpR0 = tmpV as LabelBlock;
-						if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+						LabelBlock label = item as LabelBlock;
+						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
-							tmpR0.HJ = tmpR0.IV == FilingStatus.Single ? entry.Id : entry.Title;
+							label.HJ = label.IV == FilingStatus.Single ? entry.Id : entry.Title;
 						}
-						else if (tmpR0.HJ.StartsWith(StringTable.M(3182)))
+						else if (label.HJ.StartsWith(StringTable.M(3182)))
 						{
-							tmpR0.HJ = entry.Author;
+							label.HJ = entry.Author;
 						}
 					}
 				}
 
-				tmpKMain.EK(ref tmpLocation, ref tmpSize);
-				foreach (ReportItem tmpX in tmpKMain.PI)
+				bandCopy.EK(ref tmpLocation, ref tmpSize);
+				foreach (ReportItem item in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
-						tmpX.HX(tmpLocation.M - this.currentY);
+						item.HX(tmpLocation.M - this.currentY);
 					}
 					else
 					{
-						tmpX.OX(this.currentY - tmpLocation.M);
+						item.OX(this.currentY - tmpLocation.M);
 					}
 
-					currentPage.Add(tmpX);
+					currentPage.Add(item);
 				}
 
-				currentPage.Add(tmpKMain);
+				currentPage.Add(bandCopy);
 				currentY += 25;
 				StartNewPageIfNeeded(currentY);
 			}
@@ -932,9 +932,9 @@ namespace App.Fields
 				mlist.Add(currentPage);
 			}
 
-			foreach (ReportItem tmpV in pageHeaderBlocks)
+			foreach (ReportItem item in pageHeaderBlocks)
 			{
-				currentPage.Add(tmpV);
+				currentPage.Add(item);
 			}
 
 			if (leftHeader.Length != 0)
@@ -948,44 +948,44 @@ namespace App.Fields
 			currentY += 55;
 			foreach (Entry entry in entries)
 			{
-				BandBlock tmpKMain = null;
+				BandBlock bandCopy = null;
 				string source = entry.Source;
 				if (source == StringTable.M(3167))
 				{
-					tmpKMain = bandTemplate7.BX() as BandBlock;
+					bandCopy = bandTemplate7.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3179))
 				{
-					tmpKMain = bandTemplate12.BX() as BandBlock;
+					bandCopy = bandTemplate12.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3170) || source == StringTable.M(3191) || source == StringTable.M(3176))
 				{
-					tmpKMain = bandTemplate8.BX() as BandBlock;
+					bandCopy = bandTemplate8.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3194))
 				{
-					tmpKMain = bandTemplate13.BX() as BandBlock;
+					bandCopy = bandTemplate13.BX() as BandBlock;
 				}
 				else if (source == StringTable.M(3199) || source == StringTable.M(3204) || source == StringTable.M(3209) || source == StringTable.M(3173))
 				{
-					tmpKMain = bandTemplate11.BX() as BandBlock;
+					bandCopy = bandTemplate11.BX() as BandBlock;
 				}
 
 				// Stops at the first entry with an unknown source; no later entries are rendered.
-				if (tmpKMain == null)
+				if (bandCopy == null)
 				{
 					break;
 				}
 
-				foreach (ReportItem tmpV in tmpKMain.PI)
+				foreach (ReportItem item in bandCopy.PI)
 				{
-					if (tmpV is FieldItem)
+					if (item is FieldItem)
 					{
-						FieldItem tmpS0 = tmpV as FieldItem;
-						tmpS0.GK = entry.Summary;
-						tmpS0.HK = entry.Body;
-						tmpS0.FV = entry.Year;
-						if (tmpV is SummaryItem)
+						FieldItem child = item as FieldItem;
+						child.GK = entry.Summary;
+						child.HK = entry.Body;
+						child.FV = entry.Year;
+						if (item is SummaryItem)
 						{
 							string suffix = "";
 							if (source == StringTable.M(3199))
@@ -1005,42 +1005,43 @@ namespace App.Fields
 								suffix = StringTable.M(3232);
 							}
 
-							tmpS0.ZK = StringTable.M(3237) + suffix;
+							child.ZK = StringTable.M(3237) + suffix;
 						}
 					}
-					else if (tmpV is LabelBlock)
+					else if (item is LabelBlock)
 					{
-						LabelBlock tmpR0 = tmpV as LabelBlock;
-						if (tmpR0.HJ.StartsWith(StringTable.M(1553)))
+						LabelBlock label = item as LabelBlock;
+						if (label.HJ.StartsWith(StringTable.M(1553)))
 						{
-							tmpR0.HJ = tmpR0.IV == FilingStatus.Single ? entry.Id : entry.Title;
+							label.HJ = label.IV == FilingStatus.Single ? entry.Id : entry.Title;
 						}
-						else if (tmpR0.HJ.StartsWith(StringTable.M(3182)))
+						else if (label.HJ.StartsWith(StringTable.M(3182)))
 						{
-							tmpR0.HJ = StringTable.M(3246) + entry.Author;
+							label.HJ = StringTable.M(3246) + entry.Author;
 						}
 					}
 				}
 
-				tmpKMain.EK(ref tmpLocation, ref tmpSize);
-				foreach (ReportItem tmpX in tmpKMain.PI)
+				bandCopy.EK(ref tmpLocation, ref tmpSize);
+				foreach (ReportItem item in bandCopy.PI)
 				{
 					if (tmpLocation.M > this.currentY)
 					{
-						tmpX.HX(tmpLocation.M - this.currentY);
+						item.HX(tmpLocation.M - this.currentY);
 					}
 					else
 					{
-						tmpX.OX(this.currentY - tmpLocation.M);
+						item.OX(this.currentY - tmpLocation.M);
 					}
 
-					currentPage.Add(tmpX);
+					currentPage.Add(item);
 				}
 
-				currentPage.Add(tmpKMain);
-				// Rows advance by 30 here, and there is no page break check, so every entry lands
-				// on the same page whatever the count.
+				currentPage.Add(bandCopy);
+				// Rows advance by 30 here, and a new page is started when the cursor reaches the
+				// page limit.
 				currentY += 30;
+				StartNewPageIfNeeded(currentY);
 			}
 		}
 

@@ -52,141 +52,141 @@ namespace ZenleRex.Forms
         /// <summary>
         /// Dynamic Offset for form id
         /// </summary>
-        private static int QI = 500;
+        private static int nextFormId = 500;
 
         private ZenleRexForm[] HI;
 
         public ZenleRexQCForms(TaxEngineManager taxEngine, TabPageColInterface tabG, int deviceWidth, int deviceHeight) :
             base(taxEngine, tabG, deviceWidth, deviceHeight)
         {
-            // Each form gets its id from the static QI counter, which starts at 500 and is never
+            // Each form gets its id from the static nextFormId counter, which starts at 500 and is never
             // reset. The first instance therefore uses ids 500 to 619, and each further instance
             // continues past the previous one.
-            ZenleRexForm[] a = new ZenleRexForm[120] {
-                new ZenleRexForm(QI++, A.Q.M(49351), -1, QW, A.Q.M(50821), A.Q.M(50876), false),
-                new ZenleRexForm(QI++, A.Q.M(49360), A.Q.M(50937), A.Q.M(50976), A.Q.M(51015), A.Q.M(51185)),
-                new ZenleRexForm(QI++, A.Q.M(49417), A.Q.M(51361), A.Q.M(51400), A.Q.M(51439), A.Q.M(51502)),
-                new ZenleRexForm(QI++, A.Q.M(49431), A.Q.M(51561), A.Q.M(51600), A.Q.M(51639), A.Q.M(51732)),
-                new ZenleRexForm(QI++, A.Q.M(49481), A.Q.M(51841), A.Q.M(51882), A.Q.M(51923), A.Q.M(51990)),
-                new ZenleRexForm(QI++, A.Q.M(49497), A.Q.M(52071), A.Q.M(52104), A.Q.M(52183)),
-                new ZenleRexForm(QI++, A.Q.M(49524), A.Q.M(52268), A.Q.M(52301), A.Q.M(52406)),
-                new ZenleRexForm(QI++, A.Q.M(49538), -1, VW, A.Q.M(52521), A.Q.M(52594)),
-                new ZenleRexForm(QI++, A.Q.M(49552), A.Q.M(52667), A.Q.M(52706), A.Q.M(52745), A.Q.M(52820)),
-                new ZenleRexForm(QI++, A.Q.M(49566), A.Q.M(52909), A.Q.M(52948), A.Q.M(52987), A.Q.M(53133)),
-                new ZenleRexForm(QI++, A.Q.M(49571), A.Q.M(53325), A.Q.M(53366), A.Q.M(53536)),
-                new ZenleRexForm(QI++, A.Q.M(49591), A.Q.M(53754), A.Q.M(53793), A.Q.M(53832), A.Q.M(53953)),
-                new ZenleRexForm(QI++, A.Q.M(49605), A.Q.M(54093), A.Q.M(54132), A.Q.M(54171), A.Q.M(54327), false),
-                new ZenleRexForm(QI++, A.Q.M(49619), A.Q.M(54457), A.Q.M(54490), A.Q.M(54545)),
-                new ZenleRexForm(QI++, A.Q.M(49633), A.Q.M(54606), A.Q.M(54639), A.Q.M(54726)),
-                new ZenleRexForm(QI++, A.Q.M(49647), A.Q.M(54817), A.Q.M(54850), A.Q.M(54941)),
-                new ZenleRexForm(QI++, A.Q.M(49661), A.Q.M(55030), A.Q.M(55063), A.Q.M(55160)),
-                new ZenleRexForm(QI++, A.Q.M(49666), A.Q.M(55271), A.Q.M(55312), A.Q.M(55433)),
-                new ZenleRexForm(QI++, A.Q.M(49686), A.Q.M(55571), A.Q.M(55610), A.Q.M(55649), A.Q.M(55752)),
-                new ZenleRexForm(QI++, A.Q.M(49700), A.Q.M(55865), A.Q.M(55898), A.Q.M(56011)),
-                new ZenleRexForm(QI++, A.Q.M(49714), A.Q.M(56157), A.Q.M(56190), A.Q.M(56305)),
-                new ZenleRexForm(QI++, A.Q.M(49728), A.Q.M(56445), A.Q.M(56478), A.Q.M(56654)),
-                new ZenleRexForm(QI++, A.Q.M(49742), A.Q.M(56806), A.Q.M(56845), A.Q.M(56884), A.Q.M(56963)),
-                new ZenleRexForm(QI++, A.Q.M(49756), -1, NW, A.Q.M(57185), A.Q.M(57280)),
-                new ZenleRexForm(QI++, A.Q.M(49770), -1, CI, A.Q.M(57351), A.Q.M(57454)),
-                new ZenleRexForm(QI++, A.Q.M(49779), A.Q.M(57553), A.Q.M(57588), A.Q.M(57661)),
-                new ZenleRexForm(QI++, A.Q.M(49797), A.Q.M(57752), A.Q.M(57783), A.Q.M(57906)),
-                new ZenleRexForm(QI++, A.Q.M(58036), A.Q.M(58049), A.Q.M(58084), A.Q.M(58203)),
-                new ZenleRexTP128Form(QI++, A.Q.M(58324), 0, A.Q.M(58341), A.Q.M(58420)),
-                new ZenleRexTP128Form(QI++, A.Q.M(58543), 1, A.Q.M(58560), A.Q.M(58639)),
-                new ZenleRexTP128Form(QI++, A.Q.M(58762), 2, A.Q.M(58779), A.Q.M(58858)),
-                new ZenleRexTP128Form(QI++, A.Q.M(58981), 3, A.Q.M(58998), A.Q.M(59077)),
-                new ZenleRexTP128Form(QI++, A.Q.M(59200), 4, A.Q.M(59217), A.Q.M(59296)),
-                new ZenleRexTP128Form(QI++, A.Q.M(59419), 5, A.Q.M(59436), A.Q.M(59515)),
-                new ZenleRexTP128Form(QI++, A.Q.M(59638), 6, A.Q.M(59655), A.Q.M(59734)),
-                new ZenleRexTP128Form(QI++, A.Q.M(59857), 7, A.Q.M(59874), A.Q.M(59953)),
-                new ZenleRexTP128Form(QI++, A.Q.M(60076), 8, A.Q.M(60093), A.Q.M(60172)),
-                new ZenleRexTP128Form(QI++, A.Q.M(60295), 9, A.Q.M(60314), A.Q.M(60395)),
-                new ZenleRexTP128Form(QI++, A.Q.M(60520), 10, A.Q.M(60539), A.Q.M(60620)),
-                new ZenleRexTP128Form(QI++, A.Q.M(60745), 11, A.Q.M(60764), A.Q.M(60845)),
-                new ZenleRexTP80Form(QI++, A.Q.M(60970), 0, A.Q.M(60985), A.Q.M(61066)),
-                new ZenleRexTP80Form(QI++, A.Q.M(61151), 1, A.Q.M(61166), A.Q.M(61247)),
-                new ZenleRexTP80Form(QI++, A.Q.M(61332), 2, A.Q.M(61347), A.Q.M(61428)),
-                new ZenleRexTP80Form(QI++, A.Q.M(61513), 3, A.Q.M(61528), A.Q.M(61609)),
-                new ZenleRexTP80Form(QI++, A.Q.M(61694), 4, A.Q.M(61709), A.Q.M(61790)),
-                new ZenleRexTP80Form(QI++, A.Q.M(61875), 5, A.Q.M(61890), A.Q.M(61971)),
-                new ZenleRexTP80Form(QI++, A.Q.M(62056), 6, A.Q.M(62073), A.Q.M(62158)),
-                new ZenleRexTP80Form(QI++, A.Q.M(62247), 7, A.Q.M(62264), A.Q.M(62349)),
-                new ZenleRexTP80Form(QI++, A.Q.M(62438), 8, A.Q.M(62455), A.Q.M(62540)),
-                new ZenleRexTP80Form(QI++, A.Q.M(62629), 9, A.Q.M(62646), A.Q.M(62731)),
-                new ZenleRexTP80Form(QI++, A.Q.M(62820), 10, A.Q.M(62837), A.Q.M(62922)),
-                new ZenleRexTP80Form(QI++, A.Q.M(63011), 11, A.Q.M(63028), A.Q.M(63113)),
-                new ZenleRexTP80Form(QI++, A.Q.M(63202), 12, A.Q.M(63219), A.Q.M(63304)),
-                new ZenleRexTP80Form(QI++, A.Q.M(63391), 13, A.Q.M(63408), A.Q.M(63493)),
-                new ZenleRexTP80Form(QI++, A.Q.M(63580), 14, A.Q.M(63597), A.Q.M(63682)),
-                new ZenleRexTP80Form(QI++, A.Q.M(63769), 15, A.Q.M(63786), A.Q.M(63871)),
-                new ZenleRexTP80Form(QI++, A.Q.M(63958), 16, A.Q.M(63975), A.Q.M(64060)),
-                new ZenleRexTP80Form(QI++, A.Q.M(64147), 17, A.Q.M(64164), A.Q.M(64249)),
-                new ZenleRexForm(QI++, A.Q.M(49806), A.Q.M(64336), A.Q.M(64387), A.Q.M(64438), A.Q.M(64616)),
-                new ZenleRexForm(QI++, A.Q.M(49829), A.Q.M(64806), A.Q.M(64855), A.Q.M(64978)),
-                new ZenleRexForm(QI++, A.Q.M(50197), 0, LW, A.Q.M(65105), A.Q.M(65243)),
-                new ZenleRexForm(QI++, A.Q.M(50228), 1, LW, A.Q.M(65399), A.Q.M(65537)),
-                new ZenleRexForm(QI++, A.Q.M(50259), 2, LW, A.Q.M(65693), A.Q.M(65831)),
-                new ZenleRexForm(QI++, A.Q.M(50093), 0, II, A.Q.M(65987), A.Q.M(66094)),
-                new ZenleRexForm(QI++, A.Q.M(50145), 10, II, A.Q.M(66173), A.Q.M(66280)),
-                new ZenleRexForm(QI++, A.Q.M(50118), 0, RI, A.Q.M(66359), A.Q.M(66474)),
-                new ZenleRexForm(QI++, A.Q.M(50170), 10, RI, A.Q.M(66561), A.Q.M(66676)),
-                new ZenleRexForm(QI++, A.Q.M(49119), A.Q.M(66763), A.Q.M(66810), A.Q.M(66857), A.Q.M(66991)),
-                new ZenleRexForm(QI++, A.Q.M(49856), A.Q.M(67145), A.Q.M(67145), A.Q.M(67180), A.Q.M(67388)),
-                new ZenleRexForm(QI++, A.Q.M(50301), 0, KW, A.Q.M(67642), A.Q.M(67699)),
-                new ZenleRexForm(QI++, A.Q.M(50318), 1, KW, A.Q.M(67764), A.Q.M(67821)),
-                new ZenleRexForm(QI++, A.Q.M(50335), 2, KW, A.Q.M(67886), A.Q.M(67943)),
-                new ZenleRexForm(QI++, A.Q.M(49912), 0, BW, A.Q.M(68008), A.Q.M(68186)),
-                new ZenleRexForm(QI++, A.Q.M(49946), 1, BW, A.Q.M(68350), A.Q.M(68528)),
-                new ZenleRexForm(QI++, A.Q.M(49927), 0, ZW, A.Q.M(68692), A.Q.M(68779)),
-                new ZenleRexForm(QI++, A.Q.M(49961), 1, ZW, A.Q.M(68862), A.Q.M(68949)),
-                new ZenleRexForm(QI++, A.Q.M(49899), -1, YW, A.Q.M(69032), A.Q.M(69143)),
-                new ZenleRexForm(QI++, A.Q.M(50027), -1, FW, A.Q.M(69273), A.Q.M(69372)),
-                new ZenleRexForm(QI++, A.Q.M(69483), A.Q.M(69496), A.Q.M(69531), A.Q.M(69636)),
-                new ZenleRexForm(QI++, A.Q.M(49884), A.Q.M(69739), A.Q.M(69782), A.Q.M(69825), A.Q.M(69898)),
-                new ZenleRexForm(QI++, A.Q.M(49869), A.Q.M(70019), A.Q.M(70062), A.Q.M(70105), A.Q.M(70269)),
-                new ZenleRexForm(QI++, A.Q.M(49991), -1, TW, A.Q.M(70425), A.Q.M(70540)),
-                new ZenleRexForm(QI++, A.Q.M(50290), A.Q.M(70667), A.Q.M(70706), A.Q.M(70745), A.Q.M(70866)),
-                new ZenleRexForm(QI++, A.Q.M(49980), -1, JW, A.Q.M(71042), A.Q.M(71099)),
-                new ZenleRexForm(QI++, A.Q.M(50070), A.Q.M(71168), A.Q.M(71219), A.Q.M(71270), A.Q.M(71506)),
-                new ZenleRexForm(QI++, A.Q.M(50006), -1, UW, A.Q.M(71758), A.Q.M(71924)),
-                new ZenleRexForm(QI++, A.Q.M(50036), A.Q.M(72116), A.Q.M(72155), A.Q.M(72250)),
-                new ZenleRexForm(QI++, A.Q.M(50053), A.Q.M(72353), A.Q.M(72398), A.Q.M(72443), A.Q.M(72530)),
-                new ZenleRexForm(QI++, A.Q.M(50352), -1, XW, A.Q.M(72619), A.Q.M(72692)),
-                new ZenleRexForm(QI++, A.Q.M(72773), A.Q.M(72786), A.Q.M(72833), A.Q.M(72890)),
-                new ZenleRexForm(QI++, A.Q.M(50516), -1, HW, A.Q.M(72947), A.Q.M(72996), false),
-                new ZenleRexForm(QI++, A.Q.M(73053), A.Q.M(73074), A.Q.M(31586), A.Q.M(31649)),
-                new ZenleRexForm(QI++, A.Q.M(73111), A.Q.M(73128), A.Q.M(73169), A.Q.M(73341)),
-                new ZenleRexForm(QI++, A.Q.M(48990), -1, GW, A.Q.M(73505), A.Q.M(73673)),
-                new ZenleRexFarmingForm(QI++, A.Q.M(29306), 0, A.Q.M(29325), A.Q.M(29380)),
-                new ZenleRexFarmingForm(QI++, A.Q.M(29437), 1, A.Q.M(29456), A.Q.M(29511)),
-                new ZenleRexFarmingForm(QI++, A.Q.M(29568), 2, A.Q.M(29587), A.Q.M(29642)),
-                new ZenleRexFarmingForm(QI++, A.Q.M(29699), 3, A.Q.M(29718), A.Q.M(29773)),
-                new ZenleRexFarmingForm(QI++, A.Q.M(29830), 4, A.Q.M(29849), A.Q.M(29904)),
-                new ZenleRexFarmingForm(QI++, A.Q.M(29961), 5, A.Q.M(29980), A.Q.M(30035)),
-                new ZenleRexFishingForm(QI++, A.Q.M(30092), 18, A.Q.M(30111), A.Q.M(30194)),
-                new ZenleRexFishingForm(QI++, A.Q.M(30332), 19, A.Q.M(30351), A.Q.M(30434)),
-                new ZenleRexFishingForm(QI++, A.Q.M(30572), 20, A.Q.M(30591), A.Q.M(30674)),
-                new ZenleRexFishingForm(QI++, A.Q.M(30812), 21, A.Q.M(30831), A.Q.M(30914)),
-                new ZenleRexFishingForm(QI++, A.Q.M(31052), 22, A.Q.M(31071), A.Q.M(31154)),
-                new ZenleRexFishingForm(QI++, A.Q.M(31292), 23, A.Q.M(31311), A.Q.M(31394)),
-                new ZenleRexForm(QI++, A.Q.M(49110), A.Q.M(73859), A.Q.M(73892), A.Q.M(73941)),
-                new ZenleRexForm(QI++, A.Q.M(49151), A.Q.M(73998), A.Q.M(74037), A.Q.M(74132)),
-                new ZenleRexForm(QI++, A.Q.M(49166), A.Q.M(74239), A.Q.M(74278), A.Q.M(74373)),
-                new ZenleRexForm(QI++, A.Q.M(49181), A.Q.M(74480), A.Q.M(74519), A.Q.M(74614)),
-                new ZenleRexForm(QI++, A.Q.M(49196), A.Q.M(74721), A.Q.M(74760), A.Q.M(74855)),
-                new ZenleRexForm(QI++, A.Q.M(74962), 0, AW, A.Q.M(74977), A.Q.M(75137)),
-                new ZenleRexForm(QI++, A.Q.M(75295), 1, AW, A.Q.M(75310), A.Q.M(75137)),
-                new ZenleRexForm(QI++, A.Q.M(49317), 0, PI, A.Q.M(75468), A.Q.M(75563)),
-                new ZenleRexForm(QI++, A.Q.M(49334), 10, PI, A.Q.M(75468), A.Q.M(75563)),
-                new ZenleRexForm(QI++, A.Q.M(50521), A.Q.M(75690), A.Q.M(75727), A.Q.M(75780)),
-                new ZenleRexForm(QI++, A.Q.M(75837), A.Q.M(75850), A.Q.M(75887), A.Q.M(75952)),
-                new ZenleRexForm(QI++, A.Q.M(50557), A.Q.M(76082), A.Q.M(76119), A.Q.M(76188)),
-                new ZenleRexForm(QI++, A.Q.M(50585), A.Q.M(76249), A.Q.M(76286), A.Q.M(76333)),
-                new ZenleRexForm(QI++, A.Q.M(49502), A.Q.M(76384), A.Q.M(76425), A.Q.M(76548))
+            ZenleRexForm[] registry = new ZenleRexForm[120] {
+                new ZenleRexForm(nextFormId++, A.Q.M(49351), -1, QW, A.Q.M(50821), A.Q.M(50876), false),
+                new ZenleRexForm(nextFormId++, A.Q.M(49360), A.Q.M(50937), A.Q.M(50976), A.Q.M(51015), A.Q.M(51185)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49417), A.Q.M(51361), A.Q.M(51400), A.Q.M(51439), A.Q.M(51502)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49431), A.Q.M(51561), A.Q.M(51600), A.Q.M(51639), A.Q.M(51732)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49481), A.Q.M(51841), A.Q.M(51882), A.Q.M(51923), A.Q.M(51990)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49497), A.Q.M(52071), A.Q.M(52104), A.Q.M(52183)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49524), A.Q.M(52268), A.Q.M(52301), A.Q.M(52406)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49538), -1, VW, A.Q.M(52521), A.Q.M(52594)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49552), A.Q.M(52667), A.Q.M(52706), A.Q.M(52745), A.Q.M(52820)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49566), A.Q.M(52909), A.Q.M(52948), A.Q.M(52987), A.Q.M(53133)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49571), A.Q.M(53325), A.Q.M(53366), A.Q.M(53536)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49591), A.Q.M(53754), A.Q.M(53793), A.Q.M(53832), A.Q.M(53953)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49605), A.Q.M(54093), A.Q.M(54132), A.Q.M(54171), A.Q.M(54327), false),
+                new ZenleRexForm(nextFormId++, A.Q.M(49619), A.Q.M(54457), A.Q.M(54490), A.Q.M(54545)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49633), A.Q.M(54606), A.Q.M(54639), A.Q.M(54726)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49647), A.Q.M(54817), A.Q.M(54850), A.Q.M(54941)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49661), A.Q.M(55030), A.Q.M(55063), A.Q.M(55160)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49666), A.Q.M(55271), A.Q.M(55312), A.Q.M(55433)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49686), A.Q.M(55571), A.Q.M(55610), A.Q.M(55649), A.Q.M(55752)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49700), A.Q.M(55865), A.Q.M(55898), A.Q.M(56011)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49714), A.Q.M(56157), A.Q.M(56190), A.Q.M(56305)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49728), A.Q.M(56445), A.Q.M(56478), A.Q.M(56654)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49742), A.Q.M(56806), A.Q.M(56845), A.Q.M(56884), A.Q.M(56963)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49756), -1, NW, A.Q.M(57185), A.Q.M(57280)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49770), -1, CI, A.Q.M(57351), A.Q.M(57454)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49779), A.Q.M(57553), A.Q.M(57588), A.Q.M(57661)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49797), A.Q.M(57752), A.Q.M(57783), A.Q.M(57906)),
+                new ZenleRexForm(nextFormId++, A.Q.M(58036), A.Q.M(58049), A.Q.M(58084), A.Q.M(58203)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(58324), 0, A.Q.M(58341), A.Q.M(58420)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(58543), 1, A.Q.M(58560), A.Q.M(58639)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(58762), 2, A.Q.M(58779), A.Q.M(58858)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(58981), 3, A.Q.M(58998), A.Q.M(59077)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(59200), 4, A.Q.M(59217), A.Q.M(59296)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(59419), 5, A.Q.M(59436), A.Q.M(59515)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(59638), 6, A.Q.M(59655), A.Q.M(59734)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(59857), 7, A.Q.M(59874), A.Q.M(59953)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(60076), 8, A.Q.M(60093), A.Q.M(60172)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(60295), 9, A.Q.M(60314), A.Q.M(60395)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(60520), 10, A.Q.M(60539), A.Q.M(60620)),
+                new ZenleRexTP128Form(nextFormId++, A.Q.M(60745), 11, A.Q.M(60764), A.Q.M(60845)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(60970), 0, A.Q.M(60985), A.Q.M(61066)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(61151), 1, A.Q.M(61166), A.Q.M(61247)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(61332), 2, A.Q.M(61347), A.Q.M(61428)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(61513), 3, A.Q.M(61528), A.Q.M(61609)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(61694), 4, A.Q.M(61709), A.Q.M(61790)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(61875), 5, A.Q.M(61890), A.Q.M(61971)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(62056), 6, A.Q.M(62073), A.Q.M(62158)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(62247), 7, A.Q.M(62264), A.Q.M(62349)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(62438), 8, A.Q.M(62455), A.Q.M(62540)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(62629), 9, A.Q.M(62646), A.Q.M(62731)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(62820), 10, A.Q.M(62837), A.Q.M(62922)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(63011), 11, A.Q.M(63028), A.Q.M(63113)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(63202), 12, A.Q.M(63219), A.Q.M(63304)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(63391), 13, A.Q.M(63408), A.Q.M(63493)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(63580), 14, A.Q.M(63597), A.Q.M(63682)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(63769), 15, A.Q.M(63786), A.Q.M(63871)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(63958), 16, A.Q.M(63975), A.Q.M(64060)),
+                new ZenleRexTP80Form(nextFormId++, A.Q.M(64147), 17, A.Q.M(64164), A.Q.M(64249)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49806), A.Q.M(64336), A.Q.M(64387), A.Q.M(64438), A.Q.M(64616)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49829), A.Q.M(64806), A.Q.M(64855), A.Q.M(64978)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50197), 0, LW, A.Q.M(65105), A.Q.M(65243)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50228), 1, LW, A.Q.M(65399), A.Q.M(65537)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50259), 2, LW, A.Q.M(65693), A.Q.M(65831)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50093), 0, II, A.Q.M(65987), A.Q.M(66094)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50145), 10, II, A.Q.M(66173), A.Q.M(66280)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50118), 0, RI, A.Q.M(66359), A.Q.M(66474)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50170), 10, RI, A.Q.M(66561), A.Q.M(66676)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49119), A.Q.M(66763), A.Q.M(66810), A.Q.M(66857), A.Q.M(66991)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49856), A.Q.M(67145), A.Q.M(67145), A.Q.M(67180), A.Q.M(67388)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50301), 0, KW, A.Q.M(67642), A.Q.M(67699)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50318), 1, KW, A.Q.M(67764), A.Q.M(67821)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50335), 2, KW, A.Q.M(67886), A.Q.M(67943)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49912), 0, BW, A.Q.M(68008), A.Q.M(68186)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49946), 1, BW, A.Q.M(68350), A.Q.M(68528)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49927), 0, ZW, A.Q.M(68692), A.Q.M(68779)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49961), 1, ZW, A.Q.M(68862), A.Q.M(68949)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49899), -1, YW, A.Q.M(69032), A.Q.M(69143)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50027), -1, FW, A.Q.M(69273), A.Q.M(69372)),
+                new ZenleRexForm(nextFormId++, A.Q.M(69483), A.Q.M(69496), A.Q.M(69531), A.Q.M(69636)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49884), A.Q.M(69739), A.Q.M(69782), A.Q.M(69825), A.Q.M(69898)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49869), A.Q.M(70019), A.Q.M(70062), A.Q.M(70105), A.Q.M(70269)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49991), -1, TW, A.Q.M(70425), A.Q.M(70540)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50290), A.Q.M(70667), A.Q.M(70706), A.Q.M(70745), A.Q.M(70866)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49980), -1, JW, A.Q.M(71042), A.Q.M(71099)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50070), A.Q.M(71168), A.Q.M(71219), A.Q.M(71270), A.Q.M(71506)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50006), -1, UW, A.Q.M(71758), A.Q.M(71924)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50036), A.Q.M(72116), A.Q.M(72155), A.Q.M(72250)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50053), A.Q.M(72353), A.Q.M(72398), A.Q.M(72443), A.Q.M(72530)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50352), -1, XW, A.Q.M(72619), A.Q.M(72692)),
+                new ZenleRexForm(nextFormId++, A.Q.M(72773), A.Q.M(72786), A.Q.M(72833), A.Q.M(72890)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50516), -1, HW, A.Q.M(72947), A.Q.M(72996), false),
+                new ZenleRexForm(nextFormId++, A.Q.M(73053), A.Q.M(73074), A.Q.M(31586), A.Q.M(31649)),
+                new ZenleRexForm(nextFormId++, A.Q.M(73111), A.Q.M(73128), A.Q.M(73169), A.Q.M(73341)),
+                new ZenleRexForm(nextFormId++, A.Q.M(48990), -1, GW, A.Q.M(73505), A.Q.M(73673)),
+                new ZenleRexFarmingForm(nextFormId++, A.Q.M(29306), 0, A.Q.M(29325), A.Q.M(29380)),
+                new ZenleRexFarmingForm(nextFormId++, A.Q.M(29437), 1, A.Q.M(29456), A.Q.M(29511)),
+                new ZenleRexFarmingForm(nextFormId++, A.Q.M(29568), 2, A.Q.M(29587), A.Q.M(29642)),
+                new ZenleRexFarmingForm(nextFormId++, A.Q.M(29699), 3, A.Q.M(29718), A.Q.M(29773)),
+                new ZenleRexFarmingForm(nextFormId++, A.Q.M(29830), 4, A.Q.M(29849), A.Q.M(29904)),
+                new ZenleRexFarmingForm(nextFormId++, A.Q.M(29961), 5, A.Q.M(29980), A.Q.M(30035)),
+                new ZenleRexFishingForm(nextFormId++, A.Q.M(30092), 18, A.Q.M(30111), A.Q.M(30194)),
+                new ZenleRexFishingForm(nextFormId++, A.Q.M(30332), 19, A.Q.M(30351), A.Q.M(30434)),
+                new ZenleRexFishingForm(nextFormId++, A.Q.M(30572), 20, A.Q.M(30591), A.Q.M(30674)),
+                new ZenleRexFishingForm(nextFormId++, A.Q.M(30812), 21, A.Q.M(30831), A.Q.M(30914)),
+                new ZenleRexFishingForm(nextFormId++, A.Q.M(31052), 22, A.Q.M(31071), A.Q.M(31154)),
+                new ZenleRexFishingForm(nextFormId++, A.Q.M(31292), 23, A.Q.M(31311), A.Q.M(31394)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49110), A.Q.M(73859), A.Q.M(73892), A.Q.M(73941)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49151), A.Q.M(73998), A.Q.M(74037), A.Q.M(74132)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49166), A.Q.M(74239), A.Q.M(74278), A.Q.M(74373)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49181), A.Q.M(74480), A.Q.M(74519), A.Q.M(74614)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49196), A.Q.M(74721), A.Q.M(74760), A.Q.M(74855)),
+                new ZenleRexForm(nextFormId++, A.Q.M(74962), 0, AW, A.Q.M(74977), A.Q.M(75137)),
+                new ZenleRexForm(nextFormId++, A.Q.M(75295), 1, AW, A.Q.M(75310), A.Q.M(75137)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49317), 0, PI, A.Q.M(75468), A.Q.M(75563)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49334), 10, PI, A.Q.M(75468), A.Q.M(75563)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50521), A.Q.M(75690), A.Q.M(75727), A.Q.M(75780)),
+                new ZenleRexForm(nextFormId++, A.Q.M(75837), A.Q.M(75850), A.Q.M(75887), A.Q.M(75952)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50557), A.Q.M(76082), A.Q.M(76119), A.Q.M(76188)),
+                new ZenleRexForm(nextFormId++, A.Q.M(50585), A.Q.M(76249), A.Q.M(76286), A.Q.M(76333)),
+                new ZenleRexForm(nextFormId++, A.Q.M(49502), A.Q.M(76384), A.Q.M(76425), A.Q.M(76548))
             };
             // The array was declared with exactly 120 elements, so adding or removing an entry
             // without changing the size will not compile.
-            this.HI = a;
+            this.HI = registry;
         }
 
         /// <summary>
@@ -229,10 +229,10 @@ namespace ZenleRex.Forms
                 int ctr = 0;
                 for (int i = 0; i < HI.Length; i++)
                 {
-                    // The matching form is skipped only while QC_MAX_PUB_FORMID is still -1. Once
-                    // the value is set, including by an earlier call in another edition, the form
-                    // is copied like any other.
-                    if (QC_MAX_PUB_FORMID == -1)
+                    // The matching form is skipped while QC_MAX_PUB_FORMID is still -1, and also
+                    // once the value is set, including by an earlier call in another edition, at
+                    // the position it records.
+                    if (QC_MAX_PUB_FORMID == -1 || QC_MAX_PUB_FORMID == i + 1)
                     {
                         if (HI[i].name.Equals(A.Q.M(48990)))
                         {
@@ -288,27 +288,23 @@ namespace ZenleRex.Forms
             get
             {
                 BarCodeSpace[] spaces = new BarCodeSpace[5];
-                BarCodeSpace herBarCodeSpace;
                 // Coordinates are start and end points of a rectangle in page units. The first
                 // area has no accepted-row value and uses the constructor's default.
                 STPoint barCodeStartPt = new STPoint(42, 28);
                 STPoint barCodeEndPt = new STPoint(796, 162);
 
 
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt);
-                spaces[0] = herBarCodeSpace;
+                spaces[0] = new BarCodeSpace(barCodeStartPt, barCodeEndPt);
 
                 barCodeStartPt = new STPoint(37, 1098);
                 barCodeEndPt = new STPoint(1256, 1609);
                 int acceptedRow = 25;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[1] = herBarCodeSpace;
+                spaces[1] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 barCodeStartPt = new STPoint(32, 1053);
                 barCodeEndPt = new STPoint(398, 1112);
                 acceptedRow = 25;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[2] = herBarCodeSpace;
+                spaces[2] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 // these will make the detecting section bigger because some barcode lines are not automatically detected
                 barCodeStartPt = new STPoint(42, 178);
@@ -317,14 +313,12 @@ namespace ZenleRex.Forms
                 // overlap the narrower ones above them, so the same lines can be tested twice
                 // under different settings.
                 acceptedRow = -100;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[3] = herBarCodeSpace;
+                spaces[3] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 barCodeStartPt = new STPoint(32, 1078);
                 barCodeEndPt = new STPoint(1260, 1614);
                 acceptedRow = -75;
-                herBarCodeSpace = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
-                spaces[4] = herBarCodeSpace;
+                spaces[4] = new BarCodeSpace(barCodeStartPt, barCodeEndPt, acceptedRow);
 
                 return spaces;
             }

@@ -416,9 +416,10 @@ namespace A
       if (prefix == DER.Z(307) || prefix == DER.Z(18859) || prefix == DER.Z(6691))
       {
         int result;
-        // The part after the prefix must parse as an integer, so a lone one-letter prefix with
-        // nothing after it fails, since int.TryParse rejects an empty string.
-        return int.TryParse(code.Substring(1), out result);
+        // The part after the prefix must parse as an integer; otherwise the code is checked
+        // against the three word codes below.
+        if (int.TryParse(code.Substring(1), out result))
+          return true;
       }
       if (code == DER.Z(18862) || code == DER.Z(18865) || code == DER.Z(18868))
         return true;
@@ -547,8 +548,7 @@ namespace A
         taxpayerRow.WK = this.PU(taxpayerRow.FK, taxpayerRow.YK);
         taxpayerRow.GK = this.PU(taxpayerRow.DK, taxpayerRow.WK);
         taxpayerRow.MK = this.LU(taxpayerRow.GK, 0.2);
-        // The taxpayer adds AK and HK here, while the spouse branch below passes them through PU
-        // instead, so the two can differ for the same input.
+        // The taxpayer adds AK and HK here, and the spouse branch below does the same.
         taxpayerRow.IK = taxpayerRow.AK + taxpayerRow.HK;
         taxpayerRow.TK = this.PU(taxpayerRow.EK, taxpayerRow.IK);
         taxpayerRow.PK = taxpayerRow.MK;
@@ -578,7 +578,7 @@ namespace A
         spouseRow.WK = this.PU(spouseRow.FK, spouseRow.YK);
         spouseRow.GK = this.PU(spouseRow.DK, spouseRow.WK);
         spouseRow.MK = this.LU(spouseRow.GK, 0.2);
-        spouseRow.IK = this.PU(spouseRow.AK, spouseRow.HK);
+        spouseRow.IK = spouseRow.AK + spouseRow.HK;
         spouseRow.TK = this.PU(spouseRow.EK, spouseRow.IK);
         spouseRow.PK = spouseRow.MK;
         if (spouseRow.PK > spouseRow.TK)
@@ -605,6 +605,7 @@ namespace A
               if (expenseRow.D.Length < 20)
               {
                 expenseRow.O = expenseRow.D;
+                expenseRow.W = string.Empty;
               }
               else
               {
@@ -623,6 +624,7 @@ namespace A
             if (expenseRow.RK.Length < 20)
             {
               expenseRow.DK = expenseRow.RK;
+              expenseRow.FK = string.Empty;
             }
             else
             {

@@ -372,7 +372,7 @@ namespace A
             {
                 schedule.GQ = schedule.PK + schedule.CZ + schedule.EZ + schedule.JZ + schedule.RB + schedule.SB + schedule.ZQ + schedule.WQ;
             }
-            if (scheduleA != null)
+            if (scheduleA != null && schedule != null)
             {
                 // The schedule A amounts add onto the schedule total computed just above. That
                 // total has to be set first for this addition to be correct.
@@ -1384,7 +1384,7 @@ namespace A
                 }
 
             }
-            if (scheduleA != null)
+            if (scheduleA != null && schedule != null)
             {
                 if (TJ(schedule.GQ))
                 {
@@ -1676,7 +1676,7 @@ namespace A
                         model.JQ(data.KEY80, column.ColumnName, index, 0.0);
                     }
 
-                    if (column.DataType == typeof(int))
+                    else if (column.DataType == typeof(int))
                     {
                         model.JQ(data.KEY80, column.ColumnName, index, 0);
                     }
@@ -1690,8 +1690,8 @@ namespace A
         }
 
         /// <summary>
-        /// Tells whether the schedule row for K has a total outside ±0.0001. If no row matches, the
-        /// last row is tested.
+        /// Tells whether the schedule row for K has a total outside ±0.0001. If no row matches,
+        /// false is returned.
         /// </summary>
         public static bool DSK(int K)
         {
@@ -1701,9 +1701,9 @@ namespace A
             foreach (DataRow row in data.TP1086_23_12_p.Rows)
             {
                 current = row;
-                found = current as TaxQCDataRep.GKR;
-                if (found.B == K)
+                if ((current as TaxQCDataRep.GKR).B == K)
                 {
+                    found = current as TaxQCDataRep.GKR;
                     break;
                 }
 
@@ -1731,9 +1731,9 @@ namespace A
             foreach (DataRow row in data.TP1086_23_12A_p.Rows)
             {
                 current = row;
-                found = current as TaxQCDataRep.EKR;
-                if (found.B == K)
+                if ((current as TaxQCDataRep.EKR).B == K)
                 {
+                    found = current as TaxQCDataRep.EKR;
                     break;
                 }
 
@@ -1807,7 +1807,7 @@ namespace A
                                         L.JQ(dataRep.KEY80, column.ColumnName, K, 0d);
                                     }
 
-                                    if (column.DataType == typeof(int))
+                                    else if (column.DataType == typeof(int))
                                     {
                                         L.JQ(dataRep.KEY80, column.ColumnName, K, 0);
                                     }

@@ -330,7 +330,7 @@ namespace ZenleRex.TaxEngine2014
             }
             // The A schedule's amounts are added onto the main schedule's total, so this step
             // relies on the main row being present whenever the A row is.
-            if (tp1086A != null)
+            if (tp1086A != null && tp1086 != null)
             {
                 tp1086.Amt_T += tp1086A.Amt_3 + tp1086A.Amt_4 + tp1086A.Amt_5 + tp1086A.Amt_6 + tp1086A.Amt_7;
             }
@@ -1166,7 +1166,7 @@ namespace ZenleRex.TaxEngine2014
                 }
             }
 
-            if (tp1086A != null)
+            if (tp1086A != null && tp1086 != null)
             {
                 // This check reads the total from the main schedule, so it needs that row to exist
                 // as well.
@@ -1448,7 +1448,7 @@ namespace ZenleRex.TaxEngine2014
 
         /// <summary>
         /// Returns true only when a row with that Seq exists and its total differs from zero by at
-        /// least 0.0001. The scan keeps the last row when no row matches.
+        /// least 0.0001. When no row matches, false is returned.
         /// </summary>
         public static bool HasTP1086_23_12(int idx)
         {
@@ -1456,9 +1456,12 @@ namespace ZenleRex.TaxEngine2014
             TaxQCDataRep.TP1086_23_12_pRow rObj = null;
             foreach (DataRow r in vm.TP1086_23_12_p.Rows)
             {
-                rObj = r as TaxQCDataRep.TP1086_23_12_pRow;
-                if (rObj.Seq == idx)
+                TaxQCDataRep.TP1086_23_12_pRow cand = r as TaxQCDataRep.TP1086_23_12_pRow;
+                if (cand.Seq == idx)
+                {
+                    rObj = cand;
                     break;
+                }
             }
 
             return ((rObj != null) && !(rObj.Amt_T > -0.0001 && rObj.Amt_T < 0.0001));
@@ -1472,9 +1475,12 @@ namespace ZenleRex.TaxEngine2014
             TaxQCDataRep.TP1086_23_12A_pRow rObj = null;
             foreach (DataRow r in vm.TP1086_23_12A_p.Rows)
             {
-                rObj = r as TaxQCDataRep.TP1086_23_12A_pRow;
-                if (rObj.Seq == idx)
+                TaxQCDataRep.TP1086_23_12A_pRow cand = r as TaxQCDataRep.TP1086_23_12A_pRow;
+                if (cand.Seq == idx)
+                {
+                    rObj = cand;
                     break;
+                }
             }
             double totAmt = 0;
             if (rObj != null)

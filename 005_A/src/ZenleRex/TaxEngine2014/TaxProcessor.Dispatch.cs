@@ -7,7 +7,7 @@ using System.Data;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// The recalculation steps the change dispatcher (process) calls, with their helpers (twin YSB).
+    /// The recalculation steps the change dispatcher (process) calls, with their helpers.
     /// </summary>
     public abstract partial class TaxProcessor
     {
@@ -575,7 +575,7 @@ namespace ZenleRex.TaxEngine2014
                             string fullName = dependant.IsMNull() ? "1" : dependant.M;
                             // Names over 25 characters are split at the first hyphen found at or
                             // after index 20. The hyphen starts the second part.
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 int splitIndex = fullName.IndexOf("-", 20, fullName.Length - 20);
                                 row.S = fullName.Substring(0, splitIndex);
@@ -729,7 +729,7 @@ namespace ZenleRex.TaxEngine2014
                             listRow.M = (dependant.IsrelatNull() ? "1" : dependant.relat);
                             listRow.W = ((birthDate.Length > 4) ? birthDate.Substring(0, 4) : "");
                             string fullName = dependant.IsMNull() ? "1" : dependant.M;
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 // Same split as on the main row: the first part up to the hyphen,
                                 // then the rest.
@@ -831,7 +831,7 @@ namespace ZenleRex.TaxEngine2014
                             listRow.BK = ((birthDate.Length > 4) ? birthDate.Substring(0, 4) : "");
                             listRow.QK = engMgr.GetString(engMgr.DataCache.Dependant, "qlfyctodpnddclnamt", dependantIndex);
                             string fullName = engMgr.GetString(engMgr.DataCache.Dependant, "fnstnamemidinit", dependantIndex);
-                            if (fullName.Length > 25)
+                            if (fullName.Length > 25 && fullName.IndexOf("-", 20, fullName.Length - 20) >= 0)
                             {
                                 // Same 25-character split, applied to the name read from the
                                 // dependant table.
@@ -2015,7 +2015,7 @@ namespace ZenleRex.TaxEngine2014
             if (HasOntarioRifIncome)
             {
                 workFlag5 = true;
-                FB(provinceFlag);
+                ProcessCppContributions(provinceFlag);
 
                 ResetFS8();
                 return;
@@ -2132,7 +2132,7 @@ namespace ZenleRex.TaxEngine2014
 
             double vDisCons, vNonDisCons;
 
-            YB(vAge, colRow.QK, colRowQ.B, out vDisCons, out vNonDisCons);
+            ComputeCppQppEarnings(vAge, colRow.QK, colRowQ.B, out vDisCons, out vNonDisCons);
 
             colRow.RK = vDisCons;
             colRowQ.D = vNonDisCons;
@@ -3149,10 +3149,9 @@ namespace ZenleRex.TaxEngine2014
             userNetIncome.Line208 = colRow.KK;
 
             //Line 17 (line 11 minus line 15)
-            colRow.ZK = (colRow.L - colRow.KK) - (vAmount);
+            colRow.ZK = (colRow.L - colRow.KK);
 
-            // Line 17 removes vAmount a second time after line 15 already added it to KK, so it
-            // can go negative; it is floored at zero here.
+            // Line 17 can go negative when line 15 exceeds line 11; it is floored at zero here.
             if (colRow.ZK < 0)
             {
                 colRow.ZK = 0;
@@ -5774,7 +5773,7 @@ namespace ZenleRex.TaxEngine2014
                 userTaxResult.D = 0;
 
                 colRow.D = colRow.O = Netfile.IZ = 0;
-                OB(vFWI);
+                ProcessT2204(vFWI);
 
                 return;
             }
@@ -5812,7 +5811,7 @@ namespace ZenleRex.TaxEngine2014
                 userFederalTax.Line317 = 0;
                 userTaxResult.D = 0;
 
-                OB(vFWI);
+                ProcessT2204(vFWI);
 
                 return;
             }
@@ -5843,7 +5842,7 @@ namespace ZenleRex.TaxEngine2014
 
             userTaxResult.D = colRow.U;
 
-            OB(vFWI);
+            ProcessT2204(vFWI);
         }
 
         private double WT()

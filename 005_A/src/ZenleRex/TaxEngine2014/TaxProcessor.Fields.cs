@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 namespace ZenleRex.TaxEngine2014
 {
     /// <summary>
-    /// State that TaxProcessor.2-.10 read and write: the cached proration inputs, the lazily built
+    /// State that the recalculation steps of TaxProcessor read and write: the cached proration inputs, the lazily built
     /// lookup sets and the batch flags of the change dispatcher.
     /// </summary>
     public abstract partial class TaxProcessor
@@ -36,12 +36,12 @@ namespace ZenleRex.TaxEngine2014
         /// <summary>True only during the ProcessQC1029With3BMain call of a change.</summary>
         private bool MR;
 
-        /// <summary>Names the last slip row that has foreign tax paid but no income (twin YSB.VK).</summary>
+        /// <summary>Names the last slip row that has foreign tax paid but no income.</summary>
         private string ForeignTaxMessage = string.Empty;
 
         /// <summary>
-        /// Codes TaxProcessor.2 compares province and dependant fields with; numbered hidden strings
-        /// where the twin YSB shows the number, else the value is the name.
+        /// Codes the credit calculations compare province and dependant fields with; numbered hidden strings
+        /// where the engine reads one, else the value is the name.
         /// </summary>
         protected static class FZ
         {
