@@ -1471,8 +1471,6 @@ private void AmountTextChanged( object sender, System.EventArgs e ) {
 			this.addressAmountTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436189) ) );
 			this.careEicTextBox.Text = this.careCreditTextBox.Text = SG.N( this.taxReturn.YS( DO.M(24695), DO.M(149315) ) +
 				this.taxReturn.YS( DO.M(19234), DO.M(156819) ) );
-			this.jointEicTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436208) ) );
-			this.jointCreditTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436229) ) );
 			otherStatusEicTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436250) ) );
 			this.otherStatusCreditTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436271) ) );
                     this.firstChildTextBox.Text = this.taxReturn.GA( DO.M(230754), DO.M(436161) );
@@ -1481,6 +1479,10 @@ private void AmountTextChanged( object sender, System.EventArgs e ) {
                     secondDisabledCheckBox.Checked = this.taxReturn.GA(DO.M(230754), DO.M(436144)).Equals(DO.M(6381));
 			otherCreditsEicTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(435969) ) );
 			otherCreditsCreditTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(435988) ) );
+			// The joint boxes last: setting them recalculates and clamps them to the balance,
+			// which needs the checkboxes and other-status amounts loaded.
+			this.jointEicTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436208) ) );
+			this.jointCreditTextBox.Text = SG.N( this.taxReturn.WA( DO.M(230754), DO.M(436229) ) );
 
 			Recalculate( );
 		}
