@@ -111,9 +111,9 @@ public partial class UserControlUserList : UserControl
 			return true;
 		}
 
-		// The expiry rule matches the label shown for the date, not the stored date, so the
-		// keyword must be typed against that label text.
-		string expDate = (user.K.Length != 0) ? BasConst.date : BasConst.neverExpire;
+		// The expiry rule matches the label the grid shows for the date (RefreshList), not the
+		// stored date, so the keyword must be typed against that label text.
+		string expDate = (user.K.Length <= 8) ? BasConst.neverExpire : BasConst.date;
 		// The case numbers follow the item order of comboBoxSearchType and comboBoxCondition, so
 		// InitializeLang must list the items in the same order as the designer.
 		switch (comboBoxSearchType.SelectedIndex)
