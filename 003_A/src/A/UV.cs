@@ -2570,6 +2570,8 @@ namespace A
 									global::A.XP.K((short)this.electronicPageIndex, graphics, this.electronicDocument, (short)dpi, (short)dpi);
 									Rectangle area = new Rectangle(0, 0, (int)(double)pdfArgs.A.Width, (int)(double)pdfArgs.A.Height);
 									pdfArgs.M.DrawImage(XGraphicsGdi.FromGdiPlusImage(bitmap), area);
+									graphics.Dispose();
+									bitmap.Dispose();
 								}
 							}
 							catch (Exception ex)
