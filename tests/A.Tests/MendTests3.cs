@@ -69,5 +69,31 @@ namespace A.Tests {
             }
          });
       }
+
+      [Fact]
+      public void AScaleTypedAsTextLeavesThePrintUnscaled() {
+         OnWindow((form, user) => {
+            NewReturn(form, user, "Roy", "Anne", "046454286");
+            string horizontal = ZenleRex.TaxEngine.ApplicationStorage.Z(DO.M(419711)), vertical = ZenleRex.TaxEngine.ApplicationStorage.Z(DO.M(419734));
+            float[] scales = null;
+            user.In<UV>(dialog => {
+               Crownwood.Magic.Controls.WizardControl control = Get<Crownwood.Magic.Controls.WizardControl>(dialog, "wizard");
+               TextBox box = Get<TextBox>(dialog, "txtHorizontalScale");  // it opens on the adjust page
+               box.Focus();
+               box.Text = "abc";
+               Get<TextBox>(dialog, "txtVerticalScale").Text = "98";
+               control.NextButton.Focus();                                 // leaving the page
+               control.NextButton.PerformClick();
+               scales = new[] { Get<float>(dialog, "horizontalScale"), Get<float>(dialog, "verticalScale") };
+               control.CancelButton.PerformClick();
+            });
+            UV output = new UV(JRM.IY, Get<TO>(form, "L"), Get<Z>(form, "GE"), Get<B>(form, "DE"), false, false);
+            output.ShowDialog(form);
+            output.Dispose();
+            ZenleRex.TaxEngine.ApplicationStorage.B(DO.M(419711), horizontal);
+            ZenleRex.TaxEngine.ApplicationStorage.B(DO.M(419734), vertical);
+            Assert.Equal(new[] { 1f, 0.98f }, scales);
+         });
+      }
    }
 }

@@ -4109,7 +4109,7 @@ namespace A
 		/// <summary>
 		/// Each text is stored as typed and read as a percentage, so "102" becomes 1.02 and an
 		/// offset of "25" becomes 0.25. A blank field stores "" and leaves the scale at 1 or the
-		/// offset at 0.
+		/// offset at 0; text that is no number leaves them so too.
 		/// </summary>
 		private void PageAdjust_Leave(object sender, EventArgs e)
 		{
@@ -4120,6 +4120,10 @@ namespace A
 				if (float.TryParse(this.txtHorizontalScale.Text, out this.horizontalScale))
 				{
 					this.horizontalScale /= 100f;
+				}
+				else
+				{
+					this.horizontalScale = 1f;
 				}
 			}
 			else
@@ -4133,6 +4137,10 @@ namespace A
 				if (float.TryParse(this.txtVerticalScale.Text, out this.verticalScale))
 				{
 					this.verticalScale /= 100f;
+				}
+				else
+				{
+					this.verticalScale = 1f;
 				}
 			}
 			else
