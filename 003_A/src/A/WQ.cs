@@ -205,7 +205,8 @@ namespace A
 
 		/// <summary>
 		/// Saves total credits, amount owed and overpayment. A box that does not parse saves 0. RP
-		/// sits in the finally block, so it follows LP even when a write throws.
+		/// sits in the finally block, so it follows LP even when a write throws; the failure is
+		/// passed on to the caller.
 		/// </summary>
 		public void GE()
 		{
@@ -253,6 +254,7 @@ namespace A
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
