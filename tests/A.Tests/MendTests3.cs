@@ -8,8 +8,8 @@ using static A.Tests.WindowDriver;
 
 namespace A.Tests {
    /// <summary>
-   /// Save As and the dependant's expense lists on the running main window, as a
-   /// user meets them.
+   /// Save As, the dependant's expense lists, the print dialog's scale and a field dialog's
+   /// save on the running main window, as a user meets them.
    /// </summary>
    public class MendTests3 {
       private static IEnumerable<Control> All(Control parent) {
@@ -93,6 +93,21 @@ namespace A.Tests {
             ZenleRex.TaxEngine.ApplicationStorage.B(DO.M(419711), horizontal);
             ZenleRex.TaxEngine.ApplicationStorage.B(DO.M(419734), vertical);
             Assert.Equal(new[] { 1f, 0.98f }, scales);
+         });
+      }
+
+      [Fact]
+      public void ARateTypedInItsFieldDialogIsSaved() {
+         OnWindow((form, user) => {
+            NewReturn(form, user, "Roy", "Anne", "046454286");
+            // a field dialog's table (MK's layout): title row, a TAX_PERCENT row of year 0, no total row
+            string[,] rows = { { "Rates", "", "", "", "", "" }, { "Rate", "", "Rates", "Rate", "TAX_PERCENT", "0" }, { "", "", "", "", "", "0" } };
+            user.In<global::BLM.TD>(dialog => {
+               Get<TextBox[]>(dialog, "m_textBoxes")[1].Text = "5";
+               Get<Button>(Get(dialog, "fr"), "bt_ok").PerformClick();
+            });
+            Call(form, "BA", new object[] { rows });
+            Assert.Equal("5", JRM.IY.HA("Rates", "Rate", 0));
          });
       }
    }

@@ -355,9 +355,9 @@ using BLMLangid = A.BLM;
                 {
                     if (m_textBoxes[countLocal] != null && (m_textBoxes[countLocal]).Text.Length!=0)
                     {
-                        // Only rows typed "Y" are stored as numbers. Other rows with text are
-                        // stored only when typed TEXT.
-                        if(m_values[countLocal,4].Equals("Y"))
+                        // Rows of every type but TEXT are stored as numbers, TEXT rows as
+                        // text.
+                        if(!m_values[countLocal,4].Equals("TEXT"))
                         {
                             m_tempTotal = SG . W (m_textBoxes[countLocal].Text);
                             // A negative value is accepted only where OP allows it for the row's
