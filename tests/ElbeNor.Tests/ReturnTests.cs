@@ -80,6 +80,34 @@ namespace ElbeNor.Tests
 		}
 
 		[Fact]
+		public void Open_CancelledOrRefusedLeavesTheCurrentReturn()
+		{
+			_app.NewReturn("Lea", "Bond", "123456949", TaxFormMacAppStrings.ON);
+			_app.EnterEmploymentIncome(21000.0);
+			// A file that is not a return is picked: it asks for a password, the user cancels.
+			string notes = Path.Combine(_app.Home, "notes.sti");
+			File.WriteAllText(notes, "not a return");
+			_app.Then(panel => ((NSOpenPanel)panel).Url = new NSUrl(notes));
+			_app.Then(w => MacApp.Click(_app.Window, "PassGetCancelClicked:"));
+			MacApp.Click(_app.Window, "ToolBarOpen:");
+
+			// Open again and Cancel: the open panel is the only window shown.
+			int shown = 0;
+			System.EventHandler count = (s, e) => shown++;
+			NSApplication.SharedApplication.ModalSessionStarted += count;
+			_app.Then(panel => { });
+			MacApp.Click(_app.Window, "ToolBarOpen:");
+			NSApplication.SharedApplication.ModalSessionStarted -= count;
+			Assert.Equal(1, shown);
+
+			// Close, saving when asked: the return has no file yet, so Save As asks for one.
+			string file = Path.Combine(_app.Home, "lea.sti");
+			_app.Then(panel => ((NSSavePanel)panel).Url = new NSUrl(file));
+			_app.Window.CloseReturn();
+			Assert.True(File.Exists(file));
+		}
+
+		[Fact]
 		public void RecentReturn_OpensFromTheStartWindowAndTheFileMenu()
 		{
 			_app.NewReturn("Dina", "Gagnon", "123456774", TaxFormMacAppStrings.ON);

@@ -599,19 +599,22 @@ namespace ElbeNor
             panel.AllowedFileTypes = new string[] { "sti" };
             panel.AllowsMultipleSelection = false;
             panel.HidesOnDeactivate = true;
+            // The picked path stays apart from _fileName, which OpenReturn(string) sets only
+            // once the file is open: a cancel or a failed open keeps the current return's file.
+            string fileName = string.Empty;
             if (panel.RunModal() == 1)     // return if cancel was hit
             {
-                _fileName = panel.Url.Path;
+                fileName = panel.Url.Path;
                 panel.CanHide = true;
             }
-            if ((_fileName.Length > 0))
+            if ((fileName.Length > 0))
             {
                 try
                 {
                     // The busy indicator runs during the load. An error is reported with the
                     // version details and leaves the start window shown.
                     SetCursor(true);
-                    if (OpenReturn(_fileName))
+                    if (OpenReturn(fileName))
                     {
                         // On success the start window is hidden, the editor is shown and the
                         // application menu switches to its return-open state.
