@@ -683,7 +683,7 @@ namespace ElbeNor
 					{
 						senderSIN = senderSIN.PadLeft(9, '0');
 					}
-					sinStr = sinStr + (!this.enCOmode ? " - BN " : " - NE ") + senderSIN.Substring(0, 3) + ' ' + senderSIN.Substring(3, 3) + ' ' + senderSIN.Substring(6, 3);
+					sinStr = sinStr + (!this.enCOmode ? " - NE " : " - BN ") + senderSIN.Substring(0, 3) + ' ' + senderSIN.Substring(3, 3) + ' ' + senderSIN.Substring(6, 3);
 					if (this.PrintProvOnly)
 					{
 						if (!currentFormName.StartsWith("T1Receipt"))
