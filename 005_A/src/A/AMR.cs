@@ -1133,7 +1133,7 @@ namespace A
                         {
                             break;
                         }
-                        scaled = Convert.ToInt32(percent);
+                        break;
                     }
                     while (percent.Length < 4)
                     {
