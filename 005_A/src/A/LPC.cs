@@ -808,7 +808,7 @@ namespace A {
                    L.NR(DPC.B, YPC.AW, NF365, INF32);
              }
              if (XV(onBenRow, INF325)) {
-                form.YK = 0;
+                onBenRow[INF325] = "";
                 if (isFirstExclusion)
                    L.NR(DPC.B, YPC.EW, NF365, INF38);
                 if (isSecondExclusion)

@@ -997,7 +997,7 @@ namespace ZenleRex.TaxEngine2014 {
         }
 
         if (IsChecked(m_OnBen, TaxGlobalContants.FIELD_ONBENL6128)) {
-          m_P479.Line4 = 0;
+          m_OnBen.L6128 = string.Empty;
           if (deceased) {
             engMgr.ReportError2(TaxEngineSeverity.ERROR, MSGID.DeceasedNoCredits, TaxGlobalContants.FORM_ONBEN, TaxGlobalContants.FIELD_ONBENL6126_2);
           }
