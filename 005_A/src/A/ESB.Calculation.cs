@@ -480,14 +480,12 @@ namespace A
         QRep.DXR d276Row = CD.TP_D276.Rows[0] as QRep.DXR;
         QRep.RXR d250Row = CD.TP_D250.Rows[0] as QRep.RXR;
         QRep.CXR d246Row = CD.TP_D246.Rows[0] as QRep.CXR;
-        // The total is read before the row fields are overwritten below, so it reflects the values
-        // from the previous pass, not the ones assigned here.
-        total = d276Row.Q + d276Row.C + d276Row.R + d276Row.D + d276Row.O + d276Row.W + d276Row.M + d276Row.S;
         d276Row.Q = EU((DataTable)CD.RL5,DER.Z(1152));
         d276Row.C = d246Row.R;
         d276Row.R = d246Row.W;
         d276Row.D = d250Row.V;
         d276Row.S = HJ((DataTable)CD.TP_N,DER.Z(23950));
+        total = d276Row.Q + d276Row.C + d276Row.R + d276Row.D + d276Row.O + d276Row.W + d276Row.M + d276Row.S;
         int code = 0;
         if (TJ(d276Row.Q)) code = 1;
         if (TJ(d276Row.C)) code = code == 0 ? 2 : 28;

@@ -526,8 +526,7 @@ namespace ZenleRex.TaxEngine2014
         }
 
         /// <summary>
-        /// The total is taken from the TP_D276 lines before they are refreshed below, so it
-        /// reflects the values left by the previous calculation; Line277 uses the refreshed values.
+        /// The total is taken from the TP_D276 lines once they are refreshed, as Line277 is.
         /// </summary>
         private double Line276Amount
         {
@@ -539,12 +538,12 @@ namespace ZenleRex.TaxEngine2014
                 TaxQCDataRep.TP_D250Row rowD250 = VP.TP_D250.Rows[0] as TaxQCDataRep.TP_D250Row;
                 TaxQCDataRep.TP_D246Row rowD246 = VP.TP_D246.Rows[0] as TaxQCDataRep.TP_D246Row;
 
-                tl = rowD276.Line1 + rowD276.Line2 + rowD276.Line3 + rowD276.Line4 + rowD276.Line5 + rowD276.Line6 + rowD276.Line7 + rowD276.Line9;
                 rowD276.Line1 = GetMultiValue(VP.RL5, "E");
                 rowD276.Line2 = rowD246.L014;
                 rowD276.Line3 = rowD246.L017;
                 rowD276.Line4 = rowD250.L12;
                 rowD276.Line9 = GetValue(VP.TP_N, "F");
+                tl = rowD276.Line1 + rowD276.Line2 + rowD276.Line3 + rowD276.Line4 + rowD276.Line5 + rowD276.Line6 + rowD276.Line7 + rowD276.Line9;
 
                 int code = SelectLineCode(0, rowD276.Line1, 1, 28);
                 code = SelectLineCode(code, rowD276.Line2, 2, 28);
