@@ -1242,30 +1242,30 @@ namespace A
             char[] characters = postalCode.ToCharArray();
             switch (province)
             {
-                case "Y":
+                case "ON":
                     return (characters[0] == 'K') || (characters[0] == 'L') || (characters[0] == 'M') || (characters[0] == 'N') || (characters[0] == 'P');
                 case "NL":
                     return (characters[0] == 'A');
-                case "PE":
-                    return (characters[0] == 'B');
                 case "NS":
+                    return (characters[0] == 'B');
+                case "PE":
                     return (characters[0] == 'C');
                 case "NB":
                     return (characters[0] == 'E');
                 case "QC":
                     return (characters[0] == 'G') || (characters[0] == 'H') || (characters[0] == 'J');
-                case "ON":
-                    return (characters[0] == 'R');
                 case "MB":
-                    return (characters[0] == 'S');
+                    return (characters[0] == 'R');
                 case "SK":
-                    return (characters[0] == 'T');
+                    return (characters[0] == 'S');
                 case "AB":
-                    return (characters[0] == 'V');
+                    return (characters[0] == 'T');
                 case "BC":
+                    return (characters[0] == 'V');
                 case "NT":
-                    return (characters[0] == 'X');
                 case "NU":
+                    return (characters[0] == 'X');
+                case "YT":
                     return (characters[0] == 'Y');
             }
             return false;
