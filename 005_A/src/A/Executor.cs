@@ -21,9 +21,6 @@ namespace A
 
             double total = 0;
 
-            // IB is zeroed here, so the TB product below always evaluates to 0.
-            row.IB = 0;
-
             total = 0;
             // Each group sums three columns whose names share a prefix, with suffixes 1 to 3.
             for (I = 1; I <= 3; I++)
