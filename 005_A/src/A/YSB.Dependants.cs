@@ -591,7 +591,7 @@ namespace A
                 {
                     total += slip.HK;
                 }
-                if (!slip.IsNull("t5013Amt10_RBQ") && slip.IK > 0.0)
+                if (!slip.IsNull(DER.Z(3676)) && slip.IK > 0.0)
                 {
                     total += slip.IK;
                 }
