@@ -149,6 +149,34 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void ChildCareOfTheHigherIncomeSpouseIsClearedWithoutAReason()
+        {
+            TaxEngineManager mgr = NewReturn(300000009);
+            try
+            {
+                mgr.SetData(TaxEngineManager.RETURN_ID, "MaritalStatus", TaxEngineManager.meritalMarriedString);
+                mgr.SetData(TaxEngineManager.RETURN_ID, "SpouceNetIncome", 90000.0);
+                mgr.SetData("Dependant", "fname", 0, "Ann");
+                mgr.SetData("Dependant", "dob", 0, "20100101");
+                mgr.SetData("DependExp", "fname", 0, "Ann");
+                mgr.SetData("DependExp", "exp", 0, 3000.0);
+                mgr.RefreshReturn();
+                // The lower-income filer claims the 3,000 (under the 7,000 limit of a child under 7).
+                Assert.Equal(3000, mgr.GetValue("UserT778", "LineB9"), 2);
+
+                // The spouse's income falls below the filer's, and no part C box is checked: nothing is claimed.
+                mgr.SetData(TaxEngineManager.RETURN_ID, "SpouceNetIncome", 3000.0);
+                mgr.RefreshReturn();
+                Assert.Equal(0, mgr.GetValue("UserT778", "LineB9"), 2);
+                Assert.Equal(0, mgr.GetValue("UserInfo", "LineB9"), 2);
+            }
+            finally
+            {
+                Close(mgr);
+            }
+        }
+
+        [Fact]
         public void PaperReturnBarcodeCarriesTheReturnsLines()
         {
             TaxEngineManager mgr;

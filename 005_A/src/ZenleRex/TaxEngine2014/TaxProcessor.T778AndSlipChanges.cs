@@ -72,11 +72,10 @@ namespace ZenleRex.TaxEngine2014
 
                 foreach (DataColumn dc in engMgr.DataCache.UserT778.Columns)
                 {
-                    // This clears every column whose first four characters match the LineB9 column
-                    // name, except LineB10 and LineB22. With B9 as an example, B91 and B9_1 are
-                    // both cleared.
-                    if ((dc.ColumnName.Length >= 4 &&
-                        (dc.ColumnName.Substring(0, 4).Equals(TaxDataRep.UserT778.LineB9Column.ColumnName) &&
+                    // This clears every part B column (whose name starts as LineB9's does, with
+                    // "LineB"), except LineB10 and LineB22. LineB9 and LineB6_1 are both cleared.
+                    if ((dc.ColumnName.Length >= 5 &&
+                        (dc.ColumnName.Substring(0, 5).Equals(TaxDataRep.UserT778.LineB9Column.ColumnName.Substring(0, 5)) &&
                         !(dc.ColumnName.Equals(TaxDataRep.UserT778.LineB10Column.ColumnName) ||
                         dc.ColumnName.Equals(TaxDataRep.UserT778.LineB22Column.ColumnName)))))
                     {
