@@ -490,10 +490,10 @@ namespace A
                   if (SeniorByPartial2 > SeniorByValue2) SeniorByV2 = SeniorByValue2;
                   AList = JZ * SeniorTypeAmount + SeniorByV2;
                }
-               // AList is capped at JZ. A negative result is replaced with the full JZ, not with
+               // AList is kept between zero and JZ: a negative factor (no months left) gives
                // zero.
                if (AList > JZ) AList = JZ;
-               if (AList < 0) AList = JZ;
+               if (AList < 0) AList = 0;
             }
             int yourCPP65Year = 0;
             int yourOAS65Year = 0;

@@ -650,12 +650,12 @@ namespace ZenleRex.TaxEngine2014
                         benefit = GST_BC_THREE_PLUS_AMT * PR + z2;
                     }
 
-                    // The benefit is kept to at most ZM, and a negative result is reset to the
-                    // full ZM rather than zero.
+                    // The benefit is kept between zero and ZM: a negative factor (no months
+                    // left) gives zero.
                     if (benefit > GST_BC_THREE_PLUS_AMT)
                         benefit = GST_BC_THREE_PLUS_AMT;
                     if (benefit < 0)
-                        benefit = GST_BC_THREE_PLUS_AMT;
+                        benefit = 0;
                 }
 
                 // These hold the largest L012 and L029 values across all T4AP rows; unreadable
