@@ -630,8 +630,10 @@ namespace A {
             row.IB = row.OB + row.WB + row.GB + row.EB + row.SB;
             row.PB = PU(row.IB, row.TB);
             row.UB = row.PB + row.JB;
-            // XQ takes RK before RK is recalculated further down, so it carries the stored value,
-            // not this run's.
+            row.M = row.A * 0.5;
+            row.N = row.L * 0.5;
+            row.RK = row.D + row.O + row.W + row.M + row.S + row.N + row.U + row.V + row.XK + row.KK + row.QK + row.CK;
+            // XQ takes this run's RK, worked out just above.
             row.XQ = row.RK;
             row.ZQ = row.XQ + row.KQ;
             row.BQ = PU(row.VB, row.ZQ);
@@ -639,9 +641,6 @@ namespace A {
             if (row.QQ > row.BQ) row.QQ = row.BQ;
             row.CQ = PU(row.UB, row.QQ);
             row.DK = row.QQ;
-            row.M = row.A * 0.5;
-            row.N = row.L * 0.5;
-            row.RK = row.D + row.O + row.W + row.M + row.S + row.N + row.U + row.V + row.XK + row.KK + row.QK + row.CK;
             row.FK = row.RK + row.DK;
             // FK is added to totals.D when the flag applies and to totals.A otherwise, never to
             // both.

@@ -243,6 +243,12 @@ namespace ZenleRex.TaxEngine2014
             row.Line57 = Sub(row.Line55, row.Line56);
             //Line59
             row.Line59 = row.Line57 + row.Line58;
+            //Line4
+            row.Line4 = row.Line4_1 * 0.5;
+            //Line6
+            row.Line6 = row.Line6_1 * 0.5;
+            //Line 13
+            row.Line13 = row.Line1 + row.Line2 + row.Line3 + row.Line4 + row.Line5 + row.Line6 + row.Line7 + row.Line8 + row.Line9 + row.Line10 + row.Line11 + row.Line12;
             //Line65
             row.Line65 = row.Line13;
             row.Line67 = row.Line65 + row.Line66;
@@ -261,12 +267,6 @@ namespace ZenleRex.TaxEngine2014
             // Line14 comes from Line74, which is capped at Line68.
             row.Line14 = row.Line74;
 
-            //Line4
-            row.Line4 = row.Line4_1 * 0.5;
-            //Line6
-            row.Line6 = row.Line6_1 * 0.5;
-            //Line 13
-            row.Line13 = row.Line1 + row.Line2 + row.Line3 + row.Line4 + row.Line5 + row.Line6 + row.Line7 + row.Line8 + row.Line9 + row.Line10 + row.Line11 + row.Line12;
             //Line16
             row.Line16 = row.Line13 + row.Line14;
 
