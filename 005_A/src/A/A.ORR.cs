@@ -214,7 +214,7 @@ namespace A
 
                     L.JQ(targetTable, targetField, VH, L.XR(sourceTable, sourceField, VH));
 
-                    if (targetField.StartsWith(DER.Z(18859)))
+                    if (targetField.StartsWith(DER.Z(18859)) && !targetField.Equals(DER.Z(15802)))
                     {
                         double percentage = 0;
                         if (TJ(formRow.L))

@@ -249,7 +249,7 @@ namespace ZenleRex.TaxEngine2014
                         toKey = (string)rw["to_key"];
                         engMgr.SetData(fromKey,toKey,row,
                             engMgr.GetData(tabName1, colName1, row));
-                        if (toKey.StartsWith("L"))
+                        if (toKey.StartsWith("L") && !toKey.Equals("L38"))
                         {
                             double val = 0.0;
                             if (Nzero(tp128Row.L38))
