@@ -7,7 +7,7 @@ using static A.Tests.WindowDriver;
 namespace A.Tests {
    /// <summary>
    /// The dependants screen of the estimator (QJ -> GQ -> PK), driven through its own buttons and
-   /// dialogs on a new return.
+   /// dialogs on a new return; and File > Open of a return whose form the program does not know.
    /// </summary>
    public class MendTests2 {
       private static void Ok(object dialog, string bar) {
@@ -76,6 +76,30 @@ namespace A.Tests {
             HRM taxReturn = JRM.IY;
             Assert.Equal("Julie", taxReturn.HA(DO.M(30514), DO.M(231064), 0));
             Assert.Equal("", taxReturn.HA(DO.M(30514), DO.M(231064), 1));
+         });
+      }
+
+      [Fact]
+      public void OpeningAReturnOfAnUnknownFormEndsWithTheMessageNamingTheForm() {
+         OnWindow((form, user) => {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".luc");
+            HRM taxReturn = NewReturn(form, user, "Roy", "Anne", "123456782");
+            taxReturn.HP(DO.M(26), DO.M(25516), "9999");      // a form this program has no page for
+            GLM storage = new GLM(path, taxReturn.VM);         // saved (the steps behind the use-count check)
+            storage.HE();
+            taxReturn.DM(storage);
+            user.Message(DialogResult.No);
+            Click(form, "FX");
+            string text = null;
+            user.Choose(path);
+            for (int i = 0; i < 2; i++) {                     // the pages' notice, then the open's
+               user.Answer(f => f is UL || f.GetType().Name == "MessageBoxForm", f => {
+                  text = f is UL ? f.Controls[1].Text : (string)Get(f, "msgbox_text");
+                  f.DialogResult = DialogResult.OK;
+               });
+            }
+            Click(form, "BX");
+            Assert.Equal(DO.M(26192) + "9999" + DO.M(26239), text);
          });
       }
    }

@@ -129,8 +129,9 @@ namespace A
             form = new YH(ActiveReturn, returnIndex, compute);
         }
 
+        // No form can show the return: the open or compute ends here, and its caller shows why.
         if (form == null) {
-            this.host.JM(DO.M(26110) + formName + DO.M(26155), DO.M(26192) + formName + DO.M(26239), RBY.Error);
+            throw new Exception(JRM.C == BLM.M ? DO.M(26110) + formName + DO.M(26155) : DO.M(26192) + formName + DO.M(26239));
         }
 
         if (reset) {
