@@ -512,7 +512,7 @@ namespace A
 
                     this.A = W(true, originalIndex, false);
 
-                    host.SM.AddVerfiedForm(originalTitle, originalNumber, A);
+                    if (host.SM != null) host.SM.AddVerfiedForm(originalTitle, originalNumber, A);
 
 		    originalAmount = this.ActiveReturn.WA(DO.M(19154), DO.M(19181));
 
@@ -543,8 +543,8 @@ namespace A
 
             if (this.ActiveReturn.TY) {
                 this.ActiveReturn.FY.EY();
-		host.SM.AddVerifiedForm(this.ActiveReturn.YY, returnTitle, returnNumber, A);
-            } else host.SM.AddVerfiedForm(returnTitle, returnNumber, A);
+		if (host.SM != null) host.SM.AddVerifiedForm(this.ActiveReturn.YY, returnTitle, returnNumber, A);
+            } else if (host.SM != null) host.SM.AddVerfiedForm(returnTitle, returnNumber, A);
 
 	        // IG is called only when IF is not already set.
 	        if (!A.IF) A.IG(true);
