@@ -252,10 +252,10 @@ namespace A
 
     static private void UpdateEligibleDependent(JLS field, int index, HRM taxReturn)
     {
-      taxReturn.LP();
       if (IsEligibleDependent(taxReturn, index) == false)
         return;
 
+      taxReturn.LP();
       CopyEligibleDependent(field.HK, index, taxReturn);
       taxReturn.RP();
       taxReturn.DP(field.GK);
