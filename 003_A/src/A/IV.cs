@@ -198,14 +198,15 @@ namespace A
             spoOrigRO = spouseTaxVars.TE;
             spoOrigRO -= spouseTaxVars.ZE;
 
-            // Must run after both TVE rows are assigned, because it reads them directly.
-            ResetTotals();
-
             rxSkin = JRM.C == BLM.Rx;
             if (rxSkin)
             {
                 loadRxText();
             }
+
+            // Must run after both TVE rows are assigned, because it reads them directly, and after
+            // the skin's captions, so the original-total label keeps its refund/owing text.
+            ResetTotals();
         }
 
         private void ncPage_OnWorking(object sender, int val)
