@@ -449,6 +449,7 @@ namespace A
         private void btnClose(Object sender, EventArgs e)
         {
             resetInputs();
+            this.DialogResult = DialogResult.Cancel; // as Hide() gives it; under Mono it also gives the owner back
             this.Hide();
         }
 
