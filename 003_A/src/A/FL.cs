@@ -90,6 +90,7 @@ namespace A
             treeNode3.Name = DO.M(609623);
             treeNode3.Tag = DO.M(609644);
             treeNode3.Text = DO.M(609344);
+            treeNode1.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode2, treeNode3 });
             this.editionNode = new System.Windows.Forms.TreeNode(DO.M(609367));
             this.editionNode.Name = DO.M(609739);
             this.editionNode.Tag = DO.M(609754);
