@@ -8,8 +8,8 @@ using static A.Tests.WindowDriver;
 
 namespace A.Tests {
    /// <summary>
-   /// Save As and the dependant's expense lists on the running main window, as a
-   /// user meets them.
+   /// Save As, the dependant's expense lists, the print dialog's scale and a field dialog's
+   /// save on the running main window, as a user meets them.
    /// </summary>
    public class MendTests3 {
       private static IEnumerable<Control> All(Control parent) {
@@ -67,6 +67,47 @@ namespace A.Tests {
                Assert.True(adding, (provincial ? "HQ" : "OQ") + ": the button captioned Add opened no entry");
                Assert.Empty(Enumerable.Range(0, dependant.DE.Count));
             }
+         });
+      }
+
+      [Fact]
+      public void AScaleTypedAsTextLeavesThePrintUnscaled() {
+         OnWindow((form, user) => {
+            NewReturn(form, user, "Roy", "Anne", "046454286");
+            string horizontal = ZenleRex.TaxEngine.ApplicationStorage.Z(DO.M(419711)), vertical = ZenleRex.TaxEngine.ApplicationStorage.Z(DO.M(419734));
+            float[] scales = null;
+            user.In<UV>(dialog => {
+               Crownwood.Magic.Controls.WizardControl control = Get<Crownwood.Magic.Controls.WizardControl>(dialog, "wizard");
+               TextBox box = Get<TextBox>(dialog, "txtHorizontalScale");  // it opens on the adjust page
+               box.Focus();
+               box.Text = "abc";
+               Get<TextBox>(dialog, "txtVerticalScale").Text = "98";
+               control.NextButton.Focus();                                 // leaving the page
+               control.NextButton.PerformClick();
+               scales = new[] { Get<float>(dialog, "horizontalScale"), Get<float>(dialog, "verticalScale") };
+               control.CancelButton.PerformClick();
+            });
+            UV output = new UV(JRM.IY, Get<TO>(form, "L"), Get<Z>(form, "GE"), Get<B>(form, "DE"), false, false);
+            output.ShowDialog(form);
+            output.Dispose();
+            ZenleRex.TaxEngine.ApplicationStorage.B(DO.M(419711), horizontal);
+            ZenleRex.TaxEngine.ApplicationStorage.B(DO.M(419734), vertical);
+            Assert.Equal(new[] { 1f, 0.98f }, scales);
+         });
+      }
+
+      [Fact]
+      public void ARateTypedInItsFieldDialogIsSaved() {
+         OnWindow((form, user) => {
+            NewReturn(form, user, "Roy", "Anne", "046454286");
+            // a field dialog's table (MK's layout): title row, a TAX_PERCENT row of year 0, no total row
+            string[,] rows = { { "Rates", "", "", "", "", "" }, { "Rate", "", "Rates", "Rate", "TAX_PERCENT", "0" }, { "", "", "", "", "", "0" } };
+            user.In<global::BLM.TD>(dialog => {
+               Get<TextBox[]>(dialog, "m_textBoxes")[1].Text = "5";
+               Get<Button>(Get(dialog, "fr"), "bt_ok").PerformClick();
+            });
+            Call(form, "BA", new object[] { rows });
+            Assert.Equal("5", JRM.IY.HA("Rates", "Rate", 0));
          });
       }
    }

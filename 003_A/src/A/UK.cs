@@ -129,8 +129,9 @@ namespace A
             form = new YH(ActiveReturn, returnIndex, compute);
         }
 
+        // No form can show the return: the open or compute ends here, and its caller shows why.
         if (form == null) {
-            this.host.JM(DO.M(26110) + formName + DO.M(26155), DO.M(26192) + formName + DO.M(26239), RBY.Error);
+            throw new Exception(JRM.C == BLM.M ? DO.M(26110) + formName + DO.M(26155) : DO.M(26192) + formName + DO.M(26239));
         }
 
         if (reset) {
@@ -511,7 +512,7 @@ namespace A
 
                     this.A = W(true, originalIndex, false);
 
-                    host.SM.AddVerfiedForm(originalTitle, originalNumber, A);
+                    if (host.SM != null) host.SM.AddVerfiedForm(originalTitle, originalNumber, A);
 
 		    originalAmount = this.ActiveReturn.WA(DO.M(19154), DO.M(19181));
 
@@ -542,8 +543,8 @@ namespace A
 
             if (this.ActiveReturn.TY) {
                 this.ActiveReturn.FY.EY();
-		host.SM.AddVerifiedForm(this.ActiveReturn.YY, returnTitle, returnNumber, A);
-            } else host.SM.AddVerfiedForm(returnTitle, returnNumber, A);
+		if (host.SM != null) host.SM.AddVerifiedForm(this.ActiveReturn.YY, returnTitle, returnNumber, A);
+            } else if (host.SM != null) host.SM.AddVerfiedForm(returnTitle, returnNumber, A);
 
 	        // IG is called only when IF is not already set.
 	        if (!A.IF) A.IG(true);
