@@ -110,5 +110,17 @@ namespace A.Tests {
             Assert.Equal("5", JRM.IY.HA("Rates", "Rate", 0));
          });
       }
+
+      [Fact]
+      public void TheDividendDialogInTheAlternateLanguageKeepsTheEligibleCaption() {
+         OnWindow((form, user) => {
+            BLM language = JRM.C;
+            JRM.C = BLM.M;
+            string caption = null;
+            user.In<MG>(dialog => { caption = Get<Label>(dialog, "eligibleAmountLabel").Text; dialog.Close(); });
+            try { Call(form, "AA"); } finally { JRM.C = language; }
+            Assert.Equal(DO.M(646171), caption);
+         });
+      }
    }
 }

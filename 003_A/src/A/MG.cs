@@ -310,7 +310,7 @@ namespace A{
 				eligibleTaxableLabel.Text = DO.M(163860);
 				otherAmountLabel.Text = DO.M(646228);
 				otherTaxableLabel.Text = DO.M(646285);
-				eligibleAmountLabel.Text = DO.M(646372);
+				emptyLabel.Text = DO.M(646372);
 				totalLabel.Text = DO.M(142499);
 			}
 			
