@@ -122,5 +122,21 @@ namespace A.Tests {
             Assert.Equal(DO.M(646171), caption);
          });
       }
+
+      [Fact]
+      public void AnOverlayCellOnAW2RowOpensItsWindow() {
+         OnWindow((form, user) => {
+            ZenleRex.TableViewer viewer = new ZenleRex.TableViewer();
+            string[,] table = new string[2, 7];
+            table[0, 3] = "F1040 W2 Entry";                 // a W2 entry table whose one column is an overlay
+            table[1, 6] = "Overlay";
+            Set(viewer, "table", table);
+            Call(viewer, "grid_CellClick", null, new DataGridViewCellEventArgs(1, 0));
+            RS window = Application.OpenForms.OfType<RS>().SingleOrDefault();
+            if (window != null) window.Dispose();
+            viewer.Dispose();
+            Assert.True(window != null, "no window for the W2 row");
+         });
+      }
    }
 }

@@ -820,8 +820,8 @@ namespace ZenleRex
                 }
                 flag = true;
             }
-            // The window opens only for F8829 day tables, and its N receives the table key.
-            if (table[0, 3].StartsWith(RefConstants.F8829_DAY_TABLE_SC) || table[0, 3].EndsWith(RefConstants.F8829_DAY_TABLE_TABLE))
+            // The window opens for those W2 rows and for F8829 day tables, and its N receives the table key.
+            if (flag || table[0, 3].StartsWith(RefConstants.F8829_DAY_TABLE_SC) || table[0, 3].EndsWith(RefConstants.F8829_DAY_TABLE_TABLE))
             {
                 RS navigator = new RS(flag);
                 navigator.N = table[0, 3];
