@@ -2270,11 +2270,12 @@ namespace A
 				// Any other argument type draws nothing and leaves the job state untouched.
 				return;
 			}
-			// stampPage carries over from the previous call, so it is cleared at the start of
-			// every job.
+			// stampPage and electronicSection carry over from the previous call, so they are
+			// cleared at the start of every job.
 			if (this.startOfJob)
 			{
 				this.stampPage = false;
+				electronicSection = false;
 			}
 			if (printArgs != null && this.startOfJob)
 			{
@@ -2534,7 +2535,7 @@ namespace A
 							}
 						}
 						// Set even after a failure, so the document is not rebuilt on the next
-						// call.
+						// call of this job.
 						electronicSection = true;
 						try
 						{
