@@ -3418,9 +3418,10 @@ namespace ElbeNor
 						}
 					}
 					// When both linked returns changed SIN, the file is rebuilt in place holding
-					// both returns. Both SinChanged flags are cleared and OldSIN is reset to -1 on
-					// each processor. This path returns before the counter is touched, so it costs
-					// no attempt and shows no count.
+					// both returns. Once it is, both SinChanged flags are cleared and OldSIN is reset
+					// to -1 on each processor; a failed rebuild throws into the catch below. This
+					// path returns before the counter is touched, so it costs no attempt and shows
+					// no count.
 					if (_taxProcessor.SinChanged && procSpouse != null && procSpouse.SinChanged) {
 						SaveAndChangeFileNames ();
 						_taxProcessor.SinChanged = false;
@@ -3485,6 +3486,7 @@ namespace ElbeNor
 			// The backup copy sits next to the return, named with the backup extension added. The
 			// finally deletes it whether or not the rewrite worked.
 			string finalFile = _fileName + ZenleRex.Graphics.TaxFormMacAppStrings.BackupFileExtenstion;
+			TaxEngine.SQLiteDbDriver dbDriver = null;
 			try {
 				// The database is closed first so the file can be copied and deleted.
 				_taxMgrProcessor.CloseDb ();
@@ -3493,7 +3495,7 @@ namespace ElbeNor
 
 				// The new file is created with the current password. The spouse return is written
 				// into the same file and given the same password, so one password opens both.
-				TaxEngine.SQLiteDbDriver dbDriver = new TaxEngine.SQLiteDbDriver (_fileName, _taxMgrProcessor.Password);
+				dbDriver = new TaxEngine.SQLiteDbDriver (_fileName, _taxMgrProcessor.Password);
 				dbDriver.CreateNewDb ();
 				_taxMgrProcessor.SaveAsToDb (dbDriver);
 				_taxMgrProcessor.CloseDriverDb ();
@@ -3510,11 +3512,12 @@ namespace ElbeNor
 				}
 			}
 			catch (Exception) {
-				// On failure, the backup is copied back only when no file exists at the original
-				// path.
-				if (!File.Exists (_fileName))
+				// On failure, the backup is copied back when no file exists at the original path
+				// or a new file was begun there, and the error goes on to the caller.
+				if (!File.Exists (_fileName) || dbDriver != null)
 					if (File.Exists (finalFile))
 						File.Copy (finalFile, _fileName,true);
+				throw;
 			} finally {
 				if (finalFile != null && finalFile.Length > 0 && File.Exists (finalFile))
 					File.Delete (finalFile);
