@@ -80,6 +80,27 @@ namespace ElbeNor.Tests
 		}
 
 		[Fact]
+		public void Password_FailedRewriteKeepsTheOldPasswordAndSaysSo()
+		{
+			_app.NewReturn("Ida", "Moreau", "123456956", TaxFormMacAppStrings.ON);
+			string file = _app.SaveAs("ida.sti");
+			// A folder stands where the rewrite puts its temporary copy (Mono copies into a folder,
+			// so one of the return's name waits inside it), and the rewrite fails.
+			Directory.CreateDirectory(Path.Combine(file + ".tmp", "ida.sti"));
+			int alerts = _app.Alerts.Count;
+			_app.Then(w =>
+			{
+				MacApp.Type(MacApp.Outlet<NSSecureTextField>(_app.Window, "_passText1"), "s3cret");
+				MacApp.Type(MacApp.Outlet<NSSecureTextField>(_app.Window, "_passText2"), "s3cret");
+				MacApp.Click(_app.Window, "PassOKClicked:");
+			});
+			MacApp.Click(NSApplication.SharedApplication.Delegate, "SetPassword:");
+			Assert.Equal(0, _app.StepsLeft);
+			Assert.Equal(alerts + 1, _app.Alerts.Count);
+			Assert.Equal(string.Empty, _app.Engine.Password);
+		}
+
+		[Fact]
 		public void Open_CancelledOrRefusedLeavesTheCurrentReturn()
 		{
 			_app.NewReturn("Lea", "Bond", "123456949", TaxFormMacAppStrings.ON);

@@ -4220,9 +4220,10 @@ namespace ElbeNor
                 _passText2.StringValue = string.Empty;
                 return;
             }
+            string str = _taxMgrProcessor.Password;
+            TaxEngine.SQLiteDbDriver dbDriver = null;
             try
             {
-				string str = _taxMgrProcessor.Password;
                 bool changePasswd = false;
                 // The reset box only matters when a password exists, and it clears that password.
                 // Otherwise a non-empty entry that differs from the current password replaces it.
@@ -4257,7 +4258,7 @@ namespace ElbeNor
                             File.Copy(_fileName, fileNameTemp, true);
                             File.Delete(_fileName);
 
-                            TaxEngine.SQLiteDbDriver dbDriver = new TaxEngine.SQLiteDbDriver(_fileName, _taxMgrProcessor.Password);
+                            dbDriver = new TaxEngine.SQLiteDbDriver(_fileName, _taxMgrProcessor.Password);
                             dbDriver.CreateNewDb();
                             _taxMgrProcessor.SaveAsToDb(dbDriver);
                             _taxMgrProcessor.CloseDriverDb();
@@ -4280,19 +4281,22 @@ namespace ElbeNor
                 }
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // copy back the Temp file if it exists and no current file is there
-                if (!File.Exists(_fileName))
+                // copy back the Temp file if it exists and no current file is there or a new one
+                // was begun, keep the old password and show the error
+                if (!File.Exists(_fileName) || dbDriver != null)
                     if (File.Exists(fileNameTemp))
                         File.Copy(fileNameTemp, _fileName, true);
+                _taxMgrProcessor.Password = str;
+                DisplayError(this, ex.Message, TaxEngine.TaxEngineSeverity.ERROR);
                 return;
             }
             finally
             {
                 // The temporary copy is always deleted and the sheet always dismissed, also after
                 // an error. Before that, the catch copies the temporary file back when the return
-                // file is missing.
+                // file is missing or was begun anew.
                 if (fileNameTemp != null && fileNameTemp.Length > 0)
                     if (File.Exists(fileNameTemp))
                         File.Delete(fileNameTemp);
