@@ -262,10 +262,15 @@ namespace ElbeNor
         /// </summary>
         private static async void CheckReleaseVersion()
         {
-            HttpClient client = new HttpClient();
-            HttpResponseMessage response = await client.GetAsync(kCheckVerUpdatesUrl);
-            HttpContent content = response.Content;
-            string rsp = await content.ReadAsStringAsync();
+            try
+            {
+                HttpClient client = new HttpClient();
+                HttpResponseMessage response = await client.GetAsync(kCheckVerUpdatesUrl);
+                HttpContent content = response.Content;
+                string rsp = await content.ReadAsStringAsync();
+            }
+            catch (Exception)
+            { }
         }
         #endregion
         
