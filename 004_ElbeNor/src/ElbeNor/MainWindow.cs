@@ -4564,13 +4564,14 @@ namespace ElbeNor
 						cell.Title = TslipType(val);
 						break;
 					case ZenleRex.Graphics.TaxFormMacAppStrings.UICToolTipdetails:
-						// Short values starting with 0 show No, and those starting with 1 show
-						// Yes. Values of four or more characters leave the title alone.
+						// Short values starting with InvoCode show No, and those starting with
+						// ZeroStr show Yes, as the yes/no sheet stores them. Values of four or more
+						// characters leave the title alone.
 						if (val.Length < 4)
 						{
-							if (val.StartsWith("0"))
+							if (val.StartsWith(ZenleRex.Graphics.TaxFormMacAppStrings.InvoCode))
 								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage != TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.No : ZenleRex.Graphics.TaxFormMacAppStrings.Non;
-							else if (val.StartsWith("1"))
+							else if (val.StartsWith(ZenleRex.Graphics.TaxFormMacAppStrings.ZeroStr))
 								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.Oui : ZenleRex.Graphics.TaxFormMacAppStrings.Yes;
 						}
 						break;
