@@ -220,5 +220,32 @@ namespace ElbeNor.Tests
 			Assert.Equal(rows + 1, _app.Engine.RowCount("RRSP1Details"));
 			Assert.Equal(5000.0, _app.Engine.GetValue("UserSchedule7", "Q"));     // Schedule 7 line 1: the detail sum
 		}
+
+		[Fact]
+		public void Print_AfterARecordCopyIsNoLongerInWindowMode()
+		{
+			_app.NewReturn("Rex", "Sato", "123456956", TaxFormMacAppStrings.ON);
+			_app.SaveAs("rex.sti");
+			foreach (bool records in new[] { true, false })
+			{
+				_app.Then(w =>
+				{
+					NetfileWizard wizard = (NetfileWizard)MacApp.ControllerOf(w);
+					NSButton next = MacApp.Outlet<NSButton>(wizard, "_nextButton");
+					MacApp.Outlet<NSButtonCell>(wizard, "_printForRecords").State = records ? NSCellStateValue.On : NSCellStateValue.Off;
+					for (int i = 0; i < 10 && !next.Hidden; i++)
+					{
+						if (MacApp.Outlet<NSView>(wizard, "_gstIncHighPage").Superview != null)
+							MacApp.Click(wizard, "GstIncHighApplyRadio:");
+						MacApp.Click(wizard, "NextClicked:");
+					}
+					MacApp.Click(wizard, "FinishClicked:");
+				});
+				MacApp.Click(_app.Window, "ToolBarPrint:");
+			}
+			Assert.Equal(0, _app.StepsLeft);
+			// No mailing address: the NETFILE checks fail, so the second print is the full, not the condensed, return.
+			Assert.False(MacApp.Outlet<bool>(MacApp.Outlet<PrintHelperView>(_app.Window, "_printHelperView"), "printWindowMode"));
+		}
 	}
 }

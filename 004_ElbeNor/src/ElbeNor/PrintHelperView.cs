@@ -1037,9 +1037,11 @@ namespace ElbeNor
 			this.IsT1135 = false;
 			ZenleRex.Graphics.TaxFormPage.IsPrinting = true;
             ZenleRex.TaxEngine2014.TaxFormProcessor.IsMAC = true;
-            // A new list must exist before ResolveFormList, which only appends to it. The mode
-            // properties must be set before Print is called.
+            // A new list must exist before ResolveFormList, which only appends to it, and the
+            // window form list of an earlier print is dropped. The mode properties must be set
+            // before Print is called.
             this._printFormList = new StringCollection();
+            this._t1kfsWindowFormList = null;
 			if (this._page != null)
 			{
 				this._page.RemoveFromSuperview();
