@@ -770,7 +770,7 @@ namespace ElbeNor
 								// an EFW user flag and an eight-character discounter number.
 								if (TaxApplication.EfileSettings.DiscounterNumber.Length == 8)
 								{
-                                    string discounterNumber = TaxApplication.taxFormLanguage != ZenleRex.TaxEngine2014.TaxFormLanguage.FRENCH ? "Discounter Number: " + TaxApplication.EfileSettings.DiscounterNumber : "Numéro d'escompteur";
+                                    string discounterNumber = TaxApplication.taxFormLanguage != ZenleRex.TaxEngine2014.TaxFormLanguage.FRENCH ? "Discounter Number: " + TaxApplication.EfileSettings.DiscounterNumber : "Numéro d'escompteur : " + TaxApplication.EfileSettings.DiscounterNumber;
 									System.Drawing.PointF leaveFramePoint = new System.Drawing.PointF(280, 125);
 									this.drawString(discounterNumber, 10, leaveFramePoint,true);
 								}
