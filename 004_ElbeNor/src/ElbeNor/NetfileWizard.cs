@@ -1306,32 +1306,40 @@ namespace ElbeNor
             string msg = "Would you like to go to your client's CRA My Account ?";
             string caption = "Netfiling Submission";
             System.Net.Http.HttpClient client;
-            client = new System.Net.Http.HttpClient();
-            System.Net.Http.HttpResponseMessage response;
-            response = await client.GetAsync("http://www.cra-arc.gc.ca/myaccount/");
-            response.EnsureSuccessStatusCode();
-            if (response.IsSuccessStatusCode)
+            // A fetch that fails, on the network or with a non-success status, leaves the default
+            // message; nothing may escape this async void method on the pool thread.
+            try
             {
-                System.Net.Http.HttpContent responseContent = response.Content;
-
-                string responseString = await responseContent.ReadAsStringAsync();
-                // The message keeps its default when the S=1 marker is present. Otherwise it
-                // becomes the text from the marker up to the next double quote; for example,
-                // ...State_of_Service_Availability.aspx?S=2"... gives
-                // State_of_Service_Availability.aspx?S=2.
-                Match match = Regex.Match(responseString, @"State_of_Service_Availability.asp?.*?");
-                if (match.Success)
+                client = new System.Net.Http.HttpClient();
+                System.Net.Http.HttpResponseMessage response;
+                response = await client.GetAsync("http://www.cra-arc.gc.ca/myaccount/");
+                response.EnsureSuccessStatusCode();
+                if (response.IsSuccessStatusCode)
                 {
-                    string myValue = match.Value;
-                    Regex regexC = new Regex(@"(?:.+?)State_of_Service_Availability\.aspx\?S=1(?:.+?)");
-                    Match matchC = regexC.Match(responseString);
-                    if (!matchC.Success)
+                    System.Net.Http.HttpContent responseContent = response.Content;
+
+                    string responseString = await responseContent.ReadAsStringAsync();
+                    // The message keeps its default when the S=1 marker is present. Otherwise it
+                    // becomes the text from the marker up to the next double quote; for example,
+                    // ...State_of_Service_Availability.aspx?S=2"... gives
+                    // State_of_Service_Availability.aspx?S=2.
+                    Match match = Regex.Match(responseString, @"State_of_Service_Availability.asp?.*?");
+                    if (match.Success)
                     {
-                        int idxFrom = responseString.IndexOf(@"State_of_Service_Availability");
-                        int idxNext = responseString.IndexOf(@"""", idxFrom);
-                        msg = responseString.Substring(idxFrom, idxNext - idxFrom);
+                        string myValue = match.Value;
+                        Regex regexC = new Regex(@"(?:.+?)State_of_Service_Availability\.aspx\?S=1(?:.+?)");
+                        Match matchC = regexC.Match(responseString);
+                        if (!matchC.Success)
+                        {
+                            int idxFrom = responseString.IndexOf(@"State_of_Service_Availability");
+                            int idxNext = responseString.IndexOf(@"""", idxFrom);
+                            msg = responseString.Substring(idxFrom, idxNext - idxFrom);
+                        }
                     }
                 }
+            }
+            catch (Exception)
+            {
             }
         }
 
