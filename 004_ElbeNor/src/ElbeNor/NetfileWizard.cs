@@ -130,14 +130,19 @@ namespace ElbeNor
             // The worker is static, so every instance shares it. It is recreated on each show
             // because the transmit callbacks stop it.
             Worker = new WorkerThread();
-            // Reopening after a page other than the first puts the wizard back on the first page.
-            // -1 means InitialSetups has not placed a page yet.
+            // Reopening after a page other than the first puts the wizard back on the first page,
+            // with its subtitle and buttons. -1 means InitialSetups has not placed a page yet.
             if (m_PageIndex > 0)
             {
                 m_PageList[m_PageIndex].RemoveFromSuperview();
                 m_PageIndex = 0;
                 BeforePageChange(m_PageList[m_PageIndex]);
                 _contentView.AddSubview(m_PageList[m_PageIndex]);
+                _subtitleLbl.StringValue = SubTitleString(m_PageList[m_PageIndex]);
+                _nextButton.Hidden = _backButton.Hidden = _cancelButton.Hidden = false;
+                _finishButton.Hidden = true;
+                _nextButton.Enabled = true;
+                _backButton.Enabled = false;
             }
             if (m_PageIndex == -1)
                 m_PageIndex = 0;
