@@ -1837,10 +1837,10 @@ namespace ZenleRex.TaxEngine2014
             if (ProvSymbol.Equals("Y"))
             {
                 string[] footnotes = new string[] {
-                    "REG300", "REG402", "REG403", "REG404", "REG405", "REG406", "REG402", "REG403", "REG405", "REG406"
+                    "300", "402", "403", "404", "405", "406", "402", "403", "405", "406"
                 };
                 string[] categories = new string[] {
-                    "REG300", "REG403", "REG403", "REG403", "REG403", "REG403", "REG404", "REG404", "REG404", "REG404"
+                    "300", "403", "403", "403", "403", "403", "404", "404", "404", "404"
                 };
                 int id = 0x7d0;
                 for (int i = 0; i < footnotes.GetLength(0); i++)
