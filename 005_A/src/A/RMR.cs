@@ -1671,6 +1671,7 @@ namespace A
                 NGR.CZ(this);
             } catch (Exception) {
                 this.savingLinked = false;
+                throw;
             }
 
             savingLinked = false;
