@@ -910,7 +910,7 @@ namespace A
 				OB colDoubleParam = new OB(System.Data.DbType.Double, 0, "ColDouble");
 				OB colStringParam = new OB(System.Data.DbType.String, 0, "ColString");
 				FZ emptyValueCommand = this.connection.FK();
-				emptyValueCommand.CommandText = "SELECT ColumnName, ColType, ColInt, ColDouble,  ColString FROM " + tableName + " WHERE TaxIndex = ?";
+				emptyValueCommand.CommandText = "DELETE FROM " + tableName + " WHERE TaxIndex = ? AND ColumnName = ?";
 				emptyValueCommand.XK.Clear();
 				emptyValueCommand.XK.Q(taxIndexParam);
 				emptyValueCommand.XK.Q(columnNameParam);
