@@ -1022,7 +1022,7 @@ namespace A
 		{
 			System.Data.DataTable table = row.Table;
 			FZ command = this.connection.FK();
-			command.CommandText = "SELECT ColumnName, ColType, ColInt, ColDouble,  ColString FROM " + tableName + " WHERE TaxIndex = ?";
+			command.CommandText = "DELETE FROM " + tableName + " WHERE TaxIndex = ? AND ColumnName = ?";
 			OB taxIndexParam = new OB(System.Data.DbType.Int32, 0, "TaxIndex");
 			taxIndexParam.Value = (int)row["TaxIndex"];
 			OB columnNameParam = new OB(System.Data.DbType.String, 0, "ColumnName");
@@ -1068,7 +1068,7 @@ namespace A
 		{
 			System.Data.DataTable table = row.Table;
 			FZ command = this.connection.FK();
-			command.CommandText = "SELECT * FROM " + table.TableName + " WHERE TaxIndex= ?";
+			command.CommandText = "DELETE FROM " + table.TableName + " WHERE TaxIndex= ?";
 			bool hasUserId = table.Columns.Contains("UserID");
 			if (hasUserId)
 			{
