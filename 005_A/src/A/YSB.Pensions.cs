@@ -355,9 +355,9 @@ namespace A
             string ds = L.XR(L.RQ.UserInfo, "DateofStatus").ToString();
             // DateofStatus must start with a four-digit year followed by a two-digit month. With
             // month 03 in the current year, the count is 12 - 3 = 9 months in Canada. A status
-            // from any other year drops the refugee handling.
-            int year = Convert.ToInt32(ds.Substring(0, 4));
-            int month = 12 - Convert.ToInt32(ds.Substring(4, 2));
+            // from any other year, or one shorter than six characters, drops the refugee handling.
+            int year = ds.Length < 6 ? 0 : Convert.ToInt32(ds.Substring(0, 4));
+            int month = ds.Length < 6 ? 0 : 12 - Convert.ToInt32(ds.Substring(4, 2));
             if (year == RMR.Z) inCanadaMonths = month;
             else refugee = false;
          }

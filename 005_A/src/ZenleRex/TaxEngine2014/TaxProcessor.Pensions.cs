@@ -463,10 +463,10 @@ namespace ZenleRex.TaxEngine2014
                 string strAssessedYear = engMgr.GetData(engMgr.DataCache.UserInfo, "L1136").ToString();
 
                 // L1136 is read as a YYYYMM-style string; assessed month N gives 12 - N months
-                // after it, e.g. month 03 gives 9. A shorter or non-numeric value throws here,
-                // outside the try, and leaves the method.
-                int nAssessedYear = System.Convert.ToInt32(strAssessedYear.Substring(0, 4));
-                int nAssessedMonth = 12 - System.Convert.ToInt32(strAssessedYear.Substring(4, 2));
+                // after it, e.g. month 03 gives 9. A value shorter than six characters gives no
+                // year, so it drops the deceased handling as a value from another year does.
+                int nAssessedYear = strAssessedYear.Length < 6 ? 0 : System.Convert.ToInt32(strAssessedYear.Substring(0, 4));
+                int nAssessedMonth = strAssessedYear.Length < 6 ? 0 : 12 - System.Convert.ToInt32(strAssessedYear.Substring(4, 2));
 
                 if (nAssessedYear == TaxEngineManager.TAX_YEAR)
                 {
