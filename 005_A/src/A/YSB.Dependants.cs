@@ -713,8 +713,8 @@ namespace A
 
             // The entry date is read as yyyymmdd, month at offset 4 and day at offset 6, with the
             // year forced to the tax year. Arrival on or before June 30 makes the person
-            // ineligible.
-            if (L.HZ)
+            // ineligible; an entry date not eight characters long is not read.
+            if (L.HZ && L.UC(L.RQ.UserInfo, "sdtebrdatt").Length == 8)
             {
                 string entryDateText = L.UC(L.RQ.UserInfo, "sdtebrdatt");
                 int month = Convert.ToInt32(entryDateText.Substring(4, 2));
