@@ -1620,10 +1620,10 @@ namespace ZenleRex.TaxEngine2014
             ++segCount;
             temp = GetString(page1Row, FI.M(48583));
             temp = ((temp.Length != 0) ? temp : FI.M(132));
-            // Pads the participant number on the left to exactly 8 characters.
+            // Pads the participant number on the left to 8 characters; a longer one is written as it is.
             if ((temp.Length != 8))
             {
-                while ((temp.Length != 8))
+                while ((temp.Length < 8))
                 {
                     temp = FI.M(100) + temp;
                 }
