@@ -2014,7 +2014,7 @@ namespace ZenleRex.TaxEngine2014
             temp = ((temp.Length != 0) ? temp : FI.M(132));
             if ((temp.Length != 8))
             {
-                while ((temp.Length != 8))
+                while ((temp.Length < 8))
                 {
                     temp = FI.M(100) + temp;
                 }
