@@ -1884,7 +1884,7 @@ namespace ZenleRex.TaxEngine2014
                 if ((GetString(this.page1Row, FI.M(48406)).Length != 0 && GetString(this.page1Row, FI.M(48421)).Length != 0) || GetString(this.page1Row, FI.M(48436)).Length != 0)
                 {
                     jobj.ContactData = new TaxEngine2014.CRAXML.ContactDataType();
-                    temp = GetString(page1Row, FI.M(48406));
+                    temp = GetString(page1Row, FI.M(48421));
                     if ((temp.Length > 30))
                     {
                         temp = temp.Substring(0, 30);
@@ -1895,7 +1895,7 @@ namespace ZenleRex.TaxEngine2014
                         jobj.ContactData.ContactName.FamilyName = new TaxEngine2014.CRAXML.FamilyName1();
                         jobj.ContactData.ContactName.FamilyName.Value = MakeValidName(temp, 30);
                     }
-                    temp = GetString(page1Row, FI.M(48421));
+                    temp = GetString(page1Row, FI.M(48406));
                     if ((temp.Length > 30))
                     {
                         temp = temp.Substring(0, 30);
