@@ -1599,7 +1599,7 @@ namespace A
                 if (((SJ(part1, DER.Z(49679)).Length != 0) && (SJ(part1, DER.Z(49694)).Length != 0)) || (SJ(part1, DER.Z(49709)).Length != 0))
                 {
                     farmingData.ContactData = new ContactDataType();
-                    string contact = SJ(part1, DER.Z(49679));
+                    string contact = SJ(part1, DER.Z(49694));
                     if (contact.Length > 30)
                     {
                         contact = contact.Substring(0, 30);
@@ -1610,7 +1610,7 @@ namespace A
                         farmingData.ContactData.ContactName.FamilyName = new FamilyName1();
                         farmingData.ContactData.ContactName.FamilyName.Value = this.PV(contact, 30);
                     }
-                    contact = SJ(part1, DER.Z(49694));
+                    contact = SJ(part1, DER.Z(49679));
                     if (contact.Length > 30)
                     {
                         contact = contact.Substring(0, 30);
