@@ -74,13 +74,12 @@ namespace Engine.Tests
         }
 
         [Fact]
-        public void DeceasedFilerWithoutL1136IsCalculated()
+        public void DeceasedFilerWithoutL1136OrEntryDateIsCalculated()
         {
             TaxEngineManager mgr = TaxReturnTests.NewOntarioReturn(400000004);
             try
             {
                 mgr.SetData(TaxEngineManager.RETURN_ID, "DateOfDeath", "20140615");
-                mgr.SetData(TaxEngineManager.RETURN_ID, "sdtebrdatt", "20140801");   // read for a deceased filer too
                 TaxReturnTests.EnterEmploymentIncome(mgr, 40000);
                 // 15 % of 40,000, all in the first bracket
                 Assert.Equal(6000, mgr.GetValue("UserFederalTax", "Line8_1"), 2);

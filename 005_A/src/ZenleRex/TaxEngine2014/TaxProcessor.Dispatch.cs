@@ -4827,8 +4827,8 @@ namespace ZenleRex.TaxEngine2014
 
             // The entry date is read as yyyymmdd, month at offset 4 and day at offset 6, with the
             // year forced to the tax year. Arrival on or before June 30 makes the person
-            // ineligible.
-            if (engMgr.IsDeceased)
+            // ineligible; an entry date not eight characters long is not read.
+            if (engMgr.IsDeceased && engMgr.GetString(engMgr.DataCache.UserInfo, "sdtebrdatt").Length == 8)
             {
                 string entryDateText = engMgr.GetString(engMgr.DataCache.UserInfo, "sdtebrdatt");
                 int month = Convert.ToInt32(entryDateText.Substring(4, 2));
