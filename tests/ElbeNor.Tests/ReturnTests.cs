@@ -82,7 +82,7 @@ namespace ElbeNor.Tests
 		[Fact]
 		public void Password_FailedRewriteKeepsTheOldPasswordAndSaysSo()
 		{
-			_app.NewReturn("Ida", "Moreau", "123456956", TaxFormMacAppStrings.ON);
+			_app.NewReturn("Ida", "Moreau", "123456998", TaxFormMacAppStrings.ON);
 			string file = _app.SaveAs("ida.sti");
 			// A folder stands where the rewrite puts its temporary copy (Mono copies into a folder,
 			// so one of the return's name waits inside it), and the rewrite fails.
