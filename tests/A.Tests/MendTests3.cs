@@ -110,5 +110,33 @@ namespace A.Tests {
             Assert.Equal("5", JRM.IY.HA("Rates", "Rate", 0));
          });
       }
+
+      [Fact]
+      public void TheDividendDialogInTheAlternateLanguageKeepsTheEligibleCaption() {
+         OnWindow((form, user) => {
+            BLM language = JRM.C;
+            JRM.C = BLM.M;
+            string caption = null;
+            user.In<MG>(dialog => { caption = Get<Label>(dialog, "eligibleAmountLabel").Text; dialog.Close(); });
+            try { Call(form, "AA"); } finally { JRM.C = language; }
+            Assert.Equal(DO.M(646171), caption);
+         });
+      }
+
+      [Fact]
+      public void AnOverlayCellOnAW2RowOpensItsWindow() {
+         OnWindow((form, user) => {
+            ZenleRex.TableViewer viewer = new ZenleRex.TableViewer();
+            string[,] table = new string[2, 7];
+            table[0, 3] = "F1040 W2 Entry";                 // a W2 entry table whose one column is an overlay
+            table[1, 6] = "Overlay";
+            Set(viewer, "table", table);
+            Call(viewer, "grid_CellClick", null, new DataGridViewCellEventArgs(1, 0));
+            RS window = Application.OpenForms.OfType<RS>().SingleOrDefault();
+            if (window != null) window.Dispose();
+            viewer.Dispose();
+            Assert.True(window != null, "no window for the W2 row");
+         });
+      }
    }
 }

@@ -262,10 +262,15 @@ namespace ElbeNor
         /// </summary>
         private static async void CheckReleaseVersion()
         {
-            HttpClient client = new HttpClient();
-            HttpResponseMessage response = await client.GetAsync(kCheckVerUpdatesUrl);
-            HttpContent content = response.Content;
-            string rsp = await content.ReadAsStringAsync();
+            try
+            {
+                HttpClient client = new HttpClient();
+                HttpResponseMessage response = await client.GetAsync(kCheckVerUpdatesUrl);
+                HttpContent content = response.Content;
+                string rsp = await content.ReadAsStringAsync();
+            }
+            catch (Exception)
+            { }
         }
         #endregion
         
@@ -3418,9 +3423,10 @@ namespace ElbeNor
 						}
 					}
 					// When both linked returns changed SIN, the file is rebuilt in place holding
-					// both returns. Both SinChanged flags are cleared and OldSIN is reset to -1 on
-					// each processor. This path returns before the counter is touched, so it costs
-					// no attempt and shows no count.
+					// both returns. Once it is, both SinChanged flags are cleared and OldSIN is reset
+					// to -1 on each processor; a failed rebuild throws into the catch below. This
+					// path returns before the counter is touched, so it costs no attempt and shows
+					// no count.
 					if (_taxProcessor.SinChanged && procSpouse != null && procSpouse.SinChanged) {
 						SaveAndChangeFileNames ();
 						_taxProcessor.SinChanged = false;
@@ -3485,6 +3491,7 @@ namespace ElbeNor
 			// The backup copy sits next to the return, named with the backup extension added. The
 			// finally deletes it whether or not the rewrite worked.
 			string finalFile = _fileName + ZenleRex.Graphics.TaxFormMacAppStrings.BackupFileExtenstion;
+			TaxEngine.SQLiteDbDriver dbDriver = null;
 			try {
 				// The database is closed first so the file can be copied and deleted.
 				_taxMgrProcessor.CloseDb ();
@@ -3493,7 +3500,7 @@ namespace ElbeNor
 
 				// The new file is created with the current password. The spouse return is written
 				// into the same file and given the same password, so one password opens both.
-				TaxEngine.SQLiteDbDriver dbDriver = new TaxEngine.SQLiteDbDriver (_fileName, _taxMgrProcessor.Password);
+				dbDriver = new TaxEngine.SQLiteDbDriver (_fileName, _taxMgrProcessor.Password);
 				dbDriver.CreateNewDb ();
 				_taxMgrProcessor.SaveAsToDb (dbDriver);
 				_taxMgrProcessor.CloseDriverDb ();
@@ -3510,11 +3517,12 @@ namespace ElbeNor
 				}
 			}
 			catch (Exception) {
-				// On failure, the backup is copied back only when no file exists at the original
-				// path.
-				if (!File.Exists (_fileName))
+				// On failure, the backup is copied back when no file exists at the original path
+				// or a new file was begun there, and the error goes on to the caller.
+				if (!File.Exists (_fileName) || dbDriver != null)
 					if (File.Exists (finalFile))
 						File.Copy (finalFile, _fileName,true);
+				throw;
 			} finally {
 				if (finalFile != null && finalFile.Length > 0 && File.Exists (finalFile))
 					File.Delete (finalFile);
@@ -4217,9 +4225,10 @@ namespace ElbeNor
                 _passText2.StringValue = string.Empty;
                 return;
             }
+            string str = _taxMgrProcessor.Password;
+            TaxEngine.SQLiteDbDriver dbDriver = null;
             try
             {
-				string str = _taxMgrProcessor.Password;
                 bool changePasswd = false;
                 // The reset box only matters when a password exists, and it clears that password.
                 // Otherwise a non-empty entry that differs from the current password replaces it.
@@ -4254,7 +4263,7 @@ namespace ElbeNor
                             File.Copy(_fileName, fileNameTemp, true);
                             File.Delete(_fileName);
 
-                            TaxEngine.SQLiteDbDriver dbDriver = new TaxEngine.SQLiteDbDriver(_fileName, _taxMgrProcessor.Password);
+                            dbDriver = new TaxEngine.SQLiteDbDriver(_fileName, _taxMgrProcessor.Password);
                             dbDriver.CreateNewDb();
                             _taxMgrProcessor.SaveAsToDb(dbDriver);
                             _taxMgrProcessor.CloseDriverDb();
@@ -4277,19 +4286,22 @@ namespace ElbeNor
                 }
                 return;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // copy back the Temp file if it exists and no current file is there
-                if (!File.Exists(_fileName))
+                // copy back the Temp file if it exists and no current file is there or a new one
+                // was begun, keep the old password and show the error
+                if (!File.Exists(_fileName) || dbDriver != null)
                     if (File.Exists(fileNameTemp))
                         File.Copy(fileNameTemp, _fileName, true);
+                _taxMgrProcessor.Password = str;
+                DisplayError(this, ex.Message, TaxEngine.TaxEngineSeverity.ERROR);
                 return;
             }
             finally
             {
                 // The temporary copy is always deleted and the sheet always dismissed, also after
                 // an error. Before that, the catch copies the temporary file back when the return
-                // file is missing.
+                // file is missing or was begun anew.
                 if (fileNameTemp != null && fileNameTemp.Length > 0)
                     if (File.Exists(fileNameTemp))
                         File.Delete(fileNameTemp);
@@ -4552,13 +4564,14 @@ namespace ElbeNor
 						cell.Title = TslipType(val);
 						break;
 					case ZenleRex.Graphics.TaxFormMacAppStrings.UICToolTipdetails:
-						// Short values starting with 0 show No, and those starting with 1 show
-						// Yes. Values of four or more characters leave the title alone.
+						// Short values starting with InvoCode show No, and those starting with
+						// ZeroStr show Yes, as the yes/no sheet stores them. Values of four or more
+						// characters leave the title alone.
 						if (val.Length < 4)
 						{
-							if (val.StartsWith("0"))
+							if (val.StartsWith(ZenleRex.Graphics.TaxFormMacAppStrings.InvoCode))
 								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage != TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.No : ZenleRex.Graphics.TaxFormMacAppStrings.Non;
-							else if (val.StartsWith("1"))
+							else if (val.StartsWith(ZenleRex.Graphics.TaxFormMacAppStrings.ZeroStr))
 								cell.Title = (TaxEngine.TaxApplication.taxFormLanguage == TaxEngine.TaxFormLanguage.FRENCH) ? ZenleRex.Graphics.TaxFormMacAppStrings.Oui : ZenleRex.Graphics.TaxFormMacAppStrings.Yes;
 						}
 						break;

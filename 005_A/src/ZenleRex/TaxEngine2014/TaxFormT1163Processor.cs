@@ -1620,10 +1620,10 @@ namespace ZenleRex.TaxEngine2014
             ++segCount;
             temp = GetString(page1Row, FI.M(48583));
             temp = ((temp.Length != 0) ? temp : FI.M(132));
-            // Pads the participant number on the left to exactly 8 characters.
+            // Pads the participant number on the left to 8 characters; a longer one is written as it is.
             if ((temp.Length != 8))
             {
-                while ((temp.Length != 8))
+                while ((temp.Length < 8))
                 {
                     temp = FI.M(100) + temp;
                 }
@@ -1884,7 +1884,7 @@ namespace ZenleRex.TaxEngine2014
                 if ((GetString(this.page1Row, FI.M(48406)).Length != 0 && GetString(this.page1Row, FI.M(48421)).Length != 0) || GetString(this.page1Row, FI.M(48436)).Length != 0)
                 {
                     jobj.ContactData = new TaxEngine2014.CRAXML.ContactDataType();
-                    temp = GetString(page1Row, FI.M(48406));
+                    temp = GetString(page1Row, FI.M(48421));
                     if ((temp.Length > 30))
                     {
                         temp = temp.Substring(0, 30);
@@ -1895,7 +1895,7 @@ namespace ZenleRex.TaxEngine2014
                         jobj.ContactData.ContactName.FamilyName = new TaxEngine2014.CRAXML.FamilyName1();
                         jobj.ContactData.ContactName.FamilyName.Value = MakeValidName(temp, 30);
                     }
-                    temp = GetString(page1Row, FI.M(48421));
+                    temp = GetString(page1Row, FI.M(48406));
                     if ((temp.Length > 30))
                     {
                         temp = temp.Substring(0, 30);
@@ -2014,7 +2014,7 @@ namespace ZenleRex.TaxEngine2014
             temp = ((temp.Length != 0) ? temp : FI.M(132));
             if ((temp.Length != 8))
             {
-                while ((temp.Length != 8))
+                while ((temp.Length < 8))
                 {
                     temp = FI.M(100) + temp;
                 }
